@@ -1,0 +1,124 @@
+using System;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.IO;
+
+namespace SelsaRen.Common.SsisCompareEngine
+{
+    internal static class SerializationUtils
+    {
+        #region string
+        public static string ReadString(BinaryReader reader)
+        {
+            if (reader == null)
+            {
+                throw new ArgumentNullException("reader");
+            }
+            bool isNull = reader.ReadBoolean();
+            if (!isNull)
+            {
+                return reader.ReadString();
+            }
+            else
+            {
+                return null;
+            }
+        }
+
+        public static void WriteString(BinaryWriter writer, string value)
+        {
+            if (writer == null)
+            {
+                throw new ArgumentNullException("writer");
+            }
+            bool isNull = value == null;
+            writer.Write(isNull);
+            if (!isNull)
+            {
+                writer.Write(value);
+            }
+        }
+        #endregion
+
+        #region scalar object
+
+        public static object ReadScalar(BinaryReader reader)
+        {
+            if (reader == null)
+            {
+                throw new ArgumentNullException("reader");
+            }
+            bool isNull = reader.ReadBoolean();
+            if (isNull)
+            {
+                return null;
+            }
+            bool isSerializable = reader.ReadBoolean();
+            if (isSerializable)
+            {
+                BinaryFormatter formatter = new BinaryFormatter();
+                return formatter.Deserialize(reader.BaseStream);
+            }
+            else
+            {
+                return reader.ReadString();
+            }
+        }
+
+        public static void WriteScalar(BinaryWriter writer, object value)
+        {
+            if (writer == null)
+            {
+                throw new ArgumentNullException("writer");
+            }
+            bool isNull = value == null;
+            writer.Write(isNull);
+            if (isNull)
+            {
+                return;
+            }
+            bool isSerializable = value.GetType().IsSerializable;
+            writer.Write(isSerializable);
+            if (isSerializable)
+            {
+                BinaryFormatter formatter = new BinaryFormatter();
+                formatter.Serialize(writer.BaseStream, value);
+            }
+            else // non-serializable scalar object must be strings.
+            {
+                writer.Write(value.ToString());
+            }
+        }
+        #endregion
+
+        #region string Array
+        public static string[] ReadStringArray(BinaryReader reader)
+        {
+            if (reader == null)
+            {
+                throw new ArgumentNullException("reader");
+            }
+            int length = reader.ReadInt32();
+            string[] t = new string[length];
+            for (int i = 0; i < length; i++)
+            {
+                t[i] = SerializationUtils.ReadString(reader);
+            }
+            return t;
+        }
+
+        public static void WriteStringArray(BinaryWriter writer, string[] value)
+        {
+            if (writer == null)
+            {
+                throw new ArgumentNullException("writer");
+            }
+            writer.Write(value.Length);
+            foreach (string t in value)
+            {
+                SerializationUtils.WriteString(writer, t);
+            }
+
+        }
+        #endregion
+    }
+}

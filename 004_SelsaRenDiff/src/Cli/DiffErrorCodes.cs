@@ -1,0 +1,12 @@
+namespace SelsaRen.Diff.Cli
+{
+	/// <summary>
+	/// Codes from 101 up; the help printer numbers its entries from the same base.
+	/// </summary>
+	public class DiffErrorCodes
+	{
+		public const int OutputFileCreatingFailed = 101;
+		public const int ObjecstAreEqual = 102;
+		public const int InternetConnectionIsLost = 103;
+	}
+}

@@ -1,0 +1,7 @@
+namespace SelsaRen.Diff
+{
+	/// <summary>
+	/// Carries no arguments, so handlers re-read the options themselves.
+	/// </summary>
+	public delegate void OptionsChangedEvent();
+}

@@ -1,0 +1,160 @@
+using System.Diagnostics.CodeAnalysis;
+
+namespace SelsaRen.Diff.UI
+{
+    /// <summary>
+    /// Command keys used to look up menu and toolbar items; the string values, not the field names,
+    /// are what matter.
+    /// </summary>
+    [SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling")]
+    internal abstract class KeyConsts
+    {
+        //Project
+        internal const string FileProjectWizard = "FileProjectWizard";
+        internal const string FileNewProject = "FileNewProject";
+        internal const string FileEditProject = "FileEditProject";
+        internal const string FileOpenProject = "FileOpenProject";
+        internal const string FileSaveProject = "FileSaveProject";
+        internal const string FileSaveProjectAs = "FileSaveProjectAs";
+        /// <summary>
+        /// The value omits the "File" prefix used by neighbouring keys, so match on the string.
+        /// </summary>
+        internal const string FilePrintPreview = "PrintPreview";
+        internal const string FilePrint = "Print";
+        internal const string FileExit = "FileExit";
+        internal const string FileExportSelected = "FileExportSelected";
+        internal const string FileImportSelected = "FileImportSelected";
+        internal const string FileRecentProject = "FileRecentProject";        
+
+        //ETL - Not supported
+        internal const string ToolsExportDataSource = "ToolsExportDataSource";
+
+        //Run
+        internal const string RunRefresh = "RunRefresh";
+        internal const string RunSynchronize = "RunSynchronize";
+
+        //Help
+        internal const string HelpContents = "HelpContents";
+        internal const string HelpIndex = "HelpIndex";
+        internal const string HelpShowTips = "HelpShowTips";
+        /// <summary>
+        /// Value differs from the field name ("HelpReleaseNotes").
+        /// </summary>
+        internal const string HelpShowReleaseNotes = "HelpReleaseNotes";
+        internal const string HelpCheckUpdate = "HelpCheckUpdate";
+        internal const string HelpActivateProduct = "HelpActivateProduct";
+        internal const string HelpWebsite = "HelpWebsite";
+        internal const string HelpOnlineSupport = "HelpOnlineSupport";
+        internal const string HelpContactUs = "HelpContactUs";
+        internal const string HelpAbout = "HelpAbout";
+        internal const string HelpPurchase = "HelpPurchase";
+
+        //Tools
+        internal const string ToolsLoadOptions = "ToolsLoadOptions";
+        internal const string ToolsOptions = "ToolsOptions";
+        internal const string ToolsHTMLReport = "ToolsHTMLReport";
+        internal const string HTMLReportSummary = "HTMLReportSummary";        
+        internal const string DifferentialSnapshot = "DifferentialSnapshot";        
+        internal const string ToolsXMLReport = "ToolsXMLReport";
+        internal const string ProjectDefaults = "ProjectDefaults";
+        internal const string ToolsViewIdenticalObjects = "ToolsViewIdenticalObjects";
+        internal const string ToolsViewIncomparableObjects = "ToolsViewIncomparableObjects";
+
+        //PopupMenu Objects
+        internal const string DiffIdentical = "DiffIdentical";
+        /// <summary>
+        /// Source-only items use the key "DiffAdditional"; the value and field name differ.
+        /// </summary>
+        internal const string DiffSourceOnly = "DiffAdditional";
+        internal const string DiffDifferent = "DiffDifferent";
+        /// <summary>
+        /// Destination-only items use the key "DiffMissing".
+        /// </summary>
+        internal const string DiffDestinationOnly = "DiffMissing";
+
+        //Objects
+        internal const string ObjectFunction = "ObjectFunction";
+        internal const string ObjectDataType = "ObjectDataType";
+        internal const string ObjectDefault = "ObjectDefault";
+        internal const string ObjectProcedure = "ObjectProcedure";
+        internal const string ObjectRule = "ObjectRule";
+        internal const string ObjectTable = "ObjectTable";
+        internal const string ObjectTrigger = "ObjectTrigger";
+        internal const string ObjectView = "ObjectView";
+        internal const string ObjectRole = "ObjectRole";
+        internal const string ObjectUser = "ObjectUser";
+
+        //Sql2005 objct types
+        internal const string ObjectSchema = "ObjectSchema";
+        internal const string ObjectXmlSchemaCollection = "ObjectXmlSchemaCollection";
+        internal const string ObjectFulltextCatalog = "ObjectFulltextCatalog";
+        internal const string ObjectSynonym = "ObjectSynonym";
+        internal const string ObjectCredential = "ObjectCredential";
+        internal const string ObjectDDLTrigger = "ObjectDDLTrigger";
+        internal const string ObjectPartitionFunction = "ObjectPartitionFunction";
+        internal const string ObjectPartitionScheme = "ObjectPartitionScheme";
+        internal const string ObjectRemoteServiceBinding = "ObjectRemoteServiceBinding";
+        internal const string ObjectEventNotification = "ObjectEventNotification";
+        internal const string ObjectExternalDataSource = "ObjectExternalDataSource";
+        internal const string ObjectExternalFileFormat = "ObjectExternalFileFormat";
+        internal const string ObjectService = "ObjectService";
+        internal const string ObjectRoute = "ObjectRoute";
+        internal const string ObjectQueue = "ObjectQueue";
+        internal const string ObjectMessageType = "ObjectMessageType";
+        internal const string ObjectContract = "ObjectContract";
+        internal const string ObjectAssembly = "ObjectAssembly";
+        internal const string ObjectFulltextStoplist = "ObjectFulltextStoplist";
+        internal const string ObjectSearchPropertyList = "ObjectSearchPropertyList";
+        internal const string ObjectSequence = "ObjectSequence";
+
+        //View
+        internal const string ExpandTree = "ExpandTree";
+        internal const string CollapseTree = "CollapseTree";
+        internal const string FilterRowVisible = "FilterRowVisible";
+        internal const string GroupByBoxVisible = "GroupByBoxVisible";
+        internal const string MultiColumnGroup = "MultiColumnGroup";
+        internal const string MultiColumnSort = "MultiColumnSort";
+        internal const string ColumnChooser = "ColumnChooser";
+        internal const string ThemeOfficeXP = "ThemeOfficeXP";
+        internal const string ThemeOffice2003 = "ThemeOffice2003";
+        internal const string ViewStatusBar = "ViewStatusBar";
+        internal const string ViewOutlookBar = "ViewOutlookBar";
+        internal const string ViewObjectCountBar = "ViewObjectCountBar";
+        internal const string ViewCustomizeToolbars = "ViewCustomizeToolbars";
+        internal const string ViewCompareIt = "ViewCompareIt";
+        internal const string ViewDifferencesPanel = "ViewDifferencesPanel";
+        /// <summary>
+        /// This value contains spaces, unlike the other keys.
+        /// </summary>
+        internal const string ViewDifferencesViewerToolbar = "Differences Viewer Toolbar";
+        /// <summary>
+        /// This value keeps a "cmd" prefix not used elsewhere.
+        /// </summary>
+        internal const string ViewDifferencesFilter = @"cmdViewDifferencesFilter";
+
+        //Synchronization
+        internal const string SelectAll = "SelectAll";
+        internal const string CheckSelected = "CheckSelected";
+        internal const string UncheckSelected = "UncheckSelected";
+        internal const string CheckAll = "CheckAll";
+        internal const string UncheckAll = "UncheckAll";
+        internal const string SynchronizeChecked = "SynchronizeChecked";
+        internal const string ScriptMaster = "ScriptMaster";
+        internal const string ScriptTarget = "ScriptTarget";
+        internal const string ViewDifferences = "ViewDifferences";
+
+        /// <summary>
+        /// The 2000 and 2005 pairs select or clear object types by server version group.
+        /// </summary>
+        internal const string SelectAllTypes2000 = "SelectAllTypes2000";
+        internal const string DeselectAllTypes2000 = "DeselectAllTypes2000";
+        internal const string SelectAllTypes2005 = "SelectAllTypes2005";
+        internal const string DeselectAllTypes2005 = "DeselectAllTypes2005";
+
+        internal const string ManageProjects = "ManageProjects";
+        internal const string EditCurrentProject = "EditCurrentProject";
+
+        internal const string ViewObjectFilter = "ViewObjectFilter";
+        internal const string ViewSourceControlProjectStatus = "ViewSourceControlProjectStatus";
+    }
+}

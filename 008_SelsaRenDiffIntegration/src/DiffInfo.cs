@@ -1,0 +1,74 @@
+using System;
+using System.Reflection;
+
+namespace SelsaRen.Diff.Integration
+{
+    /// <summary>
+    /// Lazily created singleton holding the assembly whose information is reported; access is not
+    /// synchronized, so two threads on first use can each build an instance.
+    /// </summary>
+    public class DiffInfo
+    {
+        private static Assembly s_assembly = null;
+        private static DiffInfo s_instance = null;
+
+        //Method is used to ensure one instance of the DiffInfo class
+        public static DiffInfo Instance
+        {
+            get
+            {
+                if (s_instance == null)
+                {
+                    s_instance = new DiffInfo();
+                    // Runs on the freshly assigned instance, so reading Instance here does not
+                    // recurse.
+                    Instance.SetApplicationAssembly(Assembly.GetExecutingAssembly());
+                }
+                return s_instance;
+            }
+        }
+
+        //Method is used to set the assembly whose information is retrieved
+        public void SetApplicationAssembly(Assembly asm)
+        {
+            s_assembly = asm;
+        }
+
+        //Company name
+        public static string CompanyName
+        {
+            get { return "SelsaRen"; }
+        }
+
+        //Product name
+        public string ProductName
+        {
+            get
+            {
+                // Reads the executing assembly, not the one passed to SetApplicationAssembly, so
+                // that setting has no effect on ProductName or Version.
+                var asm = Assembly.GetExecutingAssembly();
+                var _productAttributes = asm.GetCustomAttributes(typeof(AssemblyProductAttribute), false);
+
+                // Returns an empty string, never null, when the assembly carries no product
+                // attribute.
+                if (_productAttributes.Length == 0)
+                    return "";
+
+                return ((AssemblyProductAttribute)_productAttributes[0]).Product;
+            }
+        }
+
+        //Application version
+        public Version Version
+        {
+            get
+            {
+                return Assembly.GetExecutingAssembly().GetName().Version;
+            }
+        }
+
+        //Additional information through which diff result was opened
+        public string AdditionalInformation { get; }
+    }
+}

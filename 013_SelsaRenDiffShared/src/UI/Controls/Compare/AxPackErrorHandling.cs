@@ -1,0 +1,281 @@
+using SelsaRen.Diff.Shared.Engine.Options;
+using SelsaRen.Diff.Shared.Properties;
+using System.Windows.Forms;
+
+namespace SelsaRen.Diff.Shared.UI.Controls.Compare
+{
+    /// <summary>
+    /// Error handling options control
+    /// </summary>
+    internal class AxPackErrorHandling : axOption
+    {
+        private DevExpress.XtraEditors.CheckEdit rbIgnore;
+        private DevExpress.XtraEditors.CheckEdit rbAsk;
+        private DevExpress.XtraEditors.CheckEdit rbAbort;
+        private axInfoTip axInfoTipAbort;
+        private axInfoTip axInfoTipIgnore;
+        private axInfoTip axInfoTipAsk;
+        private TableLayoutPanel tlpMain;
+        private Panel pnlPackErrorHandling;
+        private PackageOptions opts;
+
+        /// <summary>
+        /// Create a new instance of the error handling module.
+        /// </summary>
+        public AxPackErrorHandling()
+        {
+            InitializeComponent();
+            // This must run after InitializeComponent, because the info tip controls it configures
+            // are created there.
+            InitializeUI();
+        }
+
+        /// <summary>
+        /// Create a new instance of the error handling module.
+        /// </summary>
+        /// <param name="options">A reference to the options where
+        /// this module must store its data</param>
+        public AxPackErrorHandling(PackageOptions options)
+        {
+            InitializeComponent();
+            // The options must be set, here or through SetOptions, before LoadOptions or
+            // SaveOptions runs, since both read opts without a null check.
+            opts = options;
+        }
+
+        /// <summary>
+        /// Set options
+        /// </summary>
+        /// <param name="options">A reference to the options where
+        /// this module must store its data</param>
+        public void SetOptions(PackageOptions options)
+        {
+            // This replaces the target reference only. The controls keep showing the old values
+            // until LoadOptions is called again.
+            opts = options;
+        }
+
+
+        #region Designer
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            // Only managed resources are released, and only when disposing is true.
+            if (disposing && (this.eu != null))
+            {
+                this.eu.Dispose();
+            }
+
+            base.Dispose(disposing);
+        }
+
+        private void InitializeUI()
+        {
+            // Each info tip uses the resource title and description that match the choice it sits
+            // beside.
+            axInfoTipAbort.CreateSuperTip(ControlStrings.Abort, ControlStrings.AbortDesc);
+            axInfoTipIgnore.CreateSuperTip(ControlStrings.Ignore, ControlStrings.IgnoreDesc);
+            axInfoTipAsk.CreateSuperTip(ControlStrings.AskForConfirmation,
+                ControlStrings.AskForConfirmationDesc);
+        }
+
+        /// <summary>
+        /// This method is required for Windows Forms designer support.
+        /// Do not modify the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.rbIgnore = new DevExpress.XtraEditors.CheckEdit();
+            this.rbAsk = new DevExpress.XtraEditors.CheckEdit();
+            this.rbAbort = new DevExpress.XtraEditors.CheckEdit();
+            this.axInfoTipAbort = new SelsaRen.Diff.Shared.UI.Controls.Compare.axInfoTip();
+            this.axInfoTipIgnore = new SelsaRen.Diff.Shared.UI.Controls.Compare.axInfoTip();
+            this.axInfoTipAsk = new SelsaRen.Diff.Shared.UI.Controls.Compare.axInfoTip();
+            this.tlpMain = new System.Windows.Forms.TableLayoutPanel();
+            this.pnlPackErrorHandling = new System.Windows.Forms.Panel();
+            ((System.ComponentModel.ISupportInitialize)(this.rbIgnore.Properties)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.rbAsk.Properties)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.rbAbort.Properties)).BeginInit();
+            this.tlpMain.SuspendLayout();
+            this.pnlPackErrorHandling.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // rbIgnore
+            // 
+            this.rbIgnore.Location = new System.Drawing.Point(0, 26);
+            this.rbIgnore.Margin = new System.Windows.Forms.Padding(0, 9, 0, 0);
+            this.rbIgnore.Name = "rbIgnore";
+            this.rbIgnore.Properties.AutoWidth = true;
+            this.rbIgnore.Properties.Caption = "Ignore";
+            this.rbIgnore.Properties.CheckStyle = (DevExpress.XtraEditors.Controls.CheckStyles)(-1);
+            this.rbIgnore.Properties.RadioGroupIndex = 0;
+            this.rbIgnore.Size = new System.Drawing.Size(54, 19);
+            this.rbIgnore.TabIndex = 2;
+            // 
+            // rbAsk
+            // 
+            this.rbAsk.Location = new System.Drawing.Point(0, 49);
+            this.rbAsk.Margin = new System.Windows.Forms.Padding(0, 9, 0, 0);
+            this.rbAsk.Name = "rbAsk";
+            this.rbAsk.Properties.AutoWidth = true;
+            this.rbAsk.Properties.Caption = "Ask for confirmation";
+            this.rbAsk.Properties.CheckStyle = (DevExpress.XtraEditors.Controls.CheckStyles)(-1);
+            this.rbAsk.Properties.RadioGroupIndex = 0;
+            this.rbAsk.Size = new System.Drawing.Size(118, 19);
+            this.rbAsk.TabIndex = 3;
+            // 
+            // rbAbort
+            // 
+            this.rbAbort.Location = new System.Drawing.Point(0, 3);
+            this.rbAbort.Margin = new System.Windows.Forms.Padding(0);
+            this.rbAbort.Name = "rbAbort";
+            this.rbAbort.Properties.AutoWidth = true;
+            this.rbAbort.Properties.Caption = "Abort";
+            this.rbAbort.Properties.CheckStyle = (DevExpress.XtraEditors.Controls.CheckStyles)(-1);
+            this.rbAbort.Properties.RadioGroupIndex = 0;
+            this.rbAbort.Size = new System.Drawing.Size(49, 19);
+            this.rbAbort.TabIndex = 1;
+            // 
+            // axInfoTipAbort
+            // 
+            this.axInfoTipAbort.BackColor = System.Drawing.Color.Transparent;
+            this.axInfoTipAbort.Cursor = System.Windows.Forms.Cursors.Default;
+            this.axInfoTipAbort.Font = new System.Drawing.Font("Segoe UI", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.axInfoTipAbort.Location = new System.Drawing.Point(50, 4);
+            this.axInfoTipAbort.Margin = new System.Windows.Forms.Padding(1, 3, 3, 3);
+            this.axInfoTipAbort.MaximumSize = new System.Drawing.Size(18, 18);
+            this.axInfoTipAbort.MinimumSize = new System.Drawing.Size(18, 18);
+            this.axInfoTipAbort.Name = "axInfoTipAbort";
+            this.axInfoTipAbort.Size = new System.Drawing.Size(18, 18);
+            this.axInfoTipAbort.TabIndex = 37;
+            this.axInfoTipAbort.TabStop = false;
+            this.axInfoTipAbort.TooltipText = null;
+            this.axInfoTipAbort.TooltipTitle = null;
+            // 
+            // axInfoTipIgnore
+            // 
+            this.axInfoTipIgnore.BackColor = System.Drawing.Color.Transparent;
+            this.axInfoTipIgnore.Cursor = System.Windows.Forms.Cursors.Default;
+            this.axInfoTipIgnore.Font = new System.Drawing.Font("Segoe UI", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.axInfoTipIgnore.Location = new System.Drawing.Point(55, 27);
+            this.axInfoTipIgnore.Margin = new System.Windows.Forms.Padding(1, 3, 3, 3);
+            this.axInfoTipIgnore.MaximumSize = new System.Drawing.Size(18, 18);
+            this.axInfoTipIgnore.MinimumSize = new System.Drawing.Size(18, 18);
+            this.axInfoTipIgnore.Name = "axInfoTipIgnore";
+            this.axInfoTipIgnore.Size = new System.Drawing.Size(18, 18);
+            this.axInfoTipIgnore.TabIndex = 38;
+            this.axInfoTipIgnore.TabStop = false;
+            this.axInfoTipIgnore.TooltipText = null;
+            this.axInfoTipIgnore.TooltipTitle = null;
+            // 
+            // axInfoTipAsk
+            // 
+            this.axInfoTipAsk.BackColor = System.Drawing.Color.Transparent;
+            this.axInfoTipAsk.Cursor = System.Windows.Forms.Cursors.Default;
+            this.axInfoTipAsk.Font = new System.Drawing.Font("Segoe UI", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.axInfoTipAsk.Location = new System.Drawing.Point(119, 50);
+            this.axInfoTipAsk.Margin = new System.Windows.Forms.Padding(1, 3, 3, 3);
+            this.axInfoTipAsk.MaximumSize = new System.Drawing.Size(18, 18);
+            this.axInfoTipAsk.MinimumSize = new System.Drawing.Size(18, 18);
+            this.axInfoTipAsk.Name = "axInfoTipAsk";
+            this.axInfoTipAsk.Size = new System.Drawing.Size(18, 18);
+            this.axInfoTipAsk.TabIndex = 39;
+            this.axInfoTipAsk.TabStop = false;
+            this.axInfoTipAsk.TooltipText = null;
+            this.axInfoTipAsk.TooltipTitle = null;
+            // 
+            // tlpMain
+            // 
+            this.tlpMain.AutoSize = true;
+            this.tlpMain.ColumnCount = 1;
+            this.tlpMain.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
+            this.tlpMain.Controls.Add(this.pnlPackErrorHandling, 0, 0);
+            this.tlpMain.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.tlpMain.Location = new System.Drawing.Point(0, 0);
+            this.tlpMain.Name = "tlpMain";
+            this.tlpMain.RowCount = 1;
+            this.tlpMain.RowStyles.Add(new System.Windows.Forms.RowStyle());
+            this.tlpMain.Size = new System.Drawing.Size(168, 83);
+            this.tlpMain.TabIndex = 41;
+            // 
+            // pnlPackErrorHandling
+            // 
+            this.pnlPackErrorHandling.Controls.Add(this.axInfoTipAsk);
+            this.pnlPackErrorHandling.Controls.Add(this.rbAbort);
+            this.pnlPackErrorHandling.Controls.Add(this.axInfoTipIgnore);
+            this.pnlPackErrorHandling.Controls.Add(this.axInfoTipAbort);
+            this.pnlPackErrorHandling.Controls.Add(this.rbAsk);
+            this.pnlPackErrorHandling.Controls.Add(this.rbIgnore);
+            this.pnlPackErrorHandling.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.pnlPackErrorHandling.Location = new System.Drawing.Point(0, 3);
+            this.pnlPackErrorHandling.Margin = new System.Windows.Forms.Padding(0, 3, 3, 3);
+            this.pnlPackErrorHandling.Name = "pnlPackErrorHandling";
+            this.pnlPackErrorHandling.Size = new System.Drawing.Size(165, 94);
+            this.pnlPackErrorHandling.TabIndex = 42;
+            // 
+            // AxPackErrorHandling
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
+            this.Controls.Add(this.tlpMain);
+            this.Margin = new System.Windows.Forms.Padding(3, 3, 3, 2);
+            this.Name = "AxPackErrorHandling";
+            this.Size = new System.Drawing.Size(168, 83);
+            ((System.ComponentModel.ISupportInitialize)(this.rbIgnore.Properties)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.rbAsk.Properties)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.rbAbort.Properties)).EndInit();
+            this.tlpMain.ResumeLayout(false);
+            this.pnlPackErrorHandling.ResumeLayout(false);
+            this.pnlPackErrorHandling.PerformLayout();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+        #endregion
+
+        /// <summary>
+        /// Save options specific to the tabs contents.
+        /// </summary>
+        public override void SaveOptions()
+        {
+            // Abort is tested first, then Ignore. If neither is checked, including when nothing is
+            // checked at all, AskForConfirm is saved, which mirrors the fallback in LoadOptions.
+            if (rbAbort.Checked)
+                opts.PackTransaction = ErrorHandling.Abort;
+            else if (rbIgnore.Checked)
+                opts.PackTransaction = ErrorHandling.Ignore;
+            else opts.PackTransaction = ErrorHandling.AskForConfirm;
+        }
+
+        /// <summary>
+        /// Fills the controls with data from the options.
+        /// </summary>
+        /// <param name="dontChangeDirty">True if the dirty status
+        /// must remain after calling this method. Use this parameter
+        /// to specify whether the parent form should consider the data
+        /// as saved after loading options.</param>
+        public override void LoadOptions(bool dontChangeDirty)
+        {
+            // Any stored value other than Abort or Ignore shows as Ask for confirmation. The three
+            // check edits share RadioGroupIndex 0, so checking one clears the other two.
+            if (opts.PackTransaction == ErrorHandling.Abort)
+                rbAbort.Checked = true;
+            else if (opts.PackTransaction == ErrorHandling.Ignore)
+                rbIgnore.Checked = true;
+            else rbAsk.Checked = true;
+        }
+
+        /// <summary>
+        /// Resets the controls to their default values.
+        /// </summary>
+        public override void SetDefault()
+        {
+            // Ask for confirmation is the default, the same choice LoadOptions falls back to for
+            // unknown values.
+            rbAsk.Checked = true;
+        }
+    }
+}
