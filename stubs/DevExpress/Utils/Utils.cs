@@ -106,6 +106,15 @@ namespace DevExpress.Utils
         /// <summary>Text layout.</summary>
         public TextOptions TextOptions { get; private set; }
 
+        /// <summary>The fore color in use.</summary>
+        public Color GetForeColor() => ForeColor.IsEmpty ? SystemColors.ControlText : ForeColor;
+
+        /// <summary>The back color in use.</summary>
+        public Color GetBackColor() => BackColor.IsEmpty ? SystemColors.Window : BackColor;
+
+        /// <summary>The font in use.</summary>
+        public Font GetFont() => Font;
+
         /// <summary>A solid brush of the back color.</summary>
         public Brush GetBackBrush(GraphicsCache cache)
         {

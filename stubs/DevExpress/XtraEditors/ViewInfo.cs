@@ -44,7 +44,9 @@ namespace DevExpress.XtraEditors.ViewInfo
         /// <summary>The appearance.</summary>
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         /// <summary>The text shown.</summary>
-        public virtual string DisplayText => Item?.GetDisplayText(EditValue) ?? Convert.ToString(EditValue);
+        public virtual string DisplayText => OverrideDisplayText ?? Item?.GetDisplayText(EditValue) ?? Convert.ToString(EditValue);
+        /// <summary>A text shown instead of the value's.</summary>
+        internal string OverrideDisplayText { get; set; }
         /// <summary>Whether the editor has focus.</summary>
         public bool Focused { get; set; }
     }
@@ -55,11 +57,25 @@ namespace DevExpress.XtraEditors.ViewInfo
         /// <summary>Creates the view info.</summary>
         public TextEditViewInfo(RepositoryItem item) : base(item)
         {
-            ContextImage = (item as RepositoryItemTextEdit)?.ContextImage;
+            m_contextImage = (item as RepositoryItemTextEdit)?.ContextImage;
         }
 
-        /// <summary>The image before the text.</summary>
-        public Image ContextImage { get; set; }
+        private Image m_contextImage;
+
+        /// <summary>The image before the text (an image combo's item image when none is set).</summary>
+        public Image ContextImage
+        {
+            get
+            {
+                if (m_contextImage == null && Item is RepositoryItemImageComboBox combo)
+                {
+                    Controls.ImageComboBoxItem entry = combo.Items.GetItem(EditValue);
+                    return entry == null ? null : combo.GetImage(entry.ImageIndex);
+                }
+                return m_contextImage;
+            }
+            set { m_contextImage = value; }
+        }
         /// <summary>Bounds of the image.</summary>
         public Rectangle ContextImageBounds { get; private set; }
         /// <summary>Bounds of the text.</summary>
@@ -137,12 +153,20 @@ namespace DevExpress.XtraEditors.Drawing
         /// <summary>Draws the view info of the arguments.</summary>
         public override void DrawObject(ObjectInfoArgs e)
         {
+            if (e is BaseEditViewInfo own && own.Graphics != null)
+            {
+                Draw(own.Cache, own, own.Bounds);
+                return;
+            }
             if (!(e is ControlGraphicsInfoArgs args) || !(args.ViewInfo is BaseEditViewInfo info) || args.Graphics == null)
             {
                 return;
             }
             Draw(args.Cache, info, args.Bounds.IsEmpty ? info.Bounds : args.Bounds);
         }
+
+        /// <summary>Draws the view info of the arguments.</summary>
+        public void Draw(ControlGraphicsInfoArgs info) => DrawObject(info);
 
         /// <summary>Draws a value's text in bounds.</summary>
         protected virtual void Draw(GraphicsCache cache, BaseEditViewInfo info, Rectangle bounds)
