@@ -179,6 +179,8 @@ namespace DevExpress.Dialogs.Core.Localization
     {
         FolderBrowserDialog_MakeNewFolderButtonText,
         FolderBrowserDialog_Description,
+        CreateNewFolder,
+        FolderBrowseDescription,
         FolderBrowserDialog_Title,
         OpenFileDialog_Title,
         SaveFileDialog_Title,
@@ -201,8 +203,10 @@ namespace DevExpress.Dialogs.Core.Localization
         {
             switch (id)
             {
+                case DialogsStringId.CreateNewFolder:
                 case DialogsStringId.FolderBrowserDialog_MakeNewFolderButtonText:
                     return "Make New Folder";
+                case DialogsStringId.FolderBrowseDescription:
                 case DialogsStringId.FolderBrowserDialog_Description:
                     return "Select a folder";
                 case DialogsStringId.FolderBrowserDialog_Title:

@@ -46,6 +46,8 @@ namespace DevExpress.Utils
         public bool UseBorderColor { get; set; }
         /// <summary>Use the image.</summary>
         public bool UseImage { get; set; }
+        /// <summary>Use the image alignment.</summary>
+        public bool UseImageAlign { get; set; }
     }
 
     /// <summary>Text layout settings.</summary>
@@ -489,6 +491,9 @@ namespace DevExpress.Utils
             container?.Add(this);
         }
 
+        /// <summary>Whether the images scale with the display (kept as given).</summary>
+        public DefaultBoolean IsDpiAware { get; set; }
+
         /// <summary>Size of the images.</summary>
         public Size ImageSize { get { return m_list.ImageSize; } set { m_list.ImageSize = value; } }
         /// <summary>The images.</summary>
@@ -536,20 +541,42 @@ namespace DevExpress.Utils
     /// <summary>Saves and loads the layout of a form's docking panels (their sizes and visibility) to a file.</summary>
     public class WorkspaceManager : Component
     {
+        private readonly Dictionary<string, Dictionary<string, string[]>> m_workspaces = new Dictionary<string, Dictionary<string, string[]>>();
+
         /// <summary>The control whose layout is saved.</summary>
         public Control TargetControl { get; set; }
-        /// <summary>Whether a transition plays on load.</summary>
+        /// <summary>Whether a transition plays on load (kept as given).</summary>
         public DefaultBoolean AllowTransitionAnimation { get; set; }
+        /// <summary>Whether the target's own settings are saved (kept as given).</summary>
+        public bool SaveTargetControlSettings { get; set; }
 
-        /// <summary>Writes the layout to a file.</summary>
+        /// <summary>Takes the current layout into a named workspace.</summary>
+        public void CaptureWorkspace(string name, bool replace)
+        {
+            Dictionary<string, string[]> values = new Dictionary<string, string[]>();
+            if (TargetControl != null)
+            {
+                Collect(TargetControl, values);
+            }
+            m_workspaces[name] = values;
+        }
+
+        /// <summary>Writes a named workspace (the current layout when none was captured) to a file.</summary>
         public void SaveWorkspace(string name, string path, bool createNew)
         {
-            if (TargetControl == null || string.IsNullOrEmpty(path))
+            if (string.IsNullOrEmpty(path))
             {
                 return;
             }
+            if (!m_workspaces.ContainsKey(name))
+            {
+                CaptureWorkspace(name, true);
+            }
             List<string> lines = new List<string> { name };
-            Collect(TargetControl, lines);
+            foreach (string[] entry in m_workspaces[name].Values)
+            {
+                lines.Add(string.Join("\t", entry));
+            }
             string dir = Path.GetDirectoryName(path);
             if (!string.IsNullOrEmpty(dir))
             {
@@ -558,10 +585,10 @@ namespace DevExpress.Utils
             File.WriteAllLines(path, lines);
         }
 
-        /// <summary>Reads the layout from a file; false when there is none.</summary>
-        public bool LoadWorkspace(string name, string path, bool loadToCurrent)
+        /// <summary>Reads a workspace from a file; false when there is none.</summary>
+        public bool LoadWorkspace(string name, string path, bool replace)
         {
-            if (TargetControl == null || string.IsNullOrEmpty(path) || !File.Exists(path))
+            if (string.IsNullOrEmpty(path) || !File.Exists(path))
             {
                 return false;
             }
@@ -579,19 +606,28 @@ namespace DevExpress.Utils
                     values[parts[0]] = parts;
                 }
             }
-            Apply(TargetControl, values);
+            m_workspaces[name] = values;
             return true;
         }
 
-        private static void Collect(Control control, List<string> lines)
+        /// <summary>Applies a loaded or captured workspace to the target.</summary>
+        public void ApplyWorkspace(string name)
+        {
+            if (TargetControl != null && m_workspaces.TryGetValue(name, out Dictionary<string, string[]> values))
+            {
+                Apply(TargetControl, values);
+            }
+        }
+
+        private static void Collect(Control control, Dictionary<string, string[]> values)
         {
             foreach (Control child in control.Controls)
             {
-                if (child is XtraBars.Docking.DockPanel && !string.IsNullOrEmpty(child.Name))
+                if (child is XtraBars.Docking.DockPanel panel && !string.IsNullOrEmpty(child.Name))
                 {
-                    lines.Add(child.Name + "\t" + child.Width + "\t" + child.Height + "\t" + child.Visible);
+                    values[child.Name] = new[] { child.Name, child.Width.ToString(), child.Height.ToString(), (panel.Visibility != XtraBars.Docking.DockVisibility.Hidden).ToString() };
                 }
-                Collect(child, lines);
+                Collect(child, values);
             }
         }
 
@@ -599,11 +635,15 @@ namespace DevExpress.Utils
         {
             foreach (Control child in control.Controls)
             {
-                if (child is XtraBars.Docking.DockPanel && values.TryGetValue(child.Name ?? string.Empty, out string[] parts))
+                if (child is XtraBars.Docking.DockPanel panel && values.TryGetValue(child.Name ?? string.Empty, out string[] parts))
                 {
                     if (int.TryParse(parts[1], out int width) && int.TryParse(parts[2], out int height))
                     {
                         child.Size = new Size(width, height);
+                    }
+                    if (bool.TryParse(parts[3], out bool visible))
+                    {
+                        panel.Visibility = visible ? XtraBars.Docking.DockVisibility.Visible : XtraBars.Docking.DockVisibility.Hidden;
                     }
                 }
                 Apply(child, values);

@@ -258,6 +258,13 @@ namespace DevExpress.XtraBars
             manager?.Items.Add(this);
         }
 
+        /// <summary>Creates an item of a manager with a caption and an image of the manager's images.</summary>
+        public BarButtonItem(BarManager manager, string caption, int imageIndex) : this(manager, caption)
+        {
+            ImageOptions.ImageIndex = imageIndex;
+            ImageOptions.Image = Utils.ImageListHelper.GetImage(manager?.Images, imageIndex);
+        }
+
         /// <summary>How the button behaves.</summary>
         public BarButtonStyle ButtonStyle { get; set; }
         /// <summary>The drop-down menu.</summary>

@@ -263,7 +263,7 @@ namespace DevExpress.XtraBars.Ribbon
         /// <summary>Whether the application button shows (kept as given).</summary>
         public DefaultBoolean ShowApplicationButton { get; set; }
         /// <summary>Whether page headers show in the caption (kept as given).</summary>
-        public bool ShowPageHeadersInFormCaption { get; set; }
+        public DefaultBoolean ShowPageHeadersInFormCaption { get; set; }
         /// <summary>Whether the toolbar customize item shows (kept as given).</summary>
         public bool ShowToolbarCustomizeItem { get; set; }
         /// <summary>Whether the expand button shows (kept as given).</summary>

@@ -43,8 +43,9 @@ namespace DevExpress.XtraEditors
         public bool AllowFormSkin { get; set; } = true;
         /// <summary>Whether the icon shows in the title bar (kept as given).</summary>
         public DefaultBoolean ShowMdiChildCaptionInParentTitle { get; set; }
-        /// <summary>The icon options (kept as given).</summary>
-        public FormIconOptions IconOptions { get; } = new FormIconOptions();
+        /// <summary>The icon options.</summary>
+        public FormIconOptions IconOptions => m_iconOptions ?? (m_iconOptions = new FormIconOptions(this));
+        private FormIconOptions m_iconOptions;
 
         /// <summary>Creates the painter of the title bar.</summary>
         protected virtual FormPainter CreateFormBorderPainter() => new FormPainter(this, LookAndFeel);
@@ -64,6 +65,16 @@ namespace DevExpress.XtraEditors
     /// <summary>Icon settings of a form.</summary>
     public class FormIconOptions
     {
+        private readonly Form m_owner;
+
+        internal FormIconOptions(Form owner)
+        {
+            m_owner = owner;
+        }
+
+        /// <summary>Whether the title bar shows the icon.</summary>
+        public bool ShowIcon { get { return m_owner.ShowIcon; } set { m_owner.ShowIcon = value; } }
+
         /// <summary>The icon.</summary>
         public Icon Icon { get; set; }
         /// <summary>The image.</summary>
@@ -193,7 +204,7 @@ namespace DevExpress.XtraEditors
         /// <summary>The look and feel (kept as given).</summary>
         public LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new LookAndFeel.UserLookAndFeel(null);
         /// <summary>Whether the focus rectangle shows (kept as given).</summary>
-        public bool ShowFocusRectangle { get; set; } = true;
+        public DefaultBoolean ShowFocusRectangle { get; set; }
         /// <summary>The shared style (kept as given).</summary>
         public IStyleController StyleController { get; set; }
         /// <summary>Whether the button allows focus.</summary>

@@ -392,6 +392,8 @@ namespace DevExpress.XtraEditors.Repository
         public object LargeImages { get; set; }
         /// <summary>Where the image sits.</summary>
         public HorzAlignment GlyphAlignment { get; set; }
+        /// <summary>Whether a read-only box still drops down (kept as given).</summary>
+        public DefaultBoolean AllowDropDownWhenReadOnly { get; set; }
 
         internal override ComboBoxItemCollection ItemsCore => m_items;
 
@@ -463,6 +465,8 @@ namespace DevExpress.XtraEditors.Repository
         public BestFitMode BestFitMode { get; set; }
         /// <summary>How a typed text searches.</summary>
         public SearchMode SearchMode { get; set; }
+        /// <summary>Width of the drop-down.</summary>
+        public int PopupWidth { get; set; }
 
         /// <inheritdoc />
         public override string EditorTypeName => "LookUpEdit";
@@ -511,6 +515,12 @@ namespace DevExpress.XtraEditors.Repository
         public object ValueGrayed { get; set; }
         /// <summary>Whether the whole text can be clicked.</summary>
         public bool FullFocusRect { get; set; }
+        /// <summary>The image of the checked state (drawn for a user-defined style).</summary>
+        public Image PictureChecked { get; set; }
+        /// <summary>The image of the unchecked state.</summary>
+        public Image PictureUnchecked { get; set; }
+        /// <summary>The image of the third state.</summary>
+        public Image PictureGrayed { get; set; }
 
         /// <summary>The state of a value.</summary>
         public CheckState GetCheckState(object value)
@@ -582,7 +592,7 @@ namespace DevExpress.XtraEditors.Repository
         /// <summary>Whether the menu shows.</summary>
         public bool ShowMenu { get; set; } = true;
         /// <summary>Whether the zoom menu shows.</summary>
-        public bool ShowZoomSubMenu { get; set; }
+        public DefaultBoolean ShowZoomSubMenu { get; set; }
         /// <summary>How the picture fits.</summary>
         public PictureSizeMode SizeMode { get; set; }
         /// <summary>Picture alignment.</summary>
@@ -649,6 +659,44 @@ namespace DevExpress.XtraEditors.Repository
 
         /// <summary>Adds an item.</summary>
         public int Add(RepositoryItem item) => List.Add(item);
+
+        /// <summary>Creates and adds the settings of an editor by name ("CheckEdit", "TextEdit", ...).</summary>
+        public RepositoryItem Add(string editorName)
+        {
+            RepositoryItem item;
+            switch (editorName)
+            {
+                case "CheckEdit":
+                    item = new RepositoryItemCheckEdit();
+                    break;
+                case "ButtonEdit":
+                    item = new RepositoryItemButtonEdit();
+                    break;
+                case "ComboBoxEdit":
+                    item = new RepositoryItemComboBox();
+                    break;
+                case "ImageComboBoxEdit":
+                    item = new RepositoryItemImageComboBox();
+                    break;
+                case "LookUpEdit":
+                    item = new RepositoryItemLookUpEdit();
+                    break;
+                case "MemoEdit":
+                    item = new RepositoryItemMemoEdit();
+                    break;
+                case "PictureEdit":
+                    item = new RepositoryItemPictureEdit();
+                    break;
+                case "HyperLinkEdit":
+                    item = new RepositoryItemHyperLinkEdit();
+                    break;
+                default:
+                    item = new RepositoryItemTextEdit();
+                    break;
+            }
+            Add(item);
+            return item;
+        }
 
         /// <summary>Adds items.</summary>
         public void AddRange(RepositoryItem[] items)

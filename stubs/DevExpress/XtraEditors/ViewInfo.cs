@@ -209,7 +209,21 @@ namespace DevExpress.XtraEditors.Drawing
             }
             check.Bounds = bounds;
             check.CalcViewInfo(cache.Graphics);
-            DrawBox(cache.Graphics, check.CheckBoxBounds, check.CheckState, (check.Item as BaseRepositoryItemCheckEdit)?.CheckStyle == Controls.CheckStyles.Radio);
+            BaseRepositoryItemCheckEdit item = check.Item as BaseRepositoryItemCheckEdit;
+            Image picture = item == null ? null : check.CheckState == CheckState.Checked ? item.PictureChecked : check.CheckState == CheckState.Unchecked ? item.PictureUnchecked : item.PictureGrayed;
+            if (picture != null || item != null && (item.PictureChecked != null || item.PictureUnchecked != null))
+            {
+                if (picture != null)
+                {
+                    Rectangle r = check.CheckBoxBounds;
+                    int size = Math.Min(16, Math.Min(bounds.Width, bounds.Height));
+                    cache.Graphics.DrawImage(picture, new Rectangle(r.X + (r.Width - size) / 2, r.Y + (r.Height - size) / 2, size, size));
+                }
+            }
+            else
+            {
+                DrawBox(cache.Graphics, check.CheckBoxBounds, check.CheckState, item?.CheckStyle == Controls.CheckStyles.Radio);
+            }
             if (!check.CaptionRect.IsEmpty)
             {
                 check.Appearance.DrawString(cache, ((BaseRepositoryItemCheckEdit)check.Item).Caption, check.CaptionRect);

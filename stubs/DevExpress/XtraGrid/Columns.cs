@@ -234,6 +234,14 @@ namespace DevExpress.XtraGrid.Columns
         /// <summary>The sort position.</summary>
         public int SortIndex { get; set; } = -1;
 
+        /// <summary>The column's filter; rows must meet it and the view's filter.</summary>
+        public ColumnFilterInfo FilterInfo
+        {
+            get { return m_filterInfo; }
+            set { m_filterInfo = value; View?.DataChanged(); }
+        }
+        private ColumnFilterInfo m_filterInfo;
+
         /// <summary>Groups the view by this column.</summary>
         public void Group()
         {
@@ -374,6 +382,31 @@ namespace DevExpress.XtraGrid.Columns
         {
             m_view.LayoutChanged();
         }
+    }
+
+    /// <summary>The filter of a column, as criteria text.</summary>
+    public class ColumnFilterInfo
+    {
+        /// <summary>Creates an empty filter.</summary>
+        public ColumnFilterInfo()
+        {
+        }
+
+        /// <summary>Creates a filter from criteria text.</summary>
+        public ColumnFilterInfo(string filterString)
+        {
+            FilterString = filterString;
+        }
+
+        /// <summary>Creates a filter from criteria.</summary>
+        public ColumnFilterInfo(DevExpress.Data.Filtering.CriteriaOperator filterCriteria) : this(DevExpress.Data.Filtering.CriteriaOperator.ToString(filterCriteria))
+        {
+        }
+
+        /// <summary>The criteria text.</summary>
+        public string FilterString { get; private set; }
+        /// <summary>The criteria.</summary>
+        public DevExpress.Data.Filtering.CriteriaOperator FilterCriteria => DevExpress.Data.Filtering.CriteriaOperator.Parse(FilterString);
     }
 
     /// <summary>A column and its sort order.</summary>

@@ -145,7 +145,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// <summary>Whether the group row menu shows.</summary>
         public bool EnableGroupRowMenu { get; set; }
         /// <summary>Kept as given.</summary>
-        public bool ShowAddNewSummaryItem { get; set; }
+        public DefaultBoolean ShowAddNewSummaryItem { get; set; }
         /// <summary>Kept as given.</summary>
         public bool ShowAutoFilterRowItem { get; set; } = true;
         /// <summary>Kept as given.</summary>

@@ -326,6 +326,9 @@ namespace DevExpress.XtraGrid.Views.Base
         /// <summary>The view info of the view.</summary>
         public virtual object GetViewInfo() => null;
 
+        /// <summary>The object of a row.</summary>
+        public virtual object GetRow(int rowHandle) => null;
+
         /// <summary>Called when the grid's data source changed.</summary>
         internal virtual void OnDataSourceChanged() => DataChanged();
 
@@ -499,7 +502,7 @@ namespace DevExpress.XtraGrid.Views.Base
         protected virtual bool IsGroupHandle(int rowHandle) => false;
 
         /// <summary>The object of a data row (null for others).</summary>
-        public object GetRow(int rowHandle) => IsDataRow(rowHandle) ? m_list[m_rows[rowHandle]] : null;
+        public override object GetRow(int rowHandle) => IsDataRow(rowHandle) ? m_list[m_rows[rowHandle]] : null;
 
         /// <summary>The object of the focused row.</summary>
         public object GetFocusedRow() => GetRow(m_focusedRowHandle);
@@ -925,11 +928,16 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             List<int> rows = new List<int>();
             ExpressionEvaluator evaluator = null;
+            List<string> filters = Columns.Where(c => !string.IsNullOrWhiteSpace(c.FilterInfo?.FilterString)).Select(c => "(" + c.FilterInfo.FilterString + ")").ToList();
             if (!string.IsNullOrWhiteSpace(m_activeFilterString))
+            {
+                filters.Insert(0, "(" + m_activeFilterString + ")");
+            }
+            if (filters.Count > 0)
             {
                 try
                 {
-                    evaluator = new ExpressionEvaluator(m_properties, CriteriaOperator.Parse(m_activeFilterString), false);
+                    evaluator = new ExpressionEvaluator(m_properties, CriteriaOperator.Parse(string.Join(" And ", filters)), false);
                 }
                 catch (CriteriaParserException)
                 {

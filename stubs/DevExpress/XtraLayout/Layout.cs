@@ -285,7 +285,7 @@ namespace DevExpress.XtraLayout
         /// <summary>Whether indents apply without borders (kept as given).</summary>
         public DefaultBoolean EnableIndentsWithoutBorders { get; set; }
         /// <summary>Whether children can be customized (kept as given).</summary>
-        public DefaultBoolean AllowCustomizeChildren { get; set; }
+        public bool AllowCustomizeChildren { get; set; } = true;
         /// <summary>Caption options of the items.</summary>
         public OptionsItemText OptionsItemText { get; } = new OptionsItemText();
         /// <summary>The layout control of a root group.</summary>
@@ -365,7 +365,7 @@ namespace DevExpress.XtraLayout
     }
 
     /// <summary>Lays out its items' controls in the items' bounds.</summary>
-    public class LayoutControl : ScrollableControl, ISupportInitialize
+    public class LayoutControl : ScrollableControl, ISupportInitialize, XtraEditors.IStyleController
     {
         private LayoutControlGroup m_root;
         private int m_init;

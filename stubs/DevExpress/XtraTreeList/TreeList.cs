@@ -595,6 +595,18 @@ namespace DevExpress.XtraTreeList
         public int VisibleNodesCount => VisibleNodes().Count;
         /// <summary>The height of a row.</summary>
         public int RowHeight { get; set; }
+        /// <summary>Minimum column width (kept as given).</summary>
+        public int MinWidth { get; set; }
+
+        /// <summary>Raised when the tree is first shown.</summary>
+        public event EventHandler Load;
+
+        /// <summary>Raises Load once the tree has its handle.</summary>
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            Load?.Invoke(this, EventArgs.Empty);
+        }
 
         /// <summary>The tool tip controller.</summary>
         public ToolTipController ToolTipController
