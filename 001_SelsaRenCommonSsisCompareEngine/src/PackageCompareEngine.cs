@@ -4,6 +4,7 @@ using System.Resources;
 using System.Threading;
 
 using SelsaRen.Common.SsisLoader;
+using SelsaRen.Common.SsisLoader.Logging;
 using SelsaRen.Common.UI;
 
 namespace SelsaRen.Common.SsisCompareEngine

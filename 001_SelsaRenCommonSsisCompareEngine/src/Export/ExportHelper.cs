@@ -23,6 +23,10 @@ namespace SelsaRen.Common.SsisCompareEngine.Export
 			{
 				return new ComparisonResultWriterHTML(fname);
 			}
+			if (exportType == SsisComparisonResultExportType.EXPORT_XLS)
+			{
+				return new ComparisonResultWriterXLS(fname);
+			}
 
 			return null;
 		}
