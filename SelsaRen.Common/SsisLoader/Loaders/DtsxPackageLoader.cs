@@ -97,23 +97,16 @@ namespace SelsaRen.Common.SsisLoader.Loaders
                 }
             }
 
-            bool hasElements = false;
-            foreach (XmlNode child in node.ChildNodes)
+            List<XmlElement> children = GetChildElements(node);
+            foreach (XmlElement element in children)
             {
-                XmlElement element = child as XmlElement;
-                if (element == null)
-                {
-                    continue;
-                }
-
-                hasElements = true;
                 if (IsPropertyElement(element))
                 {
                     AddProperty(properties, GetPropertyName(element), element.InnerText);
                 }
             }
 
-            if (!hasElements && node.InnerText.Length > 0)
+            if (children.Count == 0 && node.InnerText.Length > 0)
             {
                 AddProperty(properties, "Value", node.InnerText);
             }
@@ -133,10 +126,10 @@ namespace SelsaRen.Common.SsisLoader.Loaders
                     continue;
                 }
 
-                List<XmlElement> items = GetItems(child);
-                if (child.LocalName == "properties" && items != null && items.TrueForAll(IsPropertyElement))
+                List<XmlElement> children = GetChildElements(child);
+                if (child.LocalName == "properties" && children.Count > 0 && children.TrueForAll(IsPropertyElement))
                 {
-                    foreach (XmlElement item in items)
+                    foreach (XmlElement item in children)
                     {
                         AddProperty(element.Properties, GetPropertyName(item), item.InnerText);
                     }
@@ -150,12 +143,13 @@ namespace SelsaRen.Common.SsisLoader.Loaders
                     continue;
                 }
 
-                if (items == null && !child.HasAttributes && !HasElements(child))
+                if (!child.HasAttributes && children.Count == 0)
                 {
                     AddProperty(element.Properties, child.LocalName, child.InnerText);
                     continue;
                 }
 
+                List<XmlElement> items = GetItems(child, children);
                 List<Element> collection;
                 if (!collections.TryGetValue(collectionName, out collection))
                 {
@@ -198,34 +192,40 @@ namespace SelsaRen.Common.SsisLoader.Loaders
         }
 
         /// <summary>
-        /// The children of a list element (no attributes, children of one name); null for any
-        /// other element.
+        /// The children of a list element (no attributes, children of one name that are not
+        /// properties); null for any other element.
         /// </summary>
-        private static List<XmlElement> GetItems(XmlElement node)
+        private static List<XmlElement> GetItems(XmlElement node, List<XmlElement> children)
         {
-            if (node.HasAttributes)
+            if (node.HasAttributes || children.Count == 0)
             {
                 return null;
             }
 
-            List<XmlElement> items = new List<XmlElement>();
-            foreach (XmlNode child in node.ChildNodes)
+            foreach (XmlElement item in children)
             {
-                XmlElement item = child as XmlElement;
-                if (item == null)
-                {
-                    continue;
-                }
-
-                if (items.Count > 0 && item.LocalName != items[0].LocalName)
+                if (item.LocalName != children[0].LocalName || IsPropertyElement(item))
                 {
                     return null;
                 }
-
-                items.Add(item);
             }
 
-            return items.Count > 0 ? items : null;
+            return children;
+        }
+
+        private static List<XmlElement> GetChildElements(XmlElement node)
+        {
+            List<XmlElement> children = new List<XmlElement>();
+            foreach (XmlNode child in node.ChildNodes)
+            {
+                XmlElement element = child as XmlElement;
+                if (element != null)
+                {
+                    children.Add(element);
+                }
+            }
+
+            return children;
         }
 
         private static string GetCollectionName(string localName, bool isPackage)
@@ -269,19 +269,6 @@ namespace SelsaRen.Common.SsisLoader.Loaders
             }
 
             properties[name] = new Property(name, value);
-        }
-
-        private static bool HasElements(XmlElement node)
-        {
-            foreach (XmlNode child in node.ChildNodes)
-            {
-                if (child is XmlElement)
-                {
-                    return true;
-                }
-            }
-
-            return false;
         }
 
         /// <summary>
