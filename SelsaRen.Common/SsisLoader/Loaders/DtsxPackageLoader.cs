@@ -14,8 +14,9 @@ namespace SelsaRen.Common.SsisLoader.Loaders
     /// text of an element without children its "Value". A child with no attributes whose children
     /// all have one name (DTS:Executables, components, ...) is a collection of those children;
     /// any other child is a one-item collection; a child with neither attributes nor children is a
-    /// property. The package's own collections take the names of the <see cref="PackageFilter"/>.
-    /// Elements of a collection are paired by name when each has a distinct one, else by position.
+    /// property (left out when it is empty). The package's own collections take the names of the
+    /// <see cref="PackageFilter"/>. Elements of a collection are paired by name when each has a
+    /// distinct one, else by position.
     /// </remarks>
     internal class DtsxPackageLoader
     {
@@ -145,7 +146,12 @@ namespace SelsaRen.Common.SsisLoader.Loaders
 
                 if (!child.HasAttributes && children.Count == 0)
                 {
-                    AddProperty(element.Properties, child.LocalName, child.InnerText);
+                    // An empty list (e.g. <DTS:Executables />) holds nothing to compare.
+                    if (child.InnerText.Length > 0)
+                    {
+                        AddProperty(element.Properties, child.LocalName, child.InnerText);
+                    }
+
                     continue;
                 }
 
