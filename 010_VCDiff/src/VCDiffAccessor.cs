@@ -37,8 +37,6 @@ namespace VCDiff
 		private ulong DataIdx;
 		private ulong DataLength;
 
-		public String ErrorMessage = "no error";
-
 		public VCDiffArrayAccessor(ref byte[] dataArray)
 		{
 			DataArray  = dataArray;
@@ -163,8 +161,6 @@ namespace VCDiff
 	public class VCDiffStreamAccessor : VCDiffAccessor
 	{
 		private Stream DataStream;
-
-		public String ErrorMessage = "no error";
 
 		public VCDiffStreamAccessor(Stream dataStream)
 		{

@@ -120,7 +120,7 @@ namespace VCDiff
 			TargetAccessor.Seek(targetPosition, SeekOrigin.Begin);
 			if (!TargetAccessor.Read(ref WindowBuffer, Window.SourceSize, Window.TargetWinSize))
 			{
-				ErrorMessage = sourceAccessor.ErrorMessage;
+				ErrorMessage = TargetAccessor.ErrorMessage;
 				return false;
 			}
 
