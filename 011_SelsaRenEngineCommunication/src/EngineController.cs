@@ -122,7 +122,7 @@ namespace SelsaRen.Engine.Communication
 
         private string ExtractMachineAddress(string serverInstanceAddress)
         {
-            serverInstanceAddress = serverInstanceAddress.Trim();
+            serverInstanceAddress = serverInstanceAddress.Trim().Split('\\')[0];
             if (serverInstanceAddress.Equals("(local)", StringComparison.InvariantCultureIgnoreCase) ||
                 serverInstanceAddress.Equals(".", StringComparison.InvariantCultureIgnoreCase) ||
                 serverInstanceAddress.Equals(Environment.MachineName, StringComparison.InvariantCultureIgnoreCase) ||
@@ -132,7 +132,7 @@ namespace SelsaRen.Engine.Communication
             }
             else
             {
-                return serverInstanceAddress.Split('\\')[0];
+                return serverInstanceAddress;
             }
         }
 
