@@ -199,6 +199,8 @@ namespace WINCMP3XLib
         [DispId(-552)]
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
         public virtual extern void AboutBox();
+
+        public virtual extern event _DWinCmp3xEvents_OnShowDialogEventHandler OnShowDialog;
     }
     
     /// <summary>
