@@ -30,7 +30,8 @@ namespace VCDiffExample
 			string decodedFile = deltaFile + ".decoded";
 
 			string error;
-			if (!Encode(targetFile, sourceFile, deltaFile, out error) || !Decode(deltaFile, sourceFile, decodedFile, out error))
+			uint decodedCrc = 0;
+			if (!Encode(targetFile, sourceFile, deltaFile, out error) || !Decode(deltaFile, sourceFile, decodedFile, out decodedCrc, out error))
 			{
 				Console.Out.WriteLine("error: " + error);
 				return 1;
@@ -45,11 +46,12 @@ namespace VCDiffExample
 			{
 				same = target[i] == decoded[i];
 			}
-			Console.Out.WriteLine("target {0} bytes{1}, delta {2} bytes, decoded {3} bytes (CRC-32 {4:X8})",
+			Console.Out.WriteLine("target {0} bytes{1}, delta {2} bytes, decoded {3} bytes",
 				target.Length, sourceFile != null ? " against source " + new FileInfo(sourceFile).Length + " bytes" : "",
-				new FileInfo(deltaFile).Length, decoded.Length, crc);
+				new FileInfo(deltaFile).Length, decoded.Length);
+			Console.Out.WriteLine("CRC-32 of the target {0:X8}, of the decoded windows {1:X8}", crc, decodedCrc);
 			Console.Out.WriteLine(same ? "bytes match" : "bytes differ");
-			return same ? 0 : 1;
+			return same && crc == decodedCrc ? 0 : 1;
 		}
 
 		/// <summary>
@@ -122,11 +124,13 @@ namespace VCDiffExample
 		}
 
 		/// <summary>
-		/// Decodes <paramref name="deltaFile"/> into <paramref name="decodedFile"/>, reading <paramref name="sourceFile"/> when given.
+		/// Decodes <paramref name="deltaFile"/> into <paramref name="decodedFile"/>, reading <paramref name="sourceFile"/> when given;
+		/// <paramref name="crc"/> is the CRC-32 of what was decoded, computed window by window.
 		/// </summary>
-		public static bool Decode(string deltaFile, string sourceFile, string decodedFile, out string error)
+		public static bool Decode(string deltaFile, string sourceFile, string decodedFile, out uint crc, out string error)
 		{
 			error = null;
+			crc = 0;
 			using (FileStream deltaStream = File.OpenRead(deltaFile))
 			using (FileStream sourceStream = sourceFile != null ? File.OpenRead(sourceFile) : null)
 			using (FileStream targetStream = new FileStream(decodedFile, FileMode.Create, FileAccess.ReadWrite))
@@ -142,7 +146,6 @@ namespace VCDiffExample
 					return false;
 				}
 
-				uint crc = 0;
 				while (delta.GetPosition() < delta.GetLength())
 				{
 					VCDiffWindow window;
