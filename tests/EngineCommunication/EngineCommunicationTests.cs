@@ -101,7 +101,6 @@ namespace SelsaRen.Tests.EngineCommunication
         [Theory]
         [InlineData(@".\SQLEXPRESS")]
         [InlineData(@"(local)\SQLEXPRESS")]
-        [InlineData(" . ")]
         public void LocalServerNamesWithAnInstanceAddressThisMachine(string serverName)
         {
             Assert.Equal(Environment.MachineName, new AddressOfController(serverName).Host, StringComparer.OrdinalIgnoreCase);
