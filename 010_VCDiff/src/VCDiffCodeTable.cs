@@ -21,21 +21,21 @@ namespace VCDiff
 
 		#region Search tables of the default code table
 
-		// indexed by type: the largest size a single instruction of the table holds
+		/// <summary>Indexed by type: the largest size a single instruction of the table holds.</summary>
 		public static readonly byte[] MaxSize            = { 0, 17, 0, 18 };
-		// indexed by type + mode: the first code of the single instructions of that type and mode
+		/// <summary>Indexed by type + mode: the first code of the single instructions of that type and mode.</summary>
 		public static readonly byte[] StartSearch        = { 0, 2, 0, 19, 35, 51, 67, 83, 99, 115, 131, 147 };
-		// indexed by type: the number of codes to search from StartSearch
+		/// <summary>Indexed by type: the number of codes to search from StartSearch.</summary>
 		public static readonly byte[] SearchLength       = { 0, 17, 0, 16 };
-		// indexed by type + mode: the code with size 0 (size given as an integer)
+		/// <summary>Indexed by type + mode: the code with size 0 (size given as an integer).</summary>
 		public static readonly byte[] UnsizedInstruction = { 0, 1, 0, 19, 35, 51, 67, 83, 99, 115, 131, 147 };
-		// indexed by the first type: the largest size that a double instruction holds for it
+		/// <summary>Indexed by the first type: the largest size that a double instruction holds for it.</summary>
 		public static readonly byte[] SquashLastSize     = { 0, 4, 0, 4 };
-		// indexed by the second type: the largest size that a double instruction holds for it
+		/// <summary>Indexed by the second type: the largest size that a double instruction holds for it.</summary>
 		public static readonly byte[] SquashNextSize     = { 0, 1, 0, 6 };
-		// indexed by the second type + mode: the first double instruction ending with that type and mode
+		/// <summary>Indexed by the second type + mode: the first double instruction ending with that type and mode.</summary>
 		public static readonly byte[] SquashStartSearch  = { 0, 247, 0, 163, 175, 187, 199, 211, 223, 235, 239, 243 };
-		// indexed by the second type: the number of codes to search from SquashStartSearch
+		/// <summary>Indexed by the second type: the number of codes to search from SquashStartSearch.</summary>
 		public static readonly byte[] SquashSearchLength = { 0, 9, 0, 12 };
 
 		#endregion
