@@ -356,8 +356,16 @@ namespace DevExpress.Utils
     public delegate void ToolTipControllerGetActiveObjectInfoEventHandler(object sender, ToolTipControllerGetActiveObjectInfoEventArgs e);
 
     /// <summary>Shows tool tips for the controls that use it, asking GetActiveObjectInfo for each.</summary>
-    public class ToolTipController : Component
+    public class ToolTipController : Component, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit()
+        {
+        }
+
+        void ISupportInitialize.EndInit()
+        {
+        }
+
         private static ToolTipController s_default;
         private readonly ToolTip m_toolTip = new ToolTip();
         private readonly List<Control> m_controls = new List<Control>();
@@ -476,8 +484,16 @@ namespace DevExpress.Utils
     }
 
     /// <summary>A list of images, given to the controls as an ImageList.</summary>
-    public class ImageCollection : Component
+    public class ImageCollection : Component, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit()
+        {
+        }
+
+        void ISupportInitialize.EndInit()
+        {
+        }
+
         private readonly ImageList m_list = new ImageList { ColorDepth = ColorDepth.Depth32Bit };
 
         /// <summary>Creates an empty collection.</summary>

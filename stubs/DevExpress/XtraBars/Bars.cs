@@ -54,8 +54,16 @@ namespace DevExpress.XtraBars
 
     /// <summary>A command shown in bars, menus and the ribbon.</summary>
     [DefaultEvent("ItemClick")]
-    public class BarItem : Component
+    public class BarItem : Component, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit()
+        {
+        }
+
+        void ISupportInitialize.EndInit()
+        {
+        }
+
         private string m_caption = string.Empty;
         private bool m_enabled = true;
         private BarItemVisibility m_visibility;
@@ -740,8 +748,16 @@ namespace DevExpress.XtraBars
     }
 
     /// <summary>A pop-up menu of item links.</summary>
-    public class PopupMenu : PopupControl
+    public class PopupMenu : PopupControl, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit()
+        {
+        }
+
+        void ISupportInitialize.EndInit()
+        {
+        }
+
         /// <summary>Creates a menu.</summary>
         public PopupMenu()
         {
@@ -851,8 +867,16 @@ namespace DevExpress.XtraBars
     }
 
     /// <summary>Shared settings of bar managers (kept as given).</summary>
-    public class BarAndDockingController : Component
+    public class BarAndDockingController : Component, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit()
+        {
+        }
+
+        void ISupportInitialize.EndInit()
+        {
+        }
+
         /// <summary>Creates a controller.</summary>
         public BarAndDockingController()
         {
@@ -925,7 +949,7 @@ namespace DevExpress.XtraBars
     }
 
     /// <summary>Holds the items and menus of a form.</summary>
-    public class BarManager : Component
+    public class BarManager : Component, ISupportInitialize
     {
         private readonly Dictionary<Control, PopupMenu> m_popupMenus = new Dictionary<Control, PopupMenu>();
 

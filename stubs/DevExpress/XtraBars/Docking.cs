@@ -98,8 +98,16 @@ namespace DevExpress.XtraBars.Docking
     }
 
     /// <summary>A panel docked to a side of its form, with a caption and a close button.</summary>
-    public class DockPanel : Panel
+    public class DockPanel : Panel, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit()
+        {
+        }
+
+        void ISupportInitialize.EndInit()
+        {
+        }
+
         private readonly Panel m_caption = new Panel { Dock = DockStyle.Top, Height = 22 };
         private readonly Button m_close = new Button { Dock = DockStyle.Right, Width = 22, Text = "\u00D7", FlatStyle = FlatStyle.Flat, TabStop = false };
         private DockingStyle m_dock = DockingStyle.Left;
@@ -130,7 +138,7 @@ namespace DevExpress.XtraBars.Docking
         /// <summary>Whether a floating panel is vertical (kept as given).</summary>
         public bool FloatVertical { get; set; }
         /// <summary>The saved size factor (kept as given).</summary>
-        public SizeF SavedSizeFactor { get; set; }
+        public double SavedSizeFactor { get; set; }
         /// <summary>Options.</summary>
         public DockPanelOptions Options { get; } = new DockPanelOptions();
         /// <summary>The content area.</summary>

@@ -195,8 +195,16 @@ namespace DevExpress.XtraBars.Navigation
     public delegate void SelectedPageChangingEventHandler(object sender, SelectedPageChangingEventArgs e);
 
     /// <summary>Base of the frame and tab pane: holds pages and shows the selected one.</summary>
-    public class NavigationPaneBase : Control
+    public class NavigationPaneBase : Control, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit()
+        {
+        }
+
+        void ISupportInitialize.EndInit()
+        {
+        }
+
         private NavigationPageBase m_selected;
 
         /// <summary>Creates the control.</summary>
@@ -542,8 +550,16 @@ namespace DevExpress.XtraBars.Navigation
     }
 
     /// <summary>A list of elements in groups; selecting an item raises SelectedElementChanged.</summary>
-    public class AccordionControl : Control
+    public class AccordionControl : Control, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit()
+        {
+        }
+
+        void ISupportInitialize.EndInit()
+        {
+        }
+
         private readonly TreeView m_tree = new TreeView { Dock = DockStyle.Fill, HideSelection = false, FullRowSelect = true, ShowLines = false, ShowPlusMinus = true, ItemHeight = 24, BorderStyle = System.Windows.Forms.BorderStyle.None };
         private AccordionControlElement m_selected;
         private bool m_building;

@@ -309,6 +309,14 @@ namespace DevExpress.XtraEditors.Controls
         /// <summary>An item by index.</summary>
         public new ImageComboBoxItem this[int index] => (ImageComboBoxItem)base[index];
 
+        /// <summary>Adds an item with a description, a value and an image.</summary>
+        public ImageComboBoxItem Add(string description, object value, int imageIndex)
+        {
+            ImageComboBoxItem item = new ImageComboBoxItem(description, value, imageIndex);
+            Add(item);
+            return item;
+        }
+
         /// <summary>The item with a value.</summary>
         public ImageComboBoxItem GetItem(object value)
         {

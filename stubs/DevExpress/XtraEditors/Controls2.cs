@@ -524,8 +524,16 @@ namespace DevExpress.XtraEditors
     public delegate void HyperlinkClickEventHandler(object sender, HyperlinkClickEventArgs e);
 
     /// <summary>A panel.</summary>
-    public class PanelControl : Panel
+    public class PanelControl : Panel, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit()
+        {
+        }
+
+        void ISupportInitialize.EndInit()
+        {
+        }
+
         /// <summary>Appearance; its back color is applied when set.</summary>
         public ControlAppearance Appearance => m_appearance ?? (m_appearance = new ControlAppearance(this));
         private ControlAppearance m_appearance;

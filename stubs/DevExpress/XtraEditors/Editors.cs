@@ -40,8 +40,16 @@ namespace DevExpress.XtraEditors
 
     /// <summary>Base of the editors: a control with settings, a value and value events.</summary>
     [DefaultEvent("EditValueChanged")]
-    public class BaseEdit : Control
+    public class BaseEdit : Control, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit()
+        {
+        }
+
+        void ISupportInitialize.EndInit()
+        {
+        }
+
         private readonly RepositoryItem m_properties;
         private object m_editValue;
         private bool m_settingValue;

@@ -15,7 +15,7 @@ using DevExpress.XtraEditors.ViewInfo;
 namespace DevExpress.XtraEditors.Repository
 {
     /// <summary>The settings of an editor, and its events.</summary>
-    public class RepositoryItem : Component
+    public class RepositoryItem : Component, ISupportInitialize
     {
         private bool m_readOnly;
 

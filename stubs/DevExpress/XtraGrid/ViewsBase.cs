@@ -253,7 +253,7 @@ namespace DevExpress.XtraGrid.Views.Base
     public class BaseView : Component, ISupportInitialize
     {
         /// <summary>The grid.</summary>
-        public GridControl GridControl { get; internal set; }
+        public GridControl GridControl { get; set; }
         /// <summary>The name.</summary>
         public string Name { get; set; }
         /// <summary>Whether an update is in progress.</summary>

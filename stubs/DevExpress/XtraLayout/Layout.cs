@@ -60,7 +60,7 @@ namespace DevExpress.XtraLayout
     public enum TextLocation { Default, Left, Top, Right, Bottom }
 
     /// <summary>Base of the layout items.</summary>
-    public class BaseLayoutItem : Component
+    public class BaseLayoutItem : Component, ISupportInitialize
     {
         private LayoutVisibility m_visibility;
 
