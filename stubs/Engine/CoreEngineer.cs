@@ -16,7 +16,7 @@ namespace SelsaRen.Engine
     {
         /// <summary>
         /// The backup sets of a group of backup files. This build can't read them: it throws
-        /// <see cref="EngineException"/> (<see cref="NotEnoughRightsException"/> when a file may not be read).
+        /// <see cref="EngineException"/>.
         /// </summary>
         public static IBackupSource CreateBackupSource(IEnumerable<string> files)
         {
@@ -55,11 +55,7 @@ namespace SelsaRen.Engine
                     read = stream.Read(head, 0, head.Length);
                 }
             }
-            catch (UnauthorizedAccessException ex)
-            {
-                throw new NotEnoughRightsException(ex.Message);
-            }
-            catch (IOException ex)
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
             {
                 throw new EngineException(ex.Message);
             }

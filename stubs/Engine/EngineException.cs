@@ -17,19 +17,4 @@ namespace SelsaRen.Engine
         {
         }
     }
-
-    /// <summary>
-    /// The user may not read the backup files.
-    /// </summary>
-    [Serializable]
-    public class NotEnoughRightsException : EngineException
-    {
-        /// <summary>
-        /// Creates the error.
-        /// </summary>
-        public NotEnoughRightsException(string message)
-            : base(message)
-        {
-        }
-    }
 }
