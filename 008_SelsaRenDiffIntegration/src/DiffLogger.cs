@@ -1,6 +1,5 @@
 using System;
 using SelsaRen.Diff.Integration;
-using SelsaRen.Common.Logging.Logging;
 
 namespace SelsaRen.Diff.Integration
 {

@@ -9,7 +9,6 @@ using SelsaRen.Diff.Shared.UI;
 using SelsaRen.Common.Extensibility;
 using SelsaRen.Common.Extensibility.Enums;
 using SelsaRen.Common.Extensibility.Windows;
-using SelsaRen.Common.Logging.Logging;
 using SelsaRen.Common.Misc;
 using SelsaRen.Common.ReactiveTelemetry;
 using SelsaRen.Common.UI;

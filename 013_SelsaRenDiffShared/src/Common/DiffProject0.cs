@@ -6,7 +6,6 @@ using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
 using SelsaRen.Diff.Shared.UI;
 using SelsaRen.Common.UI.Forms;
 using SelsaRen.Common.Db;
-using SelsaRen.Common.Db.ComparisonOptions.Service;
 using SelsaRen.Common.Logging;
 using System.Globalization;
 using System.Security.Cryptography;
@@ -15,15 +14,10 @@ using System.Windows.Forms;
 using SelsaRen.Common.MergeDiff.Interfaces;
 using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.Shared.Enums;
 using SelsaRen.Diff.Shared.Properties;
 using SelsaRen.Diff.Shared.UI.Scripting;
 using SelsaRen.Diff.Shared.Common.Registry;
-using SelsaRen.Common.Shared.Helpers;
 using SelsaRen.Diff.Shared.Cli;
-using SelsaRen.Common.Shared.Enums;
-using SelsaRen.Common.Shared.Structures;
-using SelsaRen.Common.SourceControl.Shared.Helpers;
 
 namespace SelsaRen.Diff.Shared.Common
 {

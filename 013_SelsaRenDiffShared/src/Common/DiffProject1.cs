@@ -18,9 +18,6 @@ using SelsaRen.Common.MsSQL.Db;
 using System.Security.Cryptography;
 using System.Windows.Forms;
 using SelsaRen.Common.SourceControl;
-using SelsaRen.Common.SourceControl.Shared;
-using SelsaRen.Common.SourceControl.Shared.Interfaces;
-using SelsaRen.Common.SourceControl.Shared.Structures;
 using SelsaRen.Common.SourceControl.UI;
 using SelsaRen.Common.SourceControl.UI.Structures;
 using SelsaRen.Diff.Shared.Cli;
@@ -30,9 +27,6 @@ using SelsaRen.Common.Scripting;
 using SelsaRen.Diff.Shared.Enums;
 using SelsaRen.Diff.Shared.Helper;
 using SelsaRen.Diff.Shared.Properties;
-using SelsaRen.Common.Shared.Helpers;
-using SelsaRen.Common.Shared.Structures;
-using SelsaRen.Common.SourceControl.Shared.Helpers;
 
 namespace SelsaRen.Diff.Shared.Common
 {

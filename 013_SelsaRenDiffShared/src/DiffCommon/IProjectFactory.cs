@@ -1,5 +1,4 @@
 using System.Collections;
-using SelsaRen.Common.Shared;
 using SelsaRen.Diff.Shared.Common;
 
 namespace SelsaRen.Diff.Shared.DiffCommon

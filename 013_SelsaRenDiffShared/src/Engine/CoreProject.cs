@@ -21,7 +21,6 @@ using Microsoft.SqlServer.Management.Smo;
 using AOptions = SelsaRen.Diff.Shared.Engine.Options;
 using ADb = SelsaRen.Diff.Shared.Engine.Db;
 using APex = SelsaRen.Common.Scripting;
-using SelsaRen.Common.Engine;
 using SelsaRen.Common.Db.Metadata;
 using SelsaRen.Common.UI.Forms;
 using SelsaRen.Common.UI;

@@ -1,7 +1,6 @@
 namespace SelsaRen.Diff.Shared.UI
 {
     using System;
-    using SelsaRen.Common.Shared;
     using SelsaRen.Common.MsSQL.Db;
     using SelsaRen.Diff.Shared.Engine.Db;
     using System.IO;

@@ -1,4 +1,3 @@
-using SelsaRen.Common.Extensibility;
 using SelsaRen.Common.SC;
 using SelsaRen.Common.UI;
 using System;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using SelsaRen.Diff.Shared.Engine.Db;
 using SelsaRen.Common.BackupMetadata;
-using SelsaRen.Common.OfflineMetadata;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.Scripting.Metadata;
 using SelsaRen.Engine;

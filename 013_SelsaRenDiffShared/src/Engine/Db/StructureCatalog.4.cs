@@ -6,7 +6,6 @@ using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
 using SelsaRen.Common.MergeDiff.Engine.Db;
 using SelsaRen.Common.MsSQL;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.Shared;
 using SelsaRen.Common.UI;
 
 namespace SelsaRen.Diff.Shared.Engine.Db

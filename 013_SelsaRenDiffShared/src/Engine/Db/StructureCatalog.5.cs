@@ -8,7 +8,6 @@ using System.Linq;
 using SelsaRen.Common.Dependency;
 using SelsaRen.Common.MsSQL;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.Shared;
 using SelsaRen.Diff.Shared.Engine.Comments;
 using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
 

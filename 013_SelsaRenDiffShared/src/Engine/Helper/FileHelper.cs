@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Text;
-using SelsaRen.Common.Shared;
 using SelsaRen.Common.UI;
 
 namespace SelsaRen.Diff.Shared.Engine.Helper

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
-using SelsaRen.Common.Diagnostics;
 using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.SC;
 using SelsaRen.Diff.Shared.Engine.SourceControls;

@@ -6,12 +6,8 @@ using SelsaRen.Common.Logging;
 using SelsaRen.Common.Metadata;
 using SelsaRen.Common.SC;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.Shared;
 using SelsaRen.Diff.Shared.UI;
 using SelsaRen.Common.SourceControl;
-using SelsaRen.Common.SourceControl.Enums;
-using SelsaRen.Common.SourceControl.Exceptions;
-using SelsaRen.Common.SourceControl.Helpers;
 using SelsaRen.Common.SourceControl.Interfaces;
 
 namespace SelsaRen.Diff.Shared.Engine.SourceControls

@@ -7,8 +7,6 @@ using SelsaRen.Diff.Shared.DiffCommon.ProjectActions;
 using SelsaRen.Diff.Shared.Engine.Db;
 using SelsaRen.Diff.Shared.Engine.Helper;
 using SelsaRen.Diff.Shared.Properties;
-using SelsaRen.Common.Shared;
-using SelsaRen.Common.Shared.Extensions;
 using Microsoft.SqlServer.Management.Smo.Agent;
 
 

@@ -20,7 +20,6 @@ using SelsaRen.Diff.Shared.UI.Options;
 using SelsaRen.Diff.Shared.UI.Controls;
 using SelsaRen.Common.UI.Forms;
 using SelsaRen.Common.Db;
-using SelsaRen.Common.Enums;
 using SelsaRen.Common.ReactiveTelemetry;
 using SelsaRen.Diff.Shared.Properties;
 using SelsaRen.Common.MsSQL.Db;

@@ -6,7 +6,6 @@ using SelsaRen.Diff.Shared.Engine.Comments;
 using SelsaRen.Diff.Shared.Engine.Helper;
 
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.Shared;
 using SelsaRen.Common.MergeDiff;
 using SelsaRen.Common.MsSQL;
 

@@ -14,7 +14,6 @@ using System.Linq;
 using SelsaRen.Common;
 using SelsaRen.Common.MergeDiff;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.Shared;
 using DevExpress.Utils;
 
 namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects

@@ -1,5 +1,3 @@
-using SelsaRen.Common.Extensibility;
-using SelsaRen.Common.Settings;
 using SelsaRen.Common.UI.Forms;
 using SelsaRen.Diff.Shared.Common;
 using SelsaRen.Diff.Shared.Engine.Batch.Outputs;

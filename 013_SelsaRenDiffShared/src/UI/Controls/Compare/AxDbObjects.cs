@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using SelsaRen.Diff.Shared.Engine.Db;
 using SelsaRen.Diff.Shared.Properties;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.Shared.Common.UI;
 using DevExpress.XtraEditors;
 using DevExpress.XtraLayout;
 

@@ -1,4 +1,3 @@
-using SelsaRen.Common.Shared;
 using SelsaRen.Common.UI.Forms;
 using SelsaRen.Diff.Shared.Engine;
 using SelsaRen.Diff.Shared.Engine.Options;

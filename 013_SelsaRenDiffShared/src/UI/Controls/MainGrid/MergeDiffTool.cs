@@ -10,7 +10,6 @@ using SelsaRen.Common.MergeDiff.Configuration;
 using SelsaRen.Common.MergeDiff.DifferenceReader;
 using SelsaRen.Common.MergeDiff.UI.Controls;
 using SelsaRen.Common.MergeDiff.UI.FindAndReplace;
-using SelsaRen.Common.Shared;
 using SelsaRen.Common.MergeDiff;
 using Microsoft.Win32;
 using BraveVio.Common;

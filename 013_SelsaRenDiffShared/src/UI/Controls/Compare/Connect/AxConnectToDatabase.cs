@@ -15,7 +15,6 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare.Connect
     using SelsaRen.Diff.Shared.UI.Forms;
     using SelsaRen.Common.UI;
     using SelsaRen.Common.MsSQL.UI.Controls;
-    using SelsaRen.Common.AzureAD;
     using SelsaRen.Common.UI.Forms;
     using SelsaRen.Diff.Shared.Properties;
     using DevExpress.XtraEditors;
