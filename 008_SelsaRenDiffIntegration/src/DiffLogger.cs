@@ -1,5 +1,6 @@
 using System;
 using SelsaRen.Diff.Integration;
+using SelsaRen.Common.Logging.Logging;
 
 namespace SelsaRen.Diff.Integration
 {

@@ -9,6 +9,7 @@ using SelsaRen.Diff.Shared.UI;
 using SelsaRen.Common.Extensibility;
 using SelsaRen.Common.Extensibility.Enums;
 using SelsaRen.Common.Extensibility.Windows;
+using SelsaRen.Common.Logging.Logging;
 using SelsaRen.Common.Misc;
 using SelsaRen.Common.ReactiveTelemetry;
 using SelsaRen.Common.UI;
