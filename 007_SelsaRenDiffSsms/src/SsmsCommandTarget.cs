@@ -28,10 +28,13 @@ using SelsaRen.Diff.Integration;
 using SelsaRen.Diff.Ccm;
 using SelsaRen.Common.Db;
 using SelsaRen.Diff.Ssms.MenuItems;
+using SelsaRen.Common.Db.Interfaces;
+using SelsaRen.Common.Db.Enum;
 using SelsaRen.Common.Misc;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.UI.Forms;
 using SelsaRen.Activation.UI.Misc;
+using SelsaRen.Common.Exceptions;
 using SelsaRen.Activation.Enum;
 using SelsaRen.Common.Metro.Enum;
 
