@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text;
+using SelsaRen.Common.Shared;
 using SelsaRen.Diff.Engine.Db.CatalogObjects;
 using SelsaRen.Diff.Engine.ObjectSelection;
 using SelsaRen.Diff.Engine.SourceControls;

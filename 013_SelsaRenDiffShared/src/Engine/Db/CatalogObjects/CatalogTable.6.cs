@@ -2,6 +2,7 @@ using SelsaRen.Diff.Shared.Engine.Helper;
 using SelsaRen.Diff.Shared.Properties;
 using SelsaRen.Common.MsSQL.Scripting;
 using SelsaRen.Common.Scripting;
+using SelsaRen.Common.Shared.Core;
 using SelsaRen.Diff.ObjectDiff;
 using System;
 using System.Collections.Generic;

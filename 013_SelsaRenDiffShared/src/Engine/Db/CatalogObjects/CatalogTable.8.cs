@@ -3,6 +3,7 @@ using SelsaRen.Diff.Shared.Engine.Helper;
 using SelsaRen.Activation;
 using SelsaRen.Common.MsSQL.Scripting;
 using SelsaRen.Common.Scripting;
+using SelsaRen.Common.Shared;
 using SelsaRen.Diff.ObjectModel;
 using System;
 using System.Collections;
