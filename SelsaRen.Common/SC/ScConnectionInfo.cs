@@ -30,13 +30,15 @@ namespace SelsaRen.Common.SC
         public string Server { get; set; }
         /// <inheritdoc/>
         public string UserName { get; set; }
-        /// <inheritdoc/>
+        /// <summary>The password; not written when the connection is kept in a settings file.</summary>
+        [XmlIgnore]
         public string Password { get; set; }
         /// <inheritdoc/>
         public bool StoreEncryptedPassword { get; set; }
         /// <inheritdoc/>
         public string KeyPairPath { get; set; }
-        /// <inheritdoc/>
+        /// <summary>The passphrase of the key pair; not written when the connection is kept in a settings file.</summary>
+        [XmlIgnore]
         public string Passphrase { get; set; }
         /// <inheritdoc/>
         public string Repository { get; set; }
