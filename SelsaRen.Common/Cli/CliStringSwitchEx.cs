@@ -19,9 +19,6 @@ namespace SelsaRen.Common.Cli
         /// <summary>Whether the switch was given as None [n].</summary>
         public bool IsNoneApplied { get; private set; }
 
-        /// <summary>Whether the switch was given as Default [dft].</summary>
-        public bool IsDefaultApplied { get; private set; }
-
         /// <inheritdoc/>
         protected override string ParseValue(string value)
         {
@@ -32,7 +29,6 @@ namespace SelsaRen.Common.Cli
             }
             if (IsDefault(value))
             {
-                IsDefaultApplied = true;
                 return DefaultValue;
             }
             return value;
@@ -54,7 +50,6 @@ namespace SelsaRen.Common.Cli
         protected override void OnReset()
         {
             IsNoneApplied = false;
-            IsDefaultApplied = false;
         }
 
         /// <inheritdoc/>

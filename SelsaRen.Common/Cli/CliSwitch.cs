@@ -67,12 +67,6 @@ namespace SelsaRen.Common.Cli
         /// <summary>The value of the switch: the parsed one when given, otherwise the default.</summary>
         public abstract object Value { get; }
 
-        /// <summary>The values given on the command line, in order.</summary>
-        protected IList<string> RawValues
-        {
-            get { return m_values; }
-        }
-
         /// <summary>
         /// The width of the console that help text is wrapped to; 80 when there is no console.
         /// </summary>
@@ -115,7 +109,7 @@ namespace SelsaRen.Common.Cli
         /// <summary>
         /// Whether the switch has the given short or full name (without slash), in any case.
         /// </summary>
-        public bool IsNamed(string name)
+        internal bool IsNamed(string name)
         {
             return string.Equals(name, ShortName, StringComparison.OrdinalIgnoreCase) ||
                    string.Equals(name, FullName, StringComparison.OrdinalIgnoreCase);

@@ -53,12 +53,6 @@ namespace SelsaRen.Common.Cli
             get { return HelpSwitch.BooleanValue; }
         }
 
-        /// <summary>The number of switches.</summary>
-        public int Count
-        {
-            get { return m_switches.Count; }
-        }
-
         /// <summary>The categories, in the order they were added.</summary>
         public IEnumerable<CliCategory> Categories
         {
