@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using SelsaRen.Common.Logging;
-using SelsaRen.Common.Metadata;
 using SelsaRen.Common.SC;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Diff.Shared.UI;
