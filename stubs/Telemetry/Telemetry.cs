@@ -1,0 +1,77 @@
+// Stand-in for the maker's usage telemetry (SelsaRen.Common.ReactiveTelemetry). The real one sends
+// feature use to the maker's servers; this one takes the same calls and sends nothing.
+using System.Collections.Generic;
+
+namespace SelsaRen.Common.ReactiveTelemetry
+{
+    /// <summary>
+    /// The options that say whether telemetry is on.
+    /// </summary>
+    public interface ITelemetryOptions
+    {
+        /// <summary>True when the user allows telemetry.</summary>
+        bool TelemetryOn { get; set; }
+    }
+
+    /// <summary>
+    /// Usage telemetry: the features the user opens, clicks and changes. Stand-in: nothing is sent.
+    /// </summary>
+    public class Telemetry
+    {
+        private static readonly Telemetry s_instance = new Telemetry();
+
+        /// <summary>The one telemetry of the application.</summary>
+        public static Telemetry Instance
+        {
+            get { return s_instance; }
+        }
+
+        /// <summary>The kind of user ("Trial", "Registered") given at initialization.</summary>
+        public string UserKind { get; private set; }
+
+        /// <summary>The options that say whether telemetry is on.</summary>
+        public ITelemetryOptions Options { get; private set; }
+
+        /// <summary>True between <see cref="Start"/> and <see cref="Stop"/>.</summary>
+        public bool IsStarted { get; private set; }
+
+        /// <summary>Sets the kind of user and the options.</summary>
+        public void Initialize(string userKind, ITelemetryOptions options)
+        {
+            UserKind = userKind;
+            Options = options;
+        }
+
+        /// <summary>Starts a session (from the command line or the GUI).</summary>
+        public void Start(bool isCli)
+        {
+            IsStarted = true;
+        }
+
+        /// <summary>Ends the session.</summary>
+        public void Stop()
+        {
+            IsStarted = false;
+        }
+
+        /// <summary>A configuration value that was used.</summary>
+        public void Config(string category, string name, Dictionary<string, string> data = null)
+        {
+        }
+
+        /// <summary>A feature that was clicked.</summary>
+        public void FeatureClick(string category, string name, Dictionary<string, string> data = null)
+        {
+        }
+
+        /// <summary>A feature whose value changed.</summary>
+        public void FeatureChange(string category, string name, string oldValue, string newValue)
+        {
+        }
+
+        /// <summary>A feature that was entered.</summary>
+        public void FeatureEnter(string category, string name, Dictionary<string, string> data)
+        {
+        }
+    }
+}
