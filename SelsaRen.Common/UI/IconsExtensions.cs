@@ -10,113 +10,113 @@ namespace SelsaRen.Common.UI
     public static class IconsExtensions
     {
         /// <summary>
-        /// The image of the icon in the small size (16 x 16), on the given background.
+        /// The image of an icon in the small size (16 x 16), on the given background.
         /// </summary>
-        public static Image Small(this Icons icon, BackColorType backColor)
+        public static Image Small(Icons.Entry icon, BackColorType backColor)
         {
             return Create(icon, 16, null, OverlayDock.BottomRight, OverlaySize.Default, backColor);
         }
 
         /// <summary>
-        /// The image of the icon in the small size (16 x 16), with an overlay when one is given.
+        /// The image of an icon in the small size (16 x 16), with an overlay when one is given.
         /// </summary>
-        public static Image Small(this Icons icon, Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
+        public static Image Small(Icons.Entry icon, Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
         {
             return Create(icon, 16, overlay, dock, overlaySize, backColor);
         }
 
         /// <summary>
-        /// The image of the icon in the large size (32 x 32), on the given background.
+        /// The image of an icon in the large size (32 x 32), on the given background.
         /// </summary>
-        public static Image Large(this Icons icon, BackColorType backColor)
+        public static Image Large(Icons.Entry icon, BackColorType backColor)
         {
             return Create(icon, 32, null, OverlayDock.BottomRight, OverlaySize.Default, backColor);
         }
 
         /// <summary>
-        /// The image of the icon in the large size (32 x 32), with an overlay when one is given.
+        /// The image of an icon in the large size (32 x 32), with an overlay when one is given.
         /// </summary>
-        public static Image Large(this Icons icon, Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
+        public static Image Large(Icons.Entry icon, Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
         {
             return Create(icon, 32, overlay, dock, overlaySize, backColor);
         }
 
         /// <summary>
-        /// The image of the icon in the extra large size (48 x 48), on the given background.
+        /// The image of an icon in the extra large size (48 x 48), on the given background.
         /// </summary>
-        public static Image Large48(this Icons icon, BackColorType backColor)
+        public static Image Large48(Icons.Entry icon, BackColorType backColor)
         {
             return Create(icon, 48, null, OverlayDock.BottomRight, OverlaySize.Default, backColor);
         }
 
         /// <summary>
-        /// The image of the icon in the extra large size (48 x 48), with an overlay when one is given.
+        /// The image of an icon in the extra large size (48 x 48), with an overlay when one is given.
         /// </summary>
-        public static Image Large48(this Icons icon, Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
+        public static Image Large48(Icons.Entry icon, Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
         {
             return Create(icon, 48, overlay, dock, overlaySize, backColor);
         }
 
         /// <summary>
-        /// The image of the icon in the size of a large ribbon button (32 x 32), on the given background.
+        /// The image of an icon in the size of a large ribbon button (32 x 32), on the given background.
         /// </summary>
-        public static Image Ribbon(this Icons icon, BackColorType backColor)
+        public static Image Ribbon(Icons.Entry icon, BackColorType backColor)
         {
             return Create(icon, 32, null, OverlayDock.BottomRight, OverlaySize.Default, backColor);
         }
 
         /// <summary>
-        /// The image of the icon in the size of a large ribbon button (32 x 32), with an overlay when one is given.
+        /// The image of an icon in the size of a large ribbon button (32 x 32), with an overlay when one is given.
         /// </summary>
-        public static Image Ribbon(this Icons icon, Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
+        public static Image Ribbon(Icons.Entry icon, Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
         {
             return Create(icon, 32, overlay, dock, overlaySize, backColor);
         }
 
         /// <summary>
-        /// The image of the icon in the size of a small ribbon button (16 x 16), on the given background.
+        /// The image of an icon in the size of a small ribbon button (16 x 16), on the given background.
         /// </summary>
-        public static Image RibbonSmall(this Icons icon, BackColorType backColor)
+        public static Image RibbonSmall(Icons.Entry icon, BackColorType backColor)
         {
             return Create(icon, 16, null, OverlayDock.BottomRight, OverlaySize.Default, backColor);
         }
 
         /// <summary>
-        /// The image of the icon in the size of a small ribbon button (16 x 16), with an overlay when one is given.
+        /// The image of an icon in the size of a small ribbon button (16 x 16), with an overlay when one is given.
         /// </summary>
-        public static Image RibbonSmall(this Icons icon, Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
+        public static Image RibbonSmall(Icons.Entry icon, Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
         {
             return Create(icon, 16, overlay, dock, overlaySize, backColor);
         }
 
         /// <summary>
-        /// The image of the icon in the size of the status bar (16 x 16), on the given background.
+        /// The image of an icon in the size of the status bar (16 x 16), on the given background.
         /// </summary>
-        public static Image Status(this Icons icon, BackColorType backColor)
+        public static Image Status(Icons.Entry icon, BackColorType backColor)
         {
             return Create(icon, 16, null, OverlayDock.BottomRight, OverlaySize.Default, backColor);
         }
 
         /// <summary>
-        /// The image of the icon in the size of the status bar (16 x 16), with an overlay when one is given.
+        /// The image of an icon in the size of the status bar (16 x 16), with an overlay when one is given.
         /// </summary>
-        public static Image Status(this Icons icon, Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
+        public static Image Status(Icons.Entry icon, Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
         {
             return Create(icon, 16, overlay, dock, overlaySize, backColor);
         }
 
         /// <summary>
-        /// The image of the icon in the size of a button (16 x 16), on the given background.
+        /// The image of an icon in the size of a button (16 x 16), on the given background.
         /// </summary>
-        public static Image Button(this Icons icon, BackColorType backColor)
+        public static Image Button(Icons.Entry icon, BackColorType backColor)
         {
             return Create(icon, 16, null, OverlayDock.BottomRight, OverlaySize.Default, backColor);
         }
 
         /// <summary>
-        /// The image of the icon in the size of a button (16 x 16), with an overlay when one is given.
+        /// The image of an icon in the size of a button (16 x 16), with an overlay when one is given.
         /// </summary>
-        public static Image Button(this Icons icon, Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
+        public static Image Button(Icons.Entry icon, Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
         {
             return Create(icon, 16, overlay, dock, overlaySize, backColor);
         }
@@ -124,7 +124,7 @@ namespace SelsaRen.Common.UI
         /// <summary>
         /// Makes the placeholder image of an icon: a transparent square of the given size.
         /// </summary>
-        private static Image Create(Icons icon, int size, Overlays? overlay, OverlayDock dock, OverlaySize overlaySize, BackColorType backColor)
+        private static Image Create(Icons.Entry icon, int size, Overlays? overlay, OverlayDock dock, OverlaySize overlaySize, BackColorType backColor)
         {
             Bitmap bitmap = new Bitmap(size, size, PixelFormat.Format32bppArgb);
             bitmap.Tag = icon;
