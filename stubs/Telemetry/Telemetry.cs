@@ -75,3 +75,45 @@ namespace SelsaRen.Common.ReactiveTelemetry
         }
     }
 }
+
+namespace SelsaRen.Common.ReactiveTelemetry
+{
+    /// <summary>
+    /// Measures the use of a feature from its creation to its disposal. Stand-in: nothing is sent.
+    /// </summary>
+    public sealed class FeatureSensor : System.IDisposable
+    {
+        private readonly Dictionary<string, string> m_data = new Dictionary<string, string>();
+
+        /// <summary>Starts measuring a feature.</summary>
+        public FeatureSensor(string category, string name)
+        {
+            Category = category;
+            Name = name;
+        }
+
+        /// <summary>The category of the feature.</summary>
+        public string Category { get; private set; }
+
+        /// <summary>The name of the feature.</summary>
+        public string Name { get; private set; }
+
+        /// <summary>Adds values that describe the use.</summary>
+        public void AddData(Dictionary<string, string> data)
+        {
+            if (data == null)
+            {
+                return;
+            }
+            foreach (KeyValuePair<string, string> item in data)
+            {
+                m_data[item.Key] = item.Value;
+            }
+        }
+
+        /// <summary>Ends the measuring.</summary>
+        public void Dispose()
+        {
+        }
+    }
+}
