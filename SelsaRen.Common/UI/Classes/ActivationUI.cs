@@ -1,6 +1,6 @@
-using System.Reflection;
 using System.Windows.Forms;
 using SelsaRen.Activation;
+using SelsaRen.Activation.UI;
 using SelsaRen.Common.UI.Forms;
 
 namespace SelsaRen.Common.UI.Classes
@@ -44,14 +44,7 @@ namespace SelsaRen.Common.UI.Classes
         /// </summary>
         public static void ShowAbout(IWin32Window owner, ActivationManager manager, int numberOfLicenses)
         {
-            Assembly assembly = Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly();
-            string text = string.Format("{0}\nVersion {1}\n\nLicence: {2}", Application.ProductName, assembly.GetName().Version,
-                manager == null ? ActivationState.NotActivated : manager.State);
-            if (numberOfLicenses >= 0)
-            {
-                text += string.Format("\nLicences: {0}", numberOfLicenses);
-            }
-            MetroMessage.Info(owner, text);
+            AboutForm.Show(owner, manager, Application.ProductName, numberOfLicenses);
         }
     }
 }
