@@ -85,11 +85,12 @@ namespace SelsaRen.Common.ReactiveTelemetry
     {
         private readonly Dictionary<string, string> m_data = new Dictionary<string, string>();
 
-        /// <summary>Starts measuring a feature.</summary>
-        public FeatureSensor(string category, string name)
+        /// <summary>Starts measuring a feature, with values that describe its use.</summary>
+        public FeatureSensor(string category, string name, Dictionary<string, string> data = null)
         {
             Category = category;
             Name = name;
+            AddData(data);
         }
 
         /// <summary>The category of the feature.</summary>
