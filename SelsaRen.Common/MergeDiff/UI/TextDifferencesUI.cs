@@ -27,6 +27,7 @@ namespace SelsaRen.Common.MergeDiff.UI
         private readonly SplitContainer m_split;
         private readonly RichTextBox m_left;
         private readonly RichTextBox m_right;
+        private readonly Dictionary<RichTextBox, Color[]> m_marks = new Dictionary<RichTextBox, Color[]>();
         private bool m_scrolling;
 
         /// <summary>
@@ -38,7 +39,9 @@ namespace SelsaRen.Common.MergeDiff.UI
             m_right = CreateViewer();
             m_split = new SplitContainer { Dock = DockStyle.Fill };
             m_split.Panel1.Controls.Add(m_left);
+            m_split.Panel1.Controls.Add(CreateGutter(m_left));
             m_split.Panel2.Controls.Add(m_right);
+            m_split.Panel2.Controls.Add(CreateGutter(m_right));
             m_split.SplitterDistance = Math.Max(m_split.Panel1MinSize, m_split.Width / 2);
             m_right.SizeChanged += (s, e) => RightWindowSizeChanged?.Invoke(this, EventArgs.Empty);
             m_left.VScroll += (s, e) => SyncScroll(m_left, m_right);
@@ -121,7 +124,7 @@ namespace SelsaRen.Common.MergeDiff.UI
             };
         }
 
-        private static void Fill(RichTextBox viewer, IList<ILineWrapper> lines)
+        private void Fill(RichTextBox viewer, IList<ILineWrapper> lines)
         {
             viewer.SuspendLayout();
             string[] texts = new string[lines.Count];
@@ -130,6 +133,8 @@ namespace SelsaRen.Common.MergeDiff.UI
                 texts[i] = lines[i] == null || lines[i].IsNullLine ? string.Empty : lines[i].Text;
             }
             viewer.Text = string.Join("\n", texts);
+            Color[] marks = new Color[lines.Count];
+            m_marks[viewer] = marks;
             for (int i = 0; i < lines.Count; i++)
             {
                 ILineWrapper line = lines[i];
@@ -142,6 +147,7 @@ namespace SelsaRen.Common.MergeDiff.UI
                 {
                     continue;
                 }
+                marks[i] = line == null || line.IsNullLine ? NullLineColor : ChangedTextColor;
                 viewer.Select(start, texts[i].Length);
                 viewer.SelectionBackColor = line == null || line.IsNullLine ? NullLineColor : ChangedLineColor;
                 if (line == null || line.IsNullLine)
@@ -159,6 +165,44 @@ namespace SelsaRen.Common.MergeDiff.UI
             }
             viewer.Select(0, 0);
             viewer.ResumeLayout();
+            viewer.Parent.Invalidate(true);
+        }
+
+        /// <summary>
+        /// A narrow bar beside a pane that marks its differing lines and null lines (also where the
+        /// text box can't colour a line's background).
+        /// </summary>
+        private Control CreateGutter(RichTextBox viewer)
+        {
+            Panel gutter = new Panel { Dock = DockStyle.Left, Width = 6, BackColor = SystemColors.Window };
+            gutter.Paint += (s, e) =>
+            {
+                Color[] marks;
+                if (!m_marks.TryGetValue(viewer, out marks))
+                {
+                    return;
+                }
+                int height = viewer.Font.Height;
+                int first = viewer.GetLineFromCharIndex(viewer.GetCharIndexFromPosition(new Point(1, 1)));
+                for (int i = Math.Max(0, first); i < marks.Length; i++)
+                {
+                    int y = viewer.GetPositionFromCharIndex(viewer.GetFirstCharIndexFromLine(i)).Y;
+                    if (y > gutter.Height)
+                    {
+                        break;
+                    }
+                    if (!marks[i].IsEmpty)
+                    {
+                        using (SolidBrush brush = new SolidBrush(marks[i]))
+                        {
+                            e.Graphics.FillRectangle(brush, 0, y, gutter.Width, height);
+                        }
+                    }
+                }
+            };
+            viewer.VScroll += (s, e) => gutter.Invalidate();
+            viewer.Resize += (s, e) => gutter.Invalidate();
+            return gutter;
         }
 
         private void SyncScroll(RichTextBox from, RichTextBox to)
