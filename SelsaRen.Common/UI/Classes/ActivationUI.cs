@@ -12,22 +12,22 @@ namespace SelsaRen.Common.UI.Classes
     public static class ActivationUI
     {
         /// <summary>The text of the notice when the product is not activated.</summary>
-        public const string NotActivatedNotice = "This copy is not activated. It runs as the unlicensed edition: comparisons of live databases and snapshots only, no command line.\n\nContinue?";
+        public const string NotActivatedNotice = "This copy is not activated. It runs as the unlicensed edition: comparisons of live databases and snapshots only, no command line.";
 
         /// <summary>The text of the activation window.</summary>
         public const string ActivationNotAvailable = "This copy is not activated, and it can't be activated here: no activation service is available.";
 
         /// <summary>
-        /// Shows the notice of the licence state when the product is not activated. Returns false when the
-        /// user chose not to go on (the program then ends); true otherwise.
+        /// Shows the notice of the licence state when the product is neither activated nor registered.
+        /// True when the program goes on: the unlicensed edition always does.
         /// </summary>
         public static bool ShowTrialNotice(IWin32Window owner, ActivationManager manager)
         {
-            if (manager != null && (manager.State == ActivationState.Activated || manager.State == ActivationState.Registered))
+            if (manager == null || (manager.State != ActivationState.Activated && manager.State != ActivationState.Registered))
             {
-                return true;
+                MetroMessage.Info(owner, NotActivatedNotice);
             }
-            return MetroMessage.Question(owner, NotActivatedNotice, MessageBoxButtons.OKCancel) == DialogResult.OK;
+            return true;
         }
 
         /// <summary>
