@@ -18,11 +18,10 @@ namespace SelsaRen.Common.UI
         {
         }
 
-        /// <summary>Creates the entry of a file, used now.</summary>
+        /// <summary>Creates the entry of a file.</summary>
         public RecentFile(string filePath)
         {
             FilePath = filePath;
-            LastUsed = DateTime.Now;
         }
 
         /// <summary>The full path of the file.</summary>
@@ -32,10 +31,6 @@ namespace SelsaRen.Common.UI
         /// <summary>True when the user pinned the file to the list.</summary>
         [XmlAttribute]
         public bool Pinned { get; set; }
-
-        /// <summary>When the file was used last.</summary>
-        [XmlAttribute]
-        public DateTime LastUsed { get; set; }
     }
 
     /// <summary>
