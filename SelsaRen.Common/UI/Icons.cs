@@ -27,85 +27,85 @@ namespace SelsaRen.Common.UI
                 return Name;
             }
             /// <summary>The image in the small size (16 x 16), on the given background.</summary>
-            public Image Small(BackColorType backColor)
+            public Bitmap Small(BackColorType backColor)
             {
                 return IconsExtensions.Small(this, backColor);
             }
 
             /// <summary>The image in the small size (16 x 16), with an overlay when one is given.</summary>
-            public Image Small(Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
+            public Bitmap Small(Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
             {
                 return IconsExtensions.Small(this, overlay, dock, overlaySize, backColor);
             }
 
             /// <summary>The image in the large size (32 x 32), on the given background.</summary>
-            public Image Large(BackColorType backColor)
+            public Bitmap Large(BackColorType backColor)
             {
                 return IconsExtensions.Large(this, backColor);
             }
 
             /// <summary>The image in the large size (32 x 32), with an overlay when one is given.</summary>
-            public Image Large(Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
+            public Bitmap Large(Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
             {
                 return IconsExtensions.Large(this, overlay, dock, overlaySize, backColor);
             }
 
             /// <summary>The image in the extra large size (48 x 48), on the given background.</summary>
-            public Image Large48(BackColorType backColor)
+            public Bitmap Large48(BackColorType backColor)
             {
                 return IconsExtensions.Large48(this, backColor);
             }
 
             /// <summary>The image in the extra large size (48 x 48), with an overlay when one is given.</summary>
-            public Image Large48(Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
+            public Bitmap Large48(Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
             {
                 return IconsExtensions.Large48(this, overlay, dock, overlaySize, backColor);
             }
 
             /// <summary>The image in the size of a large ribbon button (32 x 32), on the given background.</summary>
-            public Image Ribbon(BackColorType backColor)
+            public Bitmap Ribbon(BackColorType backColor)
             {
                 return IconsExtensions.Ribbon(this, backColor);
             }
 
             /// <summary>The image in the size of a large ribbon button (32 x 32), with an overlay when one is given.</summary>
-            public Image Ribbon(Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
+            public Bitmap Ribbon(Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
             {
                 return IconsExtensions.Ribbon(this, overlay, dock, overlaySize, backColor);
             }
 
             /// <summary>The image in the size of a small ribbon button (16 x 16), on the given background.</summary>
-            public Image RibbonSmall(BackColorType backColor)
+            public Bitmap RibbonSmall(BackColorType backColor)
             {
                 return IconsExtensions.RibbonSmall(this, backColor);
             }
 
             /// <summary>The image in the size of a small ribbon button (16 x 16), with an overlay when one is given.</summary>
-            public Image RibbonSmall(Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
+            public Bitmap RibbonSmall(Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
             {
                 return IconsExtensions.RibbonSmall(this, overlay, dock, overlaySize, backColor);
             }
 
             /// <summary>The image in the size of the status bar (16 x 16), on the given background.</summary>
-            public Image Status(BackColorType backColor)
+            public Bitmap Status(BackColorType backColor)
             {
                 return IconsExtensions.Status(this, backColor);
             }
 
             /// <summary>The image in the size of the status bar (16 x 16), with an overlay when one is given.</summary>
-            public Image Status(Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
+            public Bitmap Status(Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
             {
                 return IconsExtensions.Status(this, overlay, dock, overlaySize, backColor);
             }
 
             /// <summary>The image in the size of a button (16 x 16), on the given background.</summary>
-            public Image Button(BackColorType backColor)
+            public Bitmap Button(BackColorType backColor)
             {
                 return IconsExtensions.Button(this, backColor);
             }
 
             /// <summary>The image in the size of a button (16 x 16), with an overlay when one is given.</summary>
-            public Image Button(Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
+            public Bitmap Button(Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
             {
                 return IconsExtensions.Button(this, overlay, dock, overlaySize, backColor);
             }

@@ -12,7 +12,7 @@ namespace SelsaRen.Common.UI
         /// <summary>
         /// The image of an icon in the small size (16 x 16), on the given background.
         /// </summary>
-        public static Image Small(Icons.Entry icon, BackColorType backColor)
+        public static Bitmap Small(Icons.Entry icon, BackColorType backColor)
         {
             return Create(icon, 16, null, OverlayDock.BottomRight, OverlaySize.Default, backColor);
         }
@@ -20,7 +20,7 @@ namespace SelsaRen.Common.UI
         /// <summary>
         /// The image of an icon in the small size (16 x 16), with an overlay when one is given.
         /// </summary>
-        public static Image Small(Icons.Entry icon, Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
+        public static Bitmap Small(Icons.Entry icon, Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
         {
             return Create(icon, 16, overlay, dock, overlaySize, backColor);
         }
@@ -28,7 +28,7 @@ namespace SelsaRen.Common.UI
         /// <summary>
         /// The image of an icon in the large size (32 x 32), on the given background.
         /// </summary>
-        public static Image Large(Icons.Entry icon, BackColorType backColor)
+        public static Bitmap Large(Icons.Entry icon, BackColorType backColor)
         {
             return Create(icon, 32, null, OverlayDock.BottomRight, OverlaySize.Default, backColor);
         }
@@ -36,7 +36,7 @@ namespace SelsaRen.Common.UI
         /// <summary>
         /// The image of an icon in the large size (32 x 32), with an overlay when one is given.
         /// </summary>
-        public static Image Large(Icons.Entry icon, Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
+        public static Bitmap Large(Icons.Entry icon, Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
         {
             return Create(icon, 32, overlay, dock, overlaySize, backColor);
         }
@@ -44,7 +44,7 @@ namespace SelsaRen.Common.UI
         /// <summary>
         /// The image of an icon in the extra large size (48 x 48), on the given background.
         /// </summary>
-        public static Image Large48(Icons.Entry icon, BackColorType backColor)
+        public static Bitmap Large48(Icons.Entry icon, BackColorType backColor)
         {
             return Create(icon, 48, null, OverlayDock.BottomRight, OverlaySize.Default, backColor);
         }
@@ -52,7 +52,7 @@ namespace SelsaRen.Common.UI
         /// <summary>
         /// The image of an icon in the extra large size (48 x 48), with an overlay when one is given.
         /// </summary>
-        public static Image Large48(Icons.Entry icon, Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
+        public static Bitmap Large48(Icons.Entry icon, Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
         {
             return Create(icon, 48, overlay, dock, overlaySize, backColor);
         }
@@ -60,7 +60,7 @@ namespace SelsaRen.Common.UI
         /// <summary>
         /// The image of an icon in the size of a large ribbon button (32 x 32), on the given background.
         /// </summary>
-        public static Image Ribbon(Icons.Entry icon, BackColorType backColor)
+        public static Bitmap Ribbon(Icons.Entry icon, BackColorType backColor)
         {
             return Create(icon, 32, null, OverlayDock.BottomRight, OverlaySize.Default, backColor);
         }
@@ -68,7 +68,7 @@ namespace SelsaRen.Common.UI
         /// <summary>
         /// The image of an icon in the size of a large ribbon button (32 x 32), with an overlay when one is given.
         /// </summary>
-        public static Image Ribbon(Icons.Entry icon, Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
+        public static Bitmap Ribbon(Icons.Entry icon, Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
         {
             return Create(icon, 32, overlay, dock, overlaySize, backColor);
         }
@@ -76,7 +76,7 @@ namespace SelsaRen.Common.UI
         /// <summary>
         /// The image of an icon in the size of a small ribbon button (16 x 16), on the given background.
         /// </summary>
-        public static Image RibbonSmall(Icons.Entry icon, BackColorType backColor)
+        public static Bitmap RibbonSmall(Icons.Entry icon, BackColorType backColor)
         {
             return Create(icon, 16, null, OverlayDock.BottomRight, OverlaySize.Default, backColor);
         }
@@ -84,7 +84,7 @@ namespace SelsaRen.Common.UI
         /// <summary>
         /// The image of an icon in the size of a small ribbon button (16 x 16), with an overlay when one is given.
         /// </summary>
-        public static Image RibbonSmall(Icons.Entry icon, Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
+        public static Bitmap RibbonSmall(Icons.Entry icon, Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
         {
             return Create(icon, 16, overlay, dock, overlaySize, backColor);
         }
@@ -92,7 +92,7 @@ namespace SelsaRen.Common.UI
         /// <summary>
         /// The image of an icon in the size of the status bar (16 x 16), on the given background.
         /// </summary>
-        public static Image Status(Icons.Entry icon, BackColorType backColor)
+        public static Bitmap Status(Icons.Entry icon, BackColorType backColor)
         {
             return Create(icon, 16, null, OverlayDock.BottomRight, OverlaySize.Default, backColor);
         }
@@ -100,7 +100,7 @@ namespace SelsaRen.Common.UI
         /// <summary>
         /// The image of an icon in the size of the status bar (16 x 16), with an overlay when one is given.
         /// </summary>
-        public static Image Status(Icons.Entry icon, Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
+        public static Bitmap Status(Icons.Entry icon, Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
         {
             return Create(icon, 16, overlay, dock, overlaySize, backColor);
         }
@@ -108,7 +108,7 @@ namespace SelsaRen.Common.UI
         /// <summary>
         /// The image of an icon in the size of a button (16 x 16), on the given background.
         /// </summary>
-        public static Image Button(Icons.Entry icon, BackColorType backColor)
+        public static Bitmap Button(Icons.Entry icon, BackColorType backColor)
         {
             return Create(icon, 16, null, OverlayDock.BottomRight, OverlaySize.Default, backColor);
         }
@@ -116,7 +116,7 @@ namespace SelsaRen.Common.UI
         /// <summary>
         /// The image of an icon in the size of a button (16 x 16), with an overlay when one is given.
         /// </summary>
-        public static Image Button(Icons.Entry icon, Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
+        public static Bitmap Button(Icons.Entry icon, Overlays? overlay = null, OverlayDock dock = OverlayDock.BottomRight, OverlaySize overlaySize = OverlaySize.Default, BackColorType backColor = BackColorType.Default)
         {
             return Create(icon, 16, overlay, dock, overlaySize, backColor);
         }
@@ -124,7 +124,7 @@ namespace SelsaRen.Common.UI
         /// <summary>
         /// Makes the placeholder image of an icon: a transparent square of the given size.
         /// </summary>
-        private static Image Create(Icons.Entry icon, int size, Overlays? overlay, OverlayDock dock, OverlaySize overlaySize, BackColorType backColor)
+        private static Bitmap Create(Icons.Entry icon, int size, Overlays? overlay, OverlayDock dock, OverlaySize overlaySize, BackColorType backColor)
         {
             Bitmap bitmap = new Bitmap(size, size, PixelFormat.Format32bppArgb);
             bitmap.Tag = icon;
