@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using DevExpress.LookAndFeel;
 
 namespace SelsaRen.Common.UI
 {
@@ -22,11 +23,6 @@ namespace SelsaRen.Common.UI
         public const string DefaultTheme = "Office 2019 Colorful";
 
         /// <summary>
-        /// The theme that was applied last.
-        /// </summary>
-        public static string CurrentTheme { get; private set; } = DefaultTheme;
-
-        /// <summary>
         /// The theme the screens use when the user has chosen none.
         /// </summary>
         public static string GetDefaultTheme()
@@ -35,17 +31,17 @@ namespace SelsaRen.Common.UI
         }
 
         /// <summary>
-        /// Applies the theme the options name (the default theme when they name none) to the screens.
+        /// Applies the theme the options name (the default theme when they name none) to the screens:
+        /// it becomes the skin of the application's look and feel.
         /// </summary>
         public static void ApplyThemes(IThemeOptions options)
         {
-            string theme = options == null || string.IsNullOrEmpty(options.Theme) ? GetDefaultTheme() : options.Theme;
-            CurrentTheme = theme;
-            Application.EnableVisualStyles();
+            UserLookAndFeel.Default.SetSkinStyle(options == null || string.IsNullOrEmpty(options.Theme) ? GetDefaultTheme() : options.Theme);
         }
 
         /// <summary>
-        /// Gives the context menus of the text boxes on the control the theme's look.
+        /// Gives the context menus of the text boxes on the control the theme's look; the WinForms menus
+        /// the text boxes show already follow the application's look, so nothing is to be done.
         /// </summary>
         public static void EnableTextEditContextMenuTheme(Control control)
         {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using DevExpress.XtraEditors;
 
 namespace SelsaRen.Common.UI.Controls
 {
@@ -41,7 +42,7 @@ namespace SelsaRen.Common.UI.Controls
     /// The editor of a template (such as a file name template): the template's text, a button for each
     /// variable that puts the variable at the caret, and a preview of the text the template gives.
     /// </summary>
-    public class AxVariables : UserControl
+    public class AxVariables : XtraUserControl
     {
         private readonly TextBox m_text;
         private readonly FlowLayoutPanel m_buttons;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
+using DevExpress.XtraEditors;
 using Microsoft.Data.SqlClient;
 using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.UI.Forms;
@@ -13,7 +14,7 @@ namespace SelsaRen.Common.MsSQL.UI.Controls
     /// The editor of a SQL Server connection: server, authentication, login, password and database,
     /// with the check that the connection opens. It edits <see cref="Session"/>.
     /// </summary>
-    public class MsSQLConnectionControl : UserControl
+    public class MsSQLConnectionControl : XtraUserControl
     {
         private const string WindowsAuthentication = "Windows Authentication";
         private const string SqlServerAuthentication = "SQL Server Authentication";
