@@ -8,7 +8,7 @@ namespace SelsaRen.Common.Scripting
     public abstract partial class SqlObject
     {
         /// <summary>The physical partitions with their data compression.</summary>
-        public SubObjectsCollection PhysicalPartitions { get { return Coll(); } }
+        public ColumnsCollection PhysicalPartitions { get { return Coll(); } }
 
         /// <summary>
         /// " WITH (DATA_COMPRESSION = ...)" when a partition is compressed and compression is
@@ -162,10 +162,10 @@ namespace SelsaRen.Common.Scripting
     public partial class SqlIndexedConstraint
     {
         /// <summary>The key columns.</summary>
-        public ColumnsCollection Columns { get { return (ColumnsCollection)Coll(); } }
+        public ColumnsCollection Columns { get { return Coll(); } }
 
         /// <summary>The INCLUDE columns.</summary>
-        public SubObjectsCollection IncludedColumns { get { return Coll(); } }
+        public ColumnsCollection IncludedColumns { get { return Coll(); } }
 
         /// <summary>The key columns as a list, with DESC where descending.</summary>
         public string ColList
@@ -279,10 +279,10 @@ namespace SelsaRen.Common.Scripting
         }
 
         /// <summary>The columns of the referencing table.</summary>
-        public SubObjectsCollection FKColumns { get { return Coll(); } }
+        public ColumnsCollection FKColumns { get { return Coll(); } }
 
         /// <summary>The columns of the referenced table.</summary>
-        public SubObjectsCollection RefColumns { get { return Coll(); } }
+        public ColumnsCollection RefColumns { get { return Coll(); } }
 
         /// <summary>The referencing table (the parent).</summary>
         public SqlTable FKTable
@@ -381,10 +381,10 @@ namespace SelsaRen.Common.Scripting
         }
 
         /// <summary>The key columns.</summary>
-        public ColumnsCollection Columns { get { return (ColumnsCollection)Coll(); } }
+        public ColumnsCollection Columns { get { return Coll(); } }
 
         /// <summary>The INCLUDE columns.</summary>
-        public SubObjectsCollection IncludedColumns { get { return Coll(); } }
+        public ColumnsCollection IncludedColumns { get { return Coll(); } }
 
         /// <summary>The key columns as a list, with DESC where descending.</summary>
         public string ColList
@@ -517,7 +517,7 @@ namespace SelsaRen.Common.Scripting
         }
 
         /// <summary>The columns of the statistics.</summary>
-        public ColumnsCollection Columns { get { return (ColumnsCollection)Coll(); } }
+        public ColumnsCollection Columns { get { return Coll(); } }
 
         /// <summary>CREATE STATISTICS name ON table (columns).</summary>
         public override string CreateStatement
@@ -547,7 +547,7 @@ namespace SelsaRen.Common.Scripting
         }
 
         /// <summary>The indexed columns.</summary>
-        public ColumnsCollection Columns { get { return (ColumnsCollection)Coll(); } }
+        public ColumnsCollection Columns { get { return Coll(); } }
 
         /// <summary>The indexed columns as a list.</summary>
         public string ColList

@@ -23,6 +23,10 @@ namespace SelsaRen.Common.Scripting
         IScriptFormatProvider Formater { get; set; }
         /// <summary>True for objects SQL Server itself ships.</summary>
         bool IsSystemObject { get; set; }
+        /// <summary>The object's position in the script order.</summary>
+        long Order { get; set; }
+        /// <summary>Writes "IF EXISTS (...)" before a DROP, when the options ask for the check.</summary>
+        void ScriptCheckBeforeDrop(StreamWriter script);
         /// <summary>Writes the CREATE script.</summary>
         bool ScriptCreate(StreamWriter script);
         /// <summary>Returns the CREATE script.</summary>
@@ -58,7 +62,7 @@ namespace SelsaRen.Common.Scripting
         /// <summary>The owning principal's name.</summary>
         string OwningPrincipalName { get; set; }
         /// <summary>Writes ALTER AUTHORIZATION when the owner differs from the other object's.</summary>
-        bool AlterAuthorization(ISqlObject other, StreamWriter script);
+        bool AlterAuthorization(object other, StreamWriter script);
     }
 
     public partial interface ISql2005ServerScopedObject
@@ -82,7 +86,7 @@ namespace SelsaRen.Common.Scripting
     public partial interface ISql2005IndexedConstraint
     {
         /// <summary>The INCLUDE columns.</summary>
-        SubObjectsCollection IncludedColumns { get; }
+        ColumnsCollection IncludedColumns { get; }
     }
 
     public partial interface ISqlIndexColumn
@@ -94,7 +98,7 @@ namespace SelsaRen.Common.Scripting
     public partial interface IIndexedObject
     {
         /// <summary>The indexes.</summary>
-        SubObjectsCollection Indexes { get; }
+        ColumnsCollection Indexes { get; }
     }
 
     public partial interface ITabledObject

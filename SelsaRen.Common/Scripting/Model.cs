@@ -41,7 +41,7 @@ namespace SelsaRen.Common.Scripting
     /// <summary>
     /// A schema.
     /// </summary>
-    public partial interface ISql2005Schema : ISqlObject
+    public partial interface ISql2005Schema : ISql2005ServerScopedObject
     {
     }
 
@@ -139,7 +139,7 @@ namespace SelsaRen.Common.Scripting
     /// <summary>
     /// The base of objects inside another object.
     /// </summary>
-    public abstract partial class SqlSubObject : SqlObject, ISqlSubObject
+    public abstract partial class SqlSubObject : SqlObject, ISqlSubObject, IColumn
     {
     }
 
@@ -559,7 +559,7 @@ namespace SelsaRen.Common.Scripting
     /// <summary>
     /// A database DDL trigger.
     /// </summary>
-    public partial class Sql2005DDLTrigger : SqlCommentedObject
+    public partial class Sql2005DDLTrigger : SqlCommentedObject, ISql2005SchemaScopedObject
     {
     }
 

@@ -82,7 +82,7 @@ namespace SelsaRen.Common.Scripting
         }
 
         /// <summary>The parameters.</summary>
-        public SubObjectsCollection Parameters { get { return Coll(); } }
+        public ColumnsCollection Parameters { get { return Coll(); } }
 
         /// <summary>The text of the first body (the whole CREATE statement).</summary>
         public string Body
@@ -213,11 +213,11 @@ namespace SelsaRen.Common.Scripting
         }
 
         /// <summary>The columns.</summary>
-        public ColumnsCollection Columns { get { return (ColumnsCollection)Coll(); } }
+        public ColumnsCollection Columns { get { return Coll(); } }
         /// <summary>The indexes of an indexed view.</summary>
-        public SubObjectsCollection Indexes { get { return Coll(); } }
+        public ColumnsCollection Indexes { get { return Coll(); } }
         /// <summary>The statistics.</summary>
-        public SubObjectsCollection Statistics { get { return Coll(); } }
+        public ColumnsCollection Statistics { get { return Coll(); } }
 
         /// <summary>VIEW.</summary>
         protected override string SqlKeyword
@@ -290,7 +290,7 @@ namespace SelsaRen.Common.Scripting
         }
 
         /// <summary>The columns a table valued function returns.</summary>
-        public ColumnsCollection Columns { get { return (ColumnsCollection)Coll(); } }
+        public ColumnsCollection Columns { get { return Coll(); } }
 
         /// <summary>The return value as a parameter.</summary>
         public SqlParameter ReturnParameter
@@ -331,7 +331,7 @@ namespace SelsaRen.Common.Scripting
     public partial class Sql2008CLRTableValuedFunction
     {
         /// <summary>The ORDER columns of the function.</summary>
-        public SubObjectsCollection OrderColumns { get { return Coll(); } }
+        public ColumnsCollection OrderColumns { get { return Coll(); } }
     }
 
     public partial class SqlTrigger
@@ -426,7 +426,7 @@ namespace SelsaRen.Common.Scripting
         }
 
         /// <summary>The events the trigger fires on.</summary>
-        public SubObjectsCollection EventTypes { get { return Coll(); } }
+        public ColumnsCollection EventTypes { get { return Coll(); } }
 
         /// <summary>The name (DDL triggers have no schema).</summary>
         public override string QualifiedName
@@ -461,7 +461,7 @@ namespace SelsaRen.Common.Scripting
     public partial class Sql2005CLRTrigger
     {
         /// <summary>The events the trigger fires on.</summary>
-        public SubObjectsCollection EventTypes { get { return Coll(); } }
+        public ColumnsCollection EventTypes { get { return Coll(); } }
     }
 
     public partial class Sql2005EventType

@@ -70,6 +70,18 @@ namespace SelsaRen.Common.Scripting
         }
 
         /// <summary>
+        /// Removes the object of the key.
+        /// </summary>
+        public void Remove(string key)
+        {
+            ISqlObject obj = this[key];
+            if (obj != null)
+            {
+                Remove(obj);
+            }
+        }
+
+        /// <summary>
         /// Removes every object.
         /// </summary>
         public virtual void Clear()

@@ -247,16 +247,32 @@ namespace SelsaRen.Common.Scripting
             get { return "TYPE"; }
         }
 
-        /// <summary>The default bound to the type, from the catalog.</summary>
-        public ISqlObject BoundDefault
+        /// <summary>The default bound to the type, or null.</summary>
+        public SqlBoundDefault BoundDefault
         {
-            get { return string.IsNullOrEmpty(BoundDefaultName) || Catalog == null ? null : Catalog.GetObject(SqlObjClass.Default, Owner, BoundDefaultName, true); }
+            get { return Coll().Count > 0 ? Coll()[0] as SqlBoundDefault : null; }
+            set
+            {
+                Coll().Clear();
+                if (value != null)
+                {
+                    Coll().Add(value);
+                }
+            }
         }
 
-        /// <summary>The rule bound to the type, from the catalog.</summary>
-        public ISqlObject BoundRule
+        /// <summary>The rule bound to the type, or null.</summary>
+        public SqlBoundRule BoundRule
         {
-            get { return string.IsNullOrEmpty(BoundRuleName) || Catalog == null ? null : Catalog.GetObject(SqlObjClass.Rule, Owner, BoundRuleName, true); }
+            get { return Coll().Count > 0 ? Coll()[0] as SqlBoundRule : null; }
+            set
+            {
+                Coll().Clear();
+                if (value != null)
+                {
+                    Coll().Add(value);
+                }
+            }
         }
 
         /// <summary>
@@ -327,10 +343,10 @@ namespace SelsaRen.Common.Scripting
     public partial class Sql2008Type
     {
         /// <summary>The columns of a table type.</summary>
-        public ColumnsCollection Columns { get { return (ColumnsCollection)Coll(); } }
+        public ColumnsCollection Columns { get { return Coll(); } }
 
         /// <summary>The indexes of a table type.</summary>
-        public SubObjectsCollection Indexes { get { return Coll(); } }
+        public ColumnsCollection Indexes { get { return Coll(); } }
 
         /// <summary>The constraints of a table type, as one object.</summary>
         public Sql2008TableTypeObject TableTypeObject
@@ -372,7 +388,7 @@ namespace SelsaRen.Common.Scripting
         /// <summary>ASSEMBLY.</summary>
         protected override string SqlKeyword { get { return "ASSEMBLY"; } }
         /// <summary>The files of the assembly.</summary>
-        public SubObjectsCollection Files { get { return Coll(); } }
+        public ColumnsCollection Files { get { return Coll(); } }
 
         /// <summary>CREATE ASSEMBLY name FROM 0x... WITH PERMISSION_SET = ..., or the definition text.</summary>
         public override string CreateStatement
@@ -434,7 +450,7 @@ namespace SelsaRen.Common.Scripting
         /// <summary>FULLTEXT STOPLIST.</summary>
         protected override string SqlKeyword { get { return "FULLTEXT STOPLIST"; } }
         /// <summary>The stop words.</summary>
-        public SubObjectsCollection StopWords { get { return Coll(); } }
+        public ColumnsCollection StopWords { get { return Coll(); } }
 
         /// <summary>CREATE FULLTEXT STOPLIST name, then ALTER ... ADD for each word.</summary>
         public override string CreateStatement
@@ -481,7 +497,9 @@ namespace SelsaRen.Common.Scripting
         /// <summary>The name (no schema).</summary>
         public override string QualifiedName { get { return Fmt.SquareQuoted(Name); } }
         /// <summary>The boundary values.</summary>
-        public SubObjectsCollection BoundaryValues { get { return Coll(); } }
+        public ColumnsCollection BoundaryValues { get { return Coll(); } }
+        /// <summary>The number of partitions: one more than the boundary values.</summary>
+        public int Fanout { get { return BoundaryValues.Count + 1; } }
 
         /// <summary>CREATE PARTITION FUNCTION name (type) AS RANGE LEFT|RIGHT FOR VALUES (...).</summary>
         public override string CreateStatement
@@ -507,11 +525,11 @@ namespace SelsaRen.Common.Scripting
         /// <summary>The name (no schema).</summary>
         public override string QualifiedName { get { return Fmt.SquareQuoted(Name); } }
         /// <summary>The file groups.</summary>
-        public SubObjectsCollection FileGroups { get { return Coll(); } }
+        public ColumnsCollection FileGroups { get { return Coll(); } }
         /// <summary>The file groups as a list.</summary>
         public string FileGroupsList { get { return FileGroups.ColList; } }
         /// <summary>The partition function, from the catalog.</summary>
-        public ISqlObject PartitionFunction { get { return Catalog?.GetObject(SqlObjClass.PartitionFunction, string.Empty, PartitionFunctionName, true); } }
+        public Sql2005PartitionFunction PartitionFunction { get { return Catalog?.GetObject(SqlObjClass.PartitionFunction, string.Empty, PartitionFunctionName, true) as Sql2005PartitionFunction; } }
 
         /// <summary>CREATE PARTITION SCHEME name AS PARTITION function TO (file groups).</summary>
         public override string CreateStatement
@@ -571,7 +589,7 @@ namespace SelsaRen.Common.Scripting
         /// <summary>SERVICE.</summary>
         protected override string SqlKeyword { get { return "SERVICE"; } }
         /// <summary>The contracts of the service.</summary>
-        public SubObjectsCollection Contracts { get { return Coll(); } }
+        public ColumnsCollection Contracts { get { return Coll(); } }
         /// <summary>The queue, from the catalog.</summary>
         public ISqlObject Queue { get { return Catalog?.GetObject(SqlObjClass.Queue, QueueOwner ?? string.Empty, QueueName, true); } }
 
@@ -623,7 +641,7 @@ namespace SelsaRen.Common.Scripting
         /// <summary>CONTRACT.</summary>
         protected override string SqlKeyword { get { return "CONTRACT"; } }
         /// <summary>The message types of the contract.</summary>
-        public SubObjectsCollection MessageTypes { get { return Coll(); } }
+        public ColumnsCollection MessageTypes { get { return Coll(); } }
     }
 
     public partial class Sql2005MessageTypeInContract
@@ -647,7 +665,7 @@ namespace SelsaRen.Common.Scripting
         /// <summary>An event notification.</summary>
         public Sql2005EventNotification() { objectClass = SqlObjClass.EventNotification; }
         /// <summary>The events.</summary>
-        public SubObjectsCollection EventTypes { get { return Coll(); } }
+        public ColumnsCollection EventTypes { get { return Coll(); } }
         /// <summary>The name (no schema).</summary>
         public override string QualifiedName { get { return Fmt.SquareQuoted(Name); } }
         /// <summary>The object the notification is on (the database).</summary>
@@ -709,7 +727,7 @@ namespace SelsaRen.Common.Scripting
         /// <summary>SEARCH PROPERTY LIST.</summary>
         protected override string SqlKeyword { get { return "SEARCH PROPERTY LIST"; } }
         /// <summary>The properties.</summary>
-        public SubObjectsCollection SearchProperties { get { return Coll(); } }
+        public ColumnsCollection SearchProperties { get { return Coll(); } }
     }
 
     public partial class Sql2012SearchProperty
@@ -725,7 +743,7 @@ namespace SelsaRen.Common.Scripting
         /// <summary>SECURITY POLICY.</summary>
         protected override string SqlKeyword { get { return "SECURITY POLICY"; } }
         /// <summary>The predicates.</summary>
-        public SubObjectsCollection Predicates { get { return Coll(); } }
+        public ColumnsCollection Predicates { get { return Coll(); } }
     }
 
     public partial class Sql2016SecurityPolicyPredicate
@@ -798,6 +816,27 @@ namespace SelsaRen.Common.Scripting
     {
         /// <summary>The constraints of a table type.</summary>
         public Sql2008TableTypeObject() { objectClass = SqlObjClass.Constraint; }
+        /// <summary>The primary key.</summary>
+        public ColumnsCollection PrimaryKeys { get { return Coll(); } }
+        /// <summary>The unique constraints.</summary>
+        public ColumnsCollection Uniques { get { return Coll(); } }
+        /// <summary>The check constraints.</summary>
+        public ColumnsCollection Checks { get { return Coll(); } }
+    }
+
+    /// <summary>
+    /// Constants the scripts compare object classes with.
+    /// </summary>
+    public static class ScriptMetadataConstants
+    {
+        /// <summary>
+        /// The object classes.
+        /// </summary>
+        public static class ObjectClass
+        {
+            /// <summary>DML trigger.</summary>
+            public const SqlObjClass Trigger = SqlObjClass.Trigger;
+        }
     }
 
     #endregion

@@ -53,23 +53,24 @@ namespace SelsaRen.Common.Scripting
     }
 
     /// <summary>
-    /// The version family of the server a catalog was read from.
+    /// The version families of servers as compatibility levels; UNDEFINED before the server is
+    /// known, INVALID for a version that cannot be read.
     /// </summary>
-    public enum ServerCompatibilityLevel
+    public static class ServerCompatibilityLevel
     {
         /// <summary>Not known yet.</summary>
-        UNDEFINED = 0,
+        public const ScriptCompatibilityLevel UNDEFINED = (ScriptCompatibilityLevel)0;
         /// <summary>A version the catalog cannot read.</summary>
-        INVALID = 1,
+        public const ScriptCompatibilityLevel INVALID = (ScriptCompatibilityLevel)1;
         /// <summary>SQL Server 2005.</summary>
-        SQL_2005 = 90,
+        public const ScriptCompatibilityLevel SQL_2005 = ScriptCompatibilityLevel.Sql2005;
         /// <summary>SQL Server 2008.</summary>
-        SQL_2008 = 100,
+        public const ScriptCompatibilityLevel SQL_2008 = ScriptCompatibilityLevel.Sql2008;
         /// <summary>SQL Server 2012.</summary>
-        SQL_2012 = 110,
+        public const ScriptCompatibilityLevel SQL_2012 = ScriptCompatibilityLevel.Sql2012;
         /// <summary>SQL Server 2014.</summary>
-        SQL_2014 = 120,
+        public const ScriptCompatibilityLevel SQL_2014 = ScriptCompatibilityLevel.Sql2014;
         /// <summary>SQL Server 2016 and later.</summary>
-        SQL_2016 = 130,
+        public const ScriptCompatibilityLevel SQL_2016 = ScriptCompatibilityLevel.Sql2016;
     }
 }

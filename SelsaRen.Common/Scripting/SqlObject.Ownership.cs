@@ -74,7 +74,7 @@ namespace SelsaRen.Common.Scripting
         /// <summary>
         /// Writes ALTER AUTHORIZATION when this object's owning principal differs from the other's.
         /// </summary>
-        public virtual bool AlterAuthorization(ISqlObject other, StreamWriter script)
+        public virtual bool AlterAuthorization(object other, StreamWriter script)
         {
             SqlObject o = other as SqlObject;
             if (o != null && Fmt.CaseOptedEqualNames(o.OwningPrincipalName, OwningPrincipalName))
@@ -89,7 +89,7 @@ namespace SelsaRen.Common.Scripting
         /// </summary>
         public virtual bool AlterAuthorization(SqlObject target, StreamWriter script)
         {
-            return AlterAuthorization((ISqlObject)target, script);
+            return AlterAuthorization((object)target, script);
         }
 
         #endregion

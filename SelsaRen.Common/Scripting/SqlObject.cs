@@ -73,15 +73,15 @@ namespace SelsaRen.Common.Scripting
         /// <summary>
         /// The sub-object collection of the name, made on first use.
         /// </summary>
-        protected SubObjectsCollection Coll([CallerMemberName] string name = null)
+        protected ColumnsCollection Coll([CallerMemberName] string name = null)
         {
             SubObjectsCollection c;
             if (!m_collections.TryGetValue(name, out c))
             {
-                c = name == "Columns" ? new ColumnsCollection(this) : new SubObjectsCollection(this);
+                c = new ColumnsCollection(this);
                 m_collections[name] = c;
             }
-            return c;
+            return c as ColumnsCollection;
         }
 
         /// <summary>
@@ -235,10 +235,10 @@ namespace SelsaRen.Common.Scripting
         #region sub-objects
 
         /// <summary>The permissions on the object.</summary>
-        public SubObjectsCollection Permissions { get { return Coll(); } }
+        public ColumnsCollection Permissions { get { return Coll(); } }
 
         /// <summary>The extended properties of the object.</summary>
-        public SubObjectsCollection ExProperties { get { return Coll(); } }
+        public ColumnsCollection ExProperties { get { return Coll(); } }
 
         /// <summary>
         /// Adds an extended property.

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -7,6 +8,45 @@ using System.Text;
 
 namespace SelsaRen.Common.Scripting
 {
+    /// <summary>
+    /// Sub-objects found by their id.
+    /// </summary>
+    public class SubObjectsById
+    {
+        private readonly Dictionary<int, SqlSubObject> m_byId = new Dictionary<int, SqlSubObject>();
+
+        /// <summary>
+        /// The sub-objects of the collection by id.
+        /// </summary>
+        public SubObjectsById(SubObjectsCollection collection)
+        {
+            foreach (ISqlObject o in collection)
+            {
+                SqlSubObject sub = o as SqlSubObject;
+                if (sub != null)
+                {
+                    m_byId[sub.Id] = sub;
+                }
+            }
+        }
+
+        /// <summary>The sub-object of the id, or null.</summary>
+        public SqlSubObject this[int id]
+        {
+            get
+            {
+                SqlSubObject o;
+                return m_byId.TryGetValue(id, out o) ? o : null;
+            }
+        }
+
+        /// <summary>True when a sub-object has the id.</summary>
+        public bool Contains(int id)
+        {
+            return m_byId.ContainsKey(id);
+        }
+    }
+
     public partial class SqlTable
     {
         #region construction
@@ -24,27 +64,27 @@ namespace SelsaRen.Common.Scripting
         #region sub-objects
 
         /// <summary>The columns.</summary>
-        public ColumnsCollection Columns { get { return (ColumnsCollection)Coll(); } }
+        public ColumnsCollection Columns { get { return Coll(); } }
         /// <summary>The indexes (neither primary key nor unique constraints).</summary>
-        public SubObjectsCollection Indexes { get { return Coll(); } }
+        public ColumnsCollection Indexes { get { return Coll(); } }
         /// <summary>The primary key (at most one).</summary>
-        public SubObjectsCollection PrimaryKeys { get { return Coll(); } }
+        public ColumnsCollection PrimaryKeys { get { return Coll(); } }
         /// <summary>The unique constraints.</summary>
-        public SubObjectsCollection Uniques { get { return Coll(); } }
+        public ColumnsCollection Uniques { get { return Coll(); } }
         /// <summary>The foreign keys of the table.</summary>
-        public SubObjectsCollection ForeignKeys { get { return Coll(); } }
+        public ColumnsCollection ForeignKeys { get { return Coll(); } }
         /// <summary>The check constraints.</summary>
-        public SubObjectsCollection Checks { get { return Coll(); } }
+        public ColumnsCollection Checks { get { return Coll(); } }
         /// <summary>The default constraints.</summary>
-        public SubObjectsCollection Defaults { get { return Coll(); } }
+        public ColumnsCollection Defaults { get { return Coll(); } }
         /// <summary>The defaults bound to columns.</summary>
-        public SubObjectsCollection BoundDefaults { get { return Coll(); } }
+        public ColumnsCollection BoundDefaults { get { return Coll(); } }
         /// <summary>The rules bound to columns.</summary>
-        public SubObjectsCollection BoundRules { get { return Coll(); } }
+        public ColumnsCollection BoundRules { get { return Coll(); } }
         /// <summary>The statistics.</summary>
-        public SubObjectsCollection Statistics { get { return Coll(); } }
+        public ColumnsCollection Statistics { get { return Coll(); } }
         /// <summary>The full-text index (at most one).</summary>
-        public SubObjectsCollection FulltextIndexes { get { return Coll(); } }
+        public ColumnsCollection FulltextIndexes { get { return Coll(); } }
 
         /// <summary>The primary key, or null.</summary>
         public SqlPrimaryKey PrimaryKey
@@ -104,21 +144,11 @@ namespace SelsaRen.Common.Scripting
         }
 
         /// <summary>The foreign keys by id.</summary>
-        public IDictionary ForeignKeysById { get { return ById(ForeignKeys); } }
+        public SubObjectsById ForeignKeysById { get { return new SubObjectsById(ForeignKeys); } }
         /// <summary>The bound defaults by the default's id.</summary>
-        public IDictionary BoundDefaultsById { get { return ById(BoundDefaults); } }
+        public SubObjectsById BoundDefaultsById { get { return new SubObjectsById(BoundDefaults); } }
         /// <summary>The bound rules by the rule's id.</summary>
-        public IDictionary BoundRulesById { get { return ById(BoundRules); } }
-
-        private static IDictionary ById(SubObjectsCollection c)
-        {
-            Hashtable h = new Hashtable();
-            foreach (SqlObject o in c)
-            {
-                h[o.Id] = o;
-            }
-            return h;
-        }
+        public SubObjectsById BoundRulesById { get { return new SubObjectsById(BoundRules); } }
 
         /// <summary>
         /// Adds a column.
@@ -447,5 +477,61 @@ namespace SelsaRen.Common.Scripting
         }
 
         #endregion
+    }
+}
+
+namespace SelsaRen.Common.Scripting
+{
+    public partial class Sql2005Table
+    {
+        /// <summary>The XML indexes.</summary>
+        public ColumnsCollection XmlIndexes { get { return Coll(); } }
+
+        /// <summary>Drops the XML indexes.</summary>
+        public void ScriptDropXmlIndexes(StreamWriter script)
+        {
+            ScriptAll(XmlIndexes, script, false);
+        }
+
+        /// <summary>Writes the table and its XML indexes (after the others, a primary XML index needs the clustered key).</summary>
+        public override bool ScriptCreate(StreamWriter script, out string fkPart, out string afterTable)
+        {
+            bool result = base.ScriptCreate(script, out fkPart, out afterTable);
+            if (!Opt.IgnoreIndexes)
+            {
+                ScriptAll(XmlIndexes, script, true);
+            }
+            return result;
+        }
+    }
+
+    public partial class Sql2008Table
+    {
+        /// <summary>The FILESTREAM file group, or null.</summary>
+        public Sql2005FileGroup FileStreamGroup
+        {
+            get { return string.IsNullOrEmpty(FileStreamGroupName) ? null : new Sql2005FileGroup { Name = FileStreamGroupName, Id = FileStreamGroupId }; }
+        }
+    }
+
+    public partial class Sql2016Table
+    {
+        /// <summary>The history table of a system-versioned table, from the catalog.</summary>
+        public SqlTable HistoryTable
+        {
+            get { return string.IsNullOrEmpty(HistoryTableName) ? null : Catalog?.GetObject(SqlObjClass.Table, HistoryTableOwner ?? string.Empty, HistoryTableName, true) as SqlTable; }
+        }
+    }
+
+    public partial class Sql2005View
+    {
+        /// <summary>The full-text index (at most one).</summary>
+        public ColumnsCollection FulltextIndexes { get { return Coll(); } }
+
+        /// <summary>The full-text index, or null.</summary>
+        public SqlFulltextIndex FulltextIndex
+        {
+            get { return FulltextIndexes.Count > 0 ? FulltextIndexes[0] as SqlFulltextIndex : null; }
+        }
     }
 }

@@ -101,6 +101,18 @@ namespace SelsaRen.Common.Scripting
         {
         }
 
+        /// <summary>The column at the position.</summary>
+        public new IColumn this[int index]
+        {
+            get { return (IColumn)base[index]; }
+        }
+
+        /// <summary>The column of the key, or null.</summary>
+        public new IColumn this[string key]
+        {
+            get { return base[key] as IColumn; }
+        }
+
         /// <summary>
         /// The column of the name (compared without case), or null.
         /// </summary>

@@ -11,10 +11,6 @@ namespace SelsaRen.Common.Scripting
 
 
 }
-namespace SelsaRen.Common.Scripting.Metadata
-{
-    public partial class MetadataSource { }
-}
 namespace SelsaRen.Common.ServerScripting
 {
     public partial class ServerRole : SelsaRen.Common.Scripting.SqlObject { }
