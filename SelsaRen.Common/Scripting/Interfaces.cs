@@ -73,8 +73,6 @@ namespace SelsaRen.Common.Scripting
 
     public partial interface ISql2005Schema
     {
-        /// <summary>The principal that owns the schema.</summary>
-        ISqlObject OwningPrincipal { get; set; }
     }
 
     public partial interface ISql2005ModuleObject

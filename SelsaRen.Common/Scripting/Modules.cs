@@ -397,12 +397,12 @@ namespace SelsaRen.Common.Scripting
         /// </summary>
         public void ScriptTriggerOrder(StreamWriter script, bool resetToo, SqlTrigger other)
         {
-            Order(script, "INSERT", IsFirstInsert, IsLastInsert, other?.IsFirstInsert, other?.IsLastInsert, resetToo);
-            Order(script, "UPDATE", IsFirstUpdate, IsLastUpdate, other?.IsFirstUpdate, other?.IsLastUpdate, resetToo);
-            Order(script, "DELETE", IsFirstDelete, IsLastDelete, other?.IsFirstDelete, other?.IsLastDelete, resetToo);
+            WriteOrder(script, "INSERT", IsFirstInsert, IsLastInsert, other?.IsFirstInsert, other?.IsLastInsert, resetToo);
+            WriteOrder(script, "UPDATE", IsFirstUpdate, IsLastUpdate, other?.IsFirstUpdate, other?.IsLastUpdate, resetToo);
+            WriteOrder(script, "DELETE", IsFirstDelete, IsLastDelete, other?.IsFirstDelete, other?.IsLastDelete, resetToo);
         }
 
-        private void Order(StreamWriter script, string statement, bool first, bool last, bool? otherFirst, bool? otherLast, bool resetToo)
+        private void WriteOrder(StreamWriter script, string statement, bool first, bool last, bool? otherFirst, bool? otherLast, bool resetToo)
         {
             string order = first ? "First" : last ? "Last" : "None";
             bool changed = otherFirst == null ? first || last : first != otherFirst.Value || last != otherLast.Value;

@@ -927,19 +927,19 @@ namespace SelsaRen.Common.Scripting
         }
 
         /// <summary>The level 0 type quoted, or NULL.</summary>
-        public string FormatedLevel0Type { get { return Level(Level0Type); } }
+        public string FormatedLevel0Type { get { return LevelText(Level0Type); } }
         /// <summary>The level 0 name quoted, or NULL.</summary>
-        public string FormatedLevel0Name { get { return Level(Level0Name); } }
+        public string FormatedLevel0Name { get { return LevelText(Level0Name); } }
         /// <summary>The level 1 type quoted, or NULL.</summary>
-        public string FormatedLevel1Type { get { return Level(Level1Type); } }
+        public string FormatedLevel1Type { get { return LevelText(Level1Type); } }
         /// <summary>The level 1 name quoted, or NULL.</summary>
-        public string FormatedLevel1Name { get { return Level(Level1Name); } }
+        public string FormatedLevel1Name { get { return LevelText(Level1Name); } }
         /// <summary>The level 2 type quoted, or NULL.</summary>
-        public string FormatedLevel2Type { get { return Level(Level2Type); } }
+        public string FormatedLevel2Type { get { return LevelText(Level2Type); } }
         /// <summary>The level 2 name quoted, or NULL.</summary>
-        public string FormatedLevel2Name { get { return Level(Level2Name); } }
+        public string FormatedLevel2Name { get { return LevelText(Level2Name); } }
 
-        private string Level(string value)
+        private string LevelText(string value)
         {
             return string.IsNullOrEmpty(value) ? "NULL" : "N" + Fmt.SqlQuoted(value);
         }

@@ -231,6 +231,12 @@ namespace SelsaRen.Common.Scripting.Metadata
             return f == null || f.StartOffset < 0 ? null : m_text.Substring(f.StartOffset, f.FragmentLength);
         }
 
+        private string Paren(TSqlFragment expression)
+        {
+            string text = Text(expression);
+            return expression is ParenthesisExpression || expression is BooleanParenthesisExpression ? text : "(" + text + ")";
+        }
+
         private static string Owner(SchemaObjectName name)
         {
             return name.SchemaIdentifier?.Value ?? "dbo";
@@ -300,7 +306,7 @@ namespace SelsaRen.Common.Scripting.Metadata
             if (cd.ComputedColumnExpression != null)
             {
                 c.IsComputed = true;
-                c.ComputedText = "(" + Text(cd.ComputedColumnExpression) + ")";
+                c.ComputedText = Paren(cd.ComputedColumnExpression);
                 c.IsPersisted = cd.IsPersisted;
             }
             if (cd.IdentityOptions != null)
@@ -334,7 +340,7 @@ namespace SelsaRen.Common.Scripting.Metadata
                 table.Defaults.Add(new SqlDefaultConstraint
                 {
                     Name = cd.DefaultConstraint.ConstraintIdentifier?.Value ?? "DF_" + table.Name + "_" + c.Name,
-                    Body = "(" + Text(cd.DefaultConstraint.Expression) + ")",
+                    Body = Paren(cd.DefaultConstraint.Expression),
                     ColumnName = c.Name,
                 });
             }
@@ -549,7 +555,7 @@ namespace SelsaRen.Common.Scripting.Metadata
                     SqlCheckConstraint c = new SqlCheckConstraint
                     {
                         Name = name ?? "CK_" + table.Name + "_" + table.Checks.Count.ToString(CultureInfo.InvariantCulture),
-                        Body = "(" + Text(ch.CheckCondition) + ")",
+                        Body = Paren(ch.CheckCondition),
                         NotForReplication = ch.NotForReplication,
                         ColumnName = columnName,
                     };
@@ -561,7 +567,7 @@ namespace SelsaRen.Common.Scripting.Metadata
                     SqlDefaultConstraint c = new SqlDefaultConstraint
                     {
                         Name = name ?? "DF_" + table.Name + "_" + (d.Column?.Value ?? columnName),
-                        Body = "(" + Text(d.Expression) + ")",
+                        Body = Paren(d.Expression),
                         ColumnName = d.Column?.Value ?? columnName,
                     };
                     table.Defaults.Add(c);
@@ -637,7 +643,7 @@ namespace SelsaRen.Common.Scripting.Metadata
             if (ix.FilterPredicate != null)
             {
                 index.HasFilter = true;
-                index.FilterDefinition = "(" + Text(ix.FilterPredicate) + ")";
+                index.FilterDefinition = Paren(ix.FilterPredicate);
             }
             foreach (ColumnWithSortOrder col in ix.Columns)
             {

@@ -1,0 +1,170 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using SelsaRen.Common.Scripting;
+using SelsaRen.Common.Scripting.Metadata;
+using Xunit;
+
+namespace SelsaRen.Tests.Scripting
+{
+    /// <summary>
+    /// The SQL object model as the comparison engine loads it: a script folder parsed into the
+    /// catalog, the T-SQL the objects script themselves as, and the snapshot round trip.
+    /// </summary>
+    public class ScriptingModelTests : IDisposable
+    {
+        private readonly string m_folder;
+
+        public ScriptingModelTests()
+        {
+            m_folder = Path.Combine(Path.GetTempPath(), "scr_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(m_folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(m_folder, true);
+        }
+
+        private Common.Scripting.Scripting LoadFolder(params string[] scripts)
+        {
+            List<string> files = new List<string>();
+            for (int i = 0; i < scripts.Length; i++)
+            {
+                string f = Path.Combine(m_folder, "f" + i + ".sql");
+                File.WriteAllText(f, scripts[i]);
+                files.Add(f);
+            }
+            List<string> errors = new List<string>();
+            MetadataSource source = new MetadataSource(files) { OnParseError = errors.Add };
+            source.Description.Name = "Db";
+            Common.Scripting.Scripting catalog = new Common.Scripting.Scripting();
+            catalog.Init(source);
+            catalog.Reload();
+            Assert.Empty(errors);
+            return catalog;
+        }
+
+        private const string Customers =
+            "CREATE TABLE [dbo].[Customers] (\r\n [Id] int NOT NULL CONSTRAINT [PK_Customers] PRIMARY KEY,\r\n [Name] nvarchar(50) COLLATE Latin1_General_CI_AS NOT NULL,\r\n [Note] varchar(max) NULL\r\n)\r\nGO\r\n"
+            + "EXEC sp_addextendedproperty N'MS_Description', N'People who order', N'SCHEMA', N'dbo', N'TABLE', N'Customers', NULL, NULL\r\nGO\r\n";
+
+        private const string Orders =
+            "CREATE TABLE dbo.Orders (Id int IDENTITY(1,1) NOT NULL, CustomerId int NOT NULL, Total decimal(10, 2) NULL CONSTRAINT DF_Orders_Total DEFAULT (0),\r\n"
+            + " CONSTRAINT PK_Orders PRIMARY KEY CLUSTERED (Id))\r\nGO\r\n"
+            + "ALTER TABLE dbo.Orders ADD CONSTRAINT FK_Orders_Customers FOREIGN KEY (CustomerId) REFERENCES dbo.Customers (Id) ON DELETE CASCADE\r\nGO\r\n"
+            + "CREATE NONCLUSTERED INDEX IX_Orders_Customer ON dbo.Orders (CustomerId DESC) INCLUDE (Total)\r\nGO\r\n"
+            + "GRANT SELECT ON dbo.Orders TO [public]\r\nGO\r\n";
+
+        private const string View =
+            "SET QUOTED_IDENTIFIER ON\r\nGO\r\nCREATE VIEW dbo.BigOrders AS SELECT Id, Total FROM dbo.Orders WHERE Total > 100\r\nGO\r\n";
+
+        [Fact]
+        public void ScriptFolderLoadsTablesKeysAndModules()
+        {
+            Common.Scripting.Scripting catalog = LoadFolder(Customers, Orders, View);
+
+            Assert.Equal(2, catalog.Tables.Count);
+            SqlTable orders = (SqlTable)catalog.GetObject(SqlObjClass.Table, "dbo", "orders", true);
+            Assert.Equal(new[] { "Id", "CustomerId", "Total" }, orders.Columns.Items.Select(c => c.Name));
+            SqlColumn id = (SqlColumn)orders.Columns[0];
+            Assert.True(id.IsIdentity);
+            Assert.False(id.IsNullable);
+            SqlColumn total = (SqlColumn)orders.Columns[2];
+            Assert.Equal("decimal", total.NativeTypeName);
+            Assert.Equal(10, total.Precision);
+            Assert.Equal(2, total.Scale);
+            Assert.Equal("(0)", total.DefaultConstraint.Body);
+            Assert.Equal("PK_Orders", orders.PrimaryKey.Name);
+            SqlForeignKey fk = (SqlForeignKey)orders.ForeignKeys[0];
+            Assert.Same(catalog.Tables["Table.dbo.Customers"], fk.RefTable);
+            Assert.Equal(SqlReferentialAction.Cascade, fk.DeleteActionType);
+            Assert.Single(orders.Indexes.Items);
+            Assert.Single(orders.Permissions.Items);
+
+            SqlTable customers = (SqlTable)catalog.Tables["Table.dbo.Customers"];
+            SqlColumn name = (SqlColumn)customers.Columns[1];
+            Assert.Equal(100, name.MaxLength);
+            Assert.Equal(50, name.Length);
+            Assert.Equal(-1, ((SqlColumn)customers.Columns[2]).Length);
+            Assert.Equal("People who order", ((SqlExProperty)customers.ExProperties[0]).Value);
+            Assert.Equal(1, customers.ScriptIndex);
+            Assert.Same(fk, customers.References[0]);
+
+            SqlView view = (SqlView)catalog.Views[0];
+            Assert.Equal("BigOrders", view.Name);
+            Assert.StartsWith("CREATE VIEW dbo.BigOrders AS", view.Body);
+            Assert.Equal(3, view.ScriptIndex);
+        }
+
+        [Fact]
+        public void TableScriptsItsCreateAndParsesBackToTheSameTable()
+        {
+            Common.Scripting.Scripting catalog = LoadFolder(Customers, Orders);
+            SqlTable orders = (SqlTable)catalog.GetObject(SqlObjClass.Table, "dbo", "Orders", true);
+
+            string script;
+            Assert.True(orders.ScriptCreate(out script));
+            Assert.Contains("CREATE TABLE [dbo].[Orders]", script);
+            Assert.Contains("[Id] [int] IDENTITY(1, 1) NOT NULL", script);
+            Assert.Contains("[Total] [decimal](10, 2) NULL CONSTRAINT [DF_Orders_Total] DEFAULT (0)", script);
+            Assert.Contains("CONSTRAINT [PK_Orders] PRIMARY KEY CLUSTERED ([Id])", script);
+            Assert.Contains("CREATE NONCLUSTERED INDEX [IX_Orders_Customer] ON [dbo].[Orders] ([CustomerId] DESC) INCLUDE ([Total])", script);
+            Assert.Contains("ALTER TABLE [dbo].[Orders] WITH CHECK ADD CONSTRAINT [FK_Orders_Customers] FOREIGN KEY ([CustomerId]) REFERENCES [dbo].[Customers] ([Id]) ON DELETE CASCADE", script);
+            Assert.Contains("GRANT SELECT ON [dbo].[Orders] TO [public]", script);
+
+            string customersScript;
+            catalog.Tables["Table.dbo.Customers"].ScriptCreate(out customersScript);
+            Common.Scripting.Scripting again = LoadFolder(customersScript, script);
+            SqlTable orders2 = (SqlTable)again.GetObject(SqlObjClass.Table, "dbo", "Orders", true);
+            string script2;
+            orders2.ScriptCreate(out script2);
+            Assert.Equal(script, script2);
+
+            string drop;
+            orders.ScriptDrop(out drop);
+            Assert.Equal("DROP TABLE [dbo].[Orders]\r\nGO\r\n", drop);
+        }
+
+        [Fact]
+        public void SnapshotLoadsBackIntoTheSameObjects()
+        {
+            Common.Scripting.Scripting catalog = LoadFolder(Customers, Orders, View);
+            catalog.Description.ServerName = "srv";
+
+            Common.Scripting.Scripting loaded = new Common.Scripting.Scripting();
+            using (MemoryStream ms = new MemoryStream())
+            {
+                catalog.CreateSnapshot2(ms);
+                ms.Position = 0;
+                loaded.LoadSnapshot(ms);
+            }
+
+            Assert.Equal("Db", loaded.Description.Name);
+            Assert.Equal("srv", loaded.Description.ServerName);
+            Assert.Equal(catalog.Objects.Items.Select(o => o.Key), loaded.Objects.Items.Select(o => o.Key));
+            foreach (ISqlObject o in catalog.Objects)
+            {
+                ISqlObject l = loaded.Objects[o.Key];
+                Assert.Equal(o.GetType(), l.GetType());
+                string s1, s2;
+                o.ScriptCreate(out s1);
+                l.ScriptCreate(out s2);
+                Assert.Equal(s1, s2);
+            }
+            SqlForeignKey fk = (SqlForeignKey)((SqlTable)loaded.Tables["Table.dbo.Orders"]).ForeignKeys[0];
+            Assert.Same(loaded.Tables["Table.dbo.Customers"], fk.RefTable);
+        }
+
+        [Fact]
+        public void SnapshotOfAnotherFormatIsRejected()
+        {
+            Common.Scripting.Scripting catalog = new Common.Scripting.Scripting();
+            using (MemoryStream ms = new MemoryStream(System.Text.Encoding.UTF8.GetBytes("<snapshot><database dbname=\"x\" dbversion=\"1\" serverversion=\"1\"><object type=\"System.String\"/></database></snapshot>")))
+            {
+                Assert.Throws<FormatException>(() => catalog.LoadSnapshot(ms));
+            }
+        }
+    }
+}
