@@ -690,9 +690,9 @@ namespace SelsaRen.Common.Scripting
     }
 
     /// <summary>
-    /// A constraint or index of a table type.
+    /// The table of a table type: its columns, keys, checks and indexes.
     /// </summary>
-    public partial class Sql2008TableTypeObject : SqlSubObject
+    public partial class Sql2008TableTypeObject : Sql2017Table
     {
     }
 

@@ -56,6 +56,29 @@ namespace SelsaRen.Common.Scripting
             get { return Body; }
         }
 
+        /// <summary>
+        /// Writes the body as ALTER (its first CREATE replaced), after its module's SET options.
+        /// </summary>
+        public bool ScriptAlter(SqlBody body, StreamWriter script)
+        {
+            if (body == null || string.IsNullOrEmpty(body.Body))
+            {
+                return false;
+            }
+            (body.Parent as SqlCommentedObject)?.ScriptAnsi(script);
+            script.Write(SqlCommentedObject.ReplaceCreateByAlter(body.Body).TrimEnd());
+            script.Write(Fmt.Go);
+            return true;
+        }
+
+        /// <summary>
+        /// Returns the body as ALTER.
+        /// </summary>
+        public bool ScriptAlter(SqlBody body, out string script)
+        {
+            return ScriptToString(sw => ScriptAlter(body, sw), out script);
+        }
+
         /// <summary>Bodies are dropped with their object.</summary>
         public override string DropStatement
         {
@@ -84,12 +107,18 @@ namespace SelsaRen.Common.Scripting
         /// <summary>The parameters.</summary>
         public ColumnsCollection Parameters { get { return Coll(); } }
 
+        /// <summary>The first body, or null.</summary>
+        public SqlBody Body
+        {
+            get { return Bodies.Items.OfType<SqlBody>().OrderBy(x => x.Number).FirstOrDefault(); }
+        }
+
         /// <summary>The text of the first body (the whole CREATE statement).</summary>
-        public string Body
+        public string BodyText
         {
             get
             {
-                SqlBody b = Bodies.Items.OfType<SqlBody>().OrderBy(x => x.Number).FirstOrDefault();
+                SqlBody b = Body;
                 return b != null ? b.Body : string.Empty;
             }
             set
@@ -109,7 +138,7 @@ namespace SelsaRen.Common.Scripting
         {
             get
             {
-                string body = Body;
+                string body = BodyText;
                 if (string.IsNullOrEmpty(body))
                 {
                     return DefinitionText;
@@ -136,7 +165,7 @@ namespace SelsaRen.Common.Scripting
         /// </summary>
         public override bool ScriptCreate(StreamWriter script)
         {
-            if (IsEncripted && string.IsNullOrEmpty(Body))
+            if (IsEncripted && string.IsNullOrEmpty(BodyText))
             {
                 return false;
             }
@@ -162,29 +191,6 @@ namespace SelsaRen.Common.Scripting
             ScriptCreatePermissions(script);
             CreateExProperties(script);
             return true;
-        }
-
-        /// <summary>
-        /// Writes the body as ALTER (its first CREATE replaced).
-        /// </summary>
-        public bool ScriptAlter(string body, StreamWriter script)
-        {
-            if (string.IsNullOrEmpty(body))
-            {
-                return false;
-            }
-            ScriptAnsi(script);
-            script.Write(ReplaceCreateByAlter(body).TrimEnd());
-            script.Write(Fmt.Go);
-            return true;
-        }
-
-        /// <summary>
-        /// Returns the body as ALTER.
-        /// </summary>
-        public bool ScriptAlter(string body, out string script)
-        {
-            return ScriptToString(sw => ScriptAlter(body, sw), out script);
         }
 
         /// <summary>

@@ -814,14 +814,8 @@ namespace SelsaRen.Common.Scripting
 
     public partial class Sql2008TableTypeObject
     {
-        /// <summary>The constraints of a table type.</summary>
-        public Sql2008TableTypeObject() { objectClass = SqlObjClass.Constraint; }
-        /// <summary>The primary key.</summary>
-        public ColumnsCollection PrimaryKeys { get { return Coll(); } }
-        /// <summary>The unique constraints.</summary>
-        public ColumnsCollection Uniques { get { return Coll(); } }
-        /// <summary>The check constraints.</summary>
-        public ColumnsCollection Checks { get { return Coll(); } }
+        /// <summary>The table of a table type (its columns, keys, checks and indexes).</summary>
+        public Sql2008TableTypeObject() { objectClass = SqlObjClass.TableTypeObject; }
     }
 
     /// <summary>

@@ -373,14 +373,14 @@ namespace SelsaRen.Common.Scripting
                 m.IsSchemaBound = B(r, "is_schema_bound");
                 string definition = S(r, "definition");
                 m.IsEncripted = definition == null;
-                m.Body = definition;
+                m.BodyText = definition;
                 Register(catalog, m, m.Id);
             });
             if (wanted(SqlObjClass.DdlTrigger))
             {
                 Query("SELECT t.object_id, t.name, t.is_disabled, m.definition FROM sys.triggers t JOIN sys.sql_modules m ON m.object_id = t.object_id WHERE t.parent_class = 0", r =>
                 {
-                    Sql2012DdlTrigger t = new Sql2012DdlTrigger { Id = I(r, "object_id"), Name = S(r, "name"), IsDisabled = B(r, "is_disabled"), Body = S(r, "definition") };
+                    Sql2012DdlTrigger t = new Sql2012DdlTrigger { Id = I(r, "object_id"), Name = S(r, "name"), IsDisabled = B(r, "is_disabled"), BodyText = S(r, "definition") };
                     Register(catalog, t, t.Id);
                 });
             }

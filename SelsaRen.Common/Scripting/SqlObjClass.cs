@@ -235,8 +235,19 @@ namespace SelsaRen.Common.Scripting
         DatabaseExtendedProperties = (1L << 56) + 56,
         /// <summary>Database role membership list.</summary>
         DatabaseRoles = (1L << 56) + 57,
-        /// <summary>Extended application procedures.</summary>
-        StoredProc = Procedure,
+        /// <summary>The table of a table type.</summary>
+        TableTypeObject = (1L << 56) + 58,
+        /// <summary>Cryptographic provider.</summary>
+        CryptographicProvider = (1L << 56) + 59,
+        /// <summary>Database scoped configuration settings.</summary>
+        DatabaseScope = (1L << 56) + 60,
+        /// <summary>Referenced key.</summary>
+        ReferenceKey = (1L << 56) + 61,
+        /// <summary>Resource governor pool.</summary>
+        ResourcePool = (1L << 56) + 62,
+        /// <summary>Resource governor workload group.</summary>
+        WorkloadGroup = (1L << 56) + 63,
+        StoredProc = Procedure, ExternalLangauge = ExternalLanguage,
 
         // The other spellings.
         NoClass = None, SqlNone = None, NONE_Unknown = None, Undefined = None,

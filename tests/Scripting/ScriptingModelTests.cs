@@ -94,7 +94,7 @@ namespace SelsaRen.Tests.Scripting
 
             SqlView view = (SqlView)catalog.Views[0];
             Assert.Equal("BigOrders", view.Name);
-            Assert.StartsWith("CREATE VIEW dbo.BigOrders AS", view.Body);
+            Assert.StartsWith("CREATE VIEW dbo.BigOrders AS", view.Body.Body);
             Assert.Equal(3, view.ScriptIndex);
         }
 

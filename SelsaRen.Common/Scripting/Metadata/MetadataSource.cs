@@ -687,7 +687,7 @@ namespace SelsaRen.Common.Scripting.Metadata
         private T Module<T>(T m, SchemaObjectName name, TSqlStatement st, string code) where T : SqlCommentedObject
         {
             Owned(m, name);
-            m.Body = Text(st);
+            m.BodyText = Text(st);
             m.ObjectClassCodeEx = code;
             m.IsAnsiNullsOn = m_ansiNulls;
             m.IsQuotedIdentifierOn = m_quotedIdentifier;
@@ -797,7 +797,7 @@ namespace SelsaRen.Common.Scripting.Metadata
                 {
                     t.Owner = t.ParentOwner;
                 }
-                t.Body = Text(tr);
+                t.BodyText = Text(tr);
                 t.ObjectClassCodeEx = "TR";
                 t.IsAnsiNullsOn = m_ansiNulls;
                 t.IsQuotedIdentifierOn = m_quotedIdentifier;
@@ -805,7 +805,7 @@ namespace SelsaRen.Common.Scripting.Metadata
             }
             else if (tr.TriggerObject.TriggerScope == TriggerScope.Database)
             {
-                Sql2012DdlTrigger t = new Sql2012DdlTrigger { Name = tr.Name.BaseIdentifier.Value, Body = Text(tr), IsAnsiNullsOn = m_ansiNulls, IsQuotedIdentifierOn = m_quotedIdentifier };
+                Sql2012DdlTrigger t = new Sql2012DdlTrigger { Name = tr.Name.BaseIdentifier.Value, BodyText = Text(tr), IsAnsiNullsOn = m_ansiNulls, IsQuotedIdentifierOn = m_quotedIdentifier };
                 foreach (TriggerAction a in tr.TriggerActions)
                 {
                     string ev = (a.EventTypeGroup as EventTypeContainer)?.EventType.ToString() ?? (a.EventTypeGroup as EventGroupContainer)?.EventGroup.ToString() ?? a.TriggerActionType.ToString();
