@@ -66,6 +66,16 @@ namespace SelsaRen.Common.Dependency.ServerParser
         /// </summary>
         public static string HandleObjectNames(string script, ObjectNameHandlingParameters parameters, bool addWithEncryption)
         {
+            return HandleObjectNames(script, parameters, null, addWithEncryption, false);
+        }
+
+        /// <summary>
+        /// As <see cref="HandleObjectNames(string, ObjectNameHandlingParameters, bool)"/>; for a
+        /// trigger, when <paramref name="handleTarget"/> is set, the name of the table or view it
+        /// is on is written as <paramref name="targetParameters"/> say.
+        /// </summary>
+        public static string HandleObjectNames(string script, ObjectNameHandlingParameters parameters, ObjectNameHandlingParameters targetParameters, bool addWithEncryption, bool handleTarget)
+        {
             string result = script ?? string.Empty;
             TSql160Parser parser = new TSql160Parser(true);
             IList<ParseError> errors;
@@ -74,28 +84,42 @@ namespace SelsaRen.Common.Dependency.ServerParser
             {
                 fragment = parser.Parse(r, out errors);
             }
-            SchemaObjectName name = (fragment as TSqlScript)?.Batches.SelectMany(b => b.Statements).Select(NameOf).FirstOrDefault(n => n != null);
-            if (name != null && parameters != null)
+            TSqlStatement statement = (fragment as TSqlScript)?.Batches.SelectMany(b => b.Statements).FirstOrDefault(st => NameOf(st) != null);
+            List<KeyValuePair<SchemaObjectName, ObjectNameHandlingParameters>> names = new List<KeyValuePair<SchemaObjectName, ObjectNameHandlingParameters>>();
+            if (statement != null && parameters != null)
             {
-                string owner;
-                switch (parameters.Including)
-                {
-                    case IncludingType.Skip:
-                        owner = null;
-                        break;
-                    case IncludingType.None:
-                        owner = name.SchemaIdentifier?.Value;
-                        break;
-                    default:
-                        owner = parameters.ObjectOwnerSchema;
-                        break;
-                }
-                string text = (string.IsNullOrEmpty(owner) ? string.Empty : Quote(owner, parameters) + ".") + Quote(parameters.ObjectName ?? name.BaseIdentifier.Value, parameters);
-                int start = name.SchemaIdentifier != null ? name.SchemaIdentifier.StartOffset : name.BaseIdentifier.StartOffset;
-                int end = name.BaseIdentifier.StartOffset + name.BaseIdentifier.FragmentLength;
-                result = result.Substring(0, start) + text + result.Substring(end);
+                names.Add(new KeyValuePair<SchemaObjectName, ObjectNameHandlingParameters>(NameOf(statement), parameters));
+            }
+            if (handleTarget && targetParameters != null && statement is TriggerStatementBody trigger && trigger.TriggerObject?.Name != null)
+            {
+                names.Add(new KeyValuePair<SchemaObjectName, ObjectNameHandlingParameters>(trigger.TriggerObject.Name, targetParameters));
+            }
+            foreach (KeyValuePair<SchemaObjectName, ObjectNameHandlingParameters> n in names.OrderByDescending(x => x.Key.StartOffset))
+            {
+                result = Rename(result, n.Key, n.Value);
             }
             return addWithEncryption ? ScriptFormatProvider.Default.AddWithEncryption(result) : result;
+        }
+
+        private static string Rename(string text, SchemaObjectName name, ObjectNameHandlingParameters parameters)
+        {
+            string owner;
+            switch (parameters.Including)
+            {
+                case IncludingType.Skip:
+                    owner = null;
+                    break;
+                case IncludingType.None:
+                    owner = name.SchemaIdentifier?.Value;
+                    break;
+                default:
+                    owner = parameters.ObjectOwnerSchema;
+                    break;
+            }
+            string written = (string.IsNullOrEmpty(owner) ? string.Empty : Quote(owner, parameters) + ".") + Quote(parameters.ObjectName ?? name.BaseIdentifier.Value, parameters);
+            int start = name.SchemaIdentifier != null ? name.SchemaIdentifier.StartOffset : name.BaseIdentifier.StartOffset;
+            int end = name.BaseIdentifier.StartOffset + name.BaseIdentifier.FragmentLength;
+            return text.Substring(0, start) + written + text.Substring(end);
         }
 
         private static SchemaObjectName NameOf(TSqlStatement st)

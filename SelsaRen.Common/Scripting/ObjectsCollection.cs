@@ -119,6 +119,22 @@ namespace SelsaRen.Common.Scripting
         }
 
         /// <summary>
+        /// The objects by key.
+        /// </summary>
+        public virtual IDictionary AsIDictionary
+        {
+            get
+            {
+                Hashtable h = new Hashtable(StringComparer.OrdinalIgnoreCase);
+                foreach (ISqlObject o in Items)
+                {
+                    h[o.Key] = o;
+                }
+                return h;
+            }
+        }
+
+        /// <summary>
         /// Copies the objects into an array.
         /// </summary>
         public void CopyTo(Array array, int index)

@@ -64,22 +64,6 @@ namespace SelsaRen.Common.Scripting
                 }));
             }
         }
-
-        /// <summary>
-        /// The sub-objects by key.
-        /// </summary>
-        public virtual IDictionary AsIDictionary
-        {
-            get
-            {
-                Hashtable h = new Hashtable(StringComparer.OrdinalIgnoreCase);
-                foreach (ISqlObject o in Items)
-                {
-                    h[o.Key] = o;
-                }
-                return h;
-            }
-        }
     }
 
     /// <summary>
