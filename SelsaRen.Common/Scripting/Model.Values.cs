@@ -1,6 +1,8 @@
 // The values of the SQL object kinds: each is kept in the object's value bag (see SqlObject.Get/Set),
 // so a snapshot writes and reads them without per-kind code.
 
+using System;
+
 namespace SelsaRen.Common.Scripting
 {
     public partial class SqlObject
@@ -286,7 +288,7 @@ namespace SelsaRen.Common.Scripting
     public partial class Sql2016Column
     {
         /// <summary>The generated always type.</summary>
-        public int GeneratedAlwaysType { get { return Get<int>(); } set { Set(value); } }
+        public byte GeneratedAlwaysType { get { return Get<byte>(); } set { Set(value); } }
         /// <summary>The is masked.</summary>
         public bool IsMasked { get { return Get<bool>(); } set { Set(value); } }
         /// <summary>The masking function.</summary>
@@ -674,7 +676,7 @@ namespace SelsaRen.Common.Scripting
         /// <summary>The mirror address.</summary>
         public string MirrorAddress { get { return Get<string>(); } set { Set(value); } }
         /// <summary>The lifetime.</summary>
-        public int Lifetime { get { return Get<int>(); } set { Set(value); } }
+        public DateTime Lifetime { get { return Get<DateTime>(); } set { Set(value); } }
     }
 
     public partial class Sql2005MessageType
@@ -827,8 +829,12 @@ namespace SelsaRen.Common.Scripting
         public int MaxMemoryPercent { get { return Get<int>(); } set { Set(value); } }
         /// <summary>The max processes.</summary>
         public int MaxProcesses { get { return Get<int>(); } set { Set(value); } }
-        /// <summary>The affinity.</summary>
-        public string Affinity { get { return Get<string>(); } set { Set(value); } }
+        /// <summary>The affinity type.</summary>
+        public string AffinityType { get { return Get<string>(); } set { Set(value); } }
+        /// <summary>The affinity cpu mask.</summary>
+        public long AffinityCpuMask { get { return Get<long>(); } set { Set(value); } }
+        /// <summary>The affinity processor group.</summary>
+        public int AffinityProcessorGroup { get { return Get<int>(); } set { Set(value); } }
     }
 
     public partial class Sql2016DatabaseScopedCredential
@@ -842,17 +848,17 @@ namespace SelsaRen.Common.Scripting
         /// <summary>The value.</summary>
         public string Value { get { return Get<string>(); } set { Set(value); } }
         /// <summary>The level0 type.</summary>
-        public string Level0Type { get { return Get<string>(); } set { Set(value); } }
+        public object Level0Type { get { return Get<object>(); } set { Set(value); } }
         /// <summary>The level0 name.</summary>
-        public string Level0Name { get { return Get<string>(); } set { Set(value); } }
+        public object Level0Name { get { return Get<object>(); } set { Set(value); } }
         /// <summary>The level1 type.</summary>
-        public string Level1Type { get { return Get<string>(); } set { Set(value); } }
+        public object Level1Type { get { return Get<object>(); } set { Set(value); } }
         /// <summary>The level1 name.</summary>
-        public string Level1Name { get { return Get<string>(); } set { Set(value); } }
+        public object Level1Name { get { return Get<object>(); } set { Set(value); } }
         /// <summary>The level2 type.</summary>
-        public string Level2Type { get { return Get<string>(); } set { Set(value); } }
+        public object Level2Type { get { return Get<object>(); } set { Set(value); } }
         /// <summary>The level2 name.</summary>
-        public string Level2Name { get { return Get<string>(); } set { Set(value); } }
+        public object Level2Name { get { return Get<object>(); } set { Set(value); } }
         /// <summary>The ignore property for script.</summary>
         public bool IgnorePropertyForScript { get { return Get<bool>(); } set { Set(value); } }
     }

@@ -42,6 +42,22 @@ namespace SelsaRen.Common.Scripting
         }
 
         /// <summary>
+        /// The object of a key as <see cref="AsIDictionary"/> gives them (the number of a body), or null.
+        /// </summary>
+        public ISqlObject this[object key]
+        {
+            get { return key == null ? null : AsIDictionary[key] as ISqlObject; }
+        }
+
+        /// <summary>
+        /// True when an object has the key as <see cref="AsIDictionary"/> gives them.
+        /// </summary>
+        public bool Contains(object key)
+        {
+            return key != null && AsIDictionary.Contains(key);
+        }
+
+        /// <summary>
         /// Adds an object; an object of the same key is replaced.
         /// </summary>
         public virtual void Add(ISqlObject obj)

@@ -73,17 +73,22 @@ namespace SelsaRen.Common.Scripting
             get { return IsApplicationRole ? SqlObjClass.ApplicationRole : objectClass; }
         }
 
+        private Dictionary<string, string> m_members;
+
         /// <summary>The members: member name to member name.</summary>
         public Dictionary<string, string> Members
         {
             get
             {
-                Dictionary<string, string> d = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-                foreach (string m in (Get<string>(string.Empty, "MemberList")).Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries))
+                if (m_members == null)
                 {
-                    d[m] = m;
+                    m_members = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+                    foreach (string m in Get<string>(string.Empty, "MemberList").Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries))
+                    {
+                        m_members[m] = m;
+                    }
                 }
-                return d;
+                return m_members;
             }
         }
 
@@ -92,9 +97,13 @@ namespace SelsaRen.Common.Scripting
         /// </summary>
         public void AddMember(string member)
         {
-            Dictionary<string, string> d = Members;
-            d[member] = member;
-            Set(string.Join("\n", d.Keys.OrderBy(k => k, StringComparer.OrdinalIgnoreCase)), "MemberList");
+            Members[member] = member;
+        }
+
+        /// <summary>Keeps the members among the values a snapshot writes.</summary>
+        protected internal override void BeforeSnapshot()
+        {
+            Set(Members.Count == 0 ? null : string.Join("\n", Members.Keys.OrderBy(k => k, StringComparer.OrdinalIgnoreCase)), "MemberList");
         }
 
         /// <summary>The name (roles have no schema).</summary>
@@ -784,8 +793,25 @@ namespace SelsaRen.Common.Scripting
         }
     }
 
+    /// <summary>
+    /// The CPU affinity of a resource pool.
+    /// </summary>
+    public class Sql2016ResourcePoolAffinity
+    {
+        /// <summary>The CPU mask.</summary>
+        public long CpuMask { get; set; }
+        /// <summary>The processor group.</summary>
+        public int ProcessorGroup { get; set; }
+    }
+
     public partial class Sql2016ExternalResourcePool
     {
+        /// <summary>The CPU affinity, or null when the pool has none (AUTO).</summary>
+        public Sql2016ResourcePoolAffinity Affinity
+        {
+            get { return string.IsNullOrEmpty(AffinityType) ? null : new Sql2016ResourcePoolAffinity { CpuMask = AffinityCpuMask, ProcessorGroup = AffinityProcessorGroup }; }
+        }
+
         /// <summary>An external resource pool.</summary>
         public Sql2016ExternalResourcePool() { objectClass = SqlObjClass.ExternalResourcePool; }
         /// <summary>EXTERNAL RESOURCE POOL.</summary>
@@ -904,13 +930,14 @@ namespace SelsaRen.Common.Scripting
             get
             {
                 SqlObject p = ParentObject;
-                if (p == null || string.IsNullOrEmpty(Level2Name))
+                string name = Level2Name as string;
+                if (p == null || string.IsNullOrEmpty(name))
                 {
                     return null;
                 }
-                return p.Collections.Values.SelectMany(c => c.Items).FirstOrDefault(o => string.Equals(o.Name, Level2Name, StringComparison.OrdinalIgnoreCase)
-                    && string.Equals(SqlObjClassNames.DisplayName(o.ObjectClass), Level2Type, StringComparison.OrdinalIgnoreCase))
-                    ?? p.Collections.Values.SelectMany(c => c.Items).FirstOrDefault(o => string.Equals(o.Name, Level2Name, StringComparison.OrdinalIgnoreCase));
+                return p.Collections.Values.SelectMany(c => c.Items).FirstOrDefault(o => string.Equals(o.Name, name, StringComparison.OrdinalIgnoreCase)
+                    && string.Equals(SqlObjClassNames.DisplayName(o.ObjectClass), Level2Type as string, StringComparison.OrdinalIgnoreCase))
+                    ?? p.Collections.Values.SelectMany(c => c.Items).FirstOrDefault(o => string.Equals(o.Name, name, StringComparison.OrdinalIgnoreCase));
             }
         }
 
@@ -933,9 +960,10 @@ namespace SelsaRen.Common.Scripting
         /// <summary>The level 2 name quoted, or NULL.</summary>
         public string FormatedLevel2Name { get { return LevelText(Level2Name); } }
 
-        private string LevelText(string value)
+        private string LevelText(object value)
         {
-            return string.IsNullOrEmpty(value) ? "NULL" : "N" + Fmt.SqlQuoted(value);
+            string text = value as string;
+            return string.IsNullOrEmpty(text) ? "NULL" : "N" + Fmt.SqlQuoted(text);
         }
 
         /// <summary>EXEC sp_addextendedproperty with the name, value and levels.</summary>

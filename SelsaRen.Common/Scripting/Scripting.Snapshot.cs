@@ -140,6 +140,7 @@ namespace SelsaRen.Common.Scripting
 
         private static void WriteObject(XmlWriter w, SqlObject o)
         {
+            o.BeforeSnapshot();
             w.WriteStartElement("object");
             w.WriteAttributeString("type", o.GetType().FullName);
             w.WriteAttributeString("class", ((long)o.ObjectClass).ToString(CultureInfo.InvariantCulture));
@@ -161,7 +162,7 @@ namespace SelsaRen.Common.Scripting
                 else
                 {
                     w.WriteAttributeString("type", Type.GetTypeCode(value.GetType()).ToString());
-                    w.WriteString(Convert.ToString(value, CultureInfo.InvariantCulture));
+                    w.WriteString(value is DateTime d ? d.ToString("o", CultureInfo.InvariantCulture) : Convert.ToString(value, CultureInfo.InvariantCulture));
                 }
                 w.WriteEndElement();
             }
@@ -230,6 +231,8 @@ namespace SelsaRen.Common.Scripting
                     return bool.Parse(text);
                 case "Int32":
                     return int.Parse(text, CultureInfo.InvariantCulture);
+                case "Byte":
+                    return byte.Parse(text, CultureInfo.InvariantCulture);
                 case "Int64":
                     return long.Parse(text, CultureInfo.InvariantCulture);
                 case "Double":

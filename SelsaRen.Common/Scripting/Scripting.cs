@@ -241,18 +241,19 @@ namespace SelsaRen.Common.Scripting
         }
 
         /// <summary>
-        /// Empties the catalog and loads it from its source.
+        /// Empties the catalog and loads it from its source; false when it has none.
         /// </summary>
-        public void Reload()
+        public bool Reload()
         {
             ClearObjects();
             if (m_source == null)
             {
-                return;
+                return false;
             }
             Description.CopyFrom(m_source.Description);
             InitProgress("Loading " + Description.Name, 0, s_kinds.Length);
             m_source.Load(this, SqlObjClass.None);
+            return true;
         }
 
         /// <summary>
@@ -260,8 +261,7 @@ namespace SelsaRen.Common.Scripting
         /// </summary>
         public bool ReloadObjectsList()
         {
-            Reload();
-            return m_source != null;
+            return Reload();
         }
 
         /// <summary>

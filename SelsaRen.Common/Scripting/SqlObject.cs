@@ -97,6 +97,13 @@ namespace SelsaRen.Common.Scripting
         }
 
         /// <summary>
+        /// Called before a snapshot writes the object's values, for values kept elsewhere.
+        /// </summary>
+        protected internal virtual void BeforeSnapshot()
+        {
+        }
+
+        /// <summary>
         /// Every value that was set, by name (what a snapshot holds of the object).
         /// </summary>
         public IDictionary<string, object> Values

@@ -320,7 +320,7 @@ namespace SelsaRen.Common.Scripting.Metadata
             c.IsHidden = cd.IsHidden;
             if (cd.GeneratedAlways.HasValue)
             {
-                c.GeneratedAlwaysType = cd.GeneratedAlways.Value.ToString().EndsWith("Start", StringComparison.Ordinal) ? 1 : 2;
+                c.GeneratedAlwaysType = (byte)(cd.GeneratedAlways.Value.ToString().EndsWith("Start", StringComparison.Ordinal) ? 1 : 2);
             }
             if (cd.StorageOptions != null)
             {
@@ -934,20 +934,20 @@ namespace SelsaRen.Common.Scripting.Metadata
                 Name = values[0], Value = values[1], Level0Type = values[2], Level0Name = values[3],
                 Level1Type = values[4], Level1Name = values[5], Level2Type = values[6], Level2Name = values[7],
             };
-            if (prop.Level1Name == null)
+            if (values[5] == null)
             {
-                if (prop.Level0Type == null)
+                if (values[2] == null)
                 {
                     m_catalog.ExProperties.Add(prop);
                 }
                 else
                 {
-                    (m_catalog.GetObject(SqlObjClass.Schema, string.Empty, prop.Level0Name ?? string.Empty, true) as SqlObject)?.ExProperties.Add(prop);
+                    (m_catalog.GetObject(SqlObjClass.Schema, string.Empty, values[3] ?? string.Empty, true) as SqlObject)?.ExProperties.Add(prop);
                 }
                 return;
             }
-            SqlObject obj = m_catalog.Objects.Items.OfType<SqlObject>().FirstOrDefault(o => string.Equals(o.Name, prop.Level1Name, StringComparison.OrdinalIgnoreCase)
-                && string.Equals(o.Owner, prop.Level0Name ?? "dbo", StringComparison.OrdinalIgnoreCase));
+            SqlObject obj = m_catalog.Objects.Items.OfType<SqlObject>().FirstOrDefault(o => string.Equals(o.Name, values[5], StringComparison.OrdinalIgnoreCase)
+                && string.Equals(o.Owner, values[3] ?? "dbo", StringComparison.OrdinalIgnoreCase));
             obj?.ExProperties.Add(prop);
         }
 
