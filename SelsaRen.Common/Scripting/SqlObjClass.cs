@@ -247,21 +247,23 @@ namespace SelsaRen.Common.Scripting
         ResourcePool = (1L << 56) + 62,
         /// <summary>Resource governor workload group.</summary>
         WorkloadGroup = (1L << 56) + 63,
-        StoredProc = Procedure, ExternalLangauge = ExternalLanguage,
+        /// <summary>CLR aggregates, as the load options name them.</summary>
+        SQL_AGGREGATE = (1L << 56) + 64,
+        StoredProc = Procedure, ExternalLangauge = ExternalLanguage, SQL_TYPE = User_Defined_Type,
 
         // The other spellings.
         NoClass = None, SqlNone = None, NONE_Unknown = None, Undefined = None,
         Tables = Table, ClsTable = Table, SQL_TABLE = Table, SqlTable = Table, SqlUserTable = Table, UserTableType = Type, UserDefinedTableType = Type,
         Views = View, ClsView = View, SQL_VIEW = View, SqlView = View,
         Procedures = Procedure, StoredProcedure = Procedure, Proc = Procedure, ClsProcedure = Procedure, SQL_PROCEDURE = Procedure, SQL_STOREDPROCEDURE = Procedure, SqlStoredProcedure = Procedure, AssemblyProcedures = Procedure,
-        Functions = Function, Userfunctions = Function, ClsFunction = Function, SQL_FUNCTION = Function, SqlScalarFunction = Function, SqlStoredFunction = Function, AggregateFunction = Function, SQL_AGGREGATE = Function, AssemblyFunctions = Function,
+        Functions = Function, Userfunctions = Function, ClsFunction = Function, SQL_FUNCTION = Function, SqlScalarFunction = Function, SqlStoredFunction = Function, AggregateFunction = Function, AssemblyFunctions = Function,
         Defaults = Default, ClsDefault = Default, SQL_DEFAULT = Default, SqlDefault = Default,
         Rules = Rule, ClsRule = Rule, SQL_RULE = Rule, SqlRule = Rule,
         Triggers = Trigger, ClsTrigger = Trigger, SQL_TRIGGER = Trigger, SqlTrigger = Trigger, DmlTriggers = Trigger, LocalTrigger = Trigger,
         Users = User, ClsUser = User, SQL_USER = User, SqlUser = User,
         Roles = Role, ClsRole = Role, SQL_ROLE = Role, SqlRole = Role, Database_Role = Role,
         AppRole = ApplicationRole, AppRoles = ApplicationRole, ApplicationRoles = ApplicationRole, Application_Role = ApplicationRole, ClsApplicationRole = ApplicationRole, SQL_APPLICATION_ROLE = ApplicationRole,
-        Types = Type, DataType = Type, UserType = Type, UserDefinedType = Type, UserDefinedDataType = Type, User_Defined_Data_Type = Type, ClsDataType = Type, SQL_DATATYPE = Type, SQL_TYPE = Type, SqlUserDefinedDataType = Type, SqlUserDefinedTypeUDT = Type, CreateType = Type, SqlTableType = Type,
+        Types = Type, DataType = Type, UserType = Type, UserDefinedType = Type, UserDefinedDataType = Type, User_Defined_Data_Type = Type, ClsDataType = Type, SQL_DATATYPE = Type, SqlUserDefinedDataType = Type, SqlUserDefinedTypeUDT = Type, CreateType = Type, SqlTableType = Type,
         FulltextCatalog = FullTextCatalog, FullTextCatalogs = FullTextCatalog, Catalogs = FullTextCatalog, ClsFullTextCatalog = FullTextCatalog, SQL_FULLTEXT_CATALOG = FullTextCatalog, SqlFulltextCatalog = FullTextCatalog, Fulltext = FullTextCatalog,
         Assemblies = Assembly, ClsAssemblies = Assembly, SQL_ASSEMBLY = Assembly, SqlAssembly = Assembly, SqlAssemblies = Assembly,
         Synonyms = Synonym, ClsSynonyms = Synonym, SQL_SYNONYM = Synonym, SqlSynonym = Synonym,
