@@ -27,7 +27,7 @@ namespace SelsaRen.Tests.Scripting
             Directory.Delete(m_folder, true);
         }
 
-        private Common.Scripting.Scripting LoadFolder(params string[] scripts)
+        private global::SelsaRen.Common.Scripting.Scripting LoadFolder(params string[] scripts)
         {
             List<string> files = new List<string>();
             for (int i = 0; i < scripts.Length; i++)
@@ -39,7 +39,7 @@ namespace SelsaRen.Tests.Scripting
             List<string> errors = new List<string>();
             MetadataSource source = new MetadataSource(files) { OnParseError = errors.Add };
             source.Description.Name = "Db";
-            Common.Scripting.Scripting catalog = new Common.Scripting.Scripting();
+            global::SelsaRen.Common.Scripting.Scripting catalog = new global::SelsaRen.Common.Scripting.Scripting();
             catalog.Init(source);
             catalog.Reload();
             Assert.Empty(errors);
@@ -63,7 +63,7 @@ namespace SelsaRen.Tests.Scripting
         [Fact]
         public void ScriptFolderLoadsTablesKeysAndModules()
         {
-            Common.Scripting.Scripting catalog = LoadFolder(Customers, Orders, View);
+            global::SelsaRen.Common.Scripting.Scripting catalog = LoadFolder(Customers, Orders, View);
 
             Assert.Equal(2, catalog.Tables.Count);
             SqlTable orders = (SqlTable)catalog.GetObject(SqlObjClass.Table, "dbo", "orders", true);
@@ -101,7 +101,7 @@ namespace SelsaRen.Tests.Scripting
         [Fact]
         public void TableScriptsItsCreateAndParsesBackToTheSameTable()
         {
-            Common.Scripting.Scripting catalog = LoadFolder(Customers, Orders);
+            global::SelsaRen.Common.Scripting.Scripting catalog = LoadFolder(Customers, Orders);
             SqlTable orders = (SqlTable)catalog.GetObject(SqlObjClass.Table, "dbo", "Orders", true);
 
             string script;
@@ -116,7 +116,7 @@ namespace SelsaRen.Tests.Scripting
 
             string customersScript;
             catalog.Tables["Table.dbo.Customers"].ScriptCreate(out customersScript);
-            Common.Scripting.Scripting again = LoadFolder(customersScript, script);
+            global::SelsaRen.Common.Scripting.Scripting again = LoadFolder(customersScript, script);
             SqlTable orders2 = (SqlTable)again.GetObject(SqlObjClass.Table, "dbo", "Orders", true);
             string script2;
             orders2.ScriptCreate(out script2);
@@ -130,10 +130,10 @@ namespace SelsaRen.Tests.Scripting
         [Fact]
         public void SnapshotLoadsBackIntoTheSameObjects()
         {
-            Common.Scripting.Scripting catalog = LoadFolder(Customers, Orders, View);
+            global::SelsaRen.Common.Scripting.Scripting catalog = LoadFolder(Customers, Orders, View);
             catalog.Description.ServerName = "srv";
 
-            Common.Scripting.Scripting loaded = new Common.Scripting.Scripting();
+            global::SelsaRen.Common.Scripting.Scripting loaded = new global::SelsaRen.Common.Scripting.Scripting();
             using (MemoryStream ms = new MemoryStream())
             {
                 catalog.CreateSnapshot2(ms);
@@ -160,10 +160,10 @@ namespace SelsaRen.Tests.Scripting
         [Fact]
         public void SnapshotOfAnotherFormatIsRejected()
         {
-            Common.Scripting.Scripting catalog = new Common.Scripting.Scripting();
+            global::SelsaRen.Common.Scripting.Scripting catalog = new global::SelsaRen.Common.Scripting.Scripting();
             using (MemoryStream ms = new MemoryStream(System.Text.Encoding.UTF8.GetBytes("<snapshot><database dbname=\"x\" dbversion=\"1\" serverversion=\"1\"><object type=\"System.String\"/></database></snapshot>")))
             {
-                Assert.Throws<FormatException>(() => catalog.LoadSnapshot(ms));
+                Assert.Throws<FormatException>(() => { catalog.LoadSnapshot(ms); });
             }
         }
     }
