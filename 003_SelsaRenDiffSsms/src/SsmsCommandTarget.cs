@@ -161,7 +161,7 @@ namespace SelsaRen.Diff.Ssms
 
                     default:
                         targetFileName = "SelsaRen.Diff.Ssms2008.dll";
-                        return;
+                        break;
                 }
 
                 LogHelper.LogInformation(string.Format("Using {0}", Path.Combine(asmFolder, targetFileName)));
