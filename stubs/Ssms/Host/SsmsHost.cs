@@ -30,9 +30,7 @@ namespace SsmsStandIn
 
         private readonly ObjectExplorerService m_objectExplorer = new ObjectExplorerService();
         private readonly ScriptFactoryStandIn m_scriptFactory;
-        private string m_addInFolder;
         private object m_addIn;
-        private AddInStandIn m_addInObject;
         private int m_queryCount;
 
         /// <summary>
@@ -130,22 +128,19 @@ namespace SsmsStandIn
 
         /// <summary>
         /// Loads an add-in as the studio does at its start: creates the class, connects it and tells it
-        /// that the start is complete. The add-in's assemblies are found in its folder.
+        /// that the start is complete. The add-in's own assemblies are found beside it.
         /// </summary>
         public void LoadAddIn(string assemblyPath, string className = DefaultAddInClass)
         {
-            assemblyPath = Path.GetFullPath(assemblyPath);
-            m_addInFolder = Path.GetDirectoryName(assemblyPath);
-            AppDomain.CurrentDomain.AssemblyResolve += ResolveFromAddInFolder;
-            var assembly = Assembly.LoadFrom(assemblyPath);
+            var assembly = Assembly.LoadFrom(Path.GetFullPath(assemblyPath));
             m_addIn = assembly.CreateInstance(className);
             if (m_addIn == null)
             {
                 throw new ArgumentException(string.Format("{0} has no class {1}.", assemblyPath, className));
             }
-            m_addInObject = new AddInStandIn(m_addIn);
+            var addInObject = new AddInStandIn(m_addIn);
             Array custom = new object[0];
-            ((IDTExtensibility2)m_addIn).OnConnection(Dte.Proxy, ext_ConnectMode.ext_cm_Startup, m_addInObject.Proxy, ref custom);
+            ((IDTExtensibility2)m_addIn).OnConnection(Dte.Proxy, ext_ConnectMode.ext_cm_Startup, addInObject.Proxy, ref custom);
             ((IDTExtensibility2)m_addIn).OnStartupComplete(ref custom);
         }
 
@@ -189,20 +184,6 @@ namespace SsmsStandIn
             object variantOut = null;
             bool handled = false;
             target.Exec(commandName, vsCommandExecOption.vsCommandExecOptionDoDefault, ref variantIn, ref variantOut, ref handled);
-        }
-
-        private Assembly ResolveFromAddInFolder(object sender, ResolveEventArgs args)
-        {
-            string name = new AssemblyName(args.Name).Name;
-            foreach (var extension in new[] { ".dll", ".exe" })
-            {
-                string path = Path.Combine(m_addInFolder, name + extension);
-                if (File.Exists(path))
-                {
-                    return Assembly.LoadFrom(path);
-                }
-            }
-            return null;
         }
 
         #endregion
