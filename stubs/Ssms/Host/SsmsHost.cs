@@ -41,12 +41,13 @@ namespace SsmsStandIn
             MainWindow = new Form { Text = "SQL Server Management Studio (stand-in)", Width = 1100, Height = 750 };
             var menuStrip = new MenuStrip();
             ToolWindowArea = new TabControl { Dock = DockStyle.Fill };
-            var split = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 280 };
+            var split = new SplitContainer { Dock = DockStyle.Fill, FixedPanel = FixedPanel.Panel1 };
             split.Panel1.Controls.Add(m_objectExplorer.Tree);
             split.Panel2.Controls.Add(ToolWindowArea);
             MainWindow.Controls.Add(split);
             MainWindow.Controls.Add(menuStrip);
             MainWindow.MainMenuStrip = menuStrip;
+            MainWindow.Load += (sender, e) => split.SplitterDistance = 280;
 
             Dte = new DteStandIn(this);
             Commands = new CommandsStandIn(this);
