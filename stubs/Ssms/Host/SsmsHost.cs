@@ -29,7 +29,6 @@ namespace SsmsStandIn
         public const string DefaultAddInClass = "SelsaRen.Diff.Ssms.SsmsCommandTarget";
 
         private readonly ObjectExplorerService m_objectExplorer = new ObjectExplorerService();
-        private readonly ScriptFactoryStandIn m_scriptFactory;
         private object m_addIn;
         private int m_queryCount;
 
@@ -60,10 +59,9 @@ namespace SsmsStandIn
             file.PopupBar.AddControl(false, "E&xit", null).Clicked = MainWindow.Close;
             MenuBar.AddControl(true, "&Tools", null).PopupBar.Name = "Tools";
 
-            m_scriptFactory = new ScriptFactoryStandIn(this);
             ServiceCache.ServiceProvider = this;
             ServiceCache.ExtensibilityModel = (DTE2)Dte.Proxy;
-            ServiceCache.ScriptFactory = m_scriptFactory;
+            ServiceCache.ScriptFactory = new ScriptFactoryStandIn(this);
             ServiceCache.MainShellWindow = MainWindow;
 
             m_objectExplorer.Tree.NodeMouseClick += Tree_NodeMouseClick;
