@@ -169,6 +169,7 @@ namespace SelsaRen.Common.Scripting
             {
                 return false;
             }
+            WriteParserComment(script);
             ScriptAnsi(script);
             if (Bodies.Count > 1)
             {

@@ -297,11 +297,24 @@ namespace SelsaRen.Common.Scripting
             {
                 return false;
             }
+            WriteParserComment(script);
             script.Write(create.TrimEnd());
             script.Write(Fmt.Go);
             ScriptCreatePermissions(script);
             CreateExProperties(script);
             return true;
+        }
+
+        /// <summary>
+        /// Writes the comment that tells the dependency parser which object the script belongs
+        /// to (only top objects, and only when the options ask for it).
+        /// </summary>
+        protected void WriteParserComment(StreamWriter script)
+        {
+            if (!(this is SqlSubObject))
+            {
+                script.Write(Fmt.GetCommentForParser(this));
+            }
         }
 
         /// <summary>

@@ -168,3 +168,62 @@ namespace SelsaRen.Tests.Scripting
         }
     }
 }
+
+namespace SelsaRen.Tests.Scripting
+{
+    using SelsaRen.Common.Dependency;
+
+    /// <summary>
+    /// The dependency parser and expression trees the engine orders and compares with.
+    /// </summary>
+    public class DependencyParserTests
+    {
+        [Fact]
+        public void ParsedScriptLinksObjectsAndTheirDependencies()
+        {
+            string file = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(file, "CREATE TABLE dbo.T (Id int NOT NULL)\r\nGO\r\nCREATE VIEW dbo.V AS SELECT Id FROM dbo.T\r\nGO\r\n"
+                    + "CREATE PROCEDURE dbo.P AS SELECT * FROM V; EXEC dbo.Missing\r\nGO\r\n");
+                Common.Scripting.Scripting catalog = new Common.Scripting.Scripting();
+                catalog.Init(new MetadataSource(new[] { file }));
+                catalog.Reload();
+                catalog.FormatProvider.Options.AddOwnerCommentForParser = true;
+                string script = string.Concat(catalog.Objects.Items.Select(o => { string s; o.ScriptCreate(out s); return s; }));
+                Assert.Contains("/*@object View.dbo.V*/", script);
+
+                ServerParser parser = new ServerParser();
+                parser.ConnectToDatabases(new IScripting[] { catalog });
+                using (MemoryStream ms = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(script)))
+                {
+                    parser.ParseScript(ms, "Db");
+                }
+                List<ParsedObject> parsed = parser.GetAllParsedObjects();
+                ParsedObject view = parsed.Single(p => p.ObjectName == "V");
+                Assert.Same(catalog.Views[0], view.ScripterSqlObject);
+                Assert.Same(catalog.Tables[0], view.Dependencies.Single().ScripterSqlObject);
+                Assert.Equal(ItemClass.Table, view.Dependencies.Single().ObjectType);
+                ParsedObject proc = parsed.Single(p => p.ObjectName == "P");
+                Assert.Equal(new[] { "V", "Missing" }, proc.Dependencies.Select(d => d.ObjectName));
+                Assert.Null(proc.Dependencies.Single(d => d.ObjectName == "Missing").ScripterSqlObject);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void ExpressionTreesIgnoreParenthesesSpacingAndNameCase()
+        {
+            ExpressionNode a = ServerParser.ScriptTools.GetExpressionTree("(([Qty]*(2))+[dbo].[f]([Price]))");
+            Assert.Equal(a, ServerParser.ScriptTools.GetExpressionTree("qty * 2 + dbo.F(price)"));
+            Assert.NotEqual(a, ServerParser.ScriptTools.GetExpressionTree("qty * 3 + dbo.F(price)"));
+            Assert.NotEqual(a, ServerParser.ScriptTools.GetExpressionTree("qty * 2 + dbo.G(price)"));
+            ExpressionNode check = ServerParser.ScriptTools.GetExpressionTree("([Qty]>(0) AND [Price] IS NOT NULL)");
+            Assert.Equal(check, ServerParser.ScriptTools.GetExpressionTree("Qty > 0 and Price is not null"));
+            Assert.Contains(check.Childs.SelectMany(c => c.Childs), n => n is IdentifierNode i && i.ColumnName == "Qty");
+        }
+    }
+}
