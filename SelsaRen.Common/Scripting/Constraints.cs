@@ -18,7 +18,7 @@ namespace SelsaRen.Common.Scripting
         {
             get
             {
-                if (Opt.IgnoreDataCompression)
+                if (Opt.IgnoreDataCompression || Level < ScriptCompatibilityLevel.Sql2008)
                 {
                     return string.Empty;
                 }
@@ -425,11 +425,11 @@ namespace SelsaRen.Common.Scripting
                 {
                     sb.Append(" (").Append(ColList).Append(")");
                 }
-                if (IncludedColumns.Count > 0)
+                if (IncludedColumns.Count > 0 && Level >= ScriptCompatibilityLevel.Sql2005)
                 {
                     sb.Append(" INCLUDE (").Append(IncludedColumns.ColList).Append(")");
                 }
-                if (!string.IsNullOrEmpty(FilterDefinition))
+                if (!string.IsNullOrEmpty(FilterDefinition) && Level >= ScriptCompatibilityLevel.Sql2008)
                 {
                     sb.Append(" WHERE ").Append(FilterDefinition);
                 }
@@ -464,10 +464,15 @@ namespace SelsaRen.Common.Scripting
             }
         }
 
-        /// <summary>DROP INDEX name ON table.</summary>
+        /// <summary>DROP INDEX name ON table (DROP INDEX table.name for SQL Server 2000).</summary>
         public override string DropStatement
         {
-            get { return string.Format(CultureInfo.InvariantCulture, "DROP INDEX {0} ON {1}", QualifiedName, ParentName); }
+            get
+            {
+                return Level < ScriptCompatibilityLevel.Sql2005
+                    ? string.Format(CultureInfo.InvariantCulture, "DROP INDEX {0}.{1}", ParentName, QualifiedName)
+                    : string.Format(CultureInfo.InvariantCulture, "DROP INDEX {0} ON {1}", QualifiedName, ParentName);
+            }
         }
     }
 

@@ -40,6 +40,10 @@ namespace SelsaRen.Common.Scripting
                 {
                     return DefinitionText;
                 }
+                if (Level < ScriptCompatibilityLevel.Sql2005)
+                {
+                    return "EXEC sp_grantdbaccess N" + Fmt.SqlQuoted(Login ?? Name) + ", N" + Fmt.SqlQuoted(Name);
+                }
                 StringBuilder sb = new StringBuilder("CREATE USER " + QualifiedName);
                 sb.Append(string.IsNullOrEmpty(Login) ? " WITHOUT LOGIN" : " FOR LOGIN " + Fmt.SquareQuoted(Login));
                 if (!string.IsNullOrEmpty(DefaultSchemaName) && !IsWindowsGroup)
@@ -131,6 +135,10 @@ namespace SelsaRen.Common.Scripting
                 {
                     return "CREATE APPLICATION ROLE " + QualifiedName + " WITH PASSWORD = N" + Fmt.SqlQuoted(Password ?? string.Empty)
                         + (string.IsNullOrEmpty(DefaultSchemaName) ? string.Empty : ", DEFAULT_SCHEMA = " + Fmt.SquareQuoted(DefaultSchemaName));
+                }
+                if (Level < ScriptCompatibilityLevel.Sql2005)
+                {
+                    return "EXEC sp_addrole N" + Fmt.SqlQuoted(Name);
                 }
                 return "CREATE ROLE " + QualifiedName + (string.IsNullOrEmpty(OwningPrincipalName) ? string.Empty : " AUTHORIZATION " + Fmt.SquareQuoted(OwningPrincipalName));
             }
