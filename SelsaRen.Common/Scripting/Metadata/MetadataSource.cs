@@ -129,8 +129,17 @@ namespace SelsaRen.Common.Scripting.Metadata
                 case AlterTableAddTableElementStatement a:
                     AlterTableAdd(a);
                     break;
+                case AlterTableConstraintModificationStatement cm:
+                    ConstraintState(cm);
+                    break;
                 case CreateIndexStatement ix:
                     CreateIndex(ix);
+                    break;
+                case CreateStatisticsStatement stat:
+                    CreateStatistics(stat);
+                    break;
+                case CreateFullTextIndexStatement fti:
+                    CreateFulltextIndex(fti);
                     break;
                 case CreateXmlIndexStatement xi:
                     CreateXmlIndex(xi);
@@ -665,6 +674,58 @@ namespace SelsaRen.Common.Scripting.Metadata
                 }
             }
             (target is SqlTable t ? t.Indexes : ((SqlView)target).Indexes).Add(index);
+        }
+
+        private void ConstraintState(AlterTableConstraintModificationStatement cm)
+        {
+            SqlTable table = FindTable(cm.SchemaObjectName);
+            if (table == null)
+            {
+                return;
+            }
+            foreach (ISqlObject o in table.ForeignKeys.Items.Concat(table.Checks.Items))
+            {
+                if (cm.All || cm.ConstraintNames.Any(n => string.Equals(n.Value, o.Name, StringComparison.OrdinalIgnoreCase)))
+                {
+                    ((SqlConstraint)o).IsDisabled = cm.ConstraintEnforcement == ConstraintEnforcement.NoCheck;
+                }
+            }
+        }
+
+        private void CreateStatistics(CreateStatisticsStatement st)
+        {
+            SqlTable table = FindTable(st.OnName);
+            if (table == null)
+            {
+                return;
+            }
+            SqlStatistics s = new SqlStatistics { Name = st.Name.Value };
+            foreach (ColumnReferenceExpression c in st.Columns)
+            {
+                s.Columns.Add(new Sql2008OrderColumn(ColumnName(c), false));
+            }
+            s.NoRecompute = st.StatisticsOptions.Any(o => o.OptionKind == StatisticsOptionKind.NoRecompute);
+            table.Statistics.Add(s);
+        }
+
+        private void CreateFulltextIndex(CreateFullTextIndexStatement fti)
+        {
+            SqlTable table = FindTable(fti.OnName);
+            if (table == null)
+            {
+                return;
+            }
+            Sql2012FulltextIndex index = new Sql2012FulltextIndex
+            {
+                Name = table.Name,
+                UniqueIndexName = fti.KeyIndexName?.Value,
+                FulltextCatalogName = fti.CatalogAndFileGroup?.CatalogName?.Value,
+            };
+            foreach (FullTextIndexColumn c in fti.FullTextIndexColumns)
+            {
+                index.Columns.Add(new Sql2008OrderColumn(c.Name.Value, false));
+            }
+            table.FulltextIndexes.Add(index);
         }
 
         private void CreateXmlIndex(CreateXmlIndexStatement xi)
