@@ -276,6 +276,41 @@ namespace SelsaRen.Common.Scripting
     }
 
     /// <summary>
+    /// The SQL Server 2005 names of the server-level kinds; cast to <see cref="SqlObjClass"/>.
+    /// </summary>
+    public enum SqlObjClass2005 : long
+    {
+        /// <summary>The server (its logins and server triggers).</summary>
+        Server = SqlObjClass.Login,
+        /// <summary>The database itself.</summary>
+        Database = SqlObjClass.Database,
+    }
+
+    /// <summary>
+    /// The compatibility levels under their SQL Server names.
+    /// </summary>
+    public static class SqlCompatibilityLevel
+    {
+        /// <summary>SQL Server 2000.</summary>
+        public const ScriptCompatibilityLevel SQLServer2000 = ScriptCompatibilityLevel.Sql2000;
+        /// <summary>SQL Server 2005.</summary>
+        public const ScriptCompatibilityLevel SQLServer2005 = ScriptCompatibilityLevel.Sql2005;
+    }
+
+    /// <summary>
+    /// Database versions (compatibility levels as numbers) with a meaning of their own.
+    /// </summary>
+    public static class DbDatabase
+    {
+        /// <summary>SQL Server 2005.</summary>
+        public const int VersionSql2005 = (int)ScriptCompatibilityLevel.Sql2005;
+        /// <summary>Azure SQL Database.</summary>
+        public const int VersionSqlAzure = (int)ScriptCompatibilityLevel.Sql2019Azure;
+        /// <summary>Azure SQL Database V12.</summary>
+        public const int VersionSqlAzureV12 = (int)ScriptCompatibilityLevel.Sql2022Azure;
+    }
+
+    /// <summary>
     /// A server version that compares with both <see cref="ScriptCompatibilityLevel"/> and the
     /// integer database versions.
     /// </summary>
