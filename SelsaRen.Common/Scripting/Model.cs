@@ -132,7 +132,7 @@ namespace SelsaRen.Common.Scripting
     /// <summary>
     /// The base of every scripted SQL object.
     /// </summary>
-    public abstract partial class SqlObject : ISqlObject
+    public abstract partial class SqlObject : ISqlObject, IScriptableObject
     {
     }
 

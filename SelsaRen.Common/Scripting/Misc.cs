@@ -1,0 +1,51 @@
+using System;
+
+namespace SelsaRen.Common.Scripting
+{
+    /// <summary>
+    /// Thrown by a cancel check to stop a running load or comparison.
+    /// </summary>
+    [Serializable]
+    public class ECancelException : Exception
+    {
+        /// <summary>
+        /// The operation was cancelled.
+        /// </summary>
+        public ECancelException() : base("The operation was cancelled.")
+        {
+        }
+
+        /// <summary>
+        /// The operation was cancelled, with a message.
+        /// </summary>
+        public ECancelException(string message) : base(message)
+        {
+        }
+    }
+
+    /// <summary>
+    /// An object the comparison matches with the objects of the other catalog.
+    /// </summary>
+    public interface IScriptableObject : ISqlObject
+    {
+        /// <summary>True when the object was matched.</summary>
+        bool Matched { get; set; }
+    }
+
+    /// <summary>
+    /// Constants of the engine.
+    /// </summary>
+    public static class EngineConstants
+    {
+        /// <summary>
+        /// The server versions that are no SQL Server version number.
+        /// </summary>
+        public enum ServerVersion
+        {
+            /// <summary>Azure SQL Database.</summary>
+            Azure = ScriptCompatibilityLevel.Sql2019Azure,
+            /// <summary>Azure SQL Database V12.</summary>
+            AzureV12 = ScriptCompatibilityLevel.Sql2022Azure,
+        }
+    }
+}
