@@ -42,6 +42,8 @@ namespace SelsaRen.Common.Scripting
         /// </summary>
         public enum ServerVersion
         {
+            /// <summary>SQL Server 2014.</summary>
+            SqlServer2014 = ScriptCompatibilityLevel.Sql2014,
             /// <summary>Azure SQL Database.</summary>
             Azure = ScriptCompatibilityLevel.Sql2019Azure,
             /// <summary>Azure SQL Database V12.</summary>
