@@ -71,10 +71,10 @@ namespace SelsaRen.Common.Dependency.ServerParser
 
         /// <summary>
         /// As <see cref="HandleObjectNames(string, ObjectNameHandlingParameters, bool)"/>; for a
-        /// trigger, when <paramref name="handleTarget"/> is set, the name of the table or view it
-        /// is on is written as <paramref name="targetParameters"/> say.
+        /// trigger the name of the table or view it
+        /// is on is written as <paramref name="targetParameters"/> say (when <paramref name="postAlterParsingNeeded"/> is set).
         /// </summary>
-        public static string HandleObjectNames(string script, ObjectNameHandlingParameters parameters, ObjectNameHandlingParameters targetParameters, bool addWithEncryption, bool handleTarget)
+        public static string HandleObjectNames(string script, ObjectNameHandlingParameters parameters, ObjectNameHandlingParameters targetParameters, bool addWithEncryption, bool postAlterParsingNeeded)
         {
             string result = script ?? string.Empty;
             TSql160Parser parser = new TSql160Parser(true);
@@ -90,7 +90,7 @@ namespace SelsaRen.Common.Dependency.ServerParser
             {
                 names.Add(new KeyValuePair<SchemaObjectName, ObjectNameHandlingParameters>(NameOf(statement), parameters));
             }
-            if (handleTarget && targetParameters != null && statement is TriggerStatementBody trigger && trigger.TriggerObject?.Name != null)
+            if (postAlterParsingNeeded && targetParameters != null && statement is TriggerStatementBody trigger && trigger.TriggerObject?.Name != null)
             {
                 names.Add(new KeyValuePair<SchemaObjectName, ObjectNameHandlingParameters>(trigger.TriggerObject.Name, targetParameters));
             }

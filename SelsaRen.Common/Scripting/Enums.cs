@@ -298,19 +298,6 @@ namespace SelsaRen.Common.Scripting
     }
 
     /// <summary>
-    /// Database versions (compatibility levels as numbers) with a meaning of their own.
-    /// </summary>
-    public static class DbDatabase
-    {
-        /// <summary>SQL Server 2005.</summary>
-        public const int VersionSql2005 = (int)ScriptCompatibilityLevel.Sql2005;
-        /// <summary>Azure SQL Database.</summary>
-        public const int VersionSqlAzure = (int)ScriptCompatibilityLevel.Sql2019Azure;
-        /// <summary>Azure SQL Database V12.</summary>
-        public const int VersionSqlAzureV12 = (int)ScriptCompatibilityLevel.Sql2022Azure;
-    }
-
-    /// <summary>
     /// A server version that compares with both <see cref="ScriptCompatibilityLevel"/> and the
     /// integer database versions.
     /// </summary>

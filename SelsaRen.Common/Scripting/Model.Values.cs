@@ -846,7 +846,7 @@ namespace SelsaRen.Common.Scripting
     public partial class SqlExProperty
     {
         /// <summary>The value.</summary>
-        public string Value { get { return Get<string>(); } set { Set(value); } }
+        public object Value { get { return Get<object>(); } set { Set(value); } }
         /// <summary>The level0 type.</summary>
         public object Level0Type { get { return Get<object>(); } set { Set(value); } }
         /// <summary>The level0 name.</summary>

@@ -19,6 +19,19 @@ namespace SelsaRen.Common.Scripting
         {
         }
 
+        /// <summary>
+        /// Writes every body, in number order, each followed by GO.
+        /// </summary>
+        public bool ScriptCreate(StreamWriter script)
+        {
+            foreach (SqlBody b in Items.OfType<SqlBody>().OrderBy(x => x.Number))
+            {
+                script.Write(b.Body.TrimEnd());
+                script.Write((b.Formater ?? ScriptFormatProvider.Default).Go);
+            }
+            return Count > 0;
+        }
+
         /// <summary>The bodies by their number.</summary>
         public override IDictionary AsIDictionary
         {

@@ -979,8 +979,8 @@ namespace SelsaRen.Common.Scripting
         {
             get
             {
-                return string.Format(CultureInfo.InvariantCulture, "EXEC sp_addextendedproperty N{0}, N{1}, {2}, {3}, {4}, {5}, {6}, {7}",
-                    Fmt.SqlQuoted(Name), Fmt.SqlQuoted(Value), FormatedLevel0Type, FormatedLevel0Name, FormatedLevel1Type, FormatedLevel1Name, FormatedLevel2Type, FormatedLevel2Name);
+                return string.Format(CultureInfo.InvariantCulture, "EXEC sp_addextendedproperty N{0}, {1}, {2}, {3}, {4}, {5}, {6}, {7}",
+                    Fmt.SqlQuoted(Name), Fmt.GetFormatedValue(Value), FormatedLevel0Type, FormatedLevel0Name, FormatedLevel1Type, FormatedLevel1Name, FormatedLevel2Type, FormatedLevel2Name);
             }
         }
 
