@@ -376,6 +376,35 @@ namespace SelsaRen.Common.Scripting
                 m.BodyText = definition;
                 Register(catalog, m, m.Id);
             });
+            Query("SELECT p.object_id, p.parameter_id, p.name, TYPE_NAME(p.system_type_id) AS native, p.system_type_id, TYPE_NAME(p.user_type_id) AS usertype, "
+                + "p.user_type_id, p.max_length, p.precision, p.scale, p.is_output, p.is_readonly, p.has_default_value FROM sys.parameters p "
+                + "JOIN sys.objects o ON o.object_id = p.object_id WHERE (@system = 1 OR o.is_ms_shipped = 0) ORDER BY p.object_id, p.parameter_id", r =>
+            {
+                SqlObject o;
+                SqlCommentedObject m = m_byObjectId.TryGetValue(I(r, "object_id"), out o) ? o as SqlCommentedObject : null;
+                if (m == null)
+                {
+                    return;
+                }
+                Sql2005Parameter prm = new Sql2005Parameter
+                {
+                    Name = S(r, "name"), ColumnId = I(r, "parameter_id"), NativeTypeName = S(r, "native"), NativeTypeId = I(r, "system_type_id"),
+                    UserTypeId = I(r, "user_type_id"), MaxLength = I(r, "max_length"), Precision = I(r, "precision"), Scale = I(r, "scale"),
+                    IsOutput = B(r, "is_output"), IsReadOnly = B(r, "is_readonly"), HasDefaultValue = B(r, "has_default_value"),
+                };
+                if (prm.UserTypeId != prm.NativeTypeId)
+                {
+                    prm.UserTypeName = S(r, "usertype");
+                }
+                if (prm.ColumnId == 0 && m is SqlFunction f)
+                {
+                    f.ReturnParameter = prm;
+                }
+                else
+                {
+                    m.Parameters.Add(prm);
+                }
+            });
             if (wanted(SqlObjClass.DdlTrigger))
             {
                 Query("SELECT t.object_id, t.name, t.is_disabled, m.definition FROM sys.triggers t JOIN sys.sql_modules m ON m.object_id = t.object_id WHERE t.parent_class = 0", r =>
