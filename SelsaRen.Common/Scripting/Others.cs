@@ -639,6 +639,24 @@ namespace SelsaRen.Common.Scripting
         public Sql2005Route() { objectClass = SqlObjClass.Route; }
         /// <summary>ROUTE.</summary>
         protected override string SqlKeyword { get { return "ROUTE"; } }
+
+        /// <summary>CREATE ROUTE name WITH SERVICE_NAME, BROKER_INSTANCE, LIFETIME, ADDRESS, MIRROR_ADDRESS.</summary>
+        public override string CreateStatement
+        {
+            get
+            {
+                if (!string.IsNullOrEmpty(DefinitionText))
+                {
+                    return DefinitionText;
+                }
+                List<string> options = new List<string>();
+                if (!string.IsNullOrEmpty(RemoteServiceName)) options.Add("SERVICE_NAME = N" + Fmt.SqlQuoted(RemoteServiceName));
+                if (!string.IsNullOrEmpty(BrokerInstance)) options.Add("BROKER_INSTANCE = N" + Fmt.SqlQuoted(BrokerInstance));
+                options.Add("ADDRESS = N" + Fmt.SqlQuoted(Address));
+                if (!string.IsNullOrEmpty(MirrorAddress)) options.Add("MIRROR_ADDRESS = N" + Fmt.SqlQuoted(MirrorAddress));
+                return "CREATE ROUTE " + QualifiedName + " WITH " + string.Join(", ", options);
+            }
+        }
     }
 
     public partial class Sql2005MessageType
@@ -647,6 +665,36 @@ namespace SelsaRen.Common.Scripting
         public Sql2005MessageType() { objectClass = SqlObjClass.MessageType; }
         /// <summary>MESSAGE TYPE.</summary>
         protected override string SqlKeyword { get { return "MESSAGE TYPE"; } }
+
+        /// <summary>CREATE MESSAGE TYPE name VALIDATION = ...</summary>
+        public override string CreateStatement
+        {
+            get
+            {
+                if (!string.IsNullOrEmpty(DefinitionText))
+                {
+                    return DefinitionText;
+                }
+                string validation = (ValidationText ?? "NONE").ToUpperInvariant();
+                if (!string.IsNullOrEmpty(XmlSchemaCollectionName))
+                {
+                    validation = "VALID_XML WITH SCHEMA COLLECTION " + Fmt.SquareQuoted(XmlSchemaCollectionName);
+                }
+                else if (validation == "EMPTY" || validation == "E")
+                {
+                    validation = "EMPTY";
+                }
+                else if (validation == "XML" || validation == "X" || validation == "WELL_FORMED_XML")
+                {
+                    validation = "WELL_FORMED_XML";
+                }
+                else
+                {
+                    validation = "NONE";
+                }
+                return "CREATE MESSAGE TYPE " + QualifiedName + " VALIDATION = " + validation;
+            }
+        }
         /// <summary>The XML schema collection of the validation, from the catalog.</summary>
         public ISqlObject XmlSchemaCollection { get { return string.IsNullOrEmpty(XmlSchemaCollectionName) ? null : Catalog?.GetObject(SqlObjClass.XmlSchemaCollection, string.Empty, XmlSchemaCollectionName, true); } }
     }
@@ -659,6 +707,20 @@ namespace SelsaRen.Common.Scripting
         protected override string SqlKeyword { get { return "CONTRACT"; } }
         /// <summary>The message types of the contract.</summary>
         public ColumnsCollection MessageTypes { get { return Coll(); } }
+
+        /// <summary>CREATE CONTRACT name (message type SENT BY ..., ...).</summary>
+        public override string CreateStatement
+        {
+            get
+            {
+                if (!string.IsNullOrEmpty(DefinitionText))
+                {
+                    return DefinitionText;
+                }
+                return "CREATE CONTRACT " + QualifiedName + " (" + string.Join(", ", MessageTypes.Items.OfType<Sql2005MessageTypeInContract>().Select(m =>
+                    Fmt.SquareQuoted(m.Name) + " SENT BY " + (m.IsSentByInitiator && m.IsSentByTarget ? "ANY" : m.IsSentByInitiator ? "INITIATOR" : "TARGET"))) + ")";
+            }
+        }
     }
 
     public partial class Sql2005MessageTypeInContract

@@ -105,6 +105,7 @@ namespace SelsaRen.Common.Scripting
             if (wanted(SqlObjClass.Table)) LoadTables(catalog);
             LoadModules(catalog, wanted);
             if (wanted(SqlObjClass.Synonym)) LoadSynonyms(catalog);
+            LoadOtherKinds(catalog, wanted);
             if (wanted(SqlObjClass.Sequence) && m_description.ServerVersion >= 110) LoadSequences(catalog);
             LoadPermissions();
             LoadExtendedProperties(catalog);
@@ -411,6 +412,181 @@ namespace SelsaRen.Common.Scripting
                 {
                     Sql2012DdlTrigger t = new Sql2012DdlTrigger { Id = I(r, "object_id"), Name = S(r, "name"), IsDisabled = B(r, "is_disabled"), BodyText = S(r, "definition") };
                     Register(catalog, t, t.Id);
+                });
+            }
+        }
+
+        private void LoadOtherKinds(Scripting catalog, Func<SqlObjClass, bool> wanted)
+        {
+            Query("SELECT te.object_id, te.type_desc, te.is_first, te.is_last FROM sys.trigger_events te", r =>
+            {
+                SqlObject o;
+                SqlTrigger t = m_byObjectId.TryGetValue(I(r, "object_id"), out o) ? o as SqlTrigger : null;
+                if (t == null)
+                {
+                    return;
+                }
+                string ev = S(r, "type_desc");
+                bool first = B(r, "is_first"), last = B(r, "is_last");
+                if (ev == "INSERT") { t.IsFirstInsert = first; t.IsLastInsert = last; }
+                else if (ev == "UPDATE") { t.IsFirstUpdate = first; t.IsLastUpdate = last; }
+                else if (ev == "DELETE") { t.IsFirstDelete = first; t.IsLastDelete = last; }
+            });
+            if (wanted(SqlObjClass.Assembly))
+            {
+                Query("SELECT a.assembly_id, a.name, a.clr_name, a.permission_set_desc, a.is_visible, f.file_id, f.name AS filename, f.content "
+                    + "FROM sys.assemblies a LEFT JOIN sys.assembly_files f ON f.assembly_id = a.assembly_id WHERE @system = 1 OR a.is_user_defined = 1 ORDER BY a.assembly_id, f.file_id", r =>
+                {
+                    Sql2008Assembly a = catalog.GetObject(SqlObjClass.Assembly, string.Empty, S(r, "name"), true) as Sql2008Assembly;
+                    if (a == null)
+                    {
+                        a = new Sql2008Assembly { Id = I(r, "assembly_id"), Name = S(r, "name"), ClrName = S(r, "clr_name"), PermissionSet = S(r, "permission_set_desc"), IsVisible = B(r, "is_visible") };
+                        catalog.AddObject(a);
+                    }
+                    if (!(r["content"] is DBNull))
+                    {
+                        a.Files.Add(new Sql2005AssemblyFile { FileId = I(r, "file_id"), Name = S(r, "filename"), Content = (byte[])r["content"] });
+                        if (I(r, "file_id") == 1)
+                        {
+                            a.ManifestFileName = S(r, "filename");
+                        }
+                    }
+                });
+            }
+            if (wanted(SqlObjClass.XmlSchemaCollection))
+            {
+                Query("SELECT c.xml_collection_id, c.name, SCHEMA_NAME(c.schema_id) AS owner, CAST(XML_SCHEMA_NAMESPACE(SCHEMA_NAME(c.schema_id), c.name) AS nvarchar(max)) AS definition "
+                    + "FROM sys.xml_schema_collections c WHERE c.xml_collection_id > 1", r =>
+                {
+                    catalog.AddObject(new Sql2005XmlSchemaCollection { Id = I(r, "xml_collection_id"), Name = S(r, "name"), Owner = S(r, "owner"), Definition = S(r, "definition") });
+                });
+            }
+            if (wanted(SqlObjClass.PartitionFunction))
+            {
+                Query("SELECT pf.function_id, pf.name, pf.boundary_value_on_right, TYPE_NAME(pp.system_type_id) AS type, pp.max_length, pp.precision, pp.scale, "
+                    + "CONVERT(nvarchar(4000), rv.value, 121) AS value, SQL_VARIANT_PROPERTY(rv.value, 'BaseType') AS basetype FROM sys.partition_functions pf "
+                    + "JOIN sys.partition_parameters pp ON pp.function_id = pf.function_id LEFT JOIN sys.partition_range_values rv ON rv.function_id = pf.function_id "
+                    + "ORDER BY pf.function_id, rv.boundary_id", r =>
+                {
+                    Sql2005PartitionFunction f = catalog.GetObject(SqlObjClass.PartitionFunction, string.Empty, S(r, "name"), true) as Sql2005PartitionFunction;
+                    if (f == null)
+                    {
+                        string type = S(r, "type");
+                        int prec = type == "decimal" || type == "numeric" ? I(r, "precision") : I(r, "max_length");
+                        f = new Sql2005PartitionFunction { Id = I(r, "function_id"), Name = S(r, "name"), BoundaryValueOnRight = B(r, "boundary_value_on_right") };
+                        f.TypeStatement = ScriptFormatProvider.Default.BuildTypeStatement(type, (type ?? string.Empty).StartsWith("n", StringComparison.Ordinal) && prec > 0 ? prec / 2 : prec, I(r, "scale"), false, false);
+                        catalog.AddObject(f);
+                    }
+                    string value = S(r, "value");
+                    if (value != null)
+                    {
+                        string basetype = S(r, "basetype") ?? string.Empty;
+                        bool quoted = basetype.Contains("char") || basetype.Contains("date") || basetype.Contains("time") || basetype == "uniqueidentifier";
+                        f.BoundaryValues.Add(new Sql2008OrderColumn(quoted ? "N'" + value.Replace("'", "''") + "'" : value, false));
+                    }
+                });
+            }
+            if (wanted(SqlObjClass.PartitionScheme))
+            {
+                Query("SELECT ps.data_space_id, ps.name, pf.name AS func, fg.name AS filegroup FROM sys.partition_schemes ps JOIN sys.partition_functions pf ON pf.function_id = ps.function_id "
+                    + "JOIN sys.destination_data_spaces dds ON dds.partition_scheme_id = ps.data_space_id JOIN sys.filegroups fg ON fg.data_space_id = dds.data_space_id "
+                    + "ORDER BY ps.data_space_id, dds.destination_id", r =>
+                {
+                    Sql2005PartitionScheme ps = catalog.GetObject(SqlObjClass.PartitionScheme, string.Empty, S(r, "name"), true) as Sql2005PartitionScheme;
+                    if (ps == null)
+                    {
+                        ps = new Sql2005PartitionScheme { Id = I(r, "data_space_id"), Name = S(r, "name"), PartitionFunctionName = S(r, "func") };
+                        catalog.AddObject(ps);
+                    }
+                    ps.FileGroups.Add(new Sql2008OrderColumn(S(r, "filegroup"), false));
+                });
+            }
+            if (wanted(SqlObjClass.FullTextCatalog))
+            {
+                Query("SELECT c.fulltext_catalog_id, c.name, c.is_default, c.is_accent_sensitivity_on, p.name AS owner FROM sys.fulltext_catalogs c "
+                    + "LEFT JOIN sys.database_principals p ON p.principal_id = c.principal_id", r =>
+                {
+                    catalog.AddObject(new Sql2008FulltextCatalog
+                    {
+                        Id = I(r, "fulltext_catalog_id"), Name = S(r, "name"), IsDefault = B(r, "is_default"),
+                        IsAccentSensitivityOn = B(r, "is_accent_sensitivity_on"), OwningPrincipalName = S(r, "owner"),
+                    });
+                });
+            }
+            if (wanted(SqlObjClass.MessageType))
+            {
+                Query("SELECT mt.message_type_id, mt.name, mt.validation_desc, x.name AS xmlcollection FROM sys.service_message_types mt "
+                    + "LEFT JOIN sys.xml_schema_collections x ON x.xml_collection_id = mt.xml_collection_id WHERE @system = 1 OR mt.message_type_id > 65535", r =>
+                {
+                    catalog.AddObject(new Sql2005MessageType { Id = I(r, "message_type_id"), Name = S(r, "name"), ValidationText = S(r, "validation_desc"), XmlSchemaCollectionName = S(r, "xmlcollection") });
+                });
+            }
+            if (wanted(SqlObjClass.Contract))
+            {
+                Query("SELECT c.service_contract_id, c.name, mt.message_type_id, mt.name AS messagetype, u.is_sent_by_initiator, u.is_sent_by_target FROM sys.service_contracts c "
+                    + "JOIN sys.service_contract_message_usages u ON u.service_contract_id = c.service_contract_id JOIN sys.service_message_types mt ON mt.message_type_id = u.message_type_id "
+                    + "WHERE @system = 1 OR c.service_contract_id > 65535", r =>
+                {
+                    Sql2005Contract c = catalog.GetObject(SqlObjClass.Contract, string.Empty, S(r, "name"), true) as Sql2005Contract;
+                    if (c == null)
+                    {
+                        c = new Sql2005Contract { Id = I(r, "service_contract_id"), Name = S(r, "name") };
+                        catalog.AddObject(c);
+                    }
+                    c.MessageTypes.Add(new Sql2005MessageTypeInContract
+                    {
+                        Name = S(r, "messagetype"), MessageTypeId = I(r, "message_type_id"), IsSentByInitiator = B(r, "is_sent_by_initiator"), IsSentByTarget = B(r, "is_sent_by_target"),
+                    });
+                });
+            }
+            if (wanted(SqlObjClass.Queue))
+            {
+                Query("SELECT q.object_id, q.name, SCHEMA_NAME(q.schema_id) AS owner, q.is_activation_enabled, q.is_enqueue_enabled, q.is_retention_enabled, q.is_receive_enabled, "
+                    + "q.max_readers, q.activation_procedure, q.execute_as_principal_id, p.name AS executeas, q.is_poison_message_handling_enabled "
+                    + "FROM sys.service_queues q LEFT JOIN sys.database_principals p ON p.principal_id = q.execute_as_principal_id WHERE @system = 1 OR q.is_ms_shipped = 0", r =>
+                {
+                    Sql2012Queue q = new Sql2012Queue
+                    {
+                        Id = I(r, "object_id"), Name = S(r, "name"), Owner = S(r, "owner"), IsActivationEnabled = B(r, "is_activation_enabled"),
+                        IsEnqueueEnabled = B(r, "is_enqueue_enabled"), IsRetentionEnabled = B(r, "is_retention_enabled"), IsReceiveEnabled = B(r, "is_receive_enabled"),
+                        MaxReaders = I(r, "max_readers"), ActivationProcedure = S(r, "activation_procedure") ?? string.Empty, ExecuteAsPrincipalId = I(r, "execute_as_principal_id"),
+                        ExecuteAsPrincipalName = S(r, "executeas"), IsPoisonMessageHandlingEnabled = B(r, "is_poison_message_handling_enabled"),
+                    };
+                    Register(catalog, q, q.Id);
+                });
+            }
+            if (wanted(SqlObjClass.Service))
+            {
+                Query("SELECT s.service_id, s.name, OBJECT_SCHEMA_NAME(s.service_queue_id) AS queueowner, OBJECT_NAME(s.service_queue_id) AS queue, c.name AS contract "
+                    + "FROM sys.services s LEFT JOIN sys.service_contract_usages u ON u.service_id = s.service_id LEFT JOIN sys.service_contracts c ON c.service_contract_id = u.service_contract_id "
+                    + "WHERE @system = 1 OR s.service_id > 65535", r =>
+                {
+                    Sql2005Service sv = catalog.GetObject(SqlObjClass.Service, string.Empty, S(r, "name"), true) as Sql2005Service;
+                    if (sv == null)
+                    {
+                        sv = new Sql2005Service { Id = I(r, "service_id"), Name = S(r, "name"), QueueOwner = S(r, "queueowner"), QueueName = S(r, "queue") };
+                        catalog.AddObject(sv);
+                    }
+                    if (S(r, "contract") != null)
+                    {
+                        sv.Contracts.Add(new Sql2005ContractInService { Name = S(r, "contract") });
+                    }
+                });
+            }
+            if (wanted(SqlObjClass.Route))
+            {
+                Query("SELECT r.route_id, r.name, r.remote_service_name, r.broker_instance, r.lifetime, r.address, r.mirror_address FROM sys.routes r WHERE @system = 1 OR r.name <> 'AutoCreatedLocal'", r =>
+                {
+                    Sql2005Route route = new Sql2005Route
+                    {
+                        Id = I(r, "route_id"), Name = S(r, "name"), RemoteServiceName = S(r, "remote_service_name"), BrokerInstance = S(r, "broker_instance"),
+                        Address = S(r, "address"), MirrorAddress = S(r, "mirror_address"),
+                    };
+                    if (!(r["lifetime"] is DBNull))
+                    {
+                        route.Lifetime = (DateTime)r["lifetime"];
+                    }
+                    catalog.AddObject(route);
                 });
             }
         }
