@@ -249,7 +249,9 @@ namespace SelsaRen.Common.Scripting
         WorkloadGroup = (1L << 56) + 63,
         /// <summary>CLR aggregates, as the load options name them.</summary>
         SQL_AGGREGATE = (1L << 56) + 64,
-        StoredProc = Procedure, ExternalLangauge = ExternalLanguage, SQL_TYPE = User_Defined_Type,
+        /// <summary>A physical partition of a table or index.</summary>
+        Partition = (1L << 56) + 65,
+        StoredProc = Procedure, Partitions = Partition, ExternalLangauge = ExternalLanguage, SQL_TYPE = User_Defined_Type,
 
         // The other spellings.
         NoClass = None, SqlNone = None, NONE_Unknown = None, Undefined = None,
@@ -273,7 +275,7 @@ namespace SelsaRen.Common.Scripting
         DDLTrigger = DdlTrigger, DatabaseDdlTrigger = DdlTrigger, DDLDBTrigger = DdlTrigger, DatabaseTrigger = DdlTrigger, DatabaseTriggers = DdlTrigger, ClsDDLTrigger = DdlTrigger, SqlDDLTrigger = DdlTrigger,
         Certificates = Certificate,
         SQL_SYMMETRIC_KEY = SymmetricKey,
-        PartitionFunctions = PartitionFunction, ClsPartitionFunctions = PartitionFunction, SQL_PARTITION_FUNCTION = PartitionFunction, SqlPartitionFunction = PartitionFunction, Partition = PartitionFunction, Partitions = PartitionFunction,
+        PartitionFunctions = PartitionFunction, ClsPartitionFunctions = PartitionFunction, SQL_PARTITION_FUNCTION = PartitionFunction, SqlPartitionFunction = PartitionFunction,
         ClsPartitionSchemes = PartitionScheme, SQL_PARTITION_SCHEME = PartitionScheme, SqlPartitionScheme = PartitionScheme,
         ServiceQueue = Queue, Qeue = Queue, ClsQueues = Queue, SQL_QUEUE = Queue, SqlServiceBrokerQueue = Queue,
         ClsServices = Service, SQL_SERVICE = Service, SqlServiceBrokerService = Service,
