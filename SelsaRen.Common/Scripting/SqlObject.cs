@@ -212,11 +212,17 @@ namespace SelsaRen.Common.Scripting
             get { return Catalog != null ? Catalog.Description : DatabaseDescription.Empty; }
         }
 
-        /// <summary>The format provider scripts are written with: the object's own, else its catalog's.</summary>
+        /// <summary>The format provider scripts are written with: the object's own, else its catalog's, else the default one.</summary>
         public virtual IScriptFormatProvider Formater
         {
-            get { return m_formater ?? Catalog?.FormatProvider; }
+            get { return OwnFormater ?? ScriptFormatProvider.Default; }
             set { m_formater = value; }
+        }
+
+        /// <summary>The object's own format provider, else its catalog's; null when it has neither.</summary>
+        protected IScriptFormatProvider OwnFormater
+        {
+            get { return m_formater ?? Catalog?.FormatProvider; }
         }
 
         /// <summary>The format provider, a default one when none is set.</summary>

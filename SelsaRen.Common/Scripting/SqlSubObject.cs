@@ -24,7 +24,7 @@ namespace SelsaRen.Common.Scripting
         /// <summary>The format provider of the sub-object: its own, else its parent's.</summary>
         public override IScriptFormatProvider Formater
         {
-            get { return base.Formater ?? Parent?.Formater; }
+            get { return OwnFormater ?? Parent?.Formater ?? ScriptFormatProvider.Default; }
             set { base.Formater = value; }
         }
 
