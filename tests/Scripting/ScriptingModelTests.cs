@@ -186,7 +186,7 @@ namespace SelsaRen.Tests.Scripting
             {
                 File.WriteAllText(file, "CREATE TABLE dbo.T (Id int NOT NULL)\r\nGO\r\nCREATE VIEW dbo.V AS SELECT Id FROM dbo.T\r\nGO\r\n"
                     + "CREATE PROCEDURE dbo.P AS SELECT * FROM V; EXEC dbo.Missing\r\nGO\r\n");
-                Common.Scripting.Scripting catalog = new Common.Scripting.Scripting();
+                global::SelsaRen.Common.Scripting.Scripting catalog = new global::SelsaRen.Common.Scripting.Scripting();
                 catalog.Init(new MetadataSource(new[] { file }));
                 catalog.Reload();
                 catalog.FormatProvider.Options.AddOwnerCommentForParser = true;
