@@ -134,25 +134,9 @@ namespace SelsaRen.Common.SsisLoader
             items.AddRange(packages ?? ListPackages());
 
             DtsxPackageLoader loader = new DtsxPackageLoader(Filter, needFullLoading, loadSystemVariables);
-            if (m_progressInfo != null)
-            {
-                m_progressInfo.SetMin(0);
-                m_progressInfo.SetMax(items.Count);
-            }
-
             foreach (PackagesListItem item in items)
             {
-                if (m_progressInfo != null)
-                {
-                    m_progressInfo.SetText(string.Format("Processing package {0}", item.PackagePath));
-                }
-
                 LoadPackage(loader, item);
-
-                if (m_progressInfo != null)
-                {
-                    m_progressInfo.Inc();
-                }
             }
 
             BackgroundLoadingPackagesList = items;
