@@ -178,17 +178,6 @@ namespace SelsaRen.Common.Scripting
     }
 
     /// <summary>
-    /// How object names are encoded in script file names.
-    /// </summary>
-    public enum FileNameEncodingStyle
-    {
-        /// <summary>Characters invalid in file names are replaced.</summary>
-        Default = 0,
-        /// <summary>Characters invalid in file names are written as %XX.</summary>
-        Escaped,
-    }
-
-    /// <summary>
     /// The action of a foreign key on delete or update.
     /// </summary>
     public enum SqlReferentialAction
