@@ -24,6 +24,35 @@ namespace SelsaRen.Common.Scripting
     }
 
     /// <summary>
+    /// The login may not read the metadata of the database (SQL Server error 229, permission
+    /// denied).
+    /// </summary>
+    [Serializable]
+    public class NotEnoughRightsException : Exception
+    {
+        /// <summary>
+        /// Creates the error with its message and the error that caused it.
+        /// </summary>
+        public NotEnoughRightsException(string message, Exception innerException) : base(message, innerException)
+        {
+        }
+    }
+
+    /// <summary>
+    /// The objects the source returned could not be read into the catalog.
+    /// </summary>
+    [Serializable]
+    public class ReloadingErrorException : Exception
+    {
+        /// <summary>
+        /// Creates the error with its message and the error that caused it.
+        /// </summary>
+        public ReloadingErrorException(string message, Exception innerException) : base(message, innerException)
+        {
+        }
+    }
+
+    /// <summary>
     /// An object the comparison matches with the objects of the other catalog.
     /// </summary>
     public interface IScriptableObject : ISqlObject

@@ -43,12 +43,26 @@ namespace SelsaRen.Common.Scripting
             {
                 cmd.CommandTimeout = ExecutionTimeout;
                 cmd.Parameters.Add(new Microsoft.Data.SqlClient.SqlParameter("@system", SqlDbType.Bit) { Value = LoadSystemObjects });
-                using (SqlDataReader r = cmd.ExecuteReader())
+                try
                 {
-                    while (r.Read())
+                    using (SqlDataReader r = cmd.ExecuteReader())
                     {
-                        row(r);
+                        while (r.Read())
+                        {
+                            try
+                            {
+                                row(r);
+                            }
+                            catch (Exception ex) when (ex is InvalidCastException || ex is FormatException || ex is OverflowException || ex is IndexOutOfRangeException)
+                            {
+                                throw new ReloadingErrorException("The metadata of the database could not be read: " + ex.Message, ex);
+                            }
+                        }
                     }
+                }
+                catch (SqlException ex) when (ex.Number == 229)
+                {
+                    throw new NotEnoughRightsException("The login has not enough rights to read the metadata of the database: " + ex.Message, ex);
                 }
             }
         }
