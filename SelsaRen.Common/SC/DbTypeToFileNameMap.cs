@@ -196,7 +196,7 @@ namespace SelsaRen.Common.SC
             foreach (DbTypeToFileNameMapItem item in m_items)
             {
                 writer.WriteStartElement(ItemElement);
-                writer.WriteAttributeString("Type", item.Type.ToString());
+                writer.WriteAttributeString("Type", SqlObjClassNames.KeyName(item.Type));
                 writer.WriteAttributeString("WriteToSubfolder", item.WriteToSubfolder ? "1" : "0");
                 writer.WriteAttributeString("FileName", item.FileName ?? string.Empty);
                 writer.WriteAttributeString("Extension", item.Extension ?? string.Empty);

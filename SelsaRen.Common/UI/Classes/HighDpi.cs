@@ -38,7 +38,7 @@ namespace SelsaRen.Common.UI.Classes
         /// <summary>
         /// A size in pixels at 96 DPI, scaled to the screen's DPI.
         /// </summary>
-        public static int GetSizeDpiScaled(int size)
+        public static int GetSizeDpiScaled(this int size)
         {
             return (int)System.Math.Round(size * ScaleFactor);
         }
