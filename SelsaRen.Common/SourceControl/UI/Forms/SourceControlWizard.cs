@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using SelsaRen.Common.SC;
+using SelsaRen.Common.UI.Forms;
 
 namespace SelsaRen.Common.SourceControl.UI.Forms
 {

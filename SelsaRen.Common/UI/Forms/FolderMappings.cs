@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using SelsaRen.Common.SC;
 
-namespace SelsaRen.Common.SourceControl.UI.Forms
+namespace SelsaRen.Common.UI.Forms
 {
     /// <summary>
     /// The dialog that edits the layout of a script folder: for each object class whether it is
