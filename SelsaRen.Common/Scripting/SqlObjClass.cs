@@ -7,8 +7,10 @@ namespace SelsaRen.Common.Scripting
     /// set of kinds is a bit mask (the CLI's object type switch); kinds that live only inside
     /// other objects (columns, keys, permissions ...) and the markers have values above the
     /// collection bits. The further names are the spellings the callers use for the same kind.
+    /// Not marked [Flags]: mono names a flags value with every other name of 0 before its own
+    /// ("Undefined, NONE_Unknown, NoClass, SqlNone, SQL_TABLE"), and the program uses the name of
+    /// a kind as an XML element and attribute name (project profiles and filters).
     /// </summary>
-    [Flags]
     public enum SqlObjClass : long
     {
         /// <summary>No kind.</summary>
