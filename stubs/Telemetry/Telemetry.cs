@@ -69,6 +69,11 @@ namespace SelsaRen.Common.ReactiveTelemetry
         {
         }
 
+        /// <summary>A feature whose value changed, with more data.</summary>
+        public void FeatureChange(string category, string name, string oldValue, string newValue, Dictionary<string, string> data)
+        {
+        }
+
         /// <summary>A feature that was entered.</summary>
         public void FeatureEnter(string category, string name, Dictionary<string, string> data)
         {
