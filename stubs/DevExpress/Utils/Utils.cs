@@ -417,14 +417,17 @@ namespace DevExpress.Utils
             m_toolTip.SetToolTip(control, tip?.ToString());
         }
 
-        /// <summary>Shows a tip now.</summary>
+        /// <summary>Shows a tip now over the attached control under the mouse.</summary>
         public void ShowHint(ToolTipControlInfo info)
         {
-            Control control = Control.FromHandle(NativeMethodsCursorControl());
             string text = info?.SuperTip != null ? info.SuperTip.ToString() : info?.Text;
-            if (control != null && !string.IsNullOrEmpty(text))
+            foreach (Control control in m_controls)
             {
-                m_toolTip.Show(text, control, control.PointToClient(Cursor.Position + new Size(12, 18)));
+                if (!string.IsNullOrEmpty(text) && control.IsHandleCreated && control.ClientRectangle.Contains(control.PointToClient(Cursor.Position)))
+                {
+                    m_toolTip.Show(text, control, control.PointToClient(Cursor.Position + new Size(12, 18)));
+                    return;
+                }
             }
         }
 
@@ -469,17 +472,6 @@ namespace DevExpress.Utils
             {
                 m_toolTip.Show(text, control, e.X + 12, e.Y + 18, AutoPopDelay > 0 ? AutoPopDelay : 5000);
             }
-        }
-
-        private static IntPtr NativeMethodsCursorControl()
-        {
-            Form form = Form.ActiveForm;
-            if (form == null)
-            {
-                return IntPtr.Zero;
-            }
-            Control child = form.GetChildAtPoint(form.PointToClient(Cursor.Position));
-            return (child ?? form).Handle;
         }
     }
 

@@ -91,15 +91,15 @@ namespace DevExpress.XtraBars.Navigation
         /// <summary>A page by index.</summary>
         public NavigationPageBase this[int index] => (NavigationPageBase)List[index];
 
-        /// <summary>Adds a page.</summary>
-        public int Add(NavigationPageBase page) => List.Add(page);
+        /// <summary>Adds a page (a page already here stays once).</summary>
+        public int Add(NavigationPageBase page) => List.Contains(page) ? List.IndexOf(page) : List.Add(page);
 
         /// <summary>Adds pages.</summary>
         public void AddRange(NavigationPageBase[] pages)
         {
             foreach (NavigationPageBase page in pages)
             {
-                List.Add(page);
+                Add(page);
             }
         }
 
@@ -326,7 +326,7 @@ namespace DevExpress.XtraBars.Navigation
     /// <summary>A pane of tab pages: a strip of page buttons over the shown page.</summary>
     public class TabPane : NavigationPaneBase
     {
-        private readonly FlowLayoutPanel m_buttons = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 28, WrapContents = false };
+        private readonly FlowLayoutPanel m_buttons = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 32, WrapContents = false };
         private readonly Panel m_body = new Panel { Dock = DockStyle.Fill };
 
         /// <summary>Creates the pane.</summary>
@@ -440,7 +440,12 @@ namespace DevExpress.XtraBars.Navigation
         /// <summary>The child elements.</summary>
         public AccordionControlElementCollection Elements { get; private set; }
         /// <summary>The kind of element.</summary>
-        public ElementStyle Style { get; set; }
+        public ElementStyle Style
+        {
+            get { return m_style; }
+            set { m_style = value; AccordionControl?.OnElementsChanged(); }
+        }
+        private ElementStyle m_style;
         /// <summary>The name.</summary>
         public string Name { get; set; }
         /// <summary>User data.</summary>
@@ -618,6 +623,13 @@ namespace DevExpress.XtraBars.Navigation
                 }
                 SelectedElementChanged?.Invoke(this, new SelectedElementChangedEventArgs(value));
             }
+        }
+
+        /// <summary>Builds the list when the control first shows.</summary>
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            OnElementsChanged();
         }
 
         /// <summary>What lies under a point.</summary>
