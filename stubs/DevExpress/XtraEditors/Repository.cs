@@ -348,8 +348,6 @@ namespace DevExpress.XtraEditors.Repository
         public event EventHandler SelectedIndexChanged;
         /// <summary>Raised when the selected value changed.</summary>
         public event EventHandler SelectedValueChanged;
-        /// <summary>Raised to draw an item.</summary>
-        public event EventHandler DrawItem;
 
         /// <summary>The items.</summary>
         public ComboBoxItemCollection Items => ItemsCore;

@@ -389,7 +389,7 @@ namespace DevExpress.XtraEditors
         private LabelImageOptions m_imageOptions;
 
         /// <summary>How the label sizes itself.</summary>
-        public new LabelAutoSizeMode AutoSizeMode
+        public LabelAutoSizeMode AutoSizeMode
         {
             get { return m_autoSizeMode; }
             set
