@@ -1004,6 +1004,16 @@ namespace DevExpress.XtraEditors
         }
 
         /// <inheritdoc />
+        protected override void ApplyProperties()
+        {
+            base.ApplyProperties();
+            if (InnerControl != null)
+            {
+                OnEditValueChanged();
+            }
+        }
+
+        /// <inheritdoc />
         protected override void OnInnerTextChanged()
         {
         }

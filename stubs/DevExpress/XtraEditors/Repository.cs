@@ -417,9 +417,11 @@ namespace DevExpress.XtraEditors.Repository
         /// <summary>The list of choices.</summary>
         public object DataSource { get { return m_dataSource; } set { m_dataSource = value; OnPropertiesChanged(); } }
         /// <summary>The field shown.</summary>
-        public string DisplayMember { get; set; }
+        public string DisplayMember { get { return m_displayMember; } set { m_displayMember = value; OnPropertiesChanged(); } }
+        private string m_displayMember;
         /// <summary>The field that is the value.</summary>
-        public string ValueMember { get; set; }
+        public string ValueMember { get { return m_valueMember; } set { m_valueMember = value; OnPropertiesChanged(); } }
+        private string m_valueMember;
         /// <summary>The field that identifies a row.</summary>
         public string KeyMember { get; set; }
         /// <summary>Number of rows in the drop-down.</summary>
@@ -527,11 +529,12 @@ namespace DevExpress.XtraEditors.Repository
             {
                 return CheckState.Checked;
             }
-            if (Equals(value, ValueUnchecked) || value == null && ValueGrayed != null || value is bool)
+            if (Equals(value, ValueUnchecked) || value is bool)
             {
                 return CheckState.Unchecked;
             }
-            return AllowGrayed ? CheckState.Indeterminate : CheckState.Unchecked;
+            // A null value (or the third state's value) shows as the third state.
+            return value == null || value is DBNull || Equals(value, ValueGrayed) ? CheckState.Indeterminate : CheckState.Unchecked;
         }
 
         /// <summary>The value of a state.</summary>
@@ -613,7 +616,8 @@ namespace DevExpress.XtraEditors.Repository
         public event OpenLinkEventHandler OpenLink;
 
         /// <summary>The caption shown.</summary>
-        public string Caption { get; set; }
+        public string Caption { get { return m_caption; } set { m_caption = value; OnPropertiesChanged(); } }
+        private string m_caption;
         /// <summary>Whether one click opens the link.</summary>
         public bool SingleClick { get; set; }
         /// <summary>Color of the link.</summary>
