@@ -235,6 +235,16 @@ namespace DevExpress.XtraBars.Docking
             }
         }
 
+        /// <summary>Keeps the caption docked above the content added later.</summary>
+        protected override void OnControlAdded(ControlEventArgs e)
+        {
+            base.OnControlAdded(e);
+            if (e.Control != m_caption)
+            {
+                e.Control.BringToFront();
+            }
+        }
+
         /// <summary>Stacks child dock panels from top to bottom.</summary>
         protected override void OnLayout(LayoutEventArgs levent)
         {
