@@ -1281,6 +1281,13 @@ namespace DevExpress.XtraTreeList
             {
                 return;
             }
+            if (m_focusedNode == null && Nodes.Count > 0)
+            {
+                // The first node takes focus once the tree has nodes.
+                m_focusedNode = Nodes[0];
+                m_selection.Clear();
+                m_selection.Add(m_focusedNode);
+            }
             UpdateScrollBars();
             Invalidate();
         }
