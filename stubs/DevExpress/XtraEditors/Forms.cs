@@ -703,12 +703,28 @@ namespace DevExpress.XtraEditors
         /// <summary>Shows the dialog.</summary>
         public DialogResult ShowDialog() => ShowDialog(null);
 
+        /// <summary>The description the active localizer gives (either of its two ids).</summary>
+        private static string LocalizedDescription()
+        {
+            Dialogs.Core.Localization.DialogsLocalizer active = Dialogs.Core.Localization.DialogsLocalizer.Active;
+            Dialogs.Core.Localization.DialogsLocalizer standard = new Dialogs.Core.Localization.DialogsLocalizer();
+            foreach (Dialogs.Core.Localization.DialogsStringId id in new[] { Dialogs.Core.Localization.DialogsStringId.FolderBrowserDialog_Description, Dialogs.Core.Localization.DialogsStringId.FolderBrowseDescription })
+            {
+                string text = active.GetLocalizedString(id);
+                if (text != standard.GetLocalizedString(id))
+                {
+                    return text;
+                }
+            }
+            return standard.GetLocalizedString(Dialogs.Core.Localization.DialogsStringId.FolderBrowserDialog_Description);
+        }
+
         /// <summary>Shows the dialog over an owner.</summary>
         public DialogResult ShowDialog(IWin32Window owner)
         {
             using (FolderBrowserDialog dialog = new FolderBrowserDialog())
             {
-                dialog.Description = Description ?? Dialogs.Core.Localization.DialogsLocalizer.GetString(Dialogs.Core.Localization.DialogsStringId.FolderBrowserDialog_Description);
+                dialog.Description = Description ?? LocalizedDescription();
                 dialog.ShowNewFolderButton = ShowNewFolderButton;
                 dialog.RootFolder = RootFolder;
                 dialog.SelectedPath = !string.IsNullOrEmpty(SelectedPath) ? SelectedPath : InitialDirectory ?? string.Empty;
