@@ -145,6 +145,7 @@ namespace DevExpress.XtraEditors
             {
                 m_settingValue = false;
             }
+            OnAfterEditValueChanged();
             Properties.RaiseEditValueChanged(this);
             EditValueChanged?.Invoke(this, EventArgs.Empty);
             base.OnTextChanged(EventArgs.Empty);
@@ -153,6 +154,11 @@ namespace DevExpress.XtraEditors
 
         /// <summary>Shows the stored value in the inner control.</summary>
         protected virtual void OnEditValueChanged()
+        {
+        }
+
+        /// <summary>Raises the editor's own value events, once the value is stored.</summary>
+        protected virtual void OnAfterEditValueChanged()
         {
         }
 
@@ -645,8 +651,10 @@ namespace DevExpress.XtraEditors
                     m_filling = false;
                 }
             }
-            RaiseSelected();
         }
+
+        /// <inheritdoc />
+        protected override void OnAfterEditValueChanged() => RaiseSelected();
 
         /// <summary>Takes a typed text as the value.</summary>
         protected override void OnInnerTextChanged()
@@ -1093,6 +1101,11 @@ namespace DevExpress.XtraEditors
             {
                 m_syncing = false;
             }
+        }
+
+        /// <summary>Unchecks the other boxes of the radio group and raises the check events.</summary>
+        protected override void OnAfterEditValueChanged()
+        {
             if (Checked && Properties.RadioGroupIndex >= 0 && Parent != null)
             {
                 foreach (Control sibling in Parent.Controls)
