@@ -464,6 +464,10 @@ namespace DevExpress.Utils
             }
             m_lastObject = current;
             string text = args.Info?.SuperTip != null ? args.Info.SuperTip.ToString() : args.Info?.Text;
+            if (!string.IsNullOrEmpty(args.Info?.Title) && !string.IsNullOrEmpty(text))
+            {
+                text = args.Info.Title + Environment.NewLine + text;
+            }
             if (string.IsNullOrEmpty(text))
             {
                 m_toolTip.Hide(control);
