@@ -210,7 +210,7 @@ namespace DevExpress.XtraBars
             item.Text = m_caption;
             Image image = large && ImageOptions.LargeImage != null ? ImageOptions.LargeImage : ImageOptions.Image ?? ImageOptions.LargeImage;
             item.Image = image;
-            item.ImageScaling = large ? ToolStripItemImageScaling.None : ToolStripItemImageScaling.SizeToFit;
+            item.ImageScaling = inMenu ? ToolStripItemImageScaling.SizeToFit : ToolStripItemImageScaling.None;
             if (!inMenu)
             {
                 item.DisplayStyle = image == null || PaintStyle == BarItemPaintStyle.Caption ? ToolStripItemDisplayStyle.Text : ToolStripItemDisplayStyle.ImageAndText;
