@@ -713,7 +713,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             int indent = GroupedColumns.Length * LevelWidth;
             int left = area.X + IndicatorWidth + indent;
             int available = Math.Max(0, area.Right - left);
-            List<int> widths = visible.Select(c => Math.Max(c.MinWidth > 0 ? Math.Min(c.MinWidth, c.Width) : 0, c.Width)).ToList();
+            List<int> widths = visible.Select(c => c.Width).ToList();
             if (OptionsView.ColumnAutoWidth && visible.Count > 0)
             {
                 int fixedWidth = 0;
@@ -1062,7 +1062,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 RepositoryItem item = GetRowCellRepositoryItem(rowHandle, column, value);
                 AppearanceObject appearance = Merge(Appearance.Row, column.AppearanceCell);
                 bool focusedCell = focused && column == FocusedColumn;
-                if (selected && (OptionsSelection.EnableAppearanceFocusedRow || !focused) && !(focusedCell && !OptionsSelection.EnableAppearanceFocusedCell && false))
+                if (selected && (OptionsSelection.EnableAppearanceFocusedRow || !focused))
                 {
                     appearance.BackColor = !Appearance.FocusedRow.BackColor.IsEmpty && focused ? Appearance.FocusedRow.BackColor : SystemColors.Highlight;
                     appearance.ForeColor = !Appearance.FocusedRow.ForeColor.IsEmpty && focused ? Appearance.FocusedRow.ForeColor : SystemColors.HighlightText;
@@ -1466,7 +1466,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (m_sizingColumn != null)
             {
                 m_sizingColumn.Width = Math.Max(Math.Max(10, m_sizingColumn.MinWidth), m_sizingWidth + e.X - m_sizingStart);
-                OptionsView.ColumnAutoWidth = OptionsView.ColumnAutoWidth && false;
+                // A column sized by hand keeps its width: the columns no longer fit the grid.
+                OptionsView.ColumnAutoWidth = false;
                 UpdateScrollBars();
                 return;
             }
