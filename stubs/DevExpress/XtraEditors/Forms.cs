@@ -403,6 +403,17 @@ namespace DevExpress.XtraEditors
             }
         }
 
+        /// <summary>One line of text unless the label sizes vertically (a label wraps only then).</summary>
+        public override Size GetPreferredSize(Size proposedSize)
+        {
+            if (m_autoSizeMode == LabelAutoSizeMode.Vertical)
+            {
+                return base.GetPreferredSize(proposedSize);
+            }
+            Size text = TextRenderer.MeasureText(Text ?? string.Empty, Font, new Size(int.MaxValue, int.MaxValue), TextFormatFlags.SingleLine);
+            return new Size(text.Width + Padding.Horizontal, text.Height + Padding.Vertical);
+        }
+
         /// <summary>Keeps the height to the wrapped text when the label sizes vertically.</summary>
         protected override void OnTextChanged(EventArgs e)
         {
