@@ -169,3 +169,49 @@ namespace DevExpress.Utils.Drawing
         }
     }
 }
+
+namespace DevExpress.Utils
+{
+    /// <summary>The find box strip of a grid or tree: typing sets the owner's find text.</summary>
+    internal class FindPanel : Panel
+    {
+        private readonly TextBox m_text = new TextBox { Dock = DockStyle.Fill };
+        private readonly Timer m_timer = new Timer { Interval = 300 };
+        private bool m_syncing;
+
+        public FindPanel(Action<string> apply)
+        {
+            Dock = DockStyle.Top;
+            Height = 26;
+            Padding = new Padding(4, 3, 4, 3);
+            Visible = false;
+            Button clear = new Button { Text = "Clear", Dock = DockStyle.Right, Width = 60, FlatStyle = FlatStyle.System };
+            Label label = new Label { Text = "Find:", Dock = DockStyle.Left, Width = 40, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
+            Controls.Add(m_text);
+            Controls.Add(clear);
+            Controls.Add(label);
+            m_text.TextChanged += (s, e) =>
+            {
+                if (!m_syncing)
+                {
+                    m_timer.Stop();
+                    m_timer.Start();
+                }
+            };
+            m_timer.Tick += (s, e) =>
+            {
+                m_timer.Stop();
+                apply(m_text.Text);
+            };
+            clear.Click += (s, e) => m_text.Text = string.Empty;
+        }
+
+        /// <summary>Shows a text without applying it again.</summary>
+        public void ShowText(string text)
+        {
+            m_syncing = true;
+            m_text.Text = text ?? string.Empty;
+            m_syncing = false;
+        }
+    }
+}

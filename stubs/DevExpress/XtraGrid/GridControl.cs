@@ -50,6 +50,7 @@ namespace DevExpress.XtraGrid
 
         private readonly VScrollBar m_vScroll = new VScrollBar { Dock = DockStyle.Right, Visible = false };
         private readonly HScrollBar m_hScroll = new HScrollBar { Dock = DockStyle.Bottom, Visible = false };
+        private readonly Utils.FindPanel m_find;
         private object m_dataSource;
         private BaseView m_mainView;
         private int m_init;
@@ -60,8 +61,10 @@ namespace DevExpress.XtraGrid
         {
             SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.UserPaint | ControlStyles.ResizeRedraw | ControlStyles.Selectable, true);
             ViewCollection = new ViewRepositoryCollection(this);
+            m_find = new Utils.FindPanel(text => { if (MainView is ColumnView view) { view.FindFilterText = text; } });
             Controls.Add(m_vScroll);
             Controls.Add(m_hScroll);
+            Controls.Add(m_find);
             m_vScroll.Scroll += (s, e) => OnScrolled();
             m_hScroll.Scroll += (s, e) => OnScrolled();
             BackColor = SystemColors.Window;
@@ -137,7 +140,23 @@ namespace DevExpress.XtraGrid
         public bool ShowOnlyPredefinedDetails { get; set; }
 
         /// <summary>The area the view draws in.</summary>
-        internal Rectangle ViewArea => new Rectangle(0, 0, ClientSize.Width - (m_vScroll.Visible ? m_vScroll.Width : 0), ClientSize.Height - (m_hScroll.Visible ? m_hScroll.Height : 0));
+        internal Rectangle ViewArea
+        {
+            get
+            {
+                int top = m_find.Visible ? m_find.Height : 0;
+                return new Rectangle(0, top, ClientSize.Width - (m_vScroll.Visible ? m_vScroll.Width : 0), ClientSize.Height - top - (m_hScroll.Visible ? m_hScroll.Height : 0));
+            }
+        }
+
+        /// <summary>Shows or hides the find box with a text.</summary>
+        internal void ShowFindPanel(bool visible, string text)
+        {
+            m_find.ShowText(text);
+            m_find.Visible = visible;
+            MainView?.OnResize();
+            Invalidate();
+        }
 
         /// <summary>Starts initialization.</summary>
         public void BeginInit() => m_init++;

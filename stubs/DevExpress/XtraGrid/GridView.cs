@@ -161,8 +161,17 @@ namespace DevExpress.XtraGrid.Views.Grid
     /// <summary>Find panel options.</summary>
     public class GridOptionsFind
     {
+        private bool m_alwaysVisible;
+
+        /// <summary>Called when the find panel is to show or hide.</summary>
+        internal Action<bool> VisibleChanged { get; set; }
+
         /// <summary>Whether the find panel always shows.</summary>
-        public bool AlwaysVisible { get; set; }
+        public bool AlwaysVisible
+        {
+            get { return m_alwaysVisible; }
+            set { m_alwaysVisible = value; VisibleChanged?.Invoke(value); }
+        }
         /// <summary>Whether the find panel may show (kept as given).</summary>
         public bool AllowFindPanel { get; set; } = true;
     }
@@ -330,6 +339,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// <summary>Creates the view.</summary>
         public GridView()
         {
+            OptionsFind.VisibleChanged = visible => GridControl?.ShowFindPanel(visible, FindFilterText);
         }
 
         /// <summary>Creates the view of a grid.</summary>
@@ -547,13 +557,15 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// <summary>Clears the sorting.</summary>
         public void ClearSorting() => SortInfo.Clear();
 
-        /// <summary>Shows the find panel (the find text comes from FindFilterText).</summary>
-        public void ShowFindPanel()
-        {
-        }
+        /// <summary>Shows the find panel.</summary>
+        public void ShowFindPanel() => GridControl?.ShowFindPanel(true, FindFilterText);
 
         /// <summary>Hides the find panel and clears its text.</summary>
-        public void HideFindPanel() => FindFilterText = string.Empty;
+        public void HideFindPanel()
+        {
+            FindFilterText = string.Empty;
+            GridControl?.ShowFindPanel(OptionsFind.AlwaysVisible, string.Empty);
+        }
 
         /// <summary>The view info of the view.</summary>
         public override object GetViewInfo() => new GridViewInfo(this);

@@ -477,6 +477,7 @@ namespace DevExpress.XtraTreeList
     {
         private readonly VScrollBar m_vScroll = new VScrollBar { Dock = DockStyle.Right, Visible = false };
         private readonly HScrollBar m_hScroll = new HScrollBar { Dock = DockStyle.Bottom, Visible = false };
+        private readonly FindPanel m_find;
         private readonly List<TreeListNode> m_selection = new List<TreeListNode>();
         private TreeListViewInfo m_viewInfo;
         private TreeListNode m_focusedNode;
@@ -497,8 +498,10 @@ namespace DevExpress.XtraTreeList
             SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.UserPaint | ControlStyles.ResizeRedraw | ControlStyles.Selectable, true);
             Columns = new TreeListColumnCollection(this);
             Nodes = new TreeListNodes(this, null);
+            m_find = new FindPanel(text => FindFilterText = text);
             Controls.Add(m_vScroll);
             Controls.Add(m_hScroll);
+            Controls.Add(m_find);
             m_vScroll.Scroll += (s, e) => { m_topIndex = m_vScroll.Value; Invalidate(); };
             m_hScroll.Scroll += (s, e) => { m_leftOffset = m_hScroll.Value; Invalidate(); };
             BackColor = SystemColors.Window;
@@ -908,13 +911,21 @@ namespace DevExpress.XtraTreeList
         /// <summary>Fits the widths of the shown columns.</summary>
         public void BestFitColumns(bool applyAutoWidth) => BestFitColumns();
 
-        /// <summary>Shows the find panel (the find text comes from FindFilterText).</summary>
+        /// <summary>Shows the find panel.</summary>
         public void ShowFindPanel()
         {
+            m_find.ShowText(m_findText);
+            m_find.Visible = true;
+            UpdateScrollBars();
+            Invalidate();
         }
 
         /// <summary>Hides the find panel and clears its text.</summary>
-        public void HideFindPanel() => FindFilterText = string.Empty;
+        public void HideFindPanel()
+        {
+            m_find.Visible = false;
+            FindFilterText = string.Empty;
+        }
 
         /// <summary>Commits the open editor.</summary>
         public bool PostEditor() => true;
@@ -1227,7 +1238,14 @@ namespace DevExpress.XtraTreeList
             }
         }
 
-        internal Rectangle ViewArea => new Rectangle(0, 0, ClientSize.Width - (m_vScroll.Visible ? m_vScroll.Width : 0), ClientSize.Height - (m_hScroll.Visible ? m_hScroll.Height : 0));
+        internal Rectangle ViewArea
+        {
+            get
+            {
+                int top = m_find.Visible ? m_find.Height : 0;
+                return new Rectangle(0, top, ClientSize.Width - (m_vScroll.Visible ? m_vScroll.Width : 0), ClientSize.Height - top - (m_hScroll.Visible ? m_hScroll.Height : 0));
+            }
+        }
         internal int IndicatorWidth => OptionsView.ShowIndicator ? 14 : 0;
         internal int HeaderHeight => OptionsView.ShowColumns ? Math.Max(20, Font.Height + 8) : 0;
         internal int NodeHeight => RowHeight > 0 ? RowHeight : Math.Max(18, Font.Height + 5);
