@@ -1109,6 +1109,21 @@ namespace DevExpress.XtraGrid.Views.Grid
                         viewInfo.OverrideDisplayText = args.DisplayText;
                     }
                     Rectangle textBounds = Rectangle.Inflate(cell, -2, 0);
+                    if (item is RepositoryItemButtonEdit buttonEdit && CellButtonsShown(rowHandle, column))
+                    {
+                        Rectangle buttonBounds = CellButtonBounds(cell);
+                        ControlPaint.DrawButton(g, buttonBounds, ButtonState.Normal);
+                        DevExpress.XtraEditors.Controls.EditorButton first = buttonEdit.Buttons.Count > 0 ? buttonEdit.Buttons[0] : null;
+                        if (first?.Image != null)
+                        {
+                            g.DrawImage(first.Image, buttonBounds.X + (buttonBounds.Width - 16) / 2, buttonBounds.Y + (buttonBounds.Height - 16) / 2, 16, 16);
+                        }
+                        else if (first != null)
+                        {
+                            TextRenderer.DrawText(g, first.DisplayText, appearance.Font, buttonBounds, SystemColors.ControlText, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
+                        }
+                        textBounds.Width -= buttonBounds.Width + 2;
+                    }
                     item.CreatePainter().DrawObject(new ControlGraphicsInfoArgs(viewInfo, cache, textBounds));
                 }
                 g.Clip = clip;
@@ -1128,6 +1143,23 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (focused && FocusRectStyle == DrawFocusRectStyle.RowFocus && GridControl != null && GridControl.Focused)
             {
                 ControlPaint.DrawFocusRectangle(g, new Rectangle(bounds.X + IndicatorWidth, bounds.Y, bounds.Width - IndicatorWidth, bounds.Height - 1));
+            }
+        }
+
+        private static Rectangle CellButtonBounds(Rectangle cell) => new Rectangle(cell.Right - 20, cell.Y + 1, 19, Math.Max(1, cell.Height - 2));
+
+        private bool CellButtonsShown(int rowHandle, GridColumn column)
+        {
+            switch (OptionsView.ShowButtonMode)
+            {
+                case ShowButtonModeEnum.ShowAlways:
+                    return true;
+                case ShowButtonModeEnum.ShowOnlyInEditor:
+                    return false;
+                case ShowButtonModeEnum.ShowForFocusedCell:
+                    return rowHandle == FocusedRowHandle && column == FocusedColumn;
+                default:
+                    return rowHandle == FocusedRowHandle;
             }
         }
 
@@ -1203,6 +1235,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             bool control = (Control.ModifierKeys & Keys.Control) != 0;
             bool shift = (Control.ModifierKeys & Keys.Shift) != 0;
             bool wasFocusedCell = hit.RowHandle == FocusedRowHandle && hit.Column == FocusedColumn;
+            bool buttonShownBefore = hit.Column != null && CellButtonsShown(hit.RowHandle, hit.Column);
             if (OptionsSelection.MultiSelect && e.Button == MouseButtons.Left && IsDataRow(hit.RowHandle))
             {
                 if (control)
@@ -1252,6 +1285,20 @@ namespace DevExpress.XtraGrid.Views.Grid
                 return;
             }
             RepositoryItem item = GetRowCellRepositoryItem(hit.RowHandle, hit.Column);
+            if (item is RepositoryItemButtonEdit cellButton && buttonShownBefore && cellButton.Buttons.Count > 0 && e.X >= ColumnBounds().First(c => c.Key == hit.Column).Value.Right - 20)
+            {
+                ButtonEdit sender = new ButtonEdit();
+                try
+                {
+                    sender.EditValue = GetRowCellValue(hit.RowHandle, hit.Column);
+                    cellButton.RaiseButtonClick(sender, cellButton.Buttons[0]);
+                }
+                finally
+                {
+                    sender.Dispose();
+                }
+                return;
+            }
             if (!CanEdit(hit.RowHandle, hit.Column, item))
             {
                 item.RaiseClick(this);
