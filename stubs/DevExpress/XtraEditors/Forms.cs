@@ -631,13 +631,30 @@ namespace DevExpress.XtraEditors
         /// <summary>Distance of the splitter from the fixed panel.</summary>
         public int SplitterPosition
         {
-            get { return SplitterDistance; }
+            get { return m_pendingPosition > 0 ? m_pendingPosition : SplitterDistance; }
             set
             {
-                if (value > 0 && value < (Orientation == Orientation.Vertical ? Width : Height))
-                {
-                    SplitterDistance = value;
-                }
+                m_pendingPosition = value;
+                ApplyPosition();
+            }
+        }
+
+        private int m_pendingPosition;
+
+        /// <summary>Applies a splitter position the control was too small for.</summary>
+        protected override void OnSizeChanged(EventArgs e)
+        {
+            base.OnSizeChanged(e);
+            ApplyPosition();
+        }
+
+        private void ApplyPosition()
+        {
+            int length = Orientation == Orientation.Vertical ? Width : Height;
+            if (m_pendingPosition > 0 && m_pendingPosition >= Panel1MinSize && m_pendingPosition <= length - Panel2MinSize - SplitterWidth)
+            {
+                SplitterDistance = m_pendingPosition;
+                m_pendingPosition = 0;
             }
         }
 
