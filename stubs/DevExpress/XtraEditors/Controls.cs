@@ -143,9 +143,17 @@ namespace DevExpress.XtraEditors.Controls
             return index;
         }
 
-        /// <summary>Adds buttons.</summary>
+        /// <summary>The button the settings start with; a designer's buttons replace it.</summary>
+        internal EditorButton DefaultButton { get; set; }
+
+        /// <summary>Adds buttons (replacing the untouched starting button).</summary>
         public void AddRange(EditorButton[] buttons)
         {
+            if (List.Count == 1 && List[0] == DefaultButton)
+            {
+                List.Clear();
+            }
+            DefaultButton = null;
             foreach (EditorButton button in buttons)
             {
                 Add(button);

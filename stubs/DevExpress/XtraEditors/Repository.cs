@@ -257,6 +257,7 @@ namespace DevExpress.XtraEditors.Repository
         public RepositoryItemButtonEdit()
         {
             Buttons.Add(new EditorButton());
+            Buttons.DefaultButton = Buttons[0];
             Buttons.CollectionChanged += (s, e) => OnPropertiesChanged();
         }
 
@@ -296,6 +297,7 @@ namespace DevExpress.XtraEditors.Repository
         {
             Buttons.Clear();
             Buttons.Add(new EditorButton(ButtonPredefines.Combo));
+            Buttons.DefaultButton = Buttons[0];
         }
 
         /// <summary>Raised when the drop-down closes.</summary>
