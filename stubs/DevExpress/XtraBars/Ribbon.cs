@@ -500,6 +500,8 @@ namespace DevExpress.XtraBars.Ribbon
         public bool AllowRibbonFormBorder { get; set; }
         /// <summary>Whether the form is drawn by the ribbon (kept as given).</summary>
         public DefaultBoolean RibbonVisibility { get; set; }
+        /// <summary>Whether the form has a ribbon.</summary>
+        protected bool IsRibbonStyle => Ribbon != null;
     }
 
     /// <summary>Draws the title bar of a ribbon form; the stand-in leaves it to Windows.</summary>

@@ -50,6 +50,21 @@ namespace DevExpress.XtraEditors
         /// <summary>Creates the painter of the title bar.</summary>
         protected virtual FormPainter CreateFormBorderPainter() => new FormPainter(this, LookAndFeel);
 
+        /// <summary>How much the form is scaled for the display (1 at 96 DPI).</summary>
+        protected SizeF GetScaleFactor()
+        {
+            SizeF design = AutoScaleDimensions;
+            SizeF current = CurrentAutoScaleDimensions;
+            if (design.Width <= 0 || design.Height <= 0 || current.Width <= 0 || current.Height <= 0)
+            {
+                using (Graphics g = CreateGraphics())
+                {
+                    return new SizeF(g.DpiX / 96f, g.DpiY / 96f);
+                }
+            }
+            return new SizeF(current.Width / design.Width, current.Height / design.Height);
+        }
+
         /// <summary>Applies the title bar painter once the form has its handle.</summary>
         protected override void OnHandleCreated(EventArgs e)
         {
