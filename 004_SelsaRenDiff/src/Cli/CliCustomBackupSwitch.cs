@@ -1,6 +1,6 @@
 using SelsaRen.Common.Cli;
 
-namespace SelsaRen.Diff.Cli
+namespace SelsaRen.Diff.Shared.Cli
 {
     class CliCustomBackupSwitch : CliStringSwitchEx
     {

@@ -1,6 +1,6 @@
 using SelsaRen.Common.Logging;
 
-namespace SelsaRen.Diff.Engine
+namespace SelsaRen.Diff.Shared.Engine
 {
     /// <summary>
     /// Class that has all methods to log custom actions in the application log file.

@@ -3,15 +3,15 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Xml;
-using SelsaRen.Diff.Engine.Helper;
+using SelsaRen.Diff.Shared.Engine.Helper;
 using System.Collections.Generic;
 using DevExpress.Data.Filtering;
 using DevExpress.Data.Filtering.Helpers;
-using SelsaRen.Diff.Engine.SSIS;
+using SelsaRen.Diff.Shared.Engine.SSIS;
 using SelsaRen.Common.SsisCompareEngine;
-using SelsaRen.Diff.UI;
+using SelsaRen.Diff.Shared.UI;
 
-namespace SelsaRen.Diff.Engine
+namespace SelsaRen.Diff.Shared.Engine
 {
     /// <summary>
     /// Holds the filter tree for package comparison results: an "All objects" root, four status

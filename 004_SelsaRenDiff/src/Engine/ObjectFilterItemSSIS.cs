@@ -1,11 +1,11 @@
 using System;
 using System.Drawing;
 using System.Xml;
-using SelsaRen.Diff.Engine.Helper;
+using SelsaRen.Diff.Shared.Engine.Helper;
 using System.Text;
 using System.Collections.Generic;
 
-namespace SelsaRen.Diff.Engine
+namespace SelsaRen.Diff.Shared.Engine
 {
     /// <summary>
     /// One node of the filter tree: a check flag, a display name, an optional text condition and

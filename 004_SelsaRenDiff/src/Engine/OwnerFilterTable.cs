@@ -2,9 +2,9 @@ using System;
 using System.Text;
 using System.Collections.Generic;
 using System.Xml;
-using SelsaRen.Diff.Engine.Helper;
+using SelsaRen.Diff.Shared.Engine.Helper;
 
-namespace SelsaRen.Diff.Engine
+namespace SelsaRen.Diff.Shared.Engine
 {
     public class OwnerFilterItem
     {

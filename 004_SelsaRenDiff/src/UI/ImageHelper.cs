@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 using SelsaRen.Common.UI;
 using DevExpress.Utils;
 
-namespace SelsaRen.Diff.UI
+namespace SelsaRen.Diff.Shared.UI
 {
     /// <summary>
     /// Shared store of small and large icons. Each image is available by key through the indexers

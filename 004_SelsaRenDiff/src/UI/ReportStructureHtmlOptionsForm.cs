@@ -8,9 +8,9 @@ using SelsaRen.Common.UI.Menus;
 using SelsaRen.Common.UI.Controls;
 using SelsaRen.Common.UI.Panels;
 using SelsaRen.Common.Metro;
-using SelsaRen.Diff.UI.Controls;
+using SelsaRen.Diff.Shared.UI.Controls;
 
-namespace SelsaRen.Diff.UI
+namespace SelsaRen.Diff.Shared.UI
 {
     /// <summary>
     /// Options dialog for HTML, Excel, XML and SSIS reports; OK asks for a save path, which is kept

@@ -851,8 +851,8 @@ namespace SelsaRen.Diff.Shared.Cli
             }
             UI.Commons.CurrentProject.ComparisonDirection =
                 DestinationToSource.IsApplied
-                    ? SelsaRen.Diff.Shared.Engine.ComparisonDirection.DestinationToSource
-                    : SelsaRen.Diff.Shared.Engine.ComparisonDirection.SourceToDestination;
+                    ? SelsaRen.Diff.Shared.Engine.ComparisonDirection.FromTargetToMaster
+                    : SelsaRen.Diff.Shared.Engine.ComparisonDirection.FromMasterToTarget;
         }
 
         /// <summary>

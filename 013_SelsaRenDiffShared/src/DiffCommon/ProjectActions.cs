@@ -5,7 +5,7 @@ using System.Drawing;
 
 namespace SelsaRen.Diff.Shared.DiffCommon
 {
-    public class ProjectActions
+    namespace ProjectActions
     {
         #region Nested declarations
 

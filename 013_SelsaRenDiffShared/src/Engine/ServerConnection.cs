@@ -137,7 +137,19 @@ namespace SelsaRen.Diff.Shared.Engine
         Include,
         ExcludeAlways,
         ExcludeIfDifferentFromConnected,
-        ExcludeIfDifferentFromDbo
+        ExcludeIfDifferentFromDbo,
+        /// <summary>
+        /// Names the script writers (BodiesHelper) and the option defaults use for the same values.
+        /// </summary>
+        AddOwners = Include,
+        AllOwners = Include,
+        RemoveOwners = ExcludeAlways,
+        AddOwnersExceptOwner = ExcludeIfDifferentFromConnected,
+        AddOwnersExceptDbo = ExcludeIfDifferentFromDbo,
+        /// <summary>
+        /// No owner handling; no option value is stored as None.
+        /// </summary>
+        None = -1
     }
 
     /// <summary>

@@ -80,8 +80,8 @@ namespace SelsaRen.Diff.Shared.UI
             // Diff codes are stored as int keys, so GetDiffIcon must cast to int the same way or
             // the lookups will miss.
             diffIcons[((int)DiffCodes.NotEqual)] = ImageHelper.Png16.DIFF_NO_EQUAL;
-            diffIcons[((int)DiffCodes.Source)] = ImageHelper.Png16.PLUS_GREEN;
-            diffIcons[((int)DiffCodes.Destination)] = ImageHelper.Png16.QUESTION;
+            diffIcons[((int)DiffCodes.InMasterOnly)] = ImageHelper.Png16.PLUS_GREEN;
+            diffIcons[((int)DiffCodes.InTargetOnly)] = ImageHelper.Png16.QUESTION;
             diffIcons[((int)DiffCodes.Equal)] = ImageHelper.Png16.DIFF_EQUAL;
         }
 

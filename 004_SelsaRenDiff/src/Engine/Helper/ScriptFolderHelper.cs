@@ -4,12 +4,12 @@ using System.Globalization;
 using System.IO;
 using System.Text;
 using SelsaRen.Common.Shared;
-using SelsaRen.Diff.Engine.Db.CatalogObjects;
-using SelsaRen.Diff.Engine.ObjectSelection;
-using SelsaRen.Diff.Engine.SourceControls;
-using SelsaRen.Diff.Properties;
+using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
+using SelsaRen.Diff.Shared.Engine.ObjectSelection;
+using SelsaRen.Diff.Shared.Engine.SourceControls;
+using SelsaRen.Diff.Shared.Properties;
 
-namespace SelsaRen.Diff.Engine.Helper
+namespace SelsaRen.Diff.Shared.Engine.Helper
 {
     using Common.Scripting;
 

@@ -4,7 +4,7 @@ using SelsaRen.Common.UI;
 using System;
 using System.IO;
 
-namespace SelsaRen.Diff.Engine.Helper
+namespace SelsaRen.Diff.Shared.Engine.Helper
 {
     /// <summary>
     /// Class used to apply scripts to source control system

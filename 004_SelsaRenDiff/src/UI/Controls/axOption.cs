@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using System.Drawing;
 
-namespace SelsaRen.Diff.UI.Controls
+namespace SelsaRen.Diff.Shared.UI.Controls
 {
    public class axOption : AxDiffUserControl
    {

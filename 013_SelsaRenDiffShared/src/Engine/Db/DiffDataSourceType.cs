@@ -11,6 +11,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
         Snapshot = 0x2,
         SourceControl = 0x4,
         ScriptFolder = 0x8,
-        Backup = 0x10
+        Backup = 0x10,
+        DatabaseAndSnapshot = Database | Snapshot
     }
 }

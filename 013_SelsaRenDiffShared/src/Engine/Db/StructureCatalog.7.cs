@@ -15,7 +15,7 @@ using SelsaRen.Diff.Shared.Engine.Helper;
 using SelsaRen.Diff.Shared.Engine.Properties;
 using SelsaRen.Diff.Shared.Engine.Scripting;
 using SelsaRen.Diff.Shared.Properties;
-using SelsaRen.Diff.Shared.UI.Commons;
+using static SelsaRen.Diff.Shared.UI.Commons;
 using GuiStrings = SelsaRen.Diff.Shared.Properties.GuiStrings;
 using strings = SelsaRen.Diff.Shared.Properties.strings;
 
@@ -703,8 +703,8 @@ namespace SelsaRen.Diff.Shared.Engine.Db
         public bool Contains(string type, string owner, string name) => Objects.Contains(type, owner, name);
         public bool Contains(string owner, string name) => Objects.Contains(owner, name);
         public bool Add(IMatchedObject obj) => Objects.Add(obj);
-        public SelsaRen.Diff.Shared.Engine.Db.CatalogObjects.IMatchedObject this[string key] { set => Objects[key] = value; get => Objects[key]; }
-        public SelsaRen.Diff.Shared.Engine.Db.CatalogObjects.IMatchedObject this[int key] { set => Objects[key] = value; get => Objects[key]; }
+        public SelsaRen.Diff.Shared.Engine.Db.IMatchedObject this[string key] { set => Objects[key] = value; get => Objects[key]; }
+        public SelsaRen.Diff.Shared.Engine.Db.IMatchedObject this[int key] { set => Objects[key] = value; get => Objects[key]; }
         public IDictionary AsIDictionary => Objects.AsIDictionary;
         public ICollection AsICollection => Objects.AsICollection;
         public bool SetCheck(string owner, string name, bool check) => Objects.SetCheck(owner, name, check);

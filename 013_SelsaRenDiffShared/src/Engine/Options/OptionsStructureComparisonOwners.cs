@@ -10,7 +10,7 @@ namespace SelsaRen.Diff.Shared.Engine.Options
             // Enums are stored as their int values, so reordering or renumbering FilteringOwners
             // or MatchingOwners changes what saved settings mean.
             CompareObjectsOwnedByOption = CreateIntegerOption("CompareObjectsOwnedBy", (int)FilteringOwners.AllOwners);
-            MatchingObjOwnersOption = CreateIntegerOption("MatchingObjOwners", (int)MatchingOwners.MatchingBySchemaName);
+            MatchingObjOwnersOption = CreateIntegerOption("MatchingObjOwners", (int)MatchingOwners.EqualOwners);
         }
 
         private IntegerOption CompareObjectsOwnedByOption;

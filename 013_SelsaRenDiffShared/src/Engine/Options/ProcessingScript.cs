@@ -20,7 +20,7 @@ namespace SelsaRen.Diff.Shared.Engine.Options
             // The option keys created here must match the strings used by the property accessors;
             // the script text is stored under "ProcessingScript" although its property is named
             // Script.
-            CreateIntegerOption("ProcessingScriptType", (int)ProcessingType.No);
+            CreateIntegerOption("ProcessingScriptType", (int)ProcessingType.None);
             CreateStringOption("ProcessingFile", string.Empty);
             CreateStringOption("ProcessingScript", string.Empty);
             // The name is kept in a field rather than as an option, so it is not part of the

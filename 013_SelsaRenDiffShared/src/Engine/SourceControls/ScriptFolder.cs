@@ -755,9 +755,9 @@ namespace SelsaRen.Diff.Shared.Engine.SourceControls
             get
             {
                 ScriptFileSyncAction tmp = fileAction;
-                // A Create is reported as Update once a source control file is attached, since the
+                // An Add is reported as Update once a source control file is attached, since the
                 // file already exists there.
-                if (tmp == ScriptFileSyncAction.Create && scFile != null)
+                if (tmp == ScriptFileSyncAction.Add && scFile != null)
                 {
                     return ScriptFileSyncAction.Update;
                 }

@@ -25,7 +25,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls
         /// <summary>
         /// Static, so every settings screen reads and edits the same shared options objects.
         /// </summary>
-        protected static Options TempProjectOptions
+        protected static Engine.Options.Options TempProjectOptions
         {
             get
             {
@@ -41,7 +41,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls
             }
         }
 
-        protected static Options CO
+        protected static Engine.Options.Options CO
         {
             get
             {

@@ -27,7 +27,7 @@ using SelsaRen.Common.UI.Extensions;
 using SelsaRen.Common.UI.Forms;
 using SelsaRen.Common.UI.Forms.MainForm;
 using SelsaRen.Diff.Shared.Common;
-using SelsaRen.Diff.Shared.Engine.Core;
+using static SelsaRen.Diff.Shared.Engine.Core;
 using SelsaRen.Diff.Shared.Engine.Db;
 using SelsaRen.Diff.Shared.Engine.Options;
 using SelsaRen.Diff.Shared.Properties;
@@ -49,7 +49,7 @@ using SelsaRen.Common.UI.Windows.Tile.InteriorItems;
 using System.Security.Principal;
 using System.Security.Permissions;
 using SelsaRen.Diff.Shared.UI.Controls.Tasks;
-using Commons = SelsaRen.Diff.Shared.UI.AppCommons;
+using Commons = SelsaRen.Diff.Shared.UI.Commons;
 using SelsaRen.Diff.Shared.Synchronization.Core;
 
 namespace SelsaRen.Diff.Shared.UI.Forms

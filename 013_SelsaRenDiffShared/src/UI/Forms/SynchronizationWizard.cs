@@ -306,7 +306,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
         }
         protected virtual void UpdateDirectionImage()
         {
-            if (CP.ComparisonDirection == ComparisonDirection.Direct)
+            if (CP.ComparisonDirection == ComparisonDirection.FromMasterToTarget)
             {
                 picDirection.Image = ImageHelper.Instance[ImageHelper.Png16.DIFF_TARGET];
             }

@@ -39,7 +39,7 @@ namespace SelsaRen.Diff.Shared.Engine.Batch.Translators
             get
             {
 				StringBuilder additionalScripts = new StringBuilder();
-                if (!(new [] {Options.ProcessingType.UseOptions, Options.ProcessingType.Internal}).
+                if (!(new [] {Options.ProcessingType.None, Options.ProcessingType.Internal}).
                     Contains(Cp.Options.PreProcessingScript.ProcessingScriptType) && 
                     Cp.Options.PreProcessingScript.ProcessingScriptType == Options.ProcessingType.External)
 				{		
@@ -47,7 +47,7 @@ namespace SelsaRen.Diff.Shared.Engine.Batch.Translators
 						string.Format(" /prescript_file_path:\"{0}\"", Cp.Options.PreProcessingScript.ProcessingFile));
 				}
 				
-				if (!(new [] {Options.ProcessingType.UseOptions, Options.ProcessingType.Internal}).
+				if (!(new [] {Options.ProcessingType.None, Options.ProcessingType.Internal}).
                     Contains(Cp.Options.PostProcessingScript.ProcessingScriptType) && 
                     Cp.Options.PostProcessingScript.ProcessingScriptType == Options.ProcessingType.External)
 				{		

@@ -1876,7 +1876,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 
 			#region Manage Owners
 
-			if (CurrentProject.Options.StructureSynchronizationOwners.ManageOwners && CurrentProject.Options.StructureSynchronizationOwners.OwnersIncludingType != ScriptAddTypes.None)
+			if (CurrentProject.Options.StructureSynchronizationOwners.ManageOwners && CurrentProject.Options.StructureSynchronizationOwners.OwnersIncludingType != IncludingOwners.None)
 			{
 				SqlObject obj = null;
 				if (InDestinationOnly)

@@ -17,7 +17,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 {
 	public sealed partial class CatalogTable: CatalogObject
 	{
-		private bool DiffIdentities => Diff.Get(DiffCode.Identities);
+		private bool DiffIdentities => Diff.Get(CatalogObjects.DiffCode.Identities);
 
 		private void ProduceWarningForFullRecreating()
 		{

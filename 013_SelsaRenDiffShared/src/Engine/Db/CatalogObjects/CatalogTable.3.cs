@@ -274,7 +274,7 @@ public sealed partial class CatalogTable : CatalogObject
         }
 
         if(CurrentProject.Options.StructureSynchronizationOwners.ManageOwners == true &&
-            CurrentProject.Options.StructureSynchronizationOwners.OwnersIncludingType != OwnersInclTypes.None)
+            CurrentProject.Options.StructureSynchronizationOwners.OwnersIncludingType != IncludingOwners.None)
         {
             // Comment is supposed to use mapped owners when used with CollectionType.DestinationChanged
             // but it's better to see them in source owner's in any case.
@@ -714,7 +714,7 @@ public sealed partial class CatalogTable : CatalogObject
         if(HistoryTable != null && InBoth == true)
         {
             // Possible that one does not have system versioning but one contains PK
-            refreshHistory = Diff.Get(DiffCode.SystemVersioning) || Diff.Get(DiffCode.PrimaryKey);
+            refreshHistory = Diff.Get(CatalogObjects.DiffCode.SystemVersioning) || Diff.Get(CatalogObjects.DiffCode.PrimaryKey);
             SqlPrimaryKey primaryKey = TableDestination.PrimaryKey;
             // A changed primary key column that was not simply renamed also forces the history
             // link to be refreshed.

@@ -243,7 +243,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
             }
         }
 
-        private bool DiffColumns => Diff.Get(DiffCode.Columns);
+        private bool DiffColumns => Diff.Get(CatalogObjects.DiffCode.Columns);
 
         /// <summary>
         /// Renamed or unchanged columns do not count; only other kinds of change match by name on
@@ -730,26 +730,26 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
             return false;
         }
 
-        public bool DiffPrimaryKeys => Diff.Get(DiffCode.PrimaryKey);
+        public bool DiffPrimaryKeys => Diff.Get(CatalogObjects.DiffCode.PrimaryKey);
 
-        public bool DiffFulltextIndexes => Diff.Get(DiffCode.FulltextIndex);
+        public bool DiffFulltextIndexes => Diff.Get(CatalogObjects.DiffCode.FulltextIndex);
 
-        public bool DiffXmlIndexes => Diff.Get(DiffCode.XMLIndexes);
+        public bool DiffXmlIndexes => Diff.Get(CatalogObjects.DiffCode.XMLIndexes);
 
-        public bool DiffStatistics => Diff.Get(DiffCode.Statistics);
+        public bool DiffStatistics => Diff.Get(CatalogObjects.DiffCode.Statistics);
 
-        public bool DiffUniques => Diff.Get(DiffCode.Unique);
+        public bool DiffUniques => Diff.Get(CatalogObjects.DiffCode.Unique);
 
-        public bool DiffForeignKeys => Diff.Get(DiffCode.ForeignKeys);
+        public bool DiffForeignKeys => Diff.Get(CatalogObjects.DiffCode.ForeignKeys);
 
-        public bool DiffChecks => Diff.Get(DiffCode.CheckConstraints);
+        public bool DiffChecks => Diff.Get(CatalogObjects.DiffCode.CheckConstraints);
 
-        public bool DiffDefaults => Diff.Get(DiffCode.DefaultConstraints);
+        public bool DiffDefaults => Diff.Get(CatalogObjects.DiffCode.DefaultConstraints);
 
-        public bool DiffIndexes => Diff.Get(DiffCode.Indexes);
+        public bool DiffIndexes => Diff.Get(CatalogObjects.DiffCode.Indexes);
 
-        public bool DiffBoundDefaults => Diff.Get(DiffCode.BoundDefaults);
+        public bool DiffBoundDefaults => Diff.Get(CatalogObjects.DiffCode.BoundDefaults);
 
-        public bool DiffBoundRules => Diff.Get(DiffCode.BoundRules);
+        public bool DiffBoundRules => Diff.Get(CatalogObjects.DiffCode.BoundRules);
     }
 }

@@ -106,7 +106,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
             }
 
             Sql2008Table tSource2008 = this.TableSource as Sql2008Table;
-            if (tSource2008 != null && tSource2008.Formater.Options.ScriptCompatibility >= 105 && this.Diff.Get(DiffCode.LockEscalation) && !String.IsNullOrEmpty(tSource2008.LockEscalation))
+            if (tSource2008 != null && tSource2008.Formater.Options.ScriptCompatibility >= 105 && this.Diff.Get(CatalogObjects.DiffCode.LockEscalation) && !String.IsNullOrEmpty(tSource2008.LockEscalation))
             {
                 scriptAfter.Write("ALTER TABLE {0} SET (LOCK_ESCALATION = {1})", tSource2008.QualifiedName, tSource2008.LockEscalation);
                 scriptAfter.Write(tSource2008.Formater.Delimiter);
@@ -197,14 +197,14 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                 // Each FILETABLE option is scripted only when its own diff code is set. A table
                 // that differs only in directory therefore gets just the FILETABLE_DIRECTORY
                 // statement.
-                if (this.Diff.Get(DiffCode.FileTableNameSpace))
+                if (this.Diff.Get(CatalogObjects.DiffCode.FileTableNameSpace))
                 {
                     scriptAfter.Write("ALTER TABLE {0} {1} FILETABLE_NAMESPACE", tSource2012.QualifiedName,
                         tSource2012.IsFiletableEnabled ? "ENABLE" : "DISABLE");
                     scriptAfter.Write(tSource2012.Formater.Delimiter);
                 }
 
-                if (this.Diff.Get(DiffCode.FileTableDirectory))
+                if (this.Diff.Get(CatalogObjects.DiffCode.FileTableDirectory))
                 {
                     // The directory and collation are placed inside single quotes exactly as they
                     // are stored, with no quote doubling.
@@ -212,7 +212,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                     scriptAfter.Write(tSource2012.Formater.Delimiter);
                 }
 
-                if (this.Diff.Get(DiffCode.FileTableCollation))
+                if (this.Diff.Get(CatalogObjects.DiffCode.FileTableCollation))
                 {
                     scriptAfter.Write("ALTER TABLE {0} SET (FILETABLE_COLLATE_FILENAME = '{1}')", tSource2012.QualifiedName, tSource2012.FiletableCollation);
                     scriptAfter.Write(tSource2012.Formater.Delimiter);
@@ -288,7 +288,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                 // If the destination is versioned and the source is not, versioning is turned off
                 // in "after". If both have history tables, it is turned off in "before" so the
                 // later steps can change the table.
-                if (tSource2016 != null && tDest2016 != null && tSource2016.Formater.Options.ScriptCompatibility >= 130 && this.Diff.Get(DiffCode.SystemVersioning) && (tSource2016.IsHistoryTable != tDest2016.IsHistoryTable))
+                if (tSource2016 != null && tDest2016 != null && tSource2016.Formater.Options.ScriptCompatibility >= 130 && this.Diff.Get(CatalogObjects.DiffCode.SystemVersioning) && (tSource2016.IsHistoryTable != tDest2016.IsHistoryTable))
                 {
                     if (tDest2016.IsSystemVersioned && !tSource2016.IsSystemVersioned)
                     {
@@ -376,7 +376,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                 Sql2008Table tSource2008 = this.TableSource as Sql2008Table;
                 if (tSource2008 != null && tSource2008.Formater.Options.ScriptCompatibility >= 105)
                 {
-                    if (this.Diff.Get(DiffCode.LockEscalation) && !String.IsNullOrEmpty(tSource2008.LockEscalation))
+                    if (this.Diff.Get(CatalogObjects.DiffCode.LockEscalation) && !String.IsNullOrEmpty(tSource2008.LockEscalation))
                     {
                         scriptAfter.Write("ALTER TABLE {0} SET (LOCK_ESCALATION = {1})", tSource2008.QualifiedName, tSource2008.LockEscalation);
                         scriptAfter.Write(tSource2008.Formater.Delimiter);
@@ -458,7 +458,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                 // records the ChangeTrackingIsNotEnabled warning for the destination.
                 if (tDest2008 != null && tSource2008 != null && tSource2008.Formater.Options.ScriptCompatibility >= 105)
                 {
-                    if (this.Diff.Get(DiffCode.ChangeTracking) && !CurrentProject.Options.IgnoreChangeTracking)
+                    if (this.Diff.Get(CatalogObjects.DiffCode.ChangeTracking) && !CurrentProject.Options.IgnoreChangeTracking)
                     {
                         if (!tSource2008.ChangeTrackingEnabled)
                         {
@@ -480,7 +480,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                 // When the versioned state differs and both sides have history tables, the
                 // destination history table is renamed to the source history table's name. The
                 // rename goes into "before", ahead of the other changes.
-                if (tSource2016 != null && tDest2016 != null && tSource2016.Formater.Options.ScriptCompatibility >= 130 && this.Diff.Get(DiffCode.SystemVersioning) && tDest2016.IsSystemVersioned != tSource2016.IsSystemVersioned)
+                if (tSource2016 != null && tDest2016 != null && tSource2016.Formater.Options.ScriptCompatibility >= 130 && this.Diff.Get(CatalogObjects.DiffCode.SystemVersioning) && tDest2016.IsSystemVersioned != tSource2016.IsSystemVersioned)
                 {
                     if (!tDest2016.IsSystemVersioned || tSource2016.IsSystemVersioned)
                     {

@@ -269,7 +269,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                 // A column difference is cleared only when every pair counts as similar and the
                 // user chose to ignore column order. In that case the pairs differ only in their
                 // order.
-                if (Diff.Get(DiffCode.Columns))
+                if (Diff.Get(CatalogObjects.DiffCode.Columns))
                 {
                     // If all columns are pairs
                     int similarColumnsCount = 0;
@@ -283,7 +283,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 
                     if (similarColumnsCount == MatchedColumns.Count && CurrentProject.Options.IgnoreColumnOrders)
                     {
-                        Diff.Set(DiffCode.Columns, false);
+                        Diff.Set(CatalogObjects.DiffCode.Columns, false);
                     }
                 }
 

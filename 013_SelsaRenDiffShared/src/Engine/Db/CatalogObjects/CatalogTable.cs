@@ -912,7 +912,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                 // ignored.
                 if (ColumnOrderChanged && DiffColumns)
                 {
-                    if (Diff.Get(DiffCode.SystemVersioning) || !CurrentProject.Options.IgnoreColumnOrders)
+                    if (Diff.Get(CatalogObjects.DiffCode.SystemVersioning) || !CurrentProject.Options.IgnoreColumnOrders)
                     {
                         return true;
                     }
@@ -991,7 +991,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                         return true;
                     }
 
-                    if (Diff.Get(DiffCode.StretchDatabase))
+                    if (Diff.Get(CatalogObjects.DiffCode.StretchDatabase))
                     {
                         return true;
                     }
@@ -1001,11 +1001,11 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
             }
         }
 
-        private bool DiffFilegroups => Diff.Get(DiffCode.DataSpace);
+        private bool DiffFilegroups => Diff.Get(CatalogObjects.DiffCode.DataSpace);
 
-        private bool DiffMemoryOptimizedTable => Diff.Get(DiffCode.MemoryOptimizedTable);
+        private bool DiffMemoryOptimizedTable => Diff.Get(CatalogObjects.DiffCode.MemoryOptimizedTable);
 
-        private bool DiffExternalTable => Diff.Get(DiffCode.ExternalTable);
+        private bool DiffExternalTable => Diff.Get(CatalogObjects.DiffCode.ExternalTable);
         #endregion Properties
     }
 }

@@ -12,7 +12,6 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
     /// Delegates for per-object hooks: whether an object can be compared, and detecting its
     /// differences and warnings.
     /// </summary>
-    internal delegate bool DelegateCanCompareObject(IMatchedObject objectToBeCompared);
     internal delegate void DelegateOnCollectionCheckCancel();
     public delegate DiffItem DelegateOnDetectDifferences(CatalogObject obj);
     public delegate DiffItem DelegateOnDetectWarnings(CatalogObject obj);

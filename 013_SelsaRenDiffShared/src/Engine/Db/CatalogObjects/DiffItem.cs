@@ -10,10 +10,10 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
     /// <summary>
     /// Gives a DiffCode enum field its readable text; read through reflection by DiffItem.
     /// </summary>
-    public class DiffCodeDescriptionAttributeAttribute : Attribute
+    public class DiffCodeDescriptionAttribute : Attribute
     {
         string description = "";
-        public DiffCodeDescriptionAttributeAttribute(string description)
+        public DiffCodeDescriptionAttribute(string description)
         {
             this.description = description;
         }
@@ -57,7 +57,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
             diffCodes = new String[arr.Length];
             foreach (FieldInfo fi in arr)
             {
-                DiffCodeDescriptionAttributeAttribute dcd = Attribute.GetCustomAttribute(fi, typeof(DiffCodeDescriptionAttributeAttribute)) as DiffCodeDescriptionAttributeAttribute;
+                DiffCodeDescriptionAttribute dcd = Attribute.GetCustomAttribute(fi, typeof(DiffCodeDescriptionAttribute)) as DiffCodeDescriptionAttribute;
                 // The raw constant value is used directly as the array index, so DiffCode values
                 // must run from 0 up without gaps, or this throws IndexOutOfRangeException. Codes
                 // without the attribute leave a null entry.
@@ -175,7 +175,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                 // The enum member is found by name, so a value with no named member gives an empty
                 // array and arr[0] throws.
                 MemberInfo[] arr = typeof(DiffCode).GetMember(diffCodes[i].ToString());
-                DiffCodeDescriptionAttributeAttribute attrib = Attribute.GetCustomAttribute(arr[0], typeof(DiffCodeDescriptionAttributeAttribute)) as DiffCodeDescriptionAttributeAttribute;
+                DiffCodeDescriptionAttribute attrib = Attribute.GetCustomAttribute(arr[0], typeof(DiffCodeDescriptionAttribute)) as DiffCodeDescriptionAttribute;
                 // A code without the attribute leaves a null entry, so the result can hold nulls
                 // while keeping one slot per set code.
                 if (attrib != null)

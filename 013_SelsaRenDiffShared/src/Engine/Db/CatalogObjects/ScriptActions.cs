@@ -111,8 +111,8 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
         /// <param name="sqlObject">sql object for which the action is</param>
         /// <param name="subObject">subobject for which the action is, if any (may be null)</param>
         /// <param name="actionType">action type to perform</param>
-        /// <param name="inSource">indicates the master side if true, target side of false</param>
-        internal ScriptAction(CatalogObject catalogObject, SqlObject sqlObject, SqlSubObject subObject, ScriptActionType actionType, bool inSource)
+        /// <param name="inSource">indicates the master side if true, target side if false (the default, taken by the dependent actions on target objects)</param>
+        internal ScriptAction(CatalogObject catalogObject, SqlObject sqlObject, SqlSubObject subObject, ScriptActionType actionType, bool inSource = false)
         {
             ScriptObject = catalogObject;
             SqlScriptObject = sqlObject;
@@ -496,7 +496,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
         /// <param name="inSource">indicates that action is on master or target side(master = true)</param>
         /// </summary>
         /// <returns>true if successful otherwise false</returns>
-        public bool AddScriptAction(CatalogObject catalogObject, SqlObject sqlObject, SqlSubObject subObject, ScriptActionType actionType, bool inSource)
+        public bool AddScriptAction(CatalogObject catalogObject, SqlObject sqlObject, SqlSubObject subObject, ScriptActionType actionType, bool inSource = false)
         {
             ScriptAction sa = new ScriptAction(catalogObject, sqlObject, subObject, actionType, inSource);
             return AddScriptAction(sa);

@@ -21,7 +21,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
 		{
 			base.ApplyUILanguage ();		
 		}
-		internal void LoadOptions(Options options)
+		internal void LoadOptions(Engine.Options.Options options)
 		{
 			try
 			{
@@ -65,7 +65,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
 					return "2019";					
             }
         }
-        internal void SaveOptions(Options options)
+        internal void SaveOptions(Engine.Options.Options options)
 		{
 			// The combo's row index is cast straight to the enum, so this relies on the enum
 			// members being declared in the same order as the DataSource list in the constructor;

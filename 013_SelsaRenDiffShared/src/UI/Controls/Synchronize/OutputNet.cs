@@ -108,7 +108,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
         /// Load settings from Options object
         /// </summary>
         /// <param name="options">Options object</param>
-        internal void LoadOptions(Options options)
+        internal void LoadOptions(Engine.Options.Options options)
         {
             // Hidden checkboxes are loaded as well, so the choices for the other output type
             // survive a switch between actions.
@@ -125,7 +125,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
         /// Save settings to Options structure
         /// </summary>
         /// <param name="options">Options entity</param>
-        internal void SaveOptions(Options options)
+        internal void SaveOptions(Engine.Options.Options options)
         {
             // All five flags are saved whether or not their controls are visible for the current
             // action.
