@@ -18,6 +18,11 @@ namespace SelsaRen.Diff.Shared.UI
         /// <summary>
         /// Addin application.
         /// </summary>
-        Addin
+        Addin,
+
+        /// <summary>
+        /// The add-in of the IDE host; it runs as an add-in.
+        /// </summary>
+        VS = Addin
     }
 }

@@ -231,7 +231,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
 		{
 			if (e.KeyCode == Keys.F1)
 			{
-				Engine.Commons.GoToHelpPage();
+				Commons.GoToHelpPage();
 			}
 		}
 

@@ -692,9 +692,9 @@ namespace SelsaRen.Diff.Shared.UI.Forms
 
         protected virtual void InitDoProjectEdit()
         {
-            // NONE means database comparison here; any other mode edits a package project, which
-            // is recompared at once after OK.
-            if (m_mode == ComparisonMode.NONE)
+            // Any mode but PACKAGE edits a database comparison; a package project is edited and
+            // recompared at once after OK.
+            if (m_mode != ComparisonMode.PACKAGE)
             {
                 using (ComparisonWizard wizard = new ComparisonWizard())
                 {
@@ -763,7 +763,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
                 return;
             }
 
-            if (m_mode == ComparisonMode.NONE)
+            if (m_mode != ComparisonMode.PACKAGE)
             {
                 // The checked state from the grid is copied into the project before recomparing so
                 // the user's selections survive the refresh.
