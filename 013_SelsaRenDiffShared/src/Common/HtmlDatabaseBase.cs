@@ -1,3 +1,4 @@
+using System;
 using SelsaRen.Common.Db;
 using SelsaRen.Common.UI;
 using SelsaRen.Common.Scripting;
@@ -13,7 +14,30 @@ namespace SelsaRen.Diff.Shared.Common
     public  abstract class HtmlDatabaseBase:HtmlBase
     {
         #region Variables
-        internal static SqlObjClass[,] SqlClasses;
+        /// <summary>
+        /// The reported object classes: column 0 those of SQL Server 2000, column 1 the later ones
+        /// (read for SQL Server 2005 compatible projects only); None marks an empty slot.
+        /// </summary>
+        internal static SqlObjClass[,] SqlClasses = BuildSqlClasses();
+
+        private static SqlObjClass[,] BuildSqlClasses()
+        {
+            var later = new System.Collections.Generic.List<SqlObjClass>(Engine.Helper.DiffBaseClass.SQL2005Classes);
+            later.AddRange(Engine.Helper.DiffBaseClass.SQL2008Classes);
+            later.AddRange(Engine.Helper.DiffBaseClass.SQL2012Classes);
+            later.AddRange(Engine.Helper.DiffBaseClass.SQL2016Classes);
+            SqlObjClass[] first = Engine.Helper.DiffBaseClass.SQL2000Classes;
+            var classes = new SqlObjClass[Math.Max(first.Length, later.Count), 2];
+            for (int i = 0; i < first.Length; i++)
+            {
+                classes[i, 0] = first[i];
+            }
+            for (int i = 0; i < later.Count; i++)
+            {
+                classes[i, 1] = later[i];
+            }
+            return classes;
+        }
 
         private readonly StructureHtmlOptions m_sho = null;
 

@@ -18,7 +18,7 @@ namespace SelsaRen.Diff.Shared.Common
 {
     public class HtmlReporter : HtmlReporterBase
     {
-        public HtmlReporter(StructureHtmlOptions sho, IProgressInfo pi)
+        public HtmlReporter(StructureHtmlOptions sho, IProgressInfo pi = null)
             : base(sho, pi)
         {
             interactive = false;

@@ -17,7 +17,7 @@ namespace SelsaRen.Diff.Shared.Common
     {
         private const string Comma = ",";
         #region Ctor(s)
-        public HtmlReporterDetailed(StructureHtmlOptions sho, IProgressInfo pi) : base(sho, pi)
+        public HtmlReporterDetailed(StructureHtmlOptions sho, IProgressInfo pi = null) : base(sho, pi)
         {
         }        
         #endregion       

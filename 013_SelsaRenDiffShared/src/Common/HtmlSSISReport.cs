@@ -26,7 +26,7 @@ namespace SelsaRen.Diff.Shared.Common
 
         private const string DIFF_CHAR_STYLE = "width=\"25px\"";
 
-		public HtmlSSISReport(SSISHtmlOptions options,IProgressInfo pi):base(pi)
+		public HtmlSSISReport(SSISHtmlOptions options,IProgressInfo pi = null):base(pi)
 		{
 			m_options = options;
 		}

@@ -19,7 +19,7 @@ namespace SelsaRen.Diff.Shared.Common
     public class HtmlStructureReporter : HtmlDatabaseBase
     {
         bool m_isSource;
-        public HtmlStructureReporter(StructureHtmlOptions sho, IProgressInfo pi, bool isSource) : base(sho, pi)
+        public HtmlStructureReporter(StructureHtmlOptions sho, IProgressInfo pi = null, bool isSource = false) : base(sho, pi)
         {
             m_isSource = isSource;
         }
@@ -164,13 +164,13 @@ namespace SelsaRen.Diff.Shared.Common
 
             IStructureCatalog str = CoreProject.Structure;
             // Column 0 of SqlClasses holds the base object classes. Column 1 is only read for SQL
-            // 2005-compatible projects, and Unknown entries are placeholders that get skipped.
+            // 2005-compatible projects, and None entries are placeholders that get skipped.
             for (int i = 0; i < SqlClasses.GetLength(0); i++)
-                if (SqlClasses[i, 0] != SqlObjClass.Unknown)
+                if (SqlClasses[i, 0] != default(SqlObjClass))
                     DictSummary(str.CollectionByType(SqlClasses[i, 0]));
             if (CoreProject.IsSql2005Compatible)
                 for (int i = 0; i < SqlClasses.GetLength(0); i++)
-                    if (SqlClasses[i, 1] != SqlObjClass.Unknown)
+                    if (SqlClasses[i, 1] != default(SqlObjClass))
                         DictSummary(str.CollectionByType(SqlClasses[i, 1]));
 
             Write(ReadResource("CS End.htm"));
@@ -218,7 +218,7 @@ namespace SelsaRen.Diff.Shared.Common
             {
                 for (int i = 0; i < SqlClasses.GetLength(0); i++)
                 {
-                    if (SqlClasses[i, cindex] != SqlObjClass.Unknown)
+                    if (SqlClasses[i, cindex] != default(SqlObjClass))
                     {
 
                         IMatchedObjectsCollection collec = structure.CollectionByType(SqlClasses[i, cindex]);
@@ -328,7 +328,7 @@ namespace SelsaRen.Diff.Shared.Common
             {
                 for (int i = 0; i < SqlClasses.GetLength(0); i++)
                 {
-                    if (SqlClasses[i, cindex] != SqlObjClass.Unknown)
+                    if (SqlClasses[i, cindex] != default(SqlObjClass))
                     {
 
                         IMatchedObjectsCollection collec = structure.CollectionByType(SqlClasses[i, cindex]);
