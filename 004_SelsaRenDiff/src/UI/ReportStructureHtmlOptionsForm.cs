@@ -3,12 +3,11 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
+using DevExpress.XtraEditors;
 using SelsaRen.Common.UI.Forms;
-using SelsaRen.Common.UI.Menus;
-using SelsaRen.Common.UI.Controls;
-using SelsaRen.Common.UI.Panels;
-using SelsaRen.Common.Metro;
 using SelsaRen.Diff.Shared.UI.Controls;
+using SelsaRen.Diff.Shared.UI.Forms;
+using SelsaRen.Diff.Shared.UI.Options;
 
 namespace SelsaRen.Diff.Shared.UI
 {
@@ -16,7 +15,7 @@ namespace SelsaRen.Diff.Shared.UI
     /// Options dialog for HTML, Excel, XML and SSIS reports; OK asks for a save path, which is kept
     /// in static fields shared by all instances.
     /// </summary>
-    internal class ReportStructureHtmlOptionsForm : MetroForm
+    internal class ReportStructureHtmlOptionsForm : XtraForm
     {
         /// <summary>
         /// Static, so the last chosen file name and folder survive between dialogs and are read
@@ -33,17 +32,8 @@ namespace SelsaRen.Diff.Shared.UI
         private AxStructReportOptions axStructReportOptions;
         private Container components;
         private TableLayoutPanel tableLayoutPanel1;
+        private Panel usrBottomBar;
 
-
-        public enum OptionsType
-        {
-            HTMLPlain = 0,
-            HTMLDetailed = 1,
-            HTMLStructure = 2,
-            Excel = 3,
-            XML = 4,
-            SSIS = 5
-        }
 
         public enum StructureHTMLType
         {
@@ -52,16 +42,17 @@ namespace SelsaRen.Diff.Shared.UI
             Destination = 2
         }
         
-        internal ReportStructureHtmlOptionsForm()
+        internal ReportStructureHtmlOptionsForm(OptionsType reportType)
         {
             InitializeComponent();
+            ReportType = reportType;
 
             // The source and destination names are set before SetExtensionAndFilter, because the
             // generated file name is built from these tags.
-            TagsHelper.Instance.Database = Commons.Cp.SourceDatabase.DatabaseInfo.DatabaseName;
-            TagsHelper.Instance.Database2 = Commons.Cp.DestinationDatabase.DatabaseInfo.DatabaseName;
-            TagsHelper.Instance.Server = Commons.Cp.SourceDatabase.DatabaseInfo.ServerName;
-            TagsHelper.Instance.Server2 = Commons.Cp.DestinationDatabase.DatabaseInfo.ServerName;
+            TagsHelper.Instance.Database = Commons.CurrentProject.SourceDatabase.DatabaseInfo.DatabaseName;
+            TagsHelper.Instance.Database2 = Commons.CurrentProject.DestinationDatabase.DatabaseInfo.DatabaseName;
+            TagsHelper.Instance.Server = Commons.CurrentProject.SourceDatabase.DatabaseInfo.ServerName;
+            TagsHelper.Instance.Server2 = Commons.CurrentProject.DestinationDatabase.DatabaseInfo.ServerName;
             SetExtensionAndFilter();
         }
         
@@ -97,15 +88,13 @@ namespace SelsaRen.Diff.Shared.UI
             get { return s_selectedFolder; }
         }
 
-        internal static string FullFileName
+        internal string FullFileName
         {
             get { return s_fileName; }
         }
 
-        protected override void ApplyUILanguage()
+        private void ApplyUILanguage()
         {
-            base.ApplyUILanguage();
-
             switch (ReportType)
             {
                 case OptionsType.HTMLDetailed:
@@ -181,13 +170,12 @@ namespace SelsaRen.Diff.Shared.UI
         protected override void OnClosing(CancelEventArgs e)
         {
             base.OnClosing(e);
-            Commons.Layouts.SaveForm(this);
         }
 
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            Commons.LayoutsLoadForm(this);
+            ApplyUILanguage();
         }
 
         internal string GetBatchContent(string outLevel, bool isHtmlSchemaSource = false)
@@ -273,6 +261,7 @@ namespace SelsaRen.Diff.Shared.UI
             btnCancel = new Button();
             tableLayoutPanel1 = new TableLayoutPanel();
             axStructReportOptions = new AxStructReportOptions();
+            usrBottomBar = new Panel();
             usrBottomBar.SuspendLayout();
             tableLayoutPanel1.SuspendLayout();
             SuspendLayout();
@@ -280,6 +269,7 @@ namespace SelsaRen.Diff.Shared.UI
             // usrBottomBar
             // 
             usrBottomBar.Controls.Add(tableLayoutPanel1);
+            usrBottomBar.Dock = DockStyle.Bottom;
             usrBottomBar.Location = new Point(1, 316);
             usrBottomBar.Size = new Size(370, 41);
             // 
@@ -353,6 +343,7 @@ namespace SelsaRen.Diff.Shared.UI
             CancelButton = btnCancel;
             ClientSize = new Size(372, 358);
             Controls.Add(axStructReportOptions);
+            Controls.Add(usrBottomBar);
             HelpButton = true;
             Icon = (Icon)resources.GetObject("$this.Icon");
             KeyPreview = true;
