@@ -19,7 +19,7 @@ namespace SelsaRen.Diff.Shared
             /// <summary>
             /// Starting folder for the first folder dialog.
             /// </summary>
-            string m_folder = Options.GetDefaultWorkingDirectory();
+            string m_folder = Engine.Options.Options.GetDefaultWorkingDirectory();
 
 			public AxTransactionAndBackup()
 			{

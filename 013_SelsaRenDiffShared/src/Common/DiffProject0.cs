@@ -17,8 +17,6 @@ using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.Shared.Enums;
 using SelsaRen.Diff.Shared.Properties;
-using SelsaRen.Diff.Shared.UI.Scripting;
-using SelsaRen.Diff.Shared.Common.Registry;
 using SelsaRen.Common.Shared.Helpers;
 using SelsaRen.Diff.Shared.Cli;
 using SelsaRen.Common.Shared.Enums;

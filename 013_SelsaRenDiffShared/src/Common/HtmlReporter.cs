@@ -5,7 +5,6 @@ using System.Text;
 using System.Resources;
 using System.Windows.Forms;
 using SelsaRen.Diff.Shared.Engine;
-using SelsaRen.Diff.Shared.Engine.Common;
 using SelsaRen.Diff.Shared.Engine.Db;
 using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
 using SelsaRen.Diff.Shared.Properties;

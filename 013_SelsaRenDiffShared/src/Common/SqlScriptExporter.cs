@@ -11,7 +11,6 @@ using SelsaRen.Common.Db;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Diff.Shared.DiffCommon;
 using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
-using SelsaRen.Diff.Shared.Engine.Project;
 using System.Collections.Generic;
 namespace SelsaRen.Diff.Shared.Common
 {

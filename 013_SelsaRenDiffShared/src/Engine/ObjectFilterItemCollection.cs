@@ -11,7 +11,6 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Xml;
-using SelsaRen.Diff.Shared.Engine.Interface;
 using System.ComponentModel;
 
 namespace SelsaRen.Diff.Shared.Engine

@@ -3,7 +3,6 @@
 using SelsaRen.Diff.Shared.Cli;
 using SelsaRen.Diff.Shared.Engine;
 using SelsaRen.Diff.Shared.Engine.Datasources;
-using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects.Database;
 using SelsaRen.Diff.Shared.Engine.SourceControls;
 using SelsaRen.Diff.Shared.Properties;
 using SelsaRen.Diff.Shared.UI.Forms;

@@ -2,12 +2,9 @@
 
 using SelsaRen.Diff.Shared.Engine;
 using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
-using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects.Database;
 using SelsaRen.Diff.Shared.Engine.Options;
 using SelsaRen.Diff.Shared.Properties;
 using SelsaRen.Diff.Shared.UI.Forms;
-using SelsaRen.Diff.Shared.UI.Forms.Dependency;
-using SelsaRen.Diff.Shared.UI.Forms.Wizard;
 using SelsaRen.Diff.Shared.UI.Options;
 using SelsaRen.Common.Cli;
 using SelsaRen.Common.Db;
@@ -23,7 +20,6 @@ using System.IO;
 using System.Windows.Forms;
 using System;
 using System.Text;
-using SelsaRen.Diff.Shared.Engine.Global;
 
 #endregion
 

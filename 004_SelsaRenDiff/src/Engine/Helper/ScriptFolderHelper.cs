@@ -5,13 +5,12 @@ using System.IO;
 using System.Text;
 using SelsaRen.Common.Shared;
 using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
-using SelsaRen.Diff.Shared.Engine.ObjectSelection;
 using SelsaRen.Diff.Shared.Engine.SourceControls;
 using SelsaRen.Diff.Shared.Properties;
 
 namespace SelsaRen.Diff.Shared.Engine.Helper
 {
-    using Common.Scripting;
+    using SelsaRen.Common.Scripting;
 
     class ScriptFolderHelper : ProgressHelper
     {

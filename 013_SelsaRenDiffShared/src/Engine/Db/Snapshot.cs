@@ -6,10 +6,8 @@ using System.Xml;
 using SelsaRen.Common.Compress.GZip;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.Misc;
-using SelsaRen.Diff.Shared.Nodes;
 using SelsaRen.Diff.Shared.Common;
 using SelsaRen.Diff.Shared.Properties;
-using SelsaRen.Diff.Shared.Helpers;
 
 namespace SelsaRen.Diff.Shared.Engine.Db
 {

@@ -12,8 +12,6 @@ using SelsaRen.Diff.Shared.Common;
 using SelsaRen.Diff.Shared.Engine.Comments;
 using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
 using SelsaRen.Diff.Shared.Engine.Helper;
-using SelsaRen.Diff.Shared.Engine.Properties;
-using SelsaRen.Diff.Shared.Engine.Scripting;
 using SelsaRen.Diff.Shared.Properties;
 using static SelsaRen.Diff.Shared.UI.Commons;
 using GuiStrings = SelsaRen.Diff.Shared.Properties.GuiStrings;

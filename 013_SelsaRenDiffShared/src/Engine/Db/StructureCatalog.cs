@@ -5,7 +5,6 @@ using System.Globalization;
 using System.Text.RegularExpressions;
 using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
 using SelsaRen.Diff.Shared.Engine.Helper;
-using SelsaRen.Diff.Shared.Engine.SsisEngine;
 using SelsaRen.Diff.Shared.Properties;
 using SelsaRen.Common.Scripting;
 

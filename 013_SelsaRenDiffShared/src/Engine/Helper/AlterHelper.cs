@@ -10,7 +10,6 @@ using SelsaRen.Common.Scripting;
 using SelsaRen.Diff.Shared.Engine.Comments;
 using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
 using SelsaRen.Diff.Shared.Engine.Options;
-using SelsaRen.Diff.Shared.Engine.Projects;
 
 namespace SelsaRen.Diff.Shared.Engine.Helper
 {

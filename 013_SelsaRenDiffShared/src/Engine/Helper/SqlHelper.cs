@@ -4,7 +4,6 @@ using System.Text;
 using System.Data;
 using System.Globalization;
 using SelsaRen.Diff.Shared.Engine;
-using SelsaRen.Diff.Shared.Engine.Project;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Diff.Shared.Common;
 using SelsaRen.Diff.Shared.Properties;

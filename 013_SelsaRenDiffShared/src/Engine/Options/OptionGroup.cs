@@ -2,7 +2,6 @@ using System.Collections;
 using System.Text;
 using System.Xml;
 using SelsaRen.Diff.Shared.Common;
-using SelsaRen.Diff.Shared.Engine.Resources;
 using SelsaRen.Diff.Shared.Engine.Helper;
 
 namespace SelsaRen.Diff.Shared.Engine.Options

@@ -1,8 +1,6 @@
 using SelsaRen.Diff.Shared.Common;
 using SelsaRen.Diff.Shared.Engine.Db;
 using SelsaRen.Diff.Shared.Engine.Helper;
-using SelsaRen.Diff.Shared.Engine.Serialization;
-using SelsaRen.Diff.Shared.FileStorage;
 using SelsaRen.Diff.Shared.Properties;
 using SelsaRen.Common;
 using SelsaRen.Common.Db;

@@ -301,9 +301,9 @@ namespace SelsaRen.Diff.Shared.UI.Controls
 
 		protected override void Dispose (bool disposing)
 		{
-			if (disposing && this.eu != null)
+			if (disposing && this.components != null)
 			{
-				this.eu.Dispose();
+				this.components.Dispose();
 			}
 			base.Dispose (disposing);
 		}

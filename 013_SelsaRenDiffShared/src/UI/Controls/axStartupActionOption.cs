@@ -74,9 +74,9 @@ namespace SelsaRen.Diff.Shared.UI.Controls
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && eu != null)
+            if (disposing && components != null)
             {
-                eu.Dispose();
+                components.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -6,7 +6,6 @@ using SelsaRen.Diff.Shared.Engine.SourceControls;
 using SelsaRen.Diff.Shared.Properties;
 using SelsaRen.Diff.Shared.UI.Options;
 using SelsaRen.Diff.Shared.UI.ProgressInfos;
-using SelsaRen.Diff.Shared.UI.UserControls;
 using SelsaRen.Common.Db;
 using SelsaRen.Common.ExceptionHandling;
 using SelsaRen.Common.Logging;

@@ -48,9 +48,7 @@ using SelsaRen.Common.MsSQL.UI.Forms.SQLScriptResults;
 using SelsaRen.Common.UI.Windows.Tile.InteriorItems;
 using System.Security.Principal;
 using System.Security.Permissions;
-using SelsaRen.Diff.Shared.UI.Controls.Tasks;
 using Commons = SelsaRen.Diff.Shared.UI.Commons;
-using SelsaRen.Diff.Shared.Synchronization.Core;
 
 namespace SelsaRen.Diff.Shared.UI.Forms
 {
@@ -384,7 +382,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
                     // to follow, either a post-processing script or an automatic recompare.
                     // Otherwise nothing is left to cancel.
                     case ScriptExecutor.ScriptOrder.Script:
-                        if (m_gridDatasource.CP.Options.PostProcessingScript.ProcessingScriptType != ProcessingScriptType.Disabled
+                        if (m_gridDatasource.CP.Options.PostProcessingScript.ProcessingScriptType != ProcessingType.None
                             || m_gridDatasource.RootDiffProject.SynchronizationWizardOptions.AutoRecompare)
                         {
                             dialogMsg = strings.SyncExecutionErrorContinue;
@@ -481,7 +479,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
                     // After the main script, results appear at once if there were errors, or if
                     // post-processing is disabled and this is the last step. Otherwise they are
                     // left for the post-script step to show.
-                    if (hasErrors || m_gridDatasource.CP.Options.PostProcessingScript.ProcessingScriptType == ProcessingScriptType.Disabled)
+                    if (hasErrors || m_gridDatasource.CP.Options.PostProcessingScript.ProcessingScriptType == ProcessingType.None)
                     {
                         if (se.ServerMsgs.Count > 0)
                         {

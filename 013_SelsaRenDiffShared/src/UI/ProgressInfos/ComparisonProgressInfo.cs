@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using SelsaRen.Common.UI;
 using SelsaRen.Diff.Shared.Engine;
 using SelsaRen.Diff.Shared.Engine.Db;
-using SelsaRen.Diff.Shared.Engine.SQL;
 using SelsaRen.Diff.Shared.Properties;
 using SelsaRen.Diff.Shared.UI.Controls;
 using SelsaRen.Diff.Shared.UI.Forms;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using SelsaRen.Diff.Shared.Engine;
 using SelsaRen.Diff.Shared.Engine.Db;
-using SelsaRen.Diff.Shared.Engine.Report;
 using SelsaRen.Diff.Shared.Properties;
 using SelsaRen.Diff.Shared.UI.Controls;
 using SelsaRen.Diff.Shared.UI.Forms;

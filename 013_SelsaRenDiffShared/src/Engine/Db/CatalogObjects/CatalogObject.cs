@@ -9,7 +9,6 @@ using SelsaRen.Common.Scripting;
 using SelsaRen.Diff.Shared.Common;
 using SelsaRen.Diff.Shared.Engine.Comments;
 using SelsaRen.Diff.Shared.Engine.Helper;
-using SelsaRen.Diff.Shared.Engine.Visitors;
 using SelsaRen.Diff.Shared.Properties;
 
 namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects

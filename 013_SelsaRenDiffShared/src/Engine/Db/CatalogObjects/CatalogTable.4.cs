@@ -5,8 +5,6 @@ using System.Globalization;
 using System.IO;
 using System.Text;
 using SelsaRen.Diff.Shared.Engine.Comments;
-using SelsaRen.Diff.Shared.Engine.Dependency;
-using SelsaRen.Diff.Shared.Engine.FormCompare;
 using SelsaRen.Diff.Shared.Engine.Helper;
 using SelsaRen.Common.Scripting;
 

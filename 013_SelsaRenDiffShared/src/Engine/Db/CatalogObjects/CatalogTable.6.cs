@@ -3,7 +3,6 @@ using SelsaRen.Diff.Shared.Properties;
 using SelsaRen.Common.MsSQL.Scripting;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.Shared.Core;
-using SelsaRen.Diff.ObjectDiff;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

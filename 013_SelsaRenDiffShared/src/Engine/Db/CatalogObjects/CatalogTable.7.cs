@@ -1,10 +1,5 @@
 using SelsaRen.Diff.Shared.Engine.Comments;
-using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects.Enum;
-using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects.Enum.Column;
-using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects.Enum.Metadata;
-using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects.Enum.TableMember;
 using SelsaRen.Diff.Shared.Engine.Helper;
-using SelsaRen.Diff.Shared.Interface;
 using SelsaRen.Diff.Shared.Properties;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using SelsaRen.Activation;
 using SelsaRen.Common.MsSQL.Scripting;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.Shared;
-using SelsaRen.Diff.ObjectModel;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,9 +1,7 @@
 using System;
 using SelsaRen.Diff.Shared.Common;
-using SelsaRen.Diff.Shared.Engine.Db.SQLObject;
 using SelsaRen.Diff.Shared.Engine.Helper;
 using SelsaRen.Diff.Shared.Properties;
-using SelsaRen.Diff.Shared.Utils;
 using SelsaRen.Common.Scripting;
 
 namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects

@@ -9,7 +9,6 @@ using SelsaRen.Diff.Shared.Common;
 using SelsaRen.Diff.Shared.DiffCommon;
 using SelsaRen.Diff.Shared.Engine;
 using SelsaRen.Diff.Shared.Engine.Db;
-using SelsaRen.Diff.Shared.UI.Controls.Common;
 using SelsaRen.Diff.Shared.UI.Forms;
 using SelsaRen.Diff.Shared.Properties;
 using DevExpress.Skins;
@@ -347,9 +346,9 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (eu != null))
+            if (disposing && (components != null))
             {
-                eu.Dispose();
+                components.Dispose();
             }
             base.Dispose(disposing);
         }

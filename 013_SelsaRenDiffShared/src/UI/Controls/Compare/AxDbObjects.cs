@@ -12,8 +12,6 @@ using DevExpress.XtraLayout;
 
 using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
 
-using SelsaRen.Diff.Shared.Container;
-using SelsaRen.Diff.Shared.Resources;
 
 namespace SelsaRen.Diff.Shared.UI.Controls.Compare
 {
@@ -382,9 +380,9 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
         {
             if (disposing)
             {
-                if (eu != null)
+                if (components != null)
                 {
-                    eu.Dispose();
+                    components.Dispose();
                 }
             }
             base.Dispose(disposing);

@@ -12,8 +12,6 @@ using Microsoft.Win32;
 
 using DevExpress.XtraEditors.Controls;
 
-using SelsaRen.Diff.Shared.Extensions;
-using SelsaRen.Diff.Shared.Extensions.DevExpress;
 using SelsaRen.Diff.Shared.Properties;
 
 using SelsaRen.Diff.Shared.Engine.SSIS;

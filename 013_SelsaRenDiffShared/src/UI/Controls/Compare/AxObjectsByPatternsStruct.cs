@@ -68,9 +68,9 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
         {
             if(disposing)
             {
-                // Only the managed dispose path releases eu, and the null check covers the case
+                // Only the managed dispose path releases components, and the null check covers the case
                 // where it was never created.
-                if (eu != null) { eu.Dispose(); }
+                if (components != null) { components.Dispose(); }
             }
             // Called on both paths so the base control still releases its own resources.
             base.Dispose(disposing);

@@ -64,9 +64,9 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
         protected override void Dispose(bool disposing)
         {
             // Only managed resources are released, and only when disposing is true.
-            if (disposing && (this.eu != null))
+            if (disposing && (this.components != null))
             {
-                this.eu.Dispose();
+                this.components.Dispose();
             }
 
             base.Dispose(disposing);

@@ -4,7 +4,6 @@ using SelsaRen.Diff.Shared.Engine.Helper;
 using SelsaRen.Diff.Shared.Properties;
 using DevExpress.Utils;
 using System.Windows.Forms;
-using SelsaRen.Diff.Shared.Engine.Compare;
 
 namespace SelsaRen.Diff.Shared.UI.Controls.Compare
 {

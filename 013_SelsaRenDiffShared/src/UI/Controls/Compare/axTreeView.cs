@@ -2,7 +2,6 @@ using SelsaRen.Common.Shared;
 using SelsaRen.Common.UI.Forms;
 using SelsaRen.Diff.Shared.Engine;
 using SelsaRen.Diff.Shared.Engine.Options;
-using SelsaRen.Diff.Shared.Forms;
 using SelsaRen.Diff.Shared.Properties;
 using SelsaRen.Common.Scripting;
 using DevExpress.Utils;
@@ -231,7 +230,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
         protected internal virtual void DoExport()
         {
             var fName = DialogHelp.ShowSaveFileDialog(strings.SaveFileAs, strings.DiffObjectsFilter, "Object filter",
-                Options.GetDefaultWorkingDirectory());
+                Engine.Options.Options.GetDefaultWorkingDirectory());
 
             if (string.IsNullOrEmpty(fName))
             {
@@ -263,7 +262,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
         protected internal virtual void DoImport()
         {
             string fName = DialogHelp.ShowOpenFileDialog(strings.OpenFile, strings.DiffObjectsFilter, "",
-                Options.GetDefaultWorkingDirectory());
+                Engine.Options.Options.GetDefaultWorkingDirectory());
 
             if (string.IsNullOrEmpty(fName))
             {

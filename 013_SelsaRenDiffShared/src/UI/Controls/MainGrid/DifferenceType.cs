@@ -1,5 +1,4 @@
 using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
-using SelsaRen.Diff.Shared.UI.Dialogs;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using System.Collections.Generic;

@@ -12,7 +12,6 @@ using SelsaRen.Diff.Shared.Engine.Datasources;
 using SelsaRen.Diff.Shared.Engine.Db;
 using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
 using SelsaRen.Diff.Shared.Engine.SourceControls;
-using SelsaRen.Diff.Shared.Engine.Db.Extensions;
 using SelsaRen.Diff.Shared.Engine.Options;
 using SelsaRen.Diff.Shared.UI.Forms;
 using SelsaRen.Diff.Shared.Properties;

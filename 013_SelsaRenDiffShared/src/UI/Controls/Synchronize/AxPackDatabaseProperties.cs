@@ -164,9 +164,9 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
 		{
 			if (disposing)
 			{
-				if (eu != null)
+				if (components != null)
 				{
-					eu.Dispose();
+					components.Dispose();
 				}
 			}
 			base.Dispose(disposing);

@@ -197,9 +197,9 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (eu != null))
+            if (disposing && (components != null))
             {
-                eu.Dispose();
+                components.Dispose();
             }
             base.Dispose(disposing);
         }

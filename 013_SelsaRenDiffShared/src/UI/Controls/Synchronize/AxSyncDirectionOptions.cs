@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using SelsaRen.Diff.Shared.DiffCommon;
 using SelsaRen.Diff.Shared.Engine;
-using SelsaRen.Diff.Shared.UI.EventArgs;
 using SelsaRen.Common.Db;
 using SelsaRen.Common.UI.Controls.Docking;
 using Resources = SelsaRen.Common.UI.Properties.Resources;

@@ -1171,9 +1171,9 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
         /// <param name="disposing">True to release both managed and unmanaged resources; false to release only unmanaged resources.</param>
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (eu != null))
+            if (disposing && (components != null))
             {
-                eu.Dispose();
+                components.Dispose();
             }
 
             base.Dispose(disposing);

@@ -2,11 +2,9 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using SelsaRen.Diff.Shared.Common;
-using SelsaRen.Diff.Shared.Engine.Base;
 using SelsaRen.Diff.Shared.Engine.Batch;
 using SelsaRen.Diff.Shared.Engine.Batch.Translators;
 using SelsaRen.Diff.Shared.Engine.Options;
-using SelsaRen.Diff.Shared.Extensions.Faceless;
 using SelsaRen.Diff.Shared.Properties;
 
 namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize

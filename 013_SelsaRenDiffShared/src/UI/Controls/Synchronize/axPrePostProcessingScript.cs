@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.DXErrorProvider;
-using SelsaRen.Diff.Resources.Synchronization;
 using SelsaRen.Diff.Shared.Engine;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Diff.Shared.Engine.Options;

@@ -4,14 +4,12 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraTreeList.Nodes;
-using SelsaRen.Diff.Resources;
 using SelsaRen.Diff.Shared.Engine.Comments;
 using SelsaRen.Common.Scripting;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraTreeList;
-using SelsaRen.Diff.Resources.Diff.Shared;
 using SelsaRen.Diff.Shared.Engine;
 
 namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
@@ -31,7 +29,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
 
         static SelsaRen.Diff.Shared.Engine.CoreProject CoreProject
         {
-            get { return Shared.Engine.Commons.CurrentProject; }
+            get { return Shared.UI.Commons.CurrentProject; }
         }
 
         public DevExpress.XtraTreeList.TreeList WarningsTreeList 

@@ -1,5 +1,4 @@
 using System.Linq;
-using SelsaRen.Diff.Shared.Engine.Zvanicnik;
 
 namespace SelsaRen.Diff.Shared.UI.Controls.Compare.Connect
 {
@@ -362,7 +361,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare.Connect
             {
                 foreach (IBackupsetInfo backupsetInfo in diffBUF.BackupsetInfoList)
                 {
-                    if (backupsetInfo.Selected && backupsetInfo.Status == Engine.BackupSetStatus.Ok)
+                    if (backupsetInfo.Selected && backupsetInfo.Status == Engine.Db.BackupsetStatus.Valid)
                     {
                         wereSelected = true;
                     }

@@ -21,9 +21,9 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare.Connect
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (eu != null))
+            if (disposing && (components != null))
             {
-                eu.Dispose();
+                components.Dispose();
             }
             base.Dispose(disposing);
         }
