@@ -91,9 +91,9 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
             this.rbIgnore = new DevExpress.XtraEditors.CheckEdit();
             this.rbAsk = new DevExpress.XtraEditors.CheckEdit();
             this.rbAbort = new DevExpress.XtraEditors.CheckEdit();
-            this.axInfoTipAbort = new SelsaRen.Diff.Shared.UI.Controls.Compare.axInfoTip();
-            this.axInfoTipIgnore = new SelsaRen.Diff.Shared.UI.Controls.Compare.axInfoTip();
-            this.axInfoTipAsk = new SelsaRen.Diff.Shared.UI.Controls.Compare.axInfoTip();
+            this.axInfoTipAbort = new SelsaRen.Diff.Shared.UI.Controls.axInfoTip();
+            this.axInfoTipIgnore = new SelsaRen.Diff.Shared.UI.Controls.axInfoTip();
+            this.axInfoTipAsk = new SelsaRen.Diff.Shared.UI.Controls.axInfoTip();
             this.tlpMain = new System.Windows.Forms.TableLayoutPanel();
             this.pnlPackErrorHandling = new System.Windows.Forms.Panel();
             ((System.ComponentModel.ISupportInitialize)(this.rbIgnore.Properties)).BeginInit();
