@@ -1,15 +1,13 @@
 using System;
 using System.IO;
 using SelsaRen.Common.Logging;
-using SelsaRen.Common.SC.Interfaces;
 using SelsaRen.Common.UI.Forms;
-using SelsaRen.Diff.Engine.Helper;
-using SelsaRen.Diff.Engine.SC;
+using SelsaRen.Diff.Shared.Engine.Helper;
 using System.Windows.Forms;
-using SelsaRen.Diff.UI;
+using SelsaRen.Diff.Shared.UI;
 using SelsaRen.Common.Cli;
 
-namespace SelsaRen.Diff.Engine
+namespace SelsaRen.Diff.Shared.Engine
 {
     /// <summary>
     /// Steps run before synchronizing: snapshots, a rollback script and copying script folders.

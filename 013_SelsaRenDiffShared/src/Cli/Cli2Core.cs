@@ -8,6 +8,7 @@ using SelsaRen.Diff.Shared.Engine.Db;
 using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
 using SelsaRen.Diff.Shared.Engine.Helper;
 using SelsaRen.Diff.Shared.Engine.Options;
+using PreSyncOptions = SelsaRen.Diff.Shared.Engine.PreSyncOptions;
 using SelsaRen.Diff.Shared.Engine.Package;
 using SelsaRen.Diff.Shared.Engine.SourceControls;
 using SelsaRen.Diff.Shared.Engine.SSIS;

@@ -13,7 +13,6 @@ using SelsaRen.Common.Scripting;
 using SelsaRen.Shared;
 using SelsaRen.Diff.Shared.UI;
 using SelsaRen.Diff.Shared.Common;
-using SelsaRenLicensing;
 using SelsaRen.Diff.Shared.Engine.Options;
 using SelsaRen.Diff.Shared.Engine.Db;
 using SelsaRen.Diff.Shared.Engine;

@@ -14,7 +14,6 @@ using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
 using SelsaRen.Diff.Shared.Engine.Helper;
 using SelsaRen.Diff.Shared.Engine.SourceControls;
 using SelsaRen.Diff.Shared.Engine.SSIS;
-using Microsoft.SqlServer.Management.Smo;
 using AOptions = SelsaRen.Diff.Shared.Engine.Options;
 using ADb = SelsaRen.Diff.Shared.Engine.Db;
 using APex = SelsaRen.Common.Scripting;

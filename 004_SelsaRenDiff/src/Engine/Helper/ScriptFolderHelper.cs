@@ -194,7 +194,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                 //all table objects need to be scripted in full so the File Location is intact between databases
                 //Not Configurable through Project Options
                 //Bug 82541:  [Diff on txt]File name is wrong when script table-bound triggers/constraints/indexes into a file
-                if (action.SourceObject.ObjectClass == SqlObjectClass.Table)
+                if (action.SourceObject.ObjectClass == SqlObjClass.Table)
                     action.SourceObject.Formater.Options.AddOwnerCommentForParser = true;
 
                 // Full-text indexes are forced into the table script while this file is written,
@@ -204,7 +204,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
 
                 ScriptCreate(action.SourceObject, sw);
 
-                if (action.SourceObject.ObjectClass == SqlObjectClass.Table)
+                if (action.SourceObject.ObjectClass == SqlObjClass.Table)
                     action.SourceObject.Formater.Options.AddOwnerCommentForParser = false;
 
                 action.SourceObject.Formater.Options.DontScriptFulltextIndexesInsideTable = tmpFulltextIndexesInsideTable;
@@ -244,12 +244,12 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                 {
                     if (action.SourceObject != null)
                     {
-                        if (action.SourceObject.ObjectClass == SqlObjectClass.Table)
+                        if (action.SourceObject.ObjectClass == SqlObjClass.Table)
                             action.SourceObject.Formater.Options.AddOwnerCommentForParser = true;
 
                         ScriptCreate(action.SourceObject, sw);
 
-                        if (action.SourceObject.ObjectClass == SqlObjectClass.Table)
+                        if (action.SourceObject.ObjectClass == SqlObjClass.Table)
                             action.SourceObject.Formater.Options.AddOwnerCommentForParser = false;
                     }
                     else

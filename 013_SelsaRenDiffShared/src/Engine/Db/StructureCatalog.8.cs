@@ -1,15 +1,10 @@
 using System.Text;
 using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
-using CalviRen.Runtime.DataManipulation.EffectiveChanges;
-using CalviRen.Runtime.DataManipulation.Updater;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.MergeDiff.Model;
 using SelsaRen.Diff.Shared.Engine.Comments;
-using DraroTra.ObjectsStatisticsToolBox.SQLServer;
 using SelsaRen.Diff.Shared.Engine.Helper;
-using Microsoft.SqlServer.Management.Smo;
 using SelsaRen.Common.Db;
-using CalviRen.Runtime;
 using System.Text.RegularExpressions;
 using SelsaRen.Diff.Shared.Engine.Db;
 using SelsaRen.Common.UI;

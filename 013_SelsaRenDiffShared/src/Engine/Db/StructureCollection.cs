@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using SelsaRen.Diff.Shared.Engine.Comments;
 using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
-using CalviRen.Runtime;
 using System.Xml;
 using SelsaRen.Common.Scripting;
 

@@ -9,7 +9,6 @@ using SelsaRen.Diff.Shared.Engine.Helper;
 using SelsaRen.Diff.Shared.Properties;
 using SelsaRen.Common.Shared;
 using SelsaRen.Common.Shared.Extensions;
-using Microsoft.SqlServer.Management.Smo.Agent;
 
 
 namespace SelsaRen.Diff.Shared.UI.Forms

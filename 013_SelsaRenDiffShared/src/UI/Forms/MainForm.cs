@@ -7,7 +7,6 @@ using System.IO;
 using System.Management;
 using System.Text;
 using System.Windows.Forms;
-using ApexLog;
 using SelsaRen.Common.AppVariables;
 using SelsaRen.Common.Db;
 using SelsaRen.Common.Logging;

@@ -33,7 +33,6 @@ using DevExpress.Skins.XtraForm;
 using DevExpress.Utils.Layout;
 using System.Windows.Forms.VisualStyles;
 using DevExpress.XtraPrinting;
-using Microsoft.SqlServer.Management.Common;
 using System.Globalization;
 using System.IO;
 using SelsaRen.Activation;

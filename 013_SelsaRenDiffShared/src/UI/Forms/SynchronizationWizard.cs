@@ -17,7 +17,6 @@ using SelsaRen.Diff.Shared.UI.ProgressInfos;
 using SelsaRen.Common.Db;
 using SelsaRen.Common.SC;
 using SelsaRen.Common.UI.Forms;
-using Microsoft.SqlServer.Management.Smo;
 using DevExpress.XtraBars.Navigation;
 using SelsaRen.Diff.Shared.UI.Controls.Synchronize;
 using SelsaRen.Diff.Shared.UI.Controls;

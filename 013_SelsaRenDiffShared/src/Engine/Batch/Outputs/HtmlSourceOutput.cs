@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using static SelsaRen.Diff.Shared.UI.Commons;
 using SelsaRen.Diff.Shared.UI.Controls.Batch;
+using SelsaRen.Diff.Shared.UI;
 using SelsaRen.Diff.Shared.UI.Forms;
 
 namespace SelsaRen.Diff.Shared.Engine.Batch.Outputs

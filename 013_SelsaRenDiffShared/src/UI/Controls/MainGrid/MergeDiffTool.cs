@@ -13,7 +13,6 @@ using SelsaRen.Common.MergeDiff.UI.FindAndReplace;
 using SelsaRen.Common.Shared;
 using SelsaRen.Common.MergeDiff;
 using Microsoft.Win32;
-using BraveVio.Common;
 using SelsaRen.Common.MergeDiff.UI.Commands;
 
 namespace SelsaRen.Diff.Shared.UI.Controls.MainGrid
