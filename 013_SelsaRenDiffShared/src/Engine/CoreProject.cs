@@ -811,7 +811,7 @@ namespace SelsaRen.Diff.Shared.Engine
                 OnUpdateProgress(text);
         }
 
-        internal void StageStart(ProgressStage stage, System.Int64 countItems)
+        internal void StageStart(ProgressStage stage, System.Int64 countItems = -1)
         {
             if (OnStageStart != null)
                 OnStageStart(stage, countItems);

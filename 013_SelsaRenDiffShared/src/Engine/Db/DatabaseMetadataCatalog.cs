@@ -2040,7 +2040,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
 			return (string)ExecuteScalar("SELECT CURRENT_USER");
 		}
 
-		internal void UpdateScriptPath(bool forceRefresh)
+		internal void UpdateScriptPath(bool forceRefresh = false)
 		{
 			ScriptFolderInfo.SetFolderPath(currentSession.LocalScriptPath, forceRefresh);
 		}

@@ -701,6 +701,9 @@ namespace SelsaRen.Diff.Shared.Engine.Db
         public bool Contains(string type, string owner, string name) => Objects.Contains(type, owner, name);
         public bool Contains(string owner, string name) => Objects.Contains(owner, name);
         public bool Add(IMatchedObject obj) => Objects.Add(obj);
+        public bool Remove(string key) => Objects.Remove(key);
+        public bool Synchronize(System.IO.StreamWriter before, System.IO.StreamWriter after) => Objects.Synchronize(before, after);
+        public bool Synchronize(System.IO.StreamWriter before, System.IO.StreamWriter after, bool useSequenceOrder) => Objects.Synchronize(before, after, useSequenceOrder);
         public SelsaRen.Diff.Shared.Engine.Db.IMatchedObject this[string key] { set => Objects[key] = value; get => Objects[key]; }
         public SelsaRen.Diff.Shared.Engine.Db.IMatchedObject this[int key] { set => Objects[key] = value; get => Objects[key]; }
         public IDictionary AsIDictionary => Objects.AsIDictionary;

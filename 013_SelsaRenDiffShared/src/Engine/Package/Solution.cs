@@ -252,7 +252,7 @@ namespace SelsaRen.Diff.Shared.Engine.Package
         /// <summary>
         /// Constructor of the class
         /// </summary>
-        public Solution(string name, string pathSql, bool isProject, CoreProject proj, bool isExe)
+        public Solution(string name, string pathSql, bool isProject, CoreProject proj, bool isExe = false)
         {
             m_name = name;
             m_pathSql = pathSql;

@@ -727,7 +727,7 @@ namespace SelsaRen.Diff.Shared.Engine.SourceControls
         private readonly string rootFolder;
         private readonly bool isDbSettingsInfoFile;
 
-        internal ScriptFolderAction(string rootFolder, ScriptFileSyncAction fileAction, SqlObject obj, SqlObject scriptObject)
+        internal ScriptFolderAction(string rootFolder, ScriptFileSyncAction fileAction, SqlObject obj, SqlObject scriptObject = null)
         {
             this.rootFolder = rootFolder;
             this.fileAction = fileAction;

@@ -153,6 +153,43 @@ namespace SelsaRen.Diff.Shared.Engine.SourceControls
 			return valid;
 		}
 
+		/// <summary>
+		/// Logs in to the active source control with the connection set by SetConnectionString. A
+		/// session already open with the same connection is kept. Returns false and fills
+		/// ErrorMessage when there is no active source control or the login fails.
+		/// </summary>
+		public bool Connect()
+		{
+			if (implementor == null)
+			{
+				errorMsg = string.Format(Properties.strings.CanNotConnectToSC, m_connectionInfo?.Server);
+				return false;
+			}
+			if (isConnect && prevUsedConnectionString == m_connectionString)
+			{
+				return true;
+			}
+			Disconnect();
+			try
+			{
+				ISourceControlResponse response = implementor.Login(m_connectionString);
+				if (response != null && response.IsError)
+				{
+					errorMsg = string.IsNullOrEmpty(response.ErrorMessage) ? string.Format(Properties.strings.CanNotConnectToSC, m_connectionInfo?.Server) : response.ErrorMessage;
+					return false;
+				}
+				isConnect = true;
+				prevUsedConnectionString = m_connectionString;
+				errorMsg = string.Empty;
+				return true;
+			}
+			catch (Exception ex)
+			{
+				errorMsg = ex.Message;
+				return false;
+			}
+		}
+
 		public bool IsConnected
 		{
 			get { return isConnect; }

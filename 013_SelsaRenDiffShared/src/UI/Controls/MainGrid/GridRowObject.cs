@@ -318,7 +318,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.MainGrid
         /// Getting hide check box status
         /// </summary>
         public override bool HideCheck => Object.Equal || (Object.IsSystemObject &&
-            (Object.ObjectClass != SelsaRen.Common.Scripting.SqlObjClass.Login && (long)Object.ObjectClass != (long)CatalogObject.SqlObjClassExtended.Role && (long)Object.ObjectClass != (long)CatalogObject.SqlObjClassExtended.User));
+            (Object.ObjectClass != SelsaRen.Common.Scripting.SqlObjClass.Login && (long)Object.ObjectClass != (long)SelsaRen.Common.Scripting.SqlObjClass.Role && (long)Object.ObjectClass != (long)SelsaRen.Common.Scripting.SqlObjClass.User));
 
         /// <summary>
         /// Getting filter check box status
