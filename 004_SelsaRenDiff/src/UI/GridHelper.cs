@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 using SelsaRen.Common.UI;
 
-namespace SelsaRen.Diff.Shared.UI
+namespace SelsaRen.Diff.UI
 {
     /// <summary>
     /// Class used for managing GridEX controls

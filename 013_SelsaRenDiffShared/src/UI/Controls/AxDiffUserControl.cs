@@ -23,6 +23,13 @@ namespace SelsaRen.Diff.Shared.UI.Controls
         }
 
         /// <summary>
+        /// Adjusts the captions to the data shown; the pages that have such captions override it.
+        /// </summary>
+        public virtual void AdjustCaptions()
+        {
+        }
+
+        /// <summary>
         /// Static, so every settings screen reads and edits the same shared options objects.
         /// </summary>
         protected static Engine.Options.Options TempProjectOptions

@@ -271,8 +271,8 @@ namespace SelsaRen.Diff.Shared.UI.Forms
 
             // This rebuilds the cache from the project for every class in the catalog. Any unsaved
             // selections captured from loaded controls are overwritten.
-            foreach (var kvp in cat.CollectionsByObjectClass)
-                SqlTypeToCheckedAsXml[kvp.Key] = RootDiffProject.GetCheckedAsXml(kvp.Key);
+            foreach (SqlObjClass key in cat.CollectionsByObjectClass.Keys)
+                SqlTypeToCheckedAsXml[key] = RootDiffProject.GetCheckedAsXml(key);
         }
 
         private string GetCheckedAsXmlFor(SqlObjClass sqlType)

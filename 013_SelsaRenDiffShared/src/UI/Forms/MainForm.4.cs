@@ -433,7 +433,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
 
         private void ShowAbout()
         {
-            ActivationUI.ShowAbout(this, Commons.RootDiffProject.ActivationManager, -1);
+            ActivationUI.ShowAbout(this, Engine.Core.DiffActivationManager, -1);
         }
 
         /// <summary>
@@ -553,7 +553,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
 
             if (m_mode == ComparisonMode.PACKAGE)
             {
-                axPackageComparisonResults1.FillControl(Commons.RootDiffProject.PackageProject);
+                axPackageComparisonResults1.FillControl(Commons.CurrentProject.PackageProject);
             }
 
             CheckCommandsEnable();

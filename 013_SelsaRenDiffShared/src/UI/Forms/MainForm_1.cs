@@ -895,7 +895,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
             grid.ClearFilter();
             axObjectFilter1.ObjectTypes.BuildFilterConditions();
 
-            foreach (var item in m_gridDatasource.CP.Catalog.CollectionsByObjectClass.Values)
+            foreach (IMatchedObjectsCollection item in m_gridDatasource.CP.Catalog.CollectionsByObjectClass.Values)
             {
                 // Collections that are not loaded are skipped and keep their previous match flags.
                 if (item.Loaded)

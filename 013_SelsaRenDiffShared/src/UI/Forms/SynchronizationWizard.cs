@@ -16,6 +16,7 @@ using SelsaRen.Diff.Shared.Properties;
 using SelsaRen.Diff.Shared.UI.ProgressInfos;
 using SelsaRen.Common.Db;
 using SelsaRen.Common.SC;
+using SelsaRen.Common.UI;
 using SelsaRen.Common.UI.Forms;
 using DevExpress.XtraBars.Navigation;
 using SelsaRen.Diff.Shared.UI.Controls.Synchronize;
