@@ -148,7 +148,7 @@ namespace SelsaRen.Diff.Shared.Cli
 
                         if (IsIgnoreProjectSelection)
                         {
-                            LoadOption load = CP.Options.Load;
+                            SelsaRen.Common.Scripting.LoadOption load = CP.Options.Load;
 
                             // When project selections are ignored, every object class is loaded.
                             var s = (CP.Structure.CollectionsByObjectClass.Keys);

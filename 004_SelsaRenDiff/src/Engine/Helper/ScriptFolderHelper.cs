@@ -41,7 +41,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                 // be reordered relative to others.
                 if (x.DestinationObject == null || y.DestinationObject == null)
                     return 0;
-                return x.DestinationObject.ObjectOrderNumber.CompareTo(y.DestinationObject.ObjectOrderNumber);
+                return x.DestinationObject.Order.CompareTo(y.DestinationObject.Order);
             }
         }
 

@@ -310,7 +310,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                 if (dbi.BackupInfo != null && dbi.BackupInfo.Count > 0)
                 {
                     // Returns the first item of the collection; the loop never runs past one item.
-                    foreach (var backupFile in dbi.BackupInfo)
+                    foreach (DiffBackupFile backupFile in dbi.BackupInfo)
                     {
                         return backupFile.FilePath;
                     }

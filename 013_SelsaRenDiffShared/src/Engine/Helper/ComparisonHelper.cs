@@ -3990,8 +3990,8 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
         {
             if (co.CurrentProject.Options.IgnoreServerAndDatabaseInSynonyms)
             {
-                string[] parts1 = syn1.BaseObjectName.Split('.').Reverse().ToArray();
-                string[] parts2 = syn2.BaseObjectName.Split('.').Reverse().ToArray();
+                string[] parts1 = Enumerable.Reverse(syn1.BaseObjectName.Split('.')).ToArray();
+                string[] parts2 = Enumerable.Reverse(syn2.BaseObjectName.Split('.')).ToArray();
 
                 string objName1 = parts1.Length >= 1 ? parts1[0] : "";
                 string schema1 = parts1.Length >= 2 ? parts1[1] : "";

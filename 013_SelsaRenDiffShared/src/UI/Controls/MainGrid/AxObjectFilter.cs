@@ -332,11 +332,11 @@ namespace SelsaRen.Diff.Shared.UI.Controls.MainGrid
             // the editor, and that editor is always cancelled.
             if (node == null || node.Level == 1)
             {
-                tvObjects.TreeView.ShowButtonMode = ShowButtonModeEnum.ShowOnlyInEditor;
+                tvObjects.TreeView.ShowButtonMode = DevExpress.XtraTreeList.ShowButtonModeEnum.ShowOnlyInEditor;
             }
             else
             {
-                tvObjects.TreeView.ShowButtonMode = ShowButtonModeEnum.ShowForFocusedCell;
+                tvObjects.TreeView.ShowButtonMode = DevExpress.XtraTreeList.ShowButtonModeEnum.ShowForFocusedCell;
             }
         }
 
