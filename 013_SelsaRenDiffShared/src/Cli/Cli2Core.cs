@@ -152,7 +152,7 @@ namespace SelsaRen.Diff.Shared.Cli
 
                             // When project selections are ignored, every object class is loaded.
                             var s = (CP.Structure.CollectionsByObjectClass.Keys);
-                            foreach (var item in s)
+                            foreach (SqlObjClass item in s)
                             {
                                 load[item] = true;
                             }

@@ -113,7 +113,7 @@ namespace SelsaRen.Diff.Shared.Common
                 return Core.StructureProject;
             }
         }
-        protected Options.Options CPO
+        protected Engine.Options.Options CPO
         {
             get
             {

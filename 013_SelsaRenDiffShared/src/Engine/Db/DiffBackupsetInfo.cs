@@ -186,7 +186,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                 {
                     foreach (DiffBackupFile file in backupFile.Parent)
                     {
-                        DiffBackupsetInfo[] backupsets = file.GetBackupsets();
+                        IBackupsetInfo[] backupsets = file.GetBackupsets();
                         foreach (DiffBackupsetInfo backupset in backupsets)
                         {
                             if ((backupset != this) && backupset.Backup != null && SelsaRen.Engine.BackupType.Full == backupset.Backup.Type &&

@@ -84,7 +84,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
             // Change tracking on the destination is switched off before the primary key is dropped
             // and the columns are altered. It is switched back on only after CreatePrimaryKey has
             // run.
-            if (tDest2008 != null && tDest2008.Formater.Options.ScriptCompatibility >= 105 && tDest2008.ChangeTrackingEnabled && !CurrentProject.Options.IgnoreChangeTracking)
+            if (tDest2008 != null && (int)tDest2008.Formater.Options.ScriptCompatibility >= 105 && tDest2008.ChangeTrackingEnabled && !CurrentProject.Options.IgnoreChangeTracking)
             {
                 this.DisableChangeTracking(scriptBefore, tDest2008);
             }
@@ -100,7 +100,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
             }
 
             Sql2008Table tSource2008 = this.TableSource as Sql2008Table;
-            if (tSource2008 != null && tSource2008.Formater.Options.ScriptCompatibility >= 105 && this.Diff.Get(CatalogObjects.DiffCode.LockEscalation) && !String.IsNullOrEmpty(tSource2008.LockEscalation))
+            if (tSource2008 != null && (int)tSource2008.Formater.Options.ScriptCompatibility >= 105 && this.Diff.Get(CatalogObjects.DiffCode.LockEscalation) && !String.IsNullOrEmpty(tSource2008.LockEscalation))
             {
                 scriptAfter.Write("ALTER TABLE {0} SET (LOCK_ESCALATION = {1})", tSource2008.QualifiedName, tSource2008.LockEscalation);
                 scriptAfter.Write(tSource2008.Formater.Delimiter);
@@ -110,7 +110,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 
             // Enabling needs both sides to be at least Sql2008Table. Unlike the disable step, this
             // condition does not check IgnoreChangeTracking.
-            if (tSource2008 != null && tDest2008 != null && tSource2008.Formater.Options.ScriptCompatibility >= 105 && tSource2008.ChangeTrackingEnabled)
+            if (tSource2008 != null && tDest2008 != null && (int)tSource2008.Formater.Options.ScriptCompatibility >= 105 && tSource2008.ChangeTrackingEnabled)
             {
                 this.EnableChangeTracking(scriptAfter, tSource2008, tDest2008);
             }
@@ -282,7 +282,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                 // If the destination is versioned and the source is not, versioning is turned off
                 // in "after". If both have history tables, it is turned off in "before" so the
                 // later steps can change the table.
-                if (tSource2016 != null && tDest2016 != null && tSource2016.Formater.Options.ScriptCompatibility >= 130 && this.Diff.Get(CatalogObjects.DiffCode.SystemVersioning) && (tSource2016.IsHistoryTable != tDest2016.IsHistoryTable))
+                if (tSource2016 != null && tDest2016 != null && (int)tSource2016.Formater.Options.ScriptCompatibility >= 130 && this.Diff.Get(CatalogObjects.DiffCode.SystemVersioning) && (tSource2016.IsHistoryTable != tDest2016.IsHistoryTable))
                 {
                     if (tDest2016.IsSystemVersioned && !tSource2016.IsSystemVersioned)
                     {
@@ -341,7 +341,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                 DropTablesMember(this.checkIndexedConstraint, CurrentProject.Options.IgnoreUniques, MatchedUniques, scriptBefore);
                 #endregion
 
-                if (tDest2008 != null && tDest2008.Formater.Options.ScriptCompatibility >= 105 && tDest2008.ChangeTrackingEnabled && !CurrentProject.Options.IgnoreChangeTracking)
+                if (tDest2008 != null && (int)tDest2008.Formater.Options.ScriptCompatibility >= 105 && tDest2008.ChangeTrackingEnabled && !CurrentProject.Options.IgnoreChangeTracking)
                 {
                     this.DisableChangeTracking(scriptBefore, tDest2008);
                 }
@@ -368,7 +368,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                 bool dataCompressionFor2008Allowed = false;
 
                 Sql2008Table tSource2008 = this.TableSource as Sql2008Table;
-                if (tSource2008 != null && tSource2008.Formater.Options.ScriptCompatibility >= 105)
+                if (tSource2008 != null && (int)tSource2008.Formater.Options.ScriptCompatibility >= 105)
                 {
                     if (this.Diff.Get(CatalogObjects.DiffCode.LockEscalation) && !String.IsNullOrEmpty(tSource2008.LockEscalation))
                     {
@@ -399,7 +399,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                 // was dropped, is partitioned, and has at least one partition with compression
                 // other than "none". Together with the flag above, this means: destination
                 // compressed, source uncompressed.
-                if (tDest2008 != null && tSource2008 != null && tSource2008.Formater.Options.ScriptCompatibility >= 105)
+                if (tDest2008 != null && tSource2008 != null && (int)tSource2008.Formater.Options.ScriptCompatibility >= 105)
                 {
                     if (blnDropped && tDest2008.PrimaryKey != null)
                     {
@@ -450,7 +450,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                 // A ChangeTracking diff either disables or enables tracking. Without that diff,
                 // tracking is still enabled whenever the source has it. Every enable path also
                 // records the ChangeTrackingIsNotEnabled warning for the destination.
-                if (tDest2008 != null && tSource2008 != null && tSource2008.Formater.Options.ScriptCompatibility >= 105)
+                if (tDest2008 != null && tSource2008 != null && (int)tSource2008.Formater.Options.ScriptCompatibility >= 105)
                 {
                     if (this.Diff.Get(CatalogObjects.DiffCode.ChangeTracking) && !CurrentProject.Options.IgnoreChangeTracking)
                     {
@@ -474,7 +474,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                 // When the versioned state differs and both sides have history tables, the
                 // destination history table is renamed to the source history table's name. The
                 // rename goes into "before", ahead of the other changes.
-                if (tSource2016 != null && tDest2016 != null && tSource2016.Formater.Options.ScriptCompatibility >= 130 && this.Diff.Get(CatalogObjects.DiffCode.SystemVersioning) && tDest2016.IsSystemVersioned != tSource2016.IsSystemVersioned)
+                if (tSource2016 != null && tDest2016 != null && (int)tSource2016.Formater.Options.ScriptCompatibility >= 130 && this.Diff.Get(CatalogObjects.DiffCode.SystemVersioning) && tDest2016.IsSystemVersioned != tSource2016.IsSystemVersioned)
                 {
                     if (!tDest2016.IsSystemVersioned || tSource2016.IsSystemVersioned)
                     {
@@ -567,7 +567,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
         /// </summary>
         private void EnableHistory(StreamWriter script, Sql2016Table tSource2016, SqlTable tDest)
         {
-            if (tSource2016 != null && tDest != null && tSource2016.Formater.Options.ScriptCompatibility >= 130)
+            if (tSource2016 != null && tDest != null && (int)tSource2016.Formater.Options.ScriptCompatibility >= 130)
             {
                 var generatedAlwaysColumns = new Dictionary<Sql2016Column, byte>();
                 foreach (var column in this.TableSource.Columns)
