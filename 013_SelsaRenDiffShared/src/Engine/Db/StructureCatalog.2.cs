@@ -449,7 +449,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
 
                     if (!reloadedInParallel)
                     {
-                        if (currentProject.Database1.ConnectionMode == DbConnectionMode.Live)
+                        if (currentProject.Database1.ConnectionMode == ConnectionMode.SQLConnection)
                         {
                             if (CoreProject.IsGuiMode)
                                 currentProject.UpdateTotalProgress(string.Format(strings.Reloading,
@@ -492,7 +492,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                             }
                         }
 
-                        if (currentProject.Database2.ConnectionMode == DbConnectionMode.Live)
+                        if (currentProject.Database2.ConnectionMode == ConnectionMode.SQLConnection)
                         {
                             if (CoreProject.IsGuiMode)
                                 currentProject.UpdateTotalProgress(string.Format(strings.Reloading,
@@ -698,7 +698,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
             bool forceRefresh = (bool)objForceRefresh;
             try
             {
-                if (currentProject.Database1.ConnectionMode == DbConnectionMode.Live)
+                if (currentProject.Database1.ConnectionMode == ConnectionMode.SQLConnection)
                 {
                     currentProject.Database1.InitCatalog();
                     sourceReloadResult = ReloadScripter(currentProject.Database1.Catalog);
@@ -724,7 +724,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
             bool forceRefresh = (bool)objForceRefresh;
             try
             {
-                if (currentProject.Database2.ConnectionMode == DbConnectionMode.Live)
+                if (currentProject.Database2.ConnectionMode == ConnectionMode.SQLConnection)
                 {
                     currentProject.Database2.InitCatalog();
                     destinationReloadResult = ReloadScripter(currentProject.Database2.Catalog);

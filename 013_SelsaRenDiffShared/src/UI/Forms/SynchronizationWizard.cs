@@ -916,7 +916,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
                 // and never for a Version80 server or an RDS destination. In every other case
                 // Backup is switched off just for this call.
                 if (!SyncProcessing.IsSynchronizeNow || (CP.DestinationDatabase.DatabaseInfo.DiffSourceType != DiffDataSourceType.Database)
-                    || (CP.DestinationDatabase.ServerCompatibilityLevel == ScriptCompatibilityLevel.SQLServer2000) ||
+                    || (CP.DestinationDatabase.ServerCompatibilityLevel == SelsaRen.Common.Scripting.ScriptCompatibilityLevel.SQLServer2000) ||
                     CP.DestinationDatabase.Catalog.Description.IsRDS)
                 {
                     CP.Options.Backup = false;

@@ -537,7 +537,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 
             // With SQL Server 2000 compatibility the rowguid property is not recreated, even
             // though it was dropped above.
-            if (CurrentProject.SynchronizeCompatibilityLevel != SqlCompatibilityLevel.SQLServer2000)
+            if (CurrentProject.SynchronizeCompatibilityLevel != ScriptCompatibilityLevel.SQLServer2000)
                 foreach (MatchedColumns mcl in Rowguid)
                     scriptAfter.Write(ColumnsAlterHelper.SyncScriptCreateRowguid(TableDestination, mcl.ColumnSource));
             scriptAfter.Flush();
