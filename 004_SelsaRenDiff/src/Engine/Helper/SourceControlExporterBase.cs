@@ -14,7 +14,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
         protected const int COUNT_SC_INCREMENTS = 100;
         #endregion
 
-        public SourceControlExporterBase(CoreProject project, SelsaRen.Common.Db.IDatabaseInfo dbInfo,
+        public SourceControlExporterBase(CoreProject project, SelsaRen.Common.MsSQL.Db.MsSQLConnectionInfo dbInfo,
             string rootScriptsFolder, DbTypeToFileNameMap scriptsMap, IProgressInfo pi)
             : base(project, dbInfo, rootScriptsFolder, scriptsMap, pi)
         {
