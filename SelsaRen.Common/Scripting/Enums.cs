@@ -276,6 +276,28 @@ namespace SelsaRen.Common.Scripting
     }
 
     /// <summary>
+    /// The SQL Server 2005 names of the server-level kinds; cast to <see cref="SqlObjClass"/>.
+    /// </summary>
+    public enum SqlObjClass2005 : long
+    {
+        /// <summary>The server (its logins and server triggers).</summary>
+        Server = SqlObjClass.Login,
+        /// <summary>The database itself.</summary>
+        Database = SqlObjClass.Database,
+    }
+
+    /// <summary>
+    /// The compatibility levels under their SQL Server names.
+    /// </summary>
+    public static class SqlCompatibilityLevel
+    {
+        /// <summary>SQL Server 2000.</summary>
+        public const ScriptCompatibilityLevel SQLServer2000 = ScriptCompatibilityLevel.Sql2000;
+        /// <summary>SQL Server 2005.</summary>
+        public const ScriptCompatibilityLevel SQLServer2005 = ScriptCompatibilityLevel.Sql2005;
+    }
+
+    /// <summary>
     /// A server version that compares with both <see cref="ScriptCompatibilityLevel"/> and the
     /// integer database versions.
     /// </summary>
