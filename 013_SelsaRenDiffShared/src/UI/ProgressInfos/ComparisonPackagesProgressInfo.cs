@@ -179,33 +179,6 @@ namespace SelsaRen.Diff.Shared.UI.ProgressInfos
             }
             return true;
         }
-        /// <summary>
-        /// Text reports of the package loader count as progress, as the project's updates do.
-        /// </summary>
-        public void SetText(string text)
-        {
-            OnUpdateProgress(text);
-        }
-
-        public void SetMin(int minValue)
-        {
-            m_currentProgress = minValue;
-        }
-
-        public void SetMax(int maxValue)
-        {
-        }
-
-        public void SetTo(int value)
-        {
-            m_currentProgress = value;
-        }
-
-        public void Inc()
-        {
-            m_currentProgress++;
-        }
-
         public DiffProgressForm ProgressForm
         {
             set { m_diffProgressForm = value; }

@@ -32,11 +32,6 @@ namespace SelsaRen.Diff.Shared.UI.ProgressInfos
         /// </summary>
         private CoreProject m_project;
 
-        /// <summary>
-        /// The range and position reported through SetMin, SetMax, SetTo and Inc.
-        /// </summary>
-        private int m_minimum, m_maximum, m_position;
-
         #region Abstract methods
 
         ///<summary>
@@ -110,34 +105,6 @@ namespace SelsaRen.Diff.Shared.UI.ProgressInfos
                 return false;
             }
             return !m_canceled;
-        }
-
-        ///<summary>
-        ///Reports the text as progress of the current step
-        ///</summary>
-        public void SetText(string text)
-        {
-            OnUpdateProgress(text);
-        }
-
-        public void SetMin(int minValue)
-        {
-            m_minimum = minValue;
-        }
-
-        public void SetMax(int maxValue)
-        {
-            m_maximum = maxValue;
-        }
-
-        public void SetTo(int value)
-        {
-            m_position = value;
-        }
-
-        public void Inc()
-        {
-            m_position++;
         }
 
         #endregion IProgressInfo Members
