@@ -601,7 +601,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
             int optionType = 0;//NOACTION
             if (obj.Formater.Options.ManageOwners && obj.Formater.Options.ScriptType == ObjectScriptType.Schema)
             {
-                switch (obj.Formater.Options.IncludingOwnersType)
+                switch ((obj.Formater.Options as Options.Options)?.IncludingOwnersType)
                 {
                     case IncludingOwners.AddOwners:
                         optionType = 1;
