@@ -6,22 +6,15 @@ using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
 using SelsaRen.Diff.Shared.UI;
 using SelsaRen.Common.UI.Forms;
 using SelsaRen.Common.Db;
-using SelsaRen.Common.Db.ComparisonOptions.Service;
 using SelsaRen.Common.Logging;
 using System.Globalization;
 using System.Security.Cryptography;
 using System.Xml;
 using System.Windows.Forms;
-using SelsaRen.Common.MergeDiff.Interfaces;
 using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.Shared.Enums;
 using SelsaRen.Diff.Shared.Properties;
-using SelsaRen.Common.Shared.Helpers;
 using SelsaRen.Diff.Shared.Cli;
-using SelsaRen.Common.Shared.Enums;
-using SelsaRen.Common.Shared.Structures;
-using SelsaRen.Common.SourceControl.Shared.Helpers;
 
 namespace SelsaRen.Diff.Shared.Common
 {

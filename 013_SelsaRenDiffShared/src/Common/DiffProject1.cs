@@ -16,8 +16,6 @@ using SelsaRen.Common.MsSQL.Db;
 using System.Security.Cryptography;
 using System.Windows.Forms;
 using SelsaRen.Common.SourceControl;
-using SelsaRen.Common.SourceControl.UI;
-using SelsaRen.Common.SourceControl.UI.Structures;
 using SelsaRen.Diff.Shared.Cli;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Diff.Shared.Properties;

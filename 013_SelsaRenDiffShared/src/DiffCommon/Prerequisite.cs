@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 
 using SelsaRen.Common.MsSQL;
-using SelsaRen.Common.UI.Controllers;
 using SelsaRen.Common.UI.Forms;
 
 namespace SelsaRen.Diff.Shared.DiffCommon

@@ -17,7 +17,6 @@ using SelsaRen.Diff.Shared.Engine.SSIS;
 using AOptions = SelsaRen.Diff.Shared.Engine.Options;
 using ADb = SelsaRen.Diff.Shared.Engine.Db;
 using APex = SelsaRen.Common.Scripting;
-using SelsaRen.Common.Db.Metadata;
 using SelsaRen.Common.UI.Forms;
 using SelsaRen.Common.UI;
 using SelsaRen.Common.SC;

@@ -14,7 +14,6 @@ using SelsaRen.Common.Misc;
 using SelsaRen.Diff.Shared.Common;
 using SelsaRen.Common.UI.Classes;
 using SelsaRen.Common.UI.Forms;
-using SelsaRen.Common.UI.Forms.Product;
 using System.Globalization;
 using System.IO;
 using System.Windows.Forms;

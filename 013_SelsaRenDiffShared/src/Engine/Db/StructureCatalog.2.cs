@@ -1,4 +1,3 @@
-using SelsaRen.Common.MsSql;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.SourceControl;
 using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
-using SelsaRen.Common.MergeDiff.Engine.Db;
 using SelsaRen.Common.MsSQL;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.UI;

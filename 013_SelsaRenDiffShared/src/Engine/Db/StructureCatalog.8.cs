@@ -1,7 +1,6 @@
 using System.Text;
 using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.MergeDiff.Model;
 using SelsaRen.Diff.Shared.Engine.Comments;
 using SelsaRen.Diff.Shared.Engine.Helper;
 using SelsaRen.Common.Db;
@@ -12,7 +11,6 @@ using System.IO;
 using SelsaRen.Common.Dependency;
 using SelsaRen.Common.SourceControl;
 using SelsaRen.Common.Logging;
-using SelsaRen.PowerShell.Common.Event;
 namespace SelsaRen.Diff.Shared.Engine.Db
 {
     public partial class StructureCatalog : IStructureCatalog

@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 
-using SelsaRen.Common.UI.Constants;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
 

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Xml;
-using SelsaRen.Common.SsisLoader.Compare;
 using SelsaRen.Common.SsisLoader.Connections;
 using SelsaRen.Common.SsisLoader.Loaders;
 using SelsaRen.Common.SsisLoader.MetadataModels.SsisModel;

@@ -16,7 +16,6 @@ using SelsaRen.Diff.Shared.Engine.Comments;
 using SelsaRen.Diff.Shared.Engine.Db;
 using SelsaRen.Diff.Shared.Engine.Helper;
 using SelsaRen.Diff.Shared.Properties;
-using SelsaRen.Common.MsSQL.Schema;
 
 namespace SelsaRen.Diff.Shared.Engine.SourceControls
 {

@@ -13,8 +13,6 @@ using SelsaRen.Common.MsSQL.UI.Controls;
 using SelsaRen.Common.ReactiveTelemetry;
 using SelsaRen.Common.SC;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions;
-using SelsaRen.Common.SourceControl.UI.Forms;
 using SelsaRen.Common.UI.Forms;
 using DevExpress.XtraEditors;
 using System;

@@ -20,7 +20,6 @@ using SelsaRen.Common.Logging;
 using SelsaRen.Common.MsSQL;
 using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.MsSQL.UI.Classes;
-using SelsaRen.Common.Shared;
 using SelsaRen.Common.UI;
 using SelsaRen.Common.UI.Classes;
 using SelsaRen.Common.UI.Forms;
@@ -36,16 +35,9 @@ using DevExpress.XtraPrinting;
 using System.Globalization;
 using System.IO;
 using SelsaRen.Activation;
-using SelsaRen.Common.Constants;
 using SelsaRen.Common.ReactiveTelemetry;
-using SelsaRen.Common.UI.ExceptionHandler;
-using SelsaRen.Common.UI.Forms.Search;
-using SelsaRen.Common.UI.Phantom;
-using SelsaRen.Common.UI.Win32;
-using SelsaRen.Common.UI.Windows;
 using DevExpress.XtraRichEdit.Export.OpenDocument;
 using IScript = SelsaRen.Common.Shared.IScript;
-using SelsaRen.Common.Constants;
 using static SelsaRen.Diff.Shared.Engine.Core;
 
 namespace SelsaRen.Diff.Shared.UI.Forms

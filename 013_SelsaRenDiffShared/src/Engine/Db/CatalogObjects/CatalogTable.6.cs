@@ -1,8 +1,6 @@
 using SelsaRen.Diff.Shared.Engine.Helper;
 using SelsaRen.Diff.Shared.Properties;
-using SelsaRen.Common.MsSQL.Scripting;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.Shared.Core;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,9 +1,7 @@
 using SelsaRen.Diff.Shared.Engine.Comments;
 using SelsaRen.Diff.Shared.Engine.Helper;
 using SelsaRen.Activation;
-using SelsaRen.Common.MsSQL.Scripting;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.Shared;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -8,8 +8,6 @@ using SelsaRen.Common.UI.Classes;
 using SelsaRen.Common.MergeDiff.UI.Classes;
 using SelsaRen.Common.MergeDiff.Configuration;
 using SelsaRen.Common.MergeDiff.DifferenceReader;
-using SelsaRen.Common.MergeDiff.UI.Controls;
-using SelsaRen.Common.MergeDiff.UI.FindAndReplace;
 using SelsaRen.Common.MergeDiff;
 using Microsoft.Win32;
 using SelsaRen.Common.MergeDiff.UI.Commands;

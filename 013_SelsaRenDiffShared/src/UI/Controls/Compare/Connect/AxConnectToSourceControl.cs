@@ -6,8 +6,6 @@ using SelsaRen.Common.Db;
 using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.SC;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions;
-using SelsaRen.Common.SourceControl.UI.Forms;
 using SelsaRen.Common.UI;
 using SelsaRen.Common.UI.Classes;
 using SelsaRen.Common.UI.Forms;
