@@ -48,9 +48,6 @@ using ProgressBar = System.Windows.Forms.ProgressBar;
 using Size = System.Drawing.Size;
 using Stopwatch = System.Diagnostics.Stopwatch;
 using Timer = System.Windows.Forms.Timer;
-using SourceControlHelpForm = SelsaRen.Common.SourceControl.UI.Forms.SourceControlHelpForm;
-using CloudSchemaComparisonHelpForm = SelsaRen.Common.SourceControl.UI.Forms.CloudSchemaComparisonHelpForm;
-using MetadataServerSyncHelpForm = SelsaRen.Common.SourceControl.UI.Forms.MetadataServerSyncHelpForm;
 using Stream = System.IO.Stream;
 
 #pragma warning disable 4014

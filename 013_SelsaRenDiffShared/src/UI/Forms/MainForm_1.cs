@@ -37,7 +37,6 @@ using System.IO;
 using SelsaRen.Activation;
 using SelsaRen.Common.ReactiveTelemetry;
 using DevExpress.XtraRichEdit.Export.OpenDocument;
-using IScript = SelsaRen.Common.Shared.IScript;
 using static SelsaRen.Diff.Shared.Engine.Core;
 
 namespace SelsaRen.Diff.Shared.UI.Forms

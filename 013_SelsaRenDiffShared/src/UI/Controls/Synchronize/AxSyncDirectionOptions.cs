@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using SelsaRen.Diff.Shared.DiffCommon;
 using SelsaRen.Diff.Shared.Engine;
 using SelsaRen.Common.Db;
-using Resources = SelsaRen.Common.UI.Properties.Resources;
 
 namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
 {
