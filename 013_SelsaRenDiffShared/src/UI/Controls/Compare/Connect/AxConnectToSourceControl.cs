@@ -136,8 +136,8 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare.Connect
 		private void AxConnectToSourceControl_Load(object sender, EventArgs e)
 		{
 			//fix for HDPI - because of autoscale. 
-			btnSetup.Width = btnSetup.Width.GetSizeDpiScaled();
-			btnSetup.Height = btnSetup.Height.GetSizeDpiScaled();
+			btnSetup.Width = HighDpi.GetSizeDpiScaled(btnSetup.Width);
+			btnSetup.Height = HighDpi.GetSizeDpiScaled(btnSetup.Height);
 		}
 
 		private void btnSetup_Click(object sender, EventArgs e)
