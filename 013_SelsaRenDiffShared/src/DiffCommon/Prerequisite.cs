@@ -131,7 +131,16 @@ namespace SelsaRen.Diff.Shared.DiffCommon
         /// </summary>
         private static bool MissingMSScriptRuntime()
         {
-            Type obj = Type.GetTypeFromProgID("Scripting.FileSystemObject");
+            Type obj;
+            try
+            {
+                obj = Type.GetTypeFromProgID("Scripting.FileSystemObject");
+            }
+            catch (NotImplementedException)
+            {
+                // A runtime without COM activation (mono) has no Windows Script component to check.
+                return false;
+            }
             if (obj != null)
             {
                 try
