@@ -407,7 +407,7 @@ namespace SelsaRen.Diff.Shared.Engine.SourceControls
                     {
                         // Items that write to subfolders are searched in a subfolder whose name is
                         // built from the server and database names.
-                        folder = folder + "\\" + item.BuildFileName(dbInfo.ServerName, dbInfo.DatabaseName, null, null);
+                        folder = Path.Combine(folder, item.BuildFileName(dbInfo.ServerName, dbInfo.DatabaseName, null, null));
                     }
 
                     if (Directory.Exists(folder))
