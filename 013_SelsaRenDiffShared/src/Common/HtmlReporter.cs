@@ -60,7 +60,8 @@ namespace SelsaRen.Diff.Shared.Common
                 return;
             }
             IMatchedObjectsCollection col = CoreProject.Structure.CollectionByType(cls);
-            
+            if (col == null) return; // a class the structure catalog keeps no collection of
+
             IDictionary hash = col.AsIDictionary;
             ArrayList keys = new ArrayList(hash.Keys);
             keys.Sort();

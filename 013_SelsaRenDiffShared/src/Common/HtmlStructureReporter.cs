@@ -180,8 +180,9 @@ namespace SelsaRen.Diff.Shared.Common
         {
             string strTemplate = ReadResource("SS Row.htm");
 
-            // Classes that are not selected for loading get no summary row.
-            if (CPO.Load[dict.ObjectClass])
+            // Classes that are not selected for loading, or that the structure catalog keeps no
+            // collection of, get no summary row.
+            if (dict != null && CPO.Load[dict.ObjectClass])
             {
                 StructureCatalog catalog = CoreProject.Catalog as StructureCatalog;
                 // The count covers objects present on this side: equal plus not-equal, plus
@@ -222,7 +223,7 @@ namespace SelsaRen.Diff.Shared.Common
                     {
 
                         IMatchedObjectsCollection collec = structure.CollectionByType(SqlClasses[i, cindex]);
-                        if (collec.Count > 0)
+                        if (collec != null && collec.Count > 0)
                         {
 
                             // The class title and table header are written lazily, at the first
@@ -332,7 +333,7 @@ namespace SelsaRen.Diff.Shared.Common
                     {
 
                         IMatchedObjectsCollection collec = structure.CollectionByType(SqlClasses[i, cindex]);
-                        if (collec.Count > 0)
+                        if (collec != null && collec.Count > 0)
                         {
 
                             bool bIsFirst = true;
