@@ -67,7 +67,7 @@ namespace SelsaRen.Diff.Shared.Common
                 {
                     CoreProject.UpdateProgress(strings.GenerationXmlReportFor + " " + CoreProject.GetQualifiedName(obj));
                     xw.WriteStartElement("Object");
-                    xw.WriteAttributeString("Type", obj.ObjectClass.ToString());
+                    xw.WriteAttributeString("Type", Engine.Helper.SqlHelper.SqlObjClassFullName(obj.ObjectClass));
                     xw.WriteAttributeString("Owner", obj.Owner ?? string.Empty);
                     xw.WriteAttributeString("Name", obj.Name ?? string.Empty);
                     xw.WriteAttributeString("Status", Status(obj));

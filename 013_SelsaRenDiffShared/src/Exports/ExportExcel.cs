@@ -126,7 +126,7 @@ namespace SelsaRen.Diff.Shared.Exports
                             differences.Add(DiffItem.GetDescription(code));
                         }
                     }
-                    WriteRow(xw, false, obj.ObjectClass.ToString(), obj.Owner, obj.Name, XmlReporter.Status(obj), string.Join(", ", differences));
+                    WriteRow(xw, false, Engine.Helper.SqlHelper.SqlObjClassFullName(obj.ObjectClass), obj.Owner, obj.Name, XmlReporter.Status(obj), string.Join(", ", differences));
                 }
 
                 xw.WriteEndElement();
