@@ -20,11 +20,13 @@ namespace SelsaRen.Diff.Shared.UI.Forms
             MinimizeBox = false;
             MaximizeBox = false;
             ShowInTaskbar = false;
-            AutoSize = true;
-            AutoSizeMode = AutoSizeMode.GrowAndShrink;
-            Padding = new Padding(12);
-            Label label = new Label { Text = text, AutoSize = true, MaximumSize = new Size(420, 0), Dock = DockStyle.Top, Padding = new Padding(0, 0, 0, 12) };
-            Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
+            // Laid out by hand: auto-sized forms with docked children collapse under mono.
+            Label label = new Label { Text = text, AutoSize = true, MaximumSize = new Size(420, 0), Location = new Point(12, 12) };
+            Size textSize = label.GetPreferredSize(new Size(420, 0));
+            int width = System.Math.Max(textSize.Width, 240);
+            Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Size = new Size(75, 23) };
+            ok.Location = new Point(12 + width - ok.Width, 12 + textSize.Height + 12);
+            ClientSize = new Size(width + 24, ok.Bottom + 12);
             Controls.Add(label);
             Controls.Add(ok);
             AcceptButton = ok;

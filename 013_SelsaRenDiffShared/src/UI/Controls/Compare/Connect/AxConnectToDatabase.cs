@@ -241,6 +241,8 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare.Connect
         /// </summary>
         private void axConnectToDBCommon_OptionsChanged()
         {
+            // The designer sets AzureAuthEnabled, which refills the control, before any session.
+            if (DiffSession == null) return;
             DiffSession.CopyFrom(axConnectToDBCommon.Session);
             RaiseOptionsChanged();
         }
