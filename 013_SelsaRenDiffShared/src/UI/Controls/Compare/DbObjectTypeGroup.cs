@@ -23,6 +23,14 @@
   
           /// <summary>   The checked changed event handler. </summary>
           private EventHandler m_checkedChanged;
+
+          /// <summary>
+          /// Builds the empty panel; the type boxes come with SupportedObjectTypes.
+          /// </summary>
+          public DbObjectTypeGroup()
+          {
+              InitializeComponent();
+          }
   
           /// <summary>
           /// Sets the checked changed handler of the object type controls.
