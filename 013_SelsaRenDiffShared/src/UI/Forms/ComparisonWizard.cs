@@ -841,6 +841,8 @@ namespace SelsaRen.Diff.Shared.UI.Forms
         private void TreeAddObjectType(TreeListNode tn, SqlObjClass cls)
         {
             ICatalog cat = TP.Structure;
+            // Classes the structure catalog keeps no collection of get no node.
+            if (cat.CollectionByType(cls) == null) return;
             // The node uses the same icon index for normal, selected and state images.
             int imageIdx = GridSource.GetTypeIcon(cls);
 
