@@ -1060,9 +1060,9 @@ namespace SelsaRen.Diff.Shared.UI.Forms
 
         protected virtual void TvObjects1_AfterSelect(object sender, NodeEventArgs e)
         {
-            // A tag-less node (root or group) shows the summary page instead of a per-class
+            // No node, or a tag-less node (root or group), shows the summary page instead of a per-class
             // pattern page.
-            if (e.Node.Tag is null)
+            if (e.Node == null || e.Node.Tag is null)
             {
                 frameObjects.SelectedPage = pageObjects;
                 return;
