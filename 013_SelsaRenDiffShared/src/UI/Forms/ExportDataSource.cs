@@ -12,6 +12,7 @@ using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.MsSQL.UI.Controls;
 using SelsaRen.Common.ReactiveTelemetry;
 using SelsaRen.Common.SC;
+using SelsaRen.Common.SourceControl.UI.Forms;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.UI.Forms;
 using DevExpress.XtraEditors;

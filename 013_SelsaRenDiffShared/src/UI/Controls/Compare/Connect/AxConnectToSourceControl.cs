@@ -5,6 +5,7 @@ using SelsaRen.Diff.Shared.UI.Options;
 using SelsaRen.Common.Db;
 using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.SC;
+using SelsaRen.Common.SourceControl.UI.Forms;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.UI;
 using SelsaRen.Common.UI.Classes;
