@@ -57,10 +57,10 @@ namespace SelsaRen.Diff.Shared.Engine.SourceControls
         }
 
         /// <summary>
-        /// folderPath stays empty until the instance Load sets it, so before that this yields
-        /// "\DatabaseSettings.xml".
+        /// folderPath stays empty until the instance Load sets it, so before that this is the bare
+        /// "DatabaseSettings.xml".
         /// </summary>
-        public string FilePath => folderPath + @"\" + DatabaseSettingsFileName;
+        public string FilePath => Path.Combine(folderPath ?? "", DatabaseSettingsFileName);
 
         #endregion
         #region Fileds
@@ -94,7 +94,7 @@ namespace SelsaRen.Diff.Shared.Engine.SourceControls
         public static bool Load(string folderPath, out string collation,
             out ScriptCompatibilityLevel serverVersion, out string serverName, out string databaseName)
         {
-            string filePath = folderPath + @"\" + DatabaseSettingsFileName;
+            string filePath = Path.Combine(folderPath ?? "", DatabaseSettingsFileName);
 
             collation = Collations.DefaultCollation;
             serverVersion = ScriptCompatibilityLevel.Sql150;
@@ -210,7 +210,7 @@ namespace SelsaRen.Diff.Shared.Engine.SourceControls
         public static void Save(string folderPath, string collation,
             ScriptCompatibilityLevel serverVersion, string serverName, string databaseName)
         {
-            string filePath = folderPath + @"\" + DatabaseSettingsFileName;
+            string filePath = Path.Combine(folderPath ?? "", DatabaseSettingsFileName);
             //remove readonly attribute (if exists)
             if (File.Exists(filePath))
             {
