@@ -324,7 +324,7 @@ namespace SelsaRen.Diff.Shared.Common
             GetProjectAsXml();
 
             // Written as UTF-16, which DoLoad's ReadAllText detects through the byte order mark.
-            File.WriteAllText(fileName, m_doc.GetFormattedXml(), Encoding.Unicode);
+            File.WriteAllText(fileName, Engine.Helper.XmlHelper.GetFormattedXml(m_doc), Encoding.Unicode);
         }
 
         /// <summary>
