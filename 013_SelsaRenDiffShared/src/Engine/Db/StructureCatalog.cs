@@ -74,9 +74,10 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                 {
                     StructureCollection coll = new StructureCollection(SqlHelper.SqlObjClassFullNameMultiple(soc));
                     coll.ObjectClass = soc;
-                    // Overrides the generated caption for these two classes.
-                    if (soc == SqlObjClass.Catalogs) coll.Caption = "Fulltext stoplists";
-                    else if (soc == SqlObjClass.DatabaseProperties)
+                    // Overrides the generated caption. (Catalogs, which it once renamed "Fulltext
+                    // stoplists", is the full-text catalogs class, whose generated caption is right;
+                    // renamed, it took the stoplists' caption, and the wizard keys pages by caption.)
+                    if (soc == SqlObjClass.DatabaseProperties)
                         coll.Caption = "Database extended properties";
 
                     coll.CurrentProject = currentProject;
