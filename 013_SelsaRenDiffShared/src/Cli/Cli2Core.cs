@@ -8,6 +8,7 @@ using SelsaRen.Diff.Shared.Engine.Db;
 using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
 using SelsaRen.Diff.Shared.Engine.Helper;
 using SelsaRen.Diff.Shared.Engine.Options;
+using PreSyncOptions = SelsaRen.Diff.Shared.Engine.PreSyncOptions;
 using SelsaRen.Diff.Shared.Engine.Package;
 using SelsaRen.Diff.Shared.Engine.SourceControls;
 using SelsaRen.Diff.Shared.Engine.SSIS;
@@ -147,11 +148,11 @@ namespace SelsaRen.Diff.Shared.Cli
 
                         if (IsIgnoreProjectSelection)
                         {
-                            LoadOption load = CP.Options.Load;
+                            SelsaRen.Common.Scripting.LoadOption load = CP.Options.Load;
 
                             // When project selections are ignored, every object class is loaded.
                             var s = (CP.Structure.CollectionsByObjectClass.Keys);
-                            foreach (var item in s)
+                            foreach (SqlObjClass item in s)
                             {
                                 load[item] = true;
                             }

@@ -9,8 +9,6 @@ using SelsaRen.Diff.Shared.Engine.Db;
 using SelsaRen.Diff.Shared.Engine.Helper;
 using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
 using SelsaRen.Diff.Shared.UI;
-using SelsaRen.Diff.Shared.UI.Common;
-using SelsaRen.Diff.Shared.UI.Scripting;
 using SelsaRen.Common.UI.Forms;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.Db;
@@ -18,14 +16,8 @@ using SelsaRen.Common.MsSQL.Db;
 using System.Security.Cryptography;
 using System.Windows.Forms;
 using SelsaRen.Common.SourceControl;
-using SelsaRen.Common.SourceControl.UI;
-using SelsaRen.Common.SourceControl.UI.Structures;
 using SelsaRen.Diff.Shared.Cli;
-using SelsaRen.Diff.Shared.Common.Registry;
-using SelsaRen.Diff.Shared.Common.Scripting;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Diff.Shared.Enums;
-using SelsaRen.Diff.Shared.Helper;
 using SelsaRen.Diff.Shared.Properties;
 
 namespace SelsaRen.Diff.Shared.Common

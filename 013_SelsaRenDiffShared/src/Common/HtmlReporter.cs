@@ -5,7 +5,6 @@ using System.Text;
 using System.Resources;
 using System.Windows.Forms;
 using SelsaRen.Diff.Shared.Engine;
-using SelsaRen.Diff.Shared.Engine.Common;
 using SelsaRen.Diff.Shared.Engine.Db;
 using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
 using SelsaRen.Diff.Shared.Properties;
@@ -18,7 +17,7 @@ namespace SelsaRen.Diff.Shared.Common
 {
     public class HtmlReporter : HtmlReporterBase
     {
-        public HtmlReporter(StructureHtmlOptions sho, IProgressInfo pi)
+        public HtmlReporter(StructureHtmlOptions sho, IProgressInfo pi = null)
             : base(sho, pi)
         {
             interactive = false;
@@ -61,7 +60,8 @@ namespace SelsaRen.Diff.Shared.Common
                 return;
             }
             IMatchedObjectsCollection col = CoreProject.Structure.CollectionByType(cls);
-            
+            if (col == null) return; // a class the structure catalog keeps no collection of
+
             IDictionary hash = col.AsIDictionary;
             ArrayList keys = new ArrayList(hash.Keys);
             keys.Sort();

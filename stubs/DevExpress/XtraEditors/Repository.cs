@@ -257,6 +257,7 @@ namespace DevExpress.XtraEditors.Repository
         public RepositoryItemButtonEdit()
         {
             Buttons.Add(new EditorButton());
+            Buttons.DefaultButton = Buttons[0];
             Buttons.CollectionChanged += (s, e) => OnPropertiesChanged();
         }
 
@@ -296,6 +297,7 @@ namespace DevExpress.XtraEditors.Repository
         {
             Buttons.Clear();
             Buttons.Add(new EditorButton(ButtonPredefines.Combo));
+            Buttons.DefaultButton = Buttons[0];
         }
 
         /// <summary>Raised when the drop-down closes.</summary>
@@ -348,8 +350,6 @@ namespace DevExpress.XtraEditors.Repository
         public event EventHandler SelectedIndexChanged;
         /// <summary>Raised when the selected value changed.</summary>
         public event EventHandler SelectedValueChanged;
-        /// <summary>Raised to draw an item.</summary>
-        public event EventHandler DrawItem;
 
         /// <summary>The items.</summary>
         public ComboBoxItemCollection Items => ItemsCore;
@@ -419,9 +419,11 @@ namespace DevExpress.XtraEditors.Repository
         /// <summary>The list of choices.</summary>
         public object DataSource { get { return m_dataSource; } set { m_dataSource = value; OnPropertiesChanged(); } }
         /// <summary>The field shown.</summary>
-        public string DisplayMember { get; set; }
+        public string DisplayMember { get { return m_displayMember; } set { m_displayMember = value; OnPropertiesChanged(); } }
+        private string m_displayMember;
         /// <summary>The field that is the value.</summary>
-        public string ValueMember { get; set; }
+        public string ValueMember { get { return m_valueMember; } set { m_valueMember = value; OnPropertiesChanged(); } }
+        private string m_valueMember;
         /// <summary>The field that identifies a row.</summary>
         public string KeyMember { get; set; }
         /// <summary>Number of rows in the drop-down.</summary>
@@ -529,11 +531,12 @@ namespace DevExpress.XtraEditors.Repository
             {
                 return CheckState.Checked;
             }
-            if (Equals(value, ValueUnchecked) || value == null && ValueGrayed != null || value is bool)
+            if (Equals(value, ValueUnchecked) || value is bool)
             {
                 return CheckState.Unchecked;
             }
-            return AllowGrayed ? CheckState.Indeterminate : CheckState.Unchecked;
+            // A null value (or the third state's value) shows as the third state.
+            return value == null || value is DBNull || Equals(value, ValueGrayed) ? CheckState.Indeterminate : CheckState.Unchecked;
         }
 
         /// <summary>The value of a state.</summary>
@@ -615,7 +618,8 @@ namespace DevExpress.XtraEditors.Repository
         public event OpenLinkEventHandler OpenLink;
 
         /// <summary>The caption shown.</summary>
-        public string Caption { get; set; }
+        public string Caption { get { return m_caption; } set { m_caption = value; OnPropertiesChanged(); } }
+        private string m_caption;
         /// <summary>Whether one click opens the link.</summary>
         public bool SingleClick { get; set; }
         /// <summary>Color of the link.</summary>

@@ -161,8 +161,17 @@ namespace DevExpress.XtraGrid.Views.Grid
     /// <summary>Find panel options.</summary>
     public class GridOptionsFind
     {
+        private bool m_alwaysVisible;
+
+        /// <summary>Called when the find panel is to show or hide.</summary>
+        internal Action<bool> VisibleChanged { get; set; }
+
         /// <summary>Whether the find panel always shows.</summary>
-        public bool AlwaysVisible { get; set; }
+        public bool AlwaysVisible
+        {
+            get { return m_alwaysVisible; }
+            set { m_alwaysVisible = value; VisibleChanged?.Invoke(value); }
+        }
         /// <summary>Whether the find panel may show (kept as given).</summary>
         public bool AllowFindPanel { get; set; } = true;
     }
@@ -330,6 +339,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// <summary>Creates the view.</summary>
         public GridView()
         {
+            OptionsFind.VisibleChanged = visible => GridControl?.ShowFindPanel(visible, FindFilterText);
         }
 
         /// <summary>Creates the view of a grid.</summary>
@@ -547,13 +557,15 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// <summary>Clears the sorting.</summary>
         public void ClearSorting() => SortInfo.Clear();
 
-        /// <summary>Shows the find panel (the find text comes from FindFilterText).</summary>
-        public void ShowFindPanel()
-        {
-        }
+        /// <summary>Shows the find panel.</summary>
+        public void ShowFindPanel() => GridControl?.ShowFindPanel(true, FindFilterText);
 
         /// <summary>Hides the find panel and clears its text.</summary>
-        public void HideFindPanel() => FindFilterText = string.Empty;
+        public void HideFindPanel()
+        {
+            FindFilterText = string.Empty;
+            GridControl?.ShowFindPanel(OptionsFind.AlwaysVisible, string.Empty);
+        }
 
         /// <summary>The view info of the view.</summary>
         public override object GetViewInfo() => new GridViewInfo(this);
@@ -713,7 +725,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             int indent = GroupedColumns.Length * LevelWidth;
             int left = area.X + IndicatorWidth + indent;
             int available = Math.Max(0, area.Right - left);
-            List<int> widths = visible.Select(c => Math.Max(c.MinWidth > 0 ? Math.Min(c.MinWidth, c.Width) : 0, c.Width)).ToList();
+            List<int> widths = visible.Select(c => c.Width).ToList();
             if (OptionsView.ColumnAutoWidth && visible.Count > 0)
             {
                 int fixedWidth = 0;
@@ -1062,7 +1074,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 RepositoryItem item = GetRowCellRepositoryItem(rowHandle, column, value);
                 AppearanceObject appearance = Merge(Appearance.Row, column.AppearanceCell);
                 bool focusedCell = focused && column == FocusedColumn;
-                if (selected && (OptionsSelection.EnableAppearanceFocusedRow || !focused) && !(focusedCell && !OptionsSelection.EnableAppearanceFocusedCell && false))
+                if (selected && (OptionsSelection.EnableAppearanceFocusedRow || !focused))
                 {
                     appearance.BackColor = !Appearance.FocusedRow.BackColor.IsEmpty && focused ? Appearance.FocusedRow.BackColor : SystemColors.Highlight;
                     appearance.ForeColor = !Appearance.FocusedRow.ForeColor.IsEmpty && focused ? Appearance.FocusedRow.ForeColor : SystemColors.HighlightText;
@@ -1097,6 +1109,21 @@ namespace DevExpress.XtraGrid.Views.Grid
                         viewInfo.OverrideDisplayText = args.DisplayText;
                     }
                     Rectangle textBounds = Rectangle.Inflate(cell, -2, 0);
+                    if (item is RepositoryItemButtonEdit buttonEdit && CellButtonsShown(rowHandle, column))
+                    {
+                        Rectangle buttonBounds = CellButtonBounds(cell);
+                        ControlPaint.DrawButton(g, buttonBounds, ButtonState.Normal);
+                        DevExpress.XtraEditors.Controls.EditorButton first = buttonEdit.Buttons.Count > 0 ? buttonEdit.Buttons[0] : null;
+                        if (first?.Image != null)
+                        {
+                            g.DrawImage(first.Image, buttonBounds.X + (buttonBounds.Width - 16) / 2, buttonBounds.Y + (buttonBounds.Height - 16) / 2, 16, 16);
+                        }
+                        else if (first != null)
+                        {
+                            TextRenderer.DrawText(g, first.DisplayText, appearance.Font, buttonBounds, SystemColors.ControlText, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
+                        }
+                        textBounds.Width -= buttonBounds.Width + 2;
+                    }
                     item.CreatePainter().DrawObject(new ControlGraphicsInfoArgs(viewInfo, cache, textBounds));
                 }
                 g.Clip = clip;
@@ -1116,6 +1143,23 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (focused && FocusRectStyle == DrawFocusRectStyle.RowFocus && GridControl != null && GridControl.Focused)
             {
                 ControlPaint.DrawFocusRectangle(g, new Rectangle(bounds.X + IndicatorWidth, bounds.Y, bounds.Width - IndicatorWidth, bounds.Height - 1));
+            }
+        }
+
+        private static Rectangle CellButtonBounds(Rectangle cell) => new Rectangle(cell.Right - 20, cell.Y + 1, 19, Math.Max(1, cell.Height - 2));
+
+        private bool CellButtonsShown(int rowHandle, GridColumn column)
+        {
+            switch (OptionsView.ShowButtonMode)
+            {
+                case ShowButtonModeEnum.ShowAlways:
+                    return true;
+                case ShowButtonModeEnum.ShowOnlyInEditor:
+                    return false;
+                case ShowButtonModeEnum.ShowForFocusedCell:
+                    return rowHandle == FocusedRowHandle && column == FocusedColumn;
+                default:
+                    return rowHandle == FocusedRowHandle;
             }
         }
 
@@ -1191,6 +1235,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             bool control = (Control.ModifierKeys & Keys.Control) != 0;
             bool shift = (Control.ModifierKeys & Keys.Shift) != 0;
             bool wasFocusedCell = hit.RowHandle == FocusedRowHandle && hit.Column == FocusedColumn;
+            bool buttonShownBefore = hit.Column != null && CellButtonsShown(hit.RowHandle, hit.Column);
             if (OptionsSelection.MultiSelect && e.Button == MouseButtons.Left && IsDataRow(hit.RowHandle))
             {
                 if (control)
@@ -1240,6 +1285,20 @@ namespace DevExpress.XtraGrid.Views.Grid
                 return;
             }
             RepositoryItem item = GetRowCellRepositoryItem(hit.RowHandle, hit.Column);
+            if (item is RepositoryItemButtonEdit cellButton && buttonShownBefore && cellButton.Buttons.Count > 0 && e.X >= ColumnBounds().First(c => c.Key == hit.Column).Value.Right - 20)
+            {
+                ButtonEdit sender = new ButtonEdit();
+                try
+                {
+                    sender.EditValue = GetRowCellValue(hit.RowHandle, hit.Column);
+                    cellButton.RaiseButtonClick(sender, cellButton.Buttons[0]);
+                }
+                finally
+                {
+                    sender.Dispose();
+                }
+                return;
+            }
             if (!CanEdit(hit.RowHandle, hit.Column, item))
             {
                 item.RaiseClick(this);
@@ -1466,7 +1525,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (m_sizingColumn != null)
             {
                 m_sizingColumn.Width = Math.Max(Math.Max(10, m_sizingColumn.MinWidth), m_sizingWidth + e.X - m_sizingStart);
-                OptionsView.ColumnAutoWidth = OptionsView.ColumnAutoWidth && false;
+                // A column sized by hand keeps its width: the columns no longer fit the grid.
+                OptionsView.ColumnAutoWidth = false;
                 UpdateScrollBars();
                 return;
             }

@@ -3,15 +3,13 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text;
-using SelsaRen.Common.Shared;
-using SelsaRen.Diff.Engine.Db.CatalogObjects;
-using SelsaRen.Diff.Engine.ObjectSelection;
-using SelsaRen.Diff.Engine.SourceControls;
-using SelsaRen.Diff.Properties;
+using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
+using SelsaRen.Diff.Shared.Engine.SourceControls;
+using SelsaRen.Diff.Shared.Properties;
 
-namespace SelsaRen.Diff.Engine.Helper
+namespace SelsaRen.Diff.Shared.Engine.Helper
 {
-    using Common.Scripting;
+    using SelsaRen.Common.Scripting;
 
     class ScriptFolderHelper : ProgressHelper
     {
@@ -42,7 +40,7 @@ namespace SelsaRen.Diff.Engine.Helper
                 // be reordered relative to others.
                 if (x.DestinationObject == null || y.DestinationObject == null)
                     return 0;
-                return x.DestinationObject.ObjectOrderNumber.CompareTo(y.DestinationObject.ObjectOrderNumber);
+                return x.DestinationObject.Order.CompareTo(y.DestinationObject.Order);
             }
         }
 
@@ -195,7 +193,7 @@ namespace SelsaRen.Diff.Engine.Helper
                 //all table objects need to be scripted in full so the File Location is intact between databases
                 //Not Configurable through Project Options
                 //Bug 82541:  [Diff on txt]File name is wrong when script table-bound triggers/constraints/indexes into a file
-                if (action.SourceObject.ObjectClass == SqlObjectClass.Table)
+                if (action.SourceObject.ObjectClass == SqlObjClass.Table)
                     action.SourceObject.Formater.Options.AddOwnerCommentForParser = true;
 
                 // Full-text indexes are forced into the table script while this file is written,
@@ -205,7 +203,7 @@ namespace SelsaRen.Diff.Engine.Helper
 
                 ScriptCreate(action.SourceObject, sw);
 
-                if (action.SourceObject.ObjectClass == SqlObjectClass.Table)
+                if (action.SourceObject.ObjectClass == SqlObjClass.Table)
                     action.SourceObject.Formater.Options.AddOwnerCommentForParser = false;
 
                 action.SourceObject.Formater.Options.DontScriptFulltextIndexesInsideTable = tmpFulltextIndexesInsideTable;
@@ -245,12 +243,12 @@ namespace SelsaRen.Diff.Engine.Helper
                 {
                     if (action.SourceObject != null)
                     {
-                        if (action.SourceObject.ObjectClass == SqlObjectClass.Table)
+                        if (action.SourceObject.ObjectClass == SqlObjClass.Table)
                             action.SourceObject.Formater.Options.AddOwnerCommentForParser = true;
 
                         ScriptCreate(action.SourceObject, sw);
 
-                        if (action.SourceObject.ObjectClass == SqlObjectClass.Table)
+                        if (action.SourceObject.ObjectClass == SqlObjClass.Table)
                             action.SourceObject.Formater.Options.AddOwnerCommentForParser = false;
                     }
                     else

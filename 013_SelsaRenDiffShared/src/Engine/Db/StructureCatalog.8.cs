@@ -1,21 +1,9 @@
 using System.Text;
 using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
-using SelsaRen.Diff.Shared.Engine.Db.SQLServer;
-using CalviRen.Runtime.DataManipulation.EffectiveChanges;
-using CalviRen.Runtime.DataManipulation.Updater;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.MergeDiff.Model;
-using SelsaRen.Diff.Shared.Parser.Script;
 using SelsaRen.Diff.Shared.Engine.Comments;
-using DraroTra.ObjectsStatisticsToolBox.SQLServer;
-using SelsaRen.Diff.Engine.Helper;
-using SelsaRen.Diff.Engine;
-using SelsaRen.Diff.Engine.Shared;
 using SelsaRen.Diff.Shared.Engine.Helper;
-using Microsoft.SqlServer.Management.Smo;
 using SelsaRen.Common.Db;
-using CalviRen.Runtime;
-using SelsaRen.Diff.Shared.Engine.Interface;
 using System.Text.RegularExpressions;
 using SelsaRen.Diff.Shared.Engine.Db;
 using SelsaRen.Common.UI;
@@ -23,7 +11,6 @@ using System.IO;
 using SelsaRen.Common.Dependency;
 using SelsaRen.Common.SourceControl;
 using SelsaRen.Common.Logging;
-using SelsaRen.PowerShell.Common.Event;
 namespace SelsaRen.Diff.Shared.Engine.Db
 {
     public partial class StructureCatalog : IStructureCatalog

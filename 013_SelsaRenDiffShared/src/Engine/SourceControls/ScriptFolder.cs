@@ -16,8 +16,6 @@ using SelsaRen.Diff.Shared.Engine.Comments;
 using SelsaRen.Diff.Shared.Engine.Db;
 using SelsaRen.Diff.Shared.Engine.Helper;
 using SelsaRen.Diff.Shared.Properties;
-using SelsaRen.Diff.Shared.Style;
-using SelsaRen.Common.MsSQL.Schema;
 
 namespace SelsaRen.Diff.Shared.Engine.SourceControls
 {
@@ -59,10 +57,10 @@ namespace SelsaRen.Diff.Shared.Engine.SourceControls
         }
 
         /// <summary>
-        /// folderPath stays empty until the instance Load sets it, so before that this yields
-        /// "\DatabaseSettings.xml".
+        /// folderPath stays empty until the instance Load sets it, so before that this is the bare
+        /// "DatabaseSettings.xml".
         /// </summary>
-        public string FilePath => folderPath + @"\" + DatabaseSettingsFileName;
+        public string FilePath => Path.Combine(folderPath ?? "", DatabaseSettingsFileName);
 
         #endregion
         #region Fileds
@@ -96,7 +94,7 @@ namespace SelsaRen.Diff.Shared.Engine.SourceControls
         public static bool Load(string folderPath, out string collation,
             out ScriptCompatibilityLevel serverVersion, out string serverName, out string databaseName)
         {
-            string filePath = folderPath + @"\" + DatabaseSettingsFileName;
+            string filePath = Path.Combine(folderPath ?? "", DatabaseSettingsFileName);
 
             collation = Collations.DefaultCollation;
             serverVersion = ScriptCompatibilityLevel.Sql150;
@@ -212,7 +210,7 @@ namespace SelsaRen.Diff.Shared.Engine.SourceControls
         public static void Save(string folderPath, string collation,
             ScriptCompatibilityLevel serverVersion, string serverName, string databaseName)
         {
-            string filePath = folderPath + @"\" + DatabaseSettingsFileName;
+            string filePath = Path.Combine(folderPath ?? "", DatabaseSettingsFileName);
             //remove readonly attribute (if exists)
             if (File.Exists(filePath))
             {
@@ -728,7 +726,7 @@ namespace SelsaRen.Diff.Shared.Engine.SourceControls
         private readonly string rootFolder;
         private readonly bool isDbSettingsInfoFile;
 
-        internal ScriptFolderAction(string rootFolder, ScriptFileSyncAction fileAction, SqlObject obj, SqlObject scriptObject)
+        internal ScriptFolderAction(string rootFolder, ScriptFileSyncAction fileAction, SqlObject obj, SqlObject scriptObject = null)
         {
             this.rootFolder = rootFolder;
             this.fileAction = fileAction;
@@ -755,9 +753,9 @@ namespace SelsaRen.Diff.Shared.Engine.SourceControls
             get
             {
                 ScriptFileSyncAction tmp = fileAction;
-                // A Create is reported as Update once a source control file is attached, since the
+                // An Add is reported as Update once a source control file is attached, since the
                 // file already exists there.
-                if (tmp == ScriptFileSyncAction.Create && scFile != null)
+                if (tmp == ScriptFileSyncAction.Add && scFile != null)
                 {
                     return ScriptFileSyncAction.Update;
                 }

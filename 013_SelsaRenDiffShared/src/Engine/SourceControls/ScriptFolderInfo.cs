@@ -1,8 +1,6 @@
 using SelsaRen.Diff.Shared.Common;
 using SelsaRen.Diff.Shared.Engine.Db;
 using SelsaRen.Diff.Shared.Engine.Helper;
-using SelsaRen.Diff.Shared.Engine.Serialization;
-using SelsaRen.Diff.Shared.FileStorage;
 using SelsaRen.Diff.Shared.Properties;
 using SelsaRen.Common;
 using SelsaRen.Common.Db;
@@ -409,7 +407,7 @@ namespace SelsaRen.Diff.Shared.Engine.SourceControls
                     {
                         // Items that write to subfolders are searched in a subfolder whose name is
                         // built from the server and database names.
-                        folder = folder + "\\" + item.BuildFileName(dbInfo.ServerName, dbInfo.DatabaseName, null, null);
+                        folder = Path.Combine(folder, item.BuildFileName(dbInfo.ServerName, dbInfo.DatabaseName, null, null));
                     }
 
                     if (Directory.Exists(folder))

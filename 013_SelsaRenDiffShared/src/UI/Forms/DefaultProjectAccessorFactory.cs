@@ -7,7 +7,6 @@ using SelsaRen.Diff.Shared.DiffCommon.ProjectActions;
 using SelsaRen.Diff.Shared.Engine.Db;
 using SelsaRen.Diff.Shared.Engine.Helper;
 using SelsaRen.Diff.Shared.Properties;
-using Microsoft.SqlServer.Management.Smo.Agent;
 
 
 namespace SelsaRen.Diff.Shared.UI.Forms

@@ -7,58 +7,30 @@ using System.IO;
 using System.Management;
 using System.Text;
 using System.Windows.Forms;
-using ApexLog;
-using SelsaRen.Common.AppVariables;
 using SelsaRen.Common.Db;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.Misc;
-using SelsaRen.Common.OfflineMetadata.Engine.Datasources;
 using SelsaRen.Common.ReactiveTelemetry;
-using SelsaRen.Common.RunCommandLineArguments.MetadataCollection;
-using SelsaRen.Common.RunCommandLineArguments.SchemaSynchronization;
-using SelsaRen.Common.RunCommandLineArguments.Shared;
 using SelsaRen.Common.SC;
-using SelsaRen.Common.SourceControl.Plugin;
-using SelsaRen.Common.SourceControl.UI.Forms;
-using SelsaRen.Common.SourceControl.UI.Forms.SCAdvanced;
 using SelsaRen.Common.UI;
 using SelsaRen.Common.UI.Classes;
 using SelsaRen.Common.UI.Controls;
-using SelsaRen.Common.UI.Controls.ObjectExplorer.Explorer;
-using SelsaRen.Common.UI.Controls.SQLEditorAndScriptCompare;
-using SelsaRen.Common.UI.Controls.SQLEditors;
 using SelsaRen.Common.UI.Forms;
 using SelsaRen.Engine;
 using SelsaRen.Common.SsisCompareEngine;
 using SelsaRen.Common.SsisLoader;
-using SelsaRen.Common.UI.Forms.ExportToSQLScriptForm;
-using SelsaRen.Diff.UI.Forms.ActivationWizard;
-using SelsaRen.Diff.UI.Forms.Shared;
-using SelsaRen.Diff.UI.Forms.SyncWizard;
 using SelsaRen.Diff.Shared.Common;
 using SelsaRen.Diff.Shared.DiffCommon;
 using SelsaRen.Diff.Shared.Properties;
-using SelsaRen.Diff.Shared.RunCommandLineArguments.SchemaSynchronization;
 using SelsaRen.Diff.Shared.UI.Controls.Compare;
 using SelsaRen.Diff.Shared.UI.Controls.MainGrid;
-using SelsaRen.Diff.Shared.UI.Forms.Product;
-using SelsaRen.Diff.Shared.UI.MetricsManipulation;
 using SelsaRen.Diff.Shared.UI.Options;
 using SelsaRen.Diff.Shared.UI.ProgressInfos;
 using SelsaRen.Common.Extensibility;
-using SelsaRen.Diff.Shared.LocalizedStrings;
-using SelsaRen.Common.MergeDiff.Core;
-using SelsaRen.Common.MergeDiff.XtraEditors;
-using SelsaRen.Common.MergeDiff.XtraEditors.Core.Shared;
-using SelsaRen.Common.MergeDiff.XtraEditors.MergedEditors.GridEditor;
-using SelsaRen.Common.MergeDiff.XtraEditors.MergedEditors.TextEditor;
-using SelsaRen.Common.MergeDiff.XtraEditors.SessionEditor;
 using SelsaRen.Diff.Shared.Engine;
 using SelsaRen.Diff.Shared.Engine.Datasources;
 using SelsaRen.Diff.Shared.Engine.Db;
 using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
-using SelsaRen.Diff.Shared.UI.Forms.ExportForms;
-using SelsaRen.Diff.Shared.UI.Forms.MenuForms;
 using DevExpress.Utils;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Docking;
@@ -70,19 +42,12 @@ using CloseReason = System.Windows.Forms.CloseReason;
 using ContainerControl = DevExpress.XtraBars.Docking.ContainerControl;
 using Control = System.Windows.Forms.Control;
 using ErrorEventArgs = DevExpress.XtraEditors.Controls.ErrorEventArgs;
-using ISmoTable = SelsaRen.Diff.Shared.Engine.Db.SmoTable.ISmoTable;
 using Point = System.Drawing.Point;
 using PrintDocument = DevExpress.XtraPrinting.PrintDocument;
 using ProgressBar = System.Windows.Forms.ProgressBar;
 using Size = System.Drawing.Size;
 using Stopwatch = System.Diagnostics.Stopwatch;
 using Timer = System.Windows.Forms.Timer;
-using SourceControlHelpForm = SelsaRen.Common.SourceControl.UI.Forms.SourceControlHelpForm;
-using CloudSchemaComparisonHelpForm = SelsaRen.Common.SourceControl.UI.Forms.CloudSchemaComparisonHelpForm;
-using MetadataServerSyncHelpForm = SelsaRen.Common.SourceControl.UI.Forms.MetadataServerSyncHelpForm;
-using SelsaRen.Common.ScriptMetadata.Classes;
-using SelsaRen.Common.UI.Forms.ScriptReporting;
-using SelsaRen.Diff.Shared.UI.Forms.ExportForms.SchemaReport;
 using Stream = System.IO.Stream;
 
 #pragma warning disable 4014
@@ -692,9 +657,9 @@ namespace SelsaRen.Diff.Shared.UI.Forms
 
         protected virtual void InitDoProjectEdit()
         {
-            // NONE means database comparison here; any other mode edits a package project, which
-            // is recompared at once after OK.
-            if (m_mode == ComparisonMode.NONE)
+            // Any mode but PACKAGE edits a database comparison; a package project is edited and
+            // recompared at once after OK.
+            if (m_mode != ComparisonMode.PACKAGE)
             {
                 using (ComparisonWizard wizard = new ComparisonWizard())
                 {
@@ -763,7 +728,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
                 return;
             }
 
-            if (m_mode == ComparisonMode.NONE)
+            if (m_mode != ComparisonMode.PACKAGE)
             {
                 // The checked state from the grid is copied into the project before recomparing so
                 // the user's selections survive the refresh.

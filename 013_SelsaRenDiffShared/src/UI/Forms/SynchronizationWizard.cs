@@ -7,26 +7,21 @@ using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using SelsaRen.Diff.Shared.Common;
-using SelsaRen.Diff.Shared.Common.Proxies;
 using SelsaRen.Diff.Shared.Engine;
 using SelsaRen.Diff.Shared.Engine.Comments;
 using SelsaRen.Diff.Shared.Engine.Db;
 using SelsaRen.Diff.Shared.Engine.Helper;
 using SelsaRen.Diff.Shared.Engine.SourceControls;
 using SelsaRen.Diff.Shared.Properties;
-using SelsaRen.Diff.Shared.UI.Controls.OfflineMetadata;
 using SelsaRen.Diff.Shared.UI.ProgressInfos;
-using SelsaRen.Diff.Shared.UI.WaitingInfos;
 using SelsaRen.Common.Db;
 using SelsaRen.Common.SC;
+using SelsaRen.Common.UI;
 using SelsaRen.Common.UI.Forms;
-using Microsoft.SqlServer.Management.Smo;
 using DevExpress.XtraBars.Navigation;
 using SelsaRen.Diff.Shared.UI.Controls.Synchronize;
 using SelsaRen.Diff.Shared.UI.Controls;
 using SelsaRen.Common.SourceControl.Interfaces;
-using SelsaRen.Diff.Shared.Engine.Exceptions;
-using SelsaRen.Diff.Shared.UI.WaitingInfos.Sync;
 using SelsaRen.Diff.Shared.UI.Options;
 using SelsaRen.Common.ReactiveTelemetry;
 
@@ -306,7 +301,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
         }
         protected virtual void UpdateDirectionImage()
         {
-            if (CP.ComparisonDirection == ComparisonDirection.Direct)
+            if (CP.ComparisonDirection == ComparisonDirection.FromMasterToTarget)
             {
                 picDirection.Image = ImageHelper.Instance[ImageHelper.Png16.DIFF_TARGET];
             }
@@ -921,7 +916,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
                 // and never for a Version80 server or an RDS destination. In every other case
                 // Backup is switched off just for this call.
                 if (!SyncProcessing.IsSynchronizeNow || (CP.DestinationDatabase.DatabaseInfo.DiffSourceType != DiffDataSourceType.Database)
-                    || (CP.DestinationDatabase.ServerCompatibilityLevel == DatabaseCompatibilityLevel.Version80) ||
+                    || (CP.DestinationDatabase.ServerCompatibilityLevel == SelsaRen.Common.Scripting.ScriptCompatibilityLevel.SQLServer2000) ||
                     CP.DestinationDatabase.Catalog.Description.IsRDS)
                 {
                     CP.Options.Backup = false;

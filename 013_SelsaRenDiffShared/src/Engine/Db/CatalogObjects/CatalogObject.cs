@@ -9,7 +9,6 @@ using SelsaRen.Common.Scripting;
 using SelsaRen.Diff.Shared.Common;
 using SelsaRen.Diff.Shared.Engine.Comments;
 using SelsaRen.Diff.Shared.Engine.Helper;
-using SelsaRen.Diff.Shared.Engine.Visitors;
 using SelsaRen.Diff.Shared.Properties;
 
 namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
@@ -1876,7 +1875,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 
 			#region Manage Owners
 
-			if (CurrentProject.Options.StructureSynchronizationOwners.ManageOwners && CurrentProject.Options.StructureSynchronizationOwners.OwnersIncludingType != ScriptAddTypes.None)
+			if (CurrentProject.Options.StructureSynchronizationOwners.ManageOwners && CurrentProject.Options.StructureSynchronizationOwners.OwnersIncludingType != IncludingOwners.None)
 			{
 				SqlObject obj = null;
 				if (InDestinationOnly)

@@ -1,9 +1,7 @@
 using System;
 using SelsaRen.Diff.Shared.Common;
-using SelsaRen.Diff.Shared.Engine.Db.SQLObject;
 using SelsaRen.Diff.Shared.Engine.Helper;
 using SelsaRen.Diff.Shared.Properties;
-using SelsaRen.Diff.Shared.Utils;
 using SelsaRen.Common.Scripting;
 
 namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
@@ -269,7 +267,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                 // A column difference is cleared only when every pair counts as similar and the
                 // user chose to ignore column order. In that case the pairs differ only in their
                 // order.
-                if (Diff.Get(DiffCode.Columns))
+                if (Diff.Get(CatalogObjects.DiffCode.Columns))
                 {
                     // If all columns are pairs
                     int similarColumnsCount = 0;
@@ -283,7 +281,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 
                     if (similarColumnsCount == MatchedColumns.Count && CurrentProject.Options.IgnoreColumnOrders)
                     {
-                        Diff.Set(DiffCode.Columns, false);
+                        Diff.Set(CatalogObjects.DiffCode.Columns, false);
                     }
                 }
 

@@ -1,5 +1,4 @@
 using System.Linq;
-using SelsaRen.Diff.Shared.Engine.Zvanicnik;
 
 namespace SelsaRen.Diff.Shared.UI.Controls.Compare.Connect
 {
@@ -242,6 +241,8 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare.Connect
         /// </summary>
         private void axConnectToDBCommon_OptionsChanged()
         {
+            // The designer sets AzureAuthEnabled, which refills the control, before any session.
+            if (DiffSession == null) return;
             DiffSession.CopyFrom(axConnectToDBCommon.Session);
             RaiseOptionsChanged();
         }
@@ -361,7 +362,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare.Connect
             {
                 foreach (IBackupsetInfo backupsetInfo in diffBUF.BackupsetInfoList)
                 {
-                    if (backupsetInfo.Selected && backupsetInfo.Status == Engine.BackupSetStatus.Ok)
+                    if (backupsetInfo.Selected && backupsetInfo.Status == Engine.Db.BackupsetStatus.Valid)
                     {
                         wereSelected = true;
                     }

@@ -5,9 +5,8 @@ using SelsaRen.Diff.Shared.UI.Options;
 using SelsaRen.Common.Db;
 using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.SC;
-using SelsaRen.Common.Scripting;
-using SelsaRen.Common.SourceControl.UI.Controls.ComparisonOptions;
 using SelsaRen.Common.SourceControl.UI.Forms;
+using SelsaRen.Common.Scripting;
 using SelsaRen.Common.UI;
 using SelsaRen.Common.UI.Classes;
 using SelsaRen.Common.UI.Forms;
@@ -138,8 +137,8 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare.Connect
 		private void AxConnectToSourceControl_Load(object sender, EventArgs e)
 		{
 			//fix for HDPI - because of autoscale. 
-			btnSetup.Width = btnSetup.Width.GetSizeDpiScaled();
-			btnSetup.Height = btnSetup.Height.GetSizeDpiScaled();
+			btnSetup.Width = HighDpi.GetSizeDpiScaled(btnSetup.Width);
+			btnSetup.Height = HighDpi.GetSizeDpiScaled(btnSetup.Height);
 		}
 
 		private void btnSetup_Click(object sender, EventArgs e)
@@ -350,9 +349,9 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare.Connect
 
 		protected override void Dispose(bool disposing)
 		{
-			if (disposing && (eu != null))
+			if (disposing && (components != null))
 			{
-				eu.Dispose();
+				components.Dispose();
 			}
 			base.Dispose(disposing);
 		}

@@ -50,6 +50,21 @@ namespace DevExpress.XtraEditors
         /// <summary>Creates the painter of the title bar.</summary>
         protected virtual FormPainter CreateFormBorderPainter() => new FormPainter(this, LookAndFeel);
 
+        /// <summary>How much the form is scaled for the display (1 at 96 DPI).</summary>
+        protected SizeF GetScaleFactor()
+        {
+            SizeF design = AutoScaleDimensions;
+            SizeF current = CurrentAutoScaleDimensions;
+            if (design.Width <= 0 || design.Height <= 0 || current.Width <= 0 || current.Height <= 0)
+            {
+                using (Graphics g = CreateGraphics())
+                {
+                    return new SizeF(g.DpiX / 96f, g.DpiY / 96f);
+                }
+            }
+            return new SizeF(current.Width / design.Width, current.Height / design.Height);
+        }
+
         /// <summary>Applies the title bar painter once the form has its handle.</summary>
         protected override void OnHandleCreated(EventArgs e)
         {
@@ -389,7 +404,7 @@ namespace DevExpress.XtraEditors
         private LabelImageOptions m_imageOptions;
 
         /// <summary>How the label sizes itself.</summary>
-        public new LabelAutoSizeMode AutoSizeMode
+        public LabelAutoSizeMode AutoSizeMode
         {
             get { return m_autoSizeMode; }
             set
@@ -401,6 +416,17 @@ namespace DevExpress.XtraEditors
                     FitHeight();
                 }
             }
+        }
+
+        /// <summary>One line of text unless the label sizes vertically (a label wraps only then).</summary>
+        public override Size GetPreferredSize(Size proposedSize)
+        {
+            if (m_autoSizeMode == LabelAutoSizeMode.Vertical)
+            {
+                return base.GetPreferredSize(proposedSize);
+            }
+            Size text = TextRenderer.MeasureText(Text ?? string.Empty, Font, new Size(int.MaxValue, int.MaxValue), TextFormatFlags.SingleLine);
+            return new Size(text.Width + Padding.Horizontal, text.Height + Padding.Vertical);
         }
 
         /// <summary>Keeps the height to the wrapped text when the label sizes vertically.</summary>
@@ -620,13 +646,30 @@ namespace DevExpress.XtraEditors
         /// <summary>Distance of the splitter from the fixed panel.</summary>
         public int SplitterPosition
         {
-            get { return SplitterDistance; }
+            get { return m_pendingPosition > 0 ? m_pendingPosition : SplitterDistance; }
             set
             {
-                if (value > 0 && value < (Orientation == Orientation.Vertical ? Width : Height))
-                {
-                    SplitterDistance = value;
-                }
+                m_pendingPosition = value;
+                ApplyPosition();
+            }
+        }
+
+        private int m_pendingPosition;
+
+        /// <summary>Applies a splitter position the control was too small for.</summary>
+        protected override void OnSizeChanged(EventArgs e)
+        {
+            base.OnSizeChanged(e);
+            ApplyPosition();
+        }
+
+        private void ApplyPosition()
+        {
+            int length = Orientation == Orientation.Vertical ? Width : Height;
+            if (m_pendingPosition > 0 && m_pendingPosition >= Panel1MinSize && m_pendingPosition <= length - Panel2MinSize - SplitterWidth)
+            {
+                SplitterDistance = m_pendingPosition;
+                m_pendingPosition = 0;
             }
         }
 
@@ -703,12 +746,28 @@ namespace DevExpress.XtraEditors
         /// <summary>Shows the dialog.</summary>
         public DialogResult ShowDialog() => ShowDialog(null);
 
+        /// <summary>The description the active localizer gives (either of its two ids).</summary>
+        private static string LocalizedDescription()
+        {
+            Dialogs.Core.Localization.DialogsLocalizer active = Dialogs.Core.Localization.DialogsLocalizer.Active;
+            Dialogs.Core.Localization.DialogsLocalizer standard = new Dialogs.Core.Localization.DialogsLocalizer();
+            foreach (Dialogs.Core.Localization.DialogsStringId id in new[] { Dialogs.Core.Localization.DialogsStringId.FolderBrowserDialog_Description, Dialogs.Core.Localization.DialogsStringId.FolderBrowseDescription })
+            {
+                string text = active.GetLocalizedString(id);
+                if (text != standard.GetLocalizedString(id))
+                {
+                    return text;
+                }
+            }
+            return standard.GetLocalizedString(Dialogs.Core.Localization.DialogsStringId.FolderBrowserDialog_Description);
+        }
+
         /// <summary>Shows the dialog over an owner.</summary>
         public DialogResult ShowDialog(IWin32Window owner)
         {
             using (FolderBrowserDialog dialog = new FolderBrowserDialog())
             {
-                dialog.Description = Description ?? Dialogs.Core.Localization.DialogsLocalizer.GetString(Dialogs.Core.Localization.DialogsStringId.FolderBrowserDialog_Description);
+                dialog.Description = Description ?? LocalizedDescription();
                 dialog.ShowNewFolderButton = ShowNewFolderButton;
                 dialog.RootFolder = RootFolder;
                 dialog.SelectedPath = !string.IsNullOrEmpty(SelectedPath) ? SelectedPath : InitialDirectory ?? string.Empty;
