@@ -450,8 +450,13 @@ namespace DevExpress.XtraBars.Navigation
         public string Name { get; set; }
         /// <summary>User data.</summary>
         public object Tag { get; set; }
-        /// <summary>Whether the header shows (kept as given).</summary>
-        public bool HeaderVisible { get; set; } = true;
+        /// <summary>Whether a group's header shows (without it, its elements show at its level).</summary>
+        public bool HeaderVisible
+        {
+            get { return m_headerVisible; }
+            set { m_headerVisible = value; AccordionControl?.OnElementsChanged(); }
+        }
+        private bool m_headerVisible = true;
         /// <summary>The image.</summary>
         public Image Image { get; set; }
         /// <summary>The image settings (kept as given).</summary>
@@ -687,6 +692,12 @@ namespace DevExpress.XtraBars.Navigation
                 {
                     continue;
                 }
+                if (element.Style == ElementStyle.Group && !element.HeaderVisible)
+                {
+                    // A group without a header shows only its elements.
+                    Build(nodes, element.Elements);
+                    continue;
+                }
                 TreeNode node = new TreeNode(element.Text) { Tag = element };
                 if (element.Style == ElementStyle.Group)
                 {
@@ -694,7 +705,7 @@ namespace DevExpress.XtraBars.Navigation
                 }
                 nodes.Add(node);
                 Build(node.Nodes, element.Elements);
-                if (element.Expanded || element.Style == ElementStyle.Group && !element.HeaderVisible)
+                if (element.Expanded)
                 {
                     node.Expand();
                 }
