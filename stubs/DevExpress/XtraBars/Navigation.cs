@@ -603,8 +603,8 @@ namespace DevExpress.XtraBars.Navigation
         public ScrollBarMode ScrollBarMode { get; set; }
         /// <summary>Whether tool tips show (kept as given).</summary>
         public bool ShowToolTips { get; set; }
-        /// <summary>Height of an item.</summary>
-        public int ItemHeight { get { return m_tree.ItemHeight; } set { if (value > 0) { m_tree.ItemHeight = value; } } }
+        /// <summary>Height of an item (at least the text's height).</summary>
+        public int ItemHeight { get { return m_tree.ItemHeight; } set { if (value > 0) { m_tree.ItemHeight = Math.Max(value, Font.Height + 8); } } }
         /// <summary>Appearance (kept as given).</summary>
         public AppearanceObject Appearance { get; } = new AppearanceObject();
 
