@@ -1134,6 +1134,11 @@ namespace DevExpress.XtraEditors
             }
             m_box.Text = Properties.Caption;
             m_box.ThreeState = Properties.AllowGrayed;
+            m_box.AutoEllipsis = !Properties.AutoWidth;
+            if (Properties.AutoWidth && Dock == DockStyle.None)
+            {
+                Width = m_box.GetPreferredSize(Size.Empty).Width + 4;
+            }
             m_box.AutoCheck = !Properties.ReadOnly;
             m_box.Appearance = System.Windows.Forms.Appearance.Normal;
             if (Properties.Appearance.Options.UseFont)
@@ -1188,6 +1193,7 @@ namespace DevExpress.XtraEditors
         {
             base.OnFontChanged(e);
             m_box.Font = Font;
+            ApplyProperties();
         }
 
         /// <summary>Applies the enabled state to the box.</summary>

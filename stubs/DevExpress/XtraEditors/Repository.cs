@@ -503,8 +503,9 @@ namespace DevExpress.XtraEditors.Repository
         public CheckStyles CheckStyle { get; set; }
         /// <summary>Where the box sits.</summary>
         public HorzAlignment GlyphAlignment { get; set; }
-        /// <summary>Whether the caption wraps.</summary>
-        public bool AutoWidth { get; set; }
+        /// <summary>Whether the box sizes its width to the caption.</summary>
+        public bool AutoWidth { get { return m_autoWidth; } set { m_autoWidth = value; OnPropertiesChanged(); } }
+        private bool m_autoWidth;
         /// <summary>Boxes of the same index in one container act as radio buttons (-1: none).</summary>
         public int RadioGroupIndex { get; set; } = -1;
         /// <summary>Whether the third state is allowed.</summary>
