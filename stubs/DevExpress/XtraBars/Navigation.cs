@@ -450,8 +450,13 @@ namespace DevExpress.XtraBars.Navigation
         public string Name { get; set; }
         /// <summary>User data.</summary>
         public object Tag { get; set; }
-        /// <summary>Whether the header shows (kept as given).</summary>
-        public bool HeaderVisible { get; set; } = true;
+        /// <summary>Whether a group's header shows (without it, its elements show at its level).</summary>
+        public bool HeaderVisible
+        {
+            get { return m_headerVisible; }
+            set { m_headerVisible = value; AccordionControl?.OnElementsChanged(); }
+        }
+        private bool m_headerVisible = true;
         /// <summary>The image.</summary>
         public Image Image { get; set; }
         /// <summary>The image settings (kept as given).</summary>
@@ -598,8 +603,8 @@ namespace DevExpress.XtraBars.Navigation
         public ScrollBarMode ScrollBarMode { get; set; }
         /// <summary>Whether tool tips show (kept as given).</summary>
         public bool ShowToolTips { get; set; }
-        /// <summary>Height of an item.</summary>
-        public int ItemHeight { get { return m_tree.ItemHeight; } set { if (value > 0) { m_tree.ItemHeight = value; } } }
+        /// <summary>Height of an item (at least the text's height).</summary>
+        public int ItemHeight { get { return m_tree.ItemHeight; } set { if (value > 0) { m_tree.ItemHeight = Math.Max(value, Font.Height + 8); } } }
         /// <summary>Appearance (kept as given).</summary>
         public AppearanceObject Appearance { get; } = new AppearanceObject();
 
@@ -687,6 +692,12 @@ namespace DevExpress.XtraBars.Navigation
                 {
                     continue;
                 }
+                if (element.Style == ElementStyle.Group && !element.HeaderVisible)
+                {
+                    // A group without a header shows only its elements.
+                    Build(nodes, element.Elements);
+                    continue;
+                }
                 TreeNode node = new TreeNode(element.Text) { Tag = element };
                 if (element.Style == ElementStyle.Group)
                 {
@@ -694,7 +705,7 @@ namespace DevExpress.XtraBars.Navigation
                 }
                 nodes.Add(node);
                 Build(node.Nodes, element.Elements);
-                if (element.Expanded || element.Style == ElementStyle.Group && !element.HeaderVisible)
+                if (element.Expanded)
                 {
                     node.Expand();
                 }
