@@ -149,8 +149,10 @@ namespace SelsaRen.Diff.ScriptDifferencesViewer
             } 
             set
             {
-                // Matching is exact and case-sensitive. Any other value leaves the language
-                // unchanged, which is the enum's default when nothing was set.
+                // "MySql" and "MsSql" are matched exactly; any other value is taken as the name of
+                // the enum value (the program passes SyntaxHighlightLanguage's name), and an unknown
+                // name leaves the language unchanged.
+                SyntaxHighlightLanguage language;
                 switch (value)
                 {
                     case "MySql":
@@ -160,6 +162,8 @@ namespace SelsaRen.Diff.ScriptDifferencesViewer
                         m_syntaxHighlightLanguage = SyntaxHighlightLanguage.MsSqlServer;
                         break;
                     default:
+                        if (Enum.TryParse(value, out language))
+                            m_syntaxHighlightLanguage = language;
                         break;
                 }
             }
@@ -346,7 +350,7 @@ namespace SelsaRen.Diff.ScriptDifferencesViewer
             }
             catch (Exception ex)
             {
-                SelsaRen.Common.Logging.Logger.Info(string.Format(ex.Message, ex.StackTrace));
+                SelsaRen.Common.Logging.Logger.Info(string.Format("{0} {1}", ex.Message, ex.StackTrace));
             }
             System.Windows.Forms.Application.Run(new MainForm());
         }

@@ -1,5 +1,7 @@
 using System;
 using System.Reflection;
+using SelsaRen.Activation;
+using SelsaRen.Common.UpdaterService;
 
 namespace SelsaRen.Diff.Integration
 {
@@ -7,8 +9,13 @@ namespace SelsaRen.Diff.Integration
     /// Lazily created singleton holding the assembly whose information is reported; access is not
     /// synchronized, so two threads on first use can each build an instance.
     /// </summary>
-    public class DiffInfo
+    public class DiffInfo : IProductInfo
     {
+        /// <summary>
+        /// The update manifest of SelsaRen Diff, the one its SSMS add-in names too.
+        /// </summary>
+        private const string MANIFEST_LOCATION = @"http://www.sqltools.example/manifest/diff/manifest.xml";
+
         private static Assembly s_assembly = null;
         private static DiffInfo s_instance = null;
 
@@ -70,5 +77,28 @@ namespace SelsaRen.Diff.Integration
 
         //Additional information through which diff result was opened
         public string AdditionalInformation { get; }
+
+        #region IProductInfo Members
+
+        string IProductInfo.Name
+        {
+            get { return ProductName; }
+        }
+
+        string IProductInfo.UpdateManifestLocation
+        {
+            get { return MANIFEST_LOCATION; }
+        }
+
+        Version IProductInfo.Version
+        {
+            get { return Version; }
+        }
+
+        bool IProductInfo.isAppActivated
+        {
+            get { return LogHelper.GetActivationManagerInstance().State == ActivationState.Activated; }
+        }
+        #endregion
     }
 }

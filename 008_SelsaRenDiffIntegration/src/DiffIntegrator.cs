@@ -4,7 +4,7 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using SelsaRen.Diff.Integration.UI.Controls.Compare;
-using SelsaRen.Diff.Shared.Engine.Core;
+using static SelsaRen.Diff.Shared.Engine.Core;
 using SelsaRen.Updater;
 using SelsaRen.Common.UI.Classes;
 
@@ -131,7 +131,7 @@ namespace SelsaRen.Diff.Integration
             //parse the string to normal windows path format
 
             //Retrieve the code parameter
-            var path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+            var path = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
 
             //Reformat the path to windows format
             if (path.IndexOf("file:") >= 0)

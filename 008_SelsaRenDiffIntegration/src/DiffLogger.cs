@@ -20,6 +20,24 @@ namespace SelsaRen.Diff.Integration
      
         public static DiffLogger Instance => s_instance.Value;
 
+        /// <summary>
+        /// Name of the log file; the shared logger writes to it.
+        /// </summary>
+        public static string LogFileName
+        {
+            get { return Common.Logging.Logger.LogFileName; }
+            set { Common.Logging.Logger.LogFileName = value; }
+        }
+
+        /// <summary>
+        /// Folder of the log file.
+        /// </summary>
+        public static string LogFolder
+        {
+            get { return Common.Logging.Logger.LogFolder; }
+            set { Common.Logging.Logger.LogFolder = value; }
+        }
+
         //Store the header to add the type of the integration process
         protected override string Header { get; set; }
     }

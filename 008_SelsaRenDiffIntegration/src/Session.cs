@@ -101,9 +101,8 @@ namespace SelsaRen.Diff.Integration
         {
             get 
             { 
-                // Trusted mode here follows an empty Password, not an empty Login, so it can
-                // disagree with TrustedConnection.
-                return new MsSQLConnectionInfo(ServerName, DatabaseName, string.IsNullOrEmpty(Password), Login, Password).ConnectionString; 
+                // Trusted mode follows an empty Login, as in Init.
+                return new MsSQLConnectionInfo(ServerName, DatabaseName, string.IsNullOrEmpty(Login), Login, Password).ConnectionString; 
             }
         }
 

@@ -101,7 +101,7 @@ namespace SelsaRen.Diff.Addin
             OnMainWindowShow += Addin_OnMainWindowShow;
             Window.OnClose += WindowOnClose;
 
-            Commons.ApplicationKind = ApplicationKind.VS;
+            Commons.ApplicationKind = ApplicationKind.Addin;
 
             ResolveAssemblies();
 
@@ -277,7 +277,7 @@ namespace SelsaRen.Diff.Addin
                 var mssqlConnectionInfo = ObjectExplorer.SelectedSQLNode.Session.Session;
                 var dbInfo =
                     DiffSessionEx.Init(mssqlConnectionInfo.ServerName, mssqlConnectionInfo.DatabaseName,
-                        mssqlConnectionInfo.Login == null, mssqlConnectionInfo.Login, 
+                        string.IsNullOrEmpty(mssqlConnectionInfo.Login), mssqlConnectionInfo.Login, 
                         mssqlConnectionInfo.Password, mssqlConnectionInfo.StoreEncryptedPassword, mssqlConnectionInfo.AuthenticationMethod) as DiffDatabaseInfo;
 
                 if (dbInfo == null) return;
@@ -342,7 +342,7 @@ namespace SelsaRen.Diff.Addin
                 mssqlConnectionInfo = ObjectExplorer.SelectedSQLNode.Session.Session;
                 dbInfo =
                     DiffSessionEx.Init(mssqlConnectionInfo.ServerName, mssqlConnectionInfo.DatabaseName,
-                        mssqlConnectionInfo.Login == null, mssqlConnectionInfo.Login,
+                        string.IsNullOrEmpty(mssqlConnectionInfo.Login), mssqlConnectionInfo.Login,
                         mssqlConnectionInfo.Password, mssqlConnectionInfo.StoreEncryptedPassword, mssqlConnectionInfo.AuthenticationMethod) as DiffDatabaseInfo;
 
                 if (dbInfo == null) return;
@@ -753,9 +753,9 @@ namespace SelsaRen.Diff.Addin
             // tried; if neither exists, fieldInf is null and the next line throws.
             var fieldInf = domain.GetType().GetField(eventInf.Name, BindingFlags.Instance | BindingFlags.NonPublic) ?? domain.GetType().GetField("_" + eventInf.Name, BindingFlags.Instance | BindingFlags.NonPublic);
             var obj = fieldInf.GetValue(domain) as Delegate;
-            // GetInvocationList throws if no handler is registered yet, because the field value is
-            // then null.
-            var delegateList = obj.GetInvocationList();
+            // The field value is null while no handler is registered yet; there is then nothing to
+            // move behind this add-in's handler.
+            var delegateList = obj?.GetInvocationList() ?? new Delegate[0];
             // All existing handlers are removed and added back after this add-in's handler, so
             // CurrentDomain_AssemblyResolve runs first and its result wins over handlers
             // registered earlier by the host or other add-ins.
