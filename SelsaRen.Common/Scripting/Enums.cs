@@ -178,17 +178,6 @@ namespace SelsaRen.Common.Scripting
     }
 
     /// <summary>
-    /// How object names are encoded in script file names.
-    /// </summary>
-    public enum FileNameEncodingStyle
-    {
-        /// <summary>Characters invalid in file names are replaced.</summary>
-        Default = 0,
-        /// <summary>Characters invalid in file names are written as %XX.</summary>
-        Escaped,
-    }
-
-    /// <summary>
     /// The action of a foreign key on delete or update.
     /// </summary>
     public enum SqlReferentialAction
@@ -273,6 +262,28 @@ namespace SelsaRen.Common.Scripting
         STORED_PROCEDURE = SqlObjClass.Procedure,
         /// <summary>Rule.</summary>
         SQL_RULE = SqlObjClass.Rule,
+    }
+
+    /// <summary>
+    /// The SQL Server 2005 names of the server-level kinds; cast to <see cref="SqlObjClass"/>.
+    /// </summary>
+    public enum SqlObjClass2005 : long
+    {
+        /// <summary>The server (its logins and server triggers).</summary>
+        Server = SqlObjClass.Login,
+        /// <summary>The database itself.</summary>
+        Database = SqlObjClass.Database,
+    }
+
+    /// <summary>
+    /// The compatibility levels under their SQL Server names.
+    /// </summary>
+    public static class SqlCompatibilityLevel
+    {
+        /// <summary>SQL Server 2000.</summary>
+        public const ScriptCompatibilityLevel SQLServer2000 = ScriptCompatibilityLevel.Sql2000;
+        /// <summary>SQL Server 2005.</summary>
+        public const ScriptCompatibilityLevel SQLServer2005 = ScriptCompatibilityLevel.Sql2005;
     }
 
     /// <summary>

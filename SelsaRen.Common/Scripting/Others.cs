@@ -40,6 +40,10 @@ namespace SelsaRen.Common.Scripting
                 {
                     return DefinitionText;
                 }
+                if (Level < ScriptCompatibilityLevel.Sql2005)
+                {
+                    return "EXEC sp_grantdbaccess N" + Fmt.SqlQuoted(Login ?? Name) + ", N" + Fmt.SqlQuoted(Name);
+                }
                 StringBuilder sb = new StringBuilder("CREATE USER " + QualifiedName);
                 sb.Append(string.IsNullOrEmpty(Login) ? " WITHOUT LOGIN" : " FOR LOGIN " + Fmt.SquareQuoted(Login));
                 if (!string.IsNullOrEmpty(DefaultSchemaName) && !IsWindowsGroup)
@@ -131,6 +135,10 @@ namespace SelsaRen.Common.Scripting
                 {
                     return "CREATE APPLICATION ROLE " + QualifiedName + " WITH PASSWORD = N" + Fmt.SqlQuoted(Password ?? string.Empty)
                         + (string.IsNullOrEmpty(DefaultSchemaName) ? string.Empty : ", DEFAULT_SCHEMA = " + Fmt.SquareQuoted(DefaultSchemaName));
+                }
+                if (Level < ScriptCompatibilityLevel.Sql2005)
+                {
+                    return "EXEC sp_addrole N" + Fmt.SqlQuoted(Name);
                 }
                 return "CREATE ROLE " + QualifiedName + (string.IsNullOrEmpty(OwningPrincipalName) ? string.Empty : " AUTHORIZATION " + Fmt.SquareQuoted(OwningPrincipalName));
             }
@@ -631,6 +639,24 @@ namespace SelsaRen.Common.Scripting
         public Sql2005Route() { objectClass = SqlObjClass.Route; }
         /// <summary>ROUTE.</summary>
         protected override string SqlKeyword { get { return "ROUTE"; } }
+
+        /// <summary>CREATE ROUTE name WITH SERVICE_NAME, BROKER_INSTANCE, LIFETIME, ADDRESS, MIRROR_ADDRESS.</summary>
+        public override string CreateStatement
+        {
+            get
+            {
+                if (!string.IsNullOrEmpty(DefinitionText))
+                {
+                    return DefinitionText;
+                }
+                List<string> options = new List<string>();
+                if (!string.IsNullOrEmpty(RemoteServiceName)) options.Add("SERVICE_NAME = N" + Fmt.SqlQuoted(RemoteServiceName));
+                if (!string.IsNullOrEmpty(BrokerInstance)) options.Add("BROKER_INSTANCE = N" + Fmt.SqlQuoted(BrokerInstance));
+                options.Add("ADDRESS = N" + Fmt.SqlQuoted(Address));
+                if (!string.IsNullOrEmpty(MirrorAddress)) options.Add("MIRROR_ADDRESS = N" + Fmt.SqlQuoted(MirrorAddress));
+                return "CREATE ROUTE " + QualifiedName + " WITH " + string.Join(", ", options);
+            }
+        }
     }
 
     public partial class Sql2005MessageType
@@ -639,6 +665,36 @@ namespace SelsaRen.Common.Scripting
         public Sql2005MessageType() { objectClass = SqlObjClass.MessageType; }
         /// <summary>MESSAGE TYPE.</summary>
         protected override string SqlKeyword { get { return "MESSAGE TYPE"; } }
+
+        /// <summary>CREATE MESSAGE TYPE name VALIDATION = ...</summary>
+        public override string CreateStatement
+        {
+            get
+            {
+                if (!string.IsNullOrEmpty(DefinitionText))
+                {
+                    return DefinitionText;
+                }
+                string validation = (ValidationText ?? "NONE").ToUpperInvariant();
+                if (!string.IsNullOrEmpty(XmlSchemaCollectionName))
+                {
+                    validation = "VALID_XML WITH SCHEMA COLLECTION " + Fmt.SquareQuoted(XmlSchemaCollectionName);
+                }
+                else if (validation == "EMPTY" || validation == "E")
+                {
+                    validation = "EMPTY";
+                }
+                else if (validation == "XML" || validation == "X" || validation == "WELL_FORMED_XML")
+                {
+                    validation = "WELL_FORMED_XML";
+                }
+                else
+                {
+                    validation = "NONE";
+                }
+                return "CREATE MESSAGE TYPE " + QualifiedName + " VALIDATION = " + validation;
+            }
+        }
         /// <summary>The XML schema collection of the validation, from the catalog.</summary>
         public ISqlObject XmlSchemaCollection { get { return string.IsNullOrEmpty(XmlSchemaCollectionName) ? null : Catalog?.GetObject(SqlObjClass.XmlSchemaCollection, string.Empty, XmlSchemaCollectionName, true); } }
     }
@@ -651,6 +707,20 @@ namespace SelsaRen.Common.Scripting
         protected override string SqlKeyword { get { return "CONTRACT"; } }
         /// <summary>The message types of the contract.</summary>
         public ColumnsCollection MessageTypes { get { return Coll(); } }
+
+        /// <summary>CREATE CONTRACT name (message type SENT BY ..., ...).</summary>
+        public override string CreateStatement
+        {
+            get
+            {
+                if (!string.IsNullOrEmpty(DefinitionText))
+                {
+                    return DefinitionText;
+                }
+                return "CREATE CONTRACT " + QualifiedName + " (" + string.Join(", ", MessageTypes.Items.OfType<Sql2005MessageTypeInContract>().Select(m =>
+                    Fmt.SquareQuoted(m.Name) + " SENT BY " + (m.IsSentByInitiator && m.IsSentByTarget ? "ANY" : m.IsSentByInitiator ? "INITIATOR" : "TARGET"))) + ")";
+            }
+        }
     }
 
     public partial class Sql2005MessageTypeInContract
@@ -971,8 +1041,8 @@ namespace SelsaRen.Common.Scripting
         {
             get
             {
-                return string.Format(CultureInfo.InvariantCulture, "EXEC sp_addextendedproperty N{0}, N{1}, {2}, {3}, {4}, {5}, {6}, {7}",
-                    Fmt.SqlQuoted(Name), Fmt.SqlQuoted(Value), FormatedLevel0Type, FormatedLevel0Name, FormatedLevel1Type, FormatedLevel1Name, FormatedLevel2Type, FormatedLevel2Name);
+                return string.Format(CultureInfo.InvariantCulture, "EXEC sp_addextendedproperty N{0}, {1}, {2}, {3}, {4}, {5}, {6}, {7}",
+                    Fmt.SqlQuoted(Name), Fmt.GetFormatedValue(Value), FormatedLevel0Type, FormatedLevel0Name, FormatedLevel1Type, FormatedLevel1Name, FormatedLevel2Type, FormatedLevel2Name);
             }
         }
 

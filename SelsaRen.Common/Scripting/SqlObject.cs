@@ -212,11 +212,17 @@ namespace SelsaRen.Common.Scripting
             get { return Catalog != null ? Catalog.Description : DatabaseDescription.Empty; }
         }
 
-        /// <summary>The format provider scripts are written with: the object's own, else its catalog's.</summary>
+        /// <summary>The format provider scripts are written with: the object's own, else its catalog's, else the default one.</summary>
         public virtual IScriptFormatProvider Formater
         {
-            get { return m_formater ?? Catalog?.FormatProvider; }
+            get { return OwnFormater ?? ScriptFormatProvider.Default; }
             set { m_formater = value; }
+        }
+
+        /// <summary>The object's own format provider, else its catalog's; null when it has neither.</summary>
+        protected IScriptFormatProvider OwnFormater
+        {
+            get { return m_formater ?? Catalog?.FormatProvider; }
         }
 
         /// <summary>The format provider, a default one when none is set.</summary>
@@ -297,11 +303,24 @@ namespace SelsaRen.Common.Scripting
             {
                 return false;
             }
+            WriteParserComment(script);
             script.Write(create.TrimEnd());
             script.Write(Fmt.Go);
             ScriptCreatePermissions(script);
             CreateExProperties(script);
             return true;
+        }
+
+        /// <summary>
+        /// Writes the comment that tells the dependency parser which object the script belongs
+        /// to (only top objects, and only when the options ask for it).
+        /// </summary>
+        protected void WriteParserComment(StreamWriter script)
+        {
+            if (!(this is SqlSubObject))
+            {
+                script.Write(Fmt.GetCommentForParser(this));
+            }
         }
 
         /// <summary>
