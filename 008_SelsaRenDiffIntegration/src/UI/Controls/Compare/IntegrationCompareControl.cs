@@ -162,7 +162,12 @@ namespace SelsaRen.Diff.Integration.UI.Controls.Compare
                     Guid.NewGuid().ToString("N") + "." + DiffProject.DiffProjectExtension);
                 project.Save(projectFileName);
 
-                Process.Start(appPath, "\"" + projectFileName + "\" /tempproj /gui_no_compwizard");
+                // The project is named relative to its folder, since the program takes an argument
+                // that begins with '/' for a switch.
+                Process.Start(new ProcessStartInfo(appPath, "\"" + Path.GetFileName(projectFileName) + "\" /tempproj /gui_no_compwizard")
+                {
+                    WorkingDirectory = Path.GetDirectoryName(projectFileName)
+                });
             }
             catch (Exception ex)
             {
