@@ -143,43 +143,25 @@ namespace SelsaRen.Diff.Ssms
                 m_nodeType = GetNodeType(GetContextString());                
                 m_nodeShortType = NodeInformationParser.GetShortTypeFromNodeType(m_nodeType);
 
-                // extract server
-                m_server = Microsoft.SqlServer.Management.UI.VSIntegration.ServiceCache.ScriptFactory
-                    .CurrentlyActiveWndConnectionInfo.UIConnectionInfo.ServerName;
+                // extract server, database and login from the node's own connection
+                SsmsLibrary.SsmsNodeContext nodeContext = new SsmsLibrary.SsmsNodeContext(GetContextString(), m_node.Connection);
+                m_server = nodeContext.Server;
 
-                // extract database (only set in case item is not a server)
-                int dbIndex = Array.IndexOf(Microsoft.SqlServer.Management.UI.VSIntegration.
-                    ServiceCache.ScriptFactory.CurrentlyActiveWndConnectionInfo.UIConnectionInfo.AdvancedOptions.AllKeys, KEY_DATABASE);
-
-                // The database key is missing when the active connection is to a server, leaving
-                // m_database null unless the context string supplies one.
-                if (dbIndex > -1)
-                {
-                    string[] db = Microsoft.SqlServer.Management.UI.VSIntegration.ServiceCache.ScriptFactory
-                        .CurrentlyActiveWndConnectionInfo.UIConnectionInfo.AdvancedOptions.GetValues(KEY_DATABASE);
-
-                    // Only the first value is kept if the key holds several.
-                    if (db != null)
-                        m_database = db[0];
-                }
+                // The node's database, or its connection's; for nodes under a database the context
+                // string below supplies it again.
+                m_database = nodeContext.Database;
 
                 // extract username and password
-                m_authenticationType = Microsoft.SqlServer.Management.UI.VSIntegration.ServiceCache.ScriptFactory.
-                    CurrentlyActiveWndConnectionInfo.UIConnectionInfo.AuthenticationType;
+                m_authenticationType = nodeContext.IntegratedSecurity ? 0 : 1;
 
                 // 0 - Windows Authentication
                 if (m_authenticationType != 0)
                 {
                     // Credentials are read only for non-Windows authentication; otherwise
-                    // username, password and the persist flag keep their previous values.
-                    m_username = Microsoft.SqlServer.Management.UI.VSIntegration.
-                        ServiceCache.ScriptFactory.CurrentlyActiveWndConnectionInfo.UIConnectionInfo.UserName;
+                    // username and password keep their previous values.
+                    m_username = nodeContext.UserName;
 
-                    m_password = Microsoft.SqlServer.Management.UI.VSIntegration.
-                        ServiceCache.ScriptFactory.CurrentlyActiveWndConnectionInfo.UIConnectionInfo.Password;
-
-                    m_storeEncyptedPassword = Microsoft.SqlServer.Management.UI.VSIntegration.
-                        ServiceCache.ScriptFactory.CurrentlyActiveWndConnectionInfo.UIConnectionInfo.PersistPassword;
+                    m_password = nodeContext.Password;
                 }
 
                 // if not server get information for the node

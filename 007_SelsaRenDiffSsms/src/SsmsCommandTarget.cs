@@ -503,8 +503,8 @@ namespace SelsaRen.Diff.Ssms
 				AboutMenu SsmsAboutDialog = new AboutMenu(dte, inst);
 				SsmsAboutDialog.AddCommand();
 				// Keys are namespace plus "." plus short name, which matches the command names
-				// Exec sees. menus is static, so adding the same key twice throws
-				// ArgumentException, which is rethrown below.
+				// Exec sees. menus is static; OnDisconnection clears it, so a later load adds the
+				// keys afresh.
 				menus.Add(string.Format("{0}.{1}", SSMS_COMMAND_TARGET_NAMESPACE, SsmsAboutDialog.ShortName), SsmsAboutDialog);
 
 				HelpMenu SsmsOnlineHelpDialog = new HelpMenu(dte, inst);
@@ -613,6 +613,7 @@ namespace SelsaRen.Diff.Ssms
 			{
 				LogHelper.LogException("Error during disconnection procedure; ", ex);
 			}
+			menus.Clear();
 
 			if (isReadyMutex != null)
 			{
@@ -670,7 +671,8 @@ namespace SelsaRen.Diff.Ssms
 			var diffSession =
 				DiffSessionEx.Init(nodeParser.Server, nodeParser.Database,
 				                   nodeParser.Username == null, nodeParser.Username,
-				                   nodeParser.Password, nodeParser.StoreEncyptedPassword);
+				                   nodeParser.Password, nodeParser.StoreEncyptedPassword,
+				                   Microsoft.Data.SqlClient.SqlAuthenticationMethod.NotSpecified);
 
 			return diffSession;
 		}

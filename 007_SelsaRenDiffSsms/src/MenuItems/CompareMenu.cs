@@ -13,7 +13,7 @@ namespace SelsaRen.Diff.Ssms.MenuItems
         public const string CommandName = "Compare";
         public const string CommandText = "Compare";
         public const string MenuItemText = "&Compare...";
-        public const UI.ImageHelper.Png16 ImageId = UI.ImageHelper.Png16.IMG16_HAMBURGER_COMPARE;        
+        public const Shared.UI.ImageHelper.Png16 ImageId = Shared.UI.ImageHelper.Png16.IMG16_HAMBURGER_COMPARE;        
 
         public CompareMenu(DTE2 appObject, AddIn addinInstance) : base(appObject, addinInstance)
         {
@@ -21,7 +21,7 @@ namespace SelsaRen.Diff.Ssms.MenuItems
             // is logged and the item shows without a custom icon.
             try
             {
-                CustomIcon = SelsaRen.Diff.UI.ImageHelper.Instance[ImageId];
+                CustomIcon = SelsaRen.Diff.Shared.UI.ImageHelper.Instance[ImageId];
             }
             catch (Exception ex)
             {

@@ -1,7 +1,7 @@
 using System;
 using EnvDTE;
 using EnvDTE80;
-using SelsaRen.Diff.UI;
+using SelsaRen.Diff.Shared.UI;
 using ADI = SelsaRen.Diff.Integration;
 using ADIUI = SelsaRen.Diff.Integration.UI;
 

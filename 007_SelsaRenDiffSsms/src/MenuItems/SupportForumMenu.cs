@@ -16,7 +16,7 @@ namespace SelsaRen.Diff.Ssms.MenuItems
             // failing construction.
             try
             {
-                CustomIcon = SelsaRen.Diff.UI.ImageHelper.Instance[UI.ImageHelper.Png16.IMG16_SUPPORT];
+                CustomIcon = SelsaRen.Diff.Shared.UI.ImageHelper.Instance[Shared.UI.ImageHelper.Png16.IMG16_SUPPORT];
             }
             catch (Exception ex)
             {

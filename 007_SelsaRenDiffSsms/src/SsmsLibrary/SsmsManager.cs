@@ -18,7 +18,7 @@ using Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer;
 using Microsoft.VisualStudio.CommandBars;
 
 using SelsaRen.Diff.Integration;
-using SelsaRen.Diff.UI;
+using SelsaRen.Diff.Shared.UI;
 using SelsaRen.Diff.Integration.UI.Controls.Compare;
 
 namespace SelsaRen.Diff.Ssms.SsmsLibrary
@@ -543,7 +543,14 @@ namespace SelsaRen.Diff.Ssms.SsmsLibrary
                     "SelsaRen Diff", "{" + typeOfClsid + "}",
                     ref programmableObject);
 
-                SetTabPicture(window, new System.Drawing.Bitmap((Image)IntegrationCompareControl.GetImageFromResources("SelsaRen.Diff.Integration.UI.App.ico")));
+                try
+                {
+                    SetTabPicture(window, new System.Drawing.Bitmap((Image)IntegrationCompareControl.GetImageFromResources("SelsaRen.Diff.Integration.UI.App.ico")));
+                }
+                // Without olepro32.dll (mono) the tab goes without its picture.
+                catch (DllNotFoundException)
+                {
+                }
 
                 // The new window is stored on the instance so later calls take the early-return
                 // branch above.

@@ -18,7 +18,7 @@ namespace SelsaRen.Diff.Ssms.MenuItems
             // item is still created without a custom icon.
             try
             {
-                CustomIcon = UI.ImageHelper.Instance[UI.ImageHelper.Png16.BLUEBALL1616];
+                CustomIcon = Shared.UI.ImageHelper.Instance[Shared.UI.ImageHelper.Png16.BLUEBALL1616];
             }
             catch (Exception ex)
             {

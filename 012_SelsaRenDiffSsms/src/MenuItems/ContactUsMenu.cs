@@ -20,7 +20,7 @@ namespace SelsaRen.Diff.Ssms.MenuItems
             {
                 //Custom icon is displayed in menu, if it is not defined
                 //standard one will be used
-                CustomIcon = UI.ImageHelper.Instance[UI.ImageHelper.Png16.CONTACT_US];
+                CustomIcon = Shared.UI.ImageHelper.Instance[Shared.UI.ImageHelper.Png16.CONTACT_US];
                 // Only reached when the icon lookup succeeded.
                 SeparatorMenu = true;
             }

@@ -18,7 +18,7 @@ namespace SelsaRen.Diff.Ssms.MenuItems
             {
                 //Custom icon is displayed in menu, if it is not defined
                 //standard one will be used
-                CustomIcon = UI.ImageHelper.Instance[UI.ImageHelper.Png16.DIFF_WEB_SITE];
+                CustomIcon = Shared.UI.ImageHelper.Instance[Shared.UI.ImageHelper.Png16.DIFF_WEB_SITE];
             }
             catch (Exception ex)
             {

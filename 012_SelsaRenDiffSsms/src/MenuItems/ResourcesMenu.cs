@@ -1,5 +1,5 @@
 using System;
-using SelsaRen.Diff.UI;
+using SelsaRen.Diff.Shared.UI;
 using SelsaRen.Diff.Integration;
 
 namespace SelsaRen.Diff.Ssms.MenuItems

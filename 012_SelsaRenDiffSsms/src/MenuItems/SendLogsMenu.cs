@@ -19,7 +19,7 @@ namespace SelsaRen.Diff.Ssms.MenuItems
             {
                 //Custom icon is displayed in menu, if it is not defined
                 //standard one will be used
-                CustomIcon = UI.ImageHelper.Instance[UI.ImageHelper.Png16.SEND_LOGS];
+                CustomIcon = Shared.UI.ImageHelper.Instance[Shared.UI.ImageHelper.Png16.SEND_LOGS];
             }
             catch (Exception ex)
             {
