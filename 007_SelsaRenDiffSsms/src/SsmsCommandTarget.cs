@@ -3,6 +3,7 @@ using System.IO;
 using System.Windows.Forms;
 using EnvDTE;
 using EnvDTE80;
+using Extensibility;
 using System.Diagnostics;
 using System.Text;
 using System.Collections.Generic;
@@ -17,26 +18,16 @@ using Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer;
 using System.Drawing.Imaging;
 using SelsaRen.Activation.UI;
 using SelsaRen.Common.Metro;
-using SelsaRen.Diff.Dac;
-using SelsaRen.Diff.Dac.Interfaces;
 using SelsaRen.Activation;
 using SelsaRen.Diff.Integration.UI.Controls.Compare;
-using SelsaRen.Diff.Integration.UI.Controls.Database;
-using SelsaRen.Diff.ObjectExplorer;
 using SelsaRen.Diff.Ssms.SsmsLibrary;
 using SelsaRen.Diff.Integration;
-using SelsaRen.Diff.Ccm;
 using SelsaRen.Common.Db;
 using SelsaRen.Diff.Ssms.MenuItems;
-using SelsaRen.Common.Db.Interfaces;
-using SelsaRen.Common.Db.Enum;
 using SelsaRen.Common.Misc;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.UI.Forms;
 using SelsaRen.Activation.UI.Misc;
-using SelsaRen.Common.Exceptions;
-using SelsaRen.Activation.Enum;
-using SelsaRen.Common.Metro.Enum;
 
 namespace SelsaRen.Diff.Ssms
 {
