@@ -656,7 +656,7 @@ namespace SelsaRen.Diff.Ssms
 
 		#region Methods
 
-		private static CurrentSession ConvertFromNodeParser(NodeInformationParser nodeParser)
+		private static SelsaRen.Diff.Shared.Engine.Db.DiffDatabaseInfo ConvertFromNodeParser(NodeInformationParser nodeParser)
 		{
 			// A null user name means integrated authentication.
 			var diffSession =
@@ -665,7 +665,7 @@ namespace SelsaRen.Diff.Ssms
 				                   nodeParser.Password, nodeParser.StoreEncyptedPassword,
 				                   Microsoft.Data.SqlClient.SqlAuthenticationMethod.NotSpecified);
 
-			return diffSession;
+			return diffSession as SelsaRen.Diff.Shared.Engine.Db.DiffDatabaseInfo;
 		}
 
 		private static bool InvokeSetAsDatabase(bool isSource)
