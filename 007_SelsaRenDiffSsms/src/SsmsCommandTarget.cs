@@ -222,7 +222,7 @@ namespace SelsaRen.Diff.Ssms
 		private void RunDiffApplication()
 		{
 			string appCodeBase = Path.GetDirectoryName(
-				Assembly.GetExecutingAssembly().GetName().CodeBase);
+				new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
 			int i = appCodeBase.IndexOf(@"file:");
 			
 			if (i >= 0)
