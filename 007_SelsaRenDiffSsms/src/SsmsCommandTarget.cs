@@ -179,7 +179,7 @@ namespace SelsaRen.Diff.Ssms
                     try
                     {
                         AboutForm.Show((IWin32Window)ServiceCache.MainShellWindow, LogHelper.GetActivationManagerInstance(),
-                               null, SelsaRen.Common.Misc.ProductInfo.Version.Minor);
+                               null, SelsaRen.Common.Misc.ProductInfo.Instance.Version.Minor);
                     }
                     catch (Exception ex)
                     {
