@@ -151,6 +151,19 @@ namespace SelsaRen.Diff.UI
             WARNING_RED,
             WARNING_YELLOW,
             XML_EXPORT,
+            // Keys of the SSMS add-in's menus (007, 012); no image is registered for them, so the
+            // indexer gives null and those menus show no icon.
+            IMG16_HAMBURGER_COMPARE,
+            IMG16_QUESTION,
+            IMG16_SUPPORT,
+            id16_table_join,
+            id16_gear,
+            BLUEBALL1616,
+            CONTACT_US,
+            DIFF_WEB_SITE,
+            SEND_LOGS,
+            Database_source,
+            Database_destination,
             EMPTY
         }
 
