@@ -30,10 +30,14 @@ namespace SelsaRen.Tests.Ssms
             startInfo.EnvironmentVariables["MONO_IOMAP"] = "all";
             using (var process = Process.Start(startInfo))
             {
-                string output = process.StandardOutput.ReadToEnd();
-                Assert.True(process.WaitForExit(120000), "the studio did not end");
-                Assert.True(process.ExitCode == 0, output);
-                return output.Split('\n').Select(l => l.TrimEnd('\r')).ToList();
+                var output = process.StandardOutput.ReadToEndAsync();
+                if (!process.WaitForExit(120000))
+                {
+                    process.Kill();
+                    Assert.True(false, "the studio did not end: " + output.Result);
+                }
+                Assert.True(process.ExitCode == 0, output.Result);
+                return output.Result.Split('\n').Select(l => l.TrimEnd('\r')).ToList();
             }
         }
 
