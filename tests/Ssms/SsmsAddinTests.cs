@@ -28,16 +28,23 @@ namespace SelsaRen.Tests.Ssms
             };
             startInfo.EnvironmentVariables["HOME"] = home;
             startInfo.EnvironmentVariables["MONO_IOMAP"] = "all";
-            using (var process = Process.Start(startInfo))
+            try
             {
-                var output = process.StandardOutput.ReadToEndAsync();
-                if (!process.WaitForExit(120000))
+                using (var process = Process.Start(startInfo))
                 {
-                    process.Kill();
-                    Assert.True(false, "the studio did not end: " + output.Result);
+                    var output = process.StandardOutput.ReadToEndAsync();
+                    if (!process.WaitForExit(120000))
+                    {
+                        process.Kill();
+                        Assert.True(false, "the studio did not end: " + output.Result);
+                    }
+                    Assert.True(process.ExitCode == 0, output.Result);
+                    return output.Result.Split('\n').Select(l => l.TrimEnd('\r')).ToList();
                 }
-                Assert.True(process.ExitCode == 0, output.Result);
-                return output.Result.Split('\n').Select(l => l.TrimEnd('\r')).ToList();
+            }
+            finally
+            {
+                Directory.Delete(home, true);
             }
         }
 
