@@ -3,6 +3,7 @@ using System.IO;
 using System.Windows.Forms;
 using EnvDTE;
 using EnvDTE80;
+using Extensibility;
 using System.Diagnostics;
 using System.Text;
 using System.Collections.Generic;
@@ -17,26 +18,16 @@ using Microsoft.SqlServer.Management.UI.VSIntegration.ObjectExplorer;
 using System.Drawing.Imaging;
 using SelsaRen.Activation.UI;
 using SelsaRen.Common.Metro;
-using SelsaRen.Diff.Dac;
-using SelsaRen.Diff.Dac.Interfaces;
 using SelsaRen.Activation;
 using SelsaRen.Diff.Integration.UI.Controls.Compare;
-using SelsaRen.Diff.Integration.UI.Controls.Database;
-using SelsaRen.Diff.ObjectExplorer;
 using SelsaRen.Diff.Ssms.SsmsLibrary;
 using SelsaRen.Diff.Integration;
-using SelsaRen.Diff.Ccm;
 using SelsaRen.Common.Db;
 using SelsaRen.Diff.Ssms.MenuItems;
-using SelsaRen.Common.Db.Interfaces;
-using SelsaRen.Common.Db.Enum;
 using SelsaRen.Common.Misc;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.UI.Forms;
 using SelsaRen.Activation.UI.Misc;
-using SelsaRen.Common.Exceptions;
-using SelsaRen.Activation.Enum;
-using SelsaRen.Common.Metro.Enum;
 
 namespace SelsaRen.Diff.Ssms
 {
@@ -188,7 +179,7 @@ namespace SelsaRen.Diff.Ssms
                     try
                     {
                         AboutForm.Show((IWin32Window)ServiceCache.MainShellWindow, LogHelper.GetActivationManagerInstance(),
-                               null, SelsaRen.Common.Misc.ProductInfo.Version.Minor);
+                               null, SelsaRen.Common.Misc.ProductInfo.Instance.Version.Minor);
                     }
                     catch (Exception ex)
                     {
@@ -231,7 +222,7 @@ namespace SelsaRen.Diff.Ssms
 		private void RunDiffApplication()
 		{
 			string appCodeBase = Path.GetDirectoryName(
-				Assembly.GetExecutingAssembly().GetName().CodeBase);
+				new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
 			int i = appCodeBase.IndexOf(@"file:");
 			
 			if (i >= 0)
@@ -503,8 +494,8 @@ namespace SelsaRen.Diff.Ssms
 				AboutMenu SsmsAboutDialog = new AboutMenu(dte, inst);
 				SsmsAboutDialog.AddCommand();
 				// Keys are namespace plus "." plus short name, which matches the command names
-				// Exec sees. menus is static, so adding the same key twice throws
-				// ArgumentException, which is rethrown below.
+				// Exec sees. menus is static; OnDisconnection clears it, so a later load adds the
+				// keys afresh.
 				menus.Add(string.Format("{0}.{1}", SSMS_COMMAND_TARGET_NAMESPACE, SsmsAboutDialog.ShortName), SsmsAboutDialog);
 
 				HelpMenu SsmsOnlineHelpDialog = new HelpMenu(dte, inst);
@@ -613,6 +604,7 @@ namespace SelsaRen.Diff.Ssms
 			{
 				LogHelper.LogException("Error during disconnection procedure; ", ex);
 			}
+			menus.Clear();
 
 			if (isReadyMutex != null)
 			{
@@ -664,15 +656,16 @@ namespace SelsaRen.Diff.Ssms
 
 		#region Methods
 
-		private static CurrentSession ConvertFromNodeParser(NodeInformationParser nodeParser)
+		private static SelsaRen.Diff.Shared.Engine.Db.DiffDatabaseInfo ConvertFromNodeParser(NodeInformationParser nodeParser)
 		{
 			// A null user name means integrated authentication.
 			var diffSession =
 				DiffSessionEx.Init(nodeParser.Server, nodeParser.Database,
 				                   nodeParser.Username == null, nodeParser.Username,
-				                   nodeParser.Password, nodeParser.StoreEncyptedPassword);
+				                   nodeParser.Password, nodeParser.StoreEncyptedPassword,
+				                   Microsoft.Data.SqlClient.SqlAuthenticationMethod.NotSpecified);
 
-			return diffSession;
+			return diffSession as SelsaRen.Diff.Shared.Engine.Db.DiffDatabaseInfo;
 		}
 
 		private static bool InvokeSetAsDatabase(bool isSource)
