@@ -18,11 +18,6 @@ namespace SelsaRen.Diff.Shared.UI
         /// <summary>
         /// Addin application.
         /// </summary>
-        Addin,
-
-        /// <summary>
-        /// The add-in of the IDE host; it runs as an add-in.
-        /// </summary>
-        VS = Addin
+        Addin
     }
 }
