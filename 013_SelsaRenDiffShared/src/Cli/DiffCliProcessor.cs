@@ -8,13 +8,9 @@ using System.Globalization;
 using System.Windows.Forms;
 using SelsaRen.Common.Cli;
 using SelsaRen.Common.SC;
-using SelsaRen.Common.Merge_Shared;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Shared;
 using SelsaRen.Diff.Shared.UI;
 using SelsaRen.Diff.Shared.Common;
-using ERR_DESC=SelsaRen.Diff.Shared.Commons.ErrorDescription;
-using SelsaRenLicensing;
 using SelsaRen.Diff.Shared.Engine.Options;
 using SelsaRen.Diff.Shared.Engine.Db;
 using SelsaRen.Diff.Shared.Engine;
@@ -851,8 +847,8 @@ namespace SelsaRen.Diff.Shared.Cli
             }
             UI.Commons.CurrentProject.ComparisonDirection =
                 DestinationToSource.IsApplied
-                    ? SelsaRen.Diff.Shared.Engine.ComparisonDirection.DestinationToSource
-                    : SelsaRen.Diff.Shared.Engine.ComparisonDirection.SourceToDestination;
+                    ? SelsaRen.Diff.Shared.Engine.ComparisonDirection.FromTargetToMaster
+                    : SelsaRen.Diff.Shared.Engine.ComparisonDirection.FromMasterToTarget;
         }
 
         /// <summary>

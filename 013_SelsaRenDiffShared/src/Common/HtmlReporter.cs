@@ -5,7 +5,6 @@ using System.Text;
 using System.Resources;
 using System.Windows.Forms;
 using SelsaRen.Diff.Shared.Engine;
-using SelsaRen.Diff.Shared.Engine.Common;
 using SelsaRen.Diff.Shared.Engine.Db;
 using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
 using SelsaRen.Diff.Shared.Properties;
@@ -18,7 +17,7 @@ namespace SelsaRen.Diff.Shared.Common
 {
     public class HtmlReporter : HtmlReporterBase
     {
-        public HtmlReporter(StructureHtmlOptions sho, IProgressInfo pi)
+        public HtmlReporter(StructureHtmlOptions sho, IProgressInfo pi = null)
             : base(sho, pi)
         {
             interactive = false;

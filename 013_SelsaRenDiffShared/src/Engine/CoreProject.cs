@@ -10,18 +10,13 @@ using Microsoft.Win32;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Diff.Shared.Common;
 using SelsaRen.Diff.Shared.Engine.Comments;
-using SelsaRen.Diff.Shared.Engine.CryptWrapper2000;
 using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
-using SelsaRen.Diff.Shared.Engine.Db.F1DataDictionary;
 using SelsaRen.Diff.Shared.Engine.Helper;
-using SelsaRen.Diff.Shared.Engine.Loader;
 using SelsaRen.Diff.Shared.Engine.SourceControls;
 using SelsaRen.Diff.Shared.Engine.SSIS;
-using Microsoft.SqlServer.Management.Smo;
 using AOptions = SelsaRen.Diff.Shared.Engine.Options;
 using ADb = SelsaRen.Diff.Shared.Engine.Db;
 using APex = SelsaRen.Common.Scripting;
-using SelsaRen.Common.Db.Metadata;
 using SelsaRen.Common.UI.Forms;
 using SelsaRen.Common.UI;
 using SelsaRen.Common.SC;
@@ -814,7 +809,7 @@ namespace SelsaRen.Diff.Shared.Engine
                 OnUpdateProgress(text);
         }
 
-        internal void StageStart(ProgressStage stage, System.Int64 countItems)
+        internal void StageStart(ProgressStage stage, System.Int64 countItems = -1)
         {
             if (OnStageStart != null)
                 OnStageStart(stage, countItems);

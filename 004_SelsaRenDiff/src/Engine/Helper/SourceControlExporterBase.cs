@@ -3,7 +3,7 @@ using SelsaRen.Common.UI;
 using System;
 using System.IO;
 
-namespace SelsaRen.Diff.Engine.Helper
+namespace SelsaRen.Diff.Shared.Engine.Helper
 {
     /// <summary>
     /// Class used to apply scripts to source control system
@@ -14,7 +14,7 @@ namespace SelsaRen.Diff.Engine.Helper
         protected const int COUNT_SC_INCREMENTS = 100;
         #endregion
 
-        public SourceControlExporterBase(CoreProject project, SelsaRen.Common.Db.IDatabaseInfo dbInfo,
+        public SourceControlExporterBase(CoreProject project, SelsaRen.Common.MsSQL.Db.MsSQLConnectionInfo dbInfo,
             string rootScriptsFolder, DbTypeToFileNameMap scriptsMap, IProgressInfo pi)
             : base(project, dbInfo, rootScriptsFolder, scriptsMap, pi)
         {

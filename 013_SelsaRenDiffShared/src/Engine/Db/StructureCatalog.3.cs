@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
@@ -6,24 +6,10 @@ using System.Linq;
 using SelsaRen.Common;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.UI.Dialogs;
 using SelsaRen.Common.Dependency;
-using SelsaRen.Common.MsSql.Dependency;
-using SelsaRen.Common.MsSql.Dependency.Databases;
-using SelsaRen.Diff.Shared.Engine.Db.Parsers;
 using SelsaRen.Diff.Shared.Engine.Helper;
 using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
-using SelsaRen.Diff.Shared.Engine.Lib;
-using SelsaRen.Diff.Shared.Engine.Scripting;
 using SelsaRen.Common.Cli;
-using SelsaRen.Common.MsSQL.ObjectScripters.Create;
-using SelsaRen.Common.MsSQL.ObjectScripters.Drop;
-using SelsaRen.Common.MsSQL.ObjectScripters.Alter;
-using SelsaRen.Common.MsSQL.ObjectScripters.Alter.CrossDbScripter;
-using SelsaRen.Common.MsSQL.ObjectScripters.Table;
-using SelsaRen.Common.MsSQL.ObjectScripters;
-using SelsaRen.Common.MsSql.ObjectScripters.Alter;
-using SelsaRen.Common.MsSql.ObjectScripters.Alter.AdvancedScripter;
 using SelsaRen.Diff.Shared.Properties;
 using SelsaRen.Diff.Shared.UI;
 
@@ -263,7 +249,8 @@ namespace SelsaRen.Diff.Shared.Engine.Db
 				item.Clear();
 			}
 			Objects.Clear();
-			MixedRoles.Clear();
+			// A source catalog without a mixed roles collection gives no MixedRoles here.
+			if (MixedRoles != null) MixedRoles.Clear();
 			Compared.Clear();
 
 			// These are replaced with new empty arrays rather than set to null, so code that reads

@@ -16,8 +16,6 @@ using SelsaRen.Diff.Shared.Engine.Comments;
 using SelsaRen.Diff.Shared.Engine.Db;
 using SelsaRen.Diff.Shared.Engine.Helper;
 using SelsaRen.Diff.Shared.Properties;
-using SelsaRen.Diff.Shared.Style;
-using SelsaRen.Common.MsSQL.Schema;
 
 namespace SelsaRen.Diff.Shared.Engine.SourceControls
 {
@@ -728,7 +726,7 @@ namespace SelsaRen.Diff.Shared.Engine.SourceControls
         private readonly string rootFolder;
         private readonly bool isDbSettingsInfoFile;
 
-        internal ScriptFolderAction(string rootFolder, ScriptFileSyncAction fileAction, SqlObject obj, SqlObject scriptObject)
+        internal ScriptFolderAction(string rootFolder, ScriptFileSyncAction fileAction, SqlObject obj, SqlObject scriptObject = null)
         {
             this.rootFolder = rootFolder;
             this.fileAction = fileAction;
@@ -755,9 +753,9 @@ namespace SelsaRen.Diff.Shared.Engine.SourceControls
             get
             {
                 ScriptFileSyncAction tmp = fileAction;
-                // A Create is reported as Update once a source control file is attached, since the
+                // An Add is reported as Update once a source control file is attached, since the
                 // file already exists there.
-                if (tmp == ScriptFileSyncAction.Create && scFile != null)
+                if (tmp == ScriptFileSyncAction.Add && scFile != null)
                 {
                     return ScriptFileSyncAction.Update;
                 }

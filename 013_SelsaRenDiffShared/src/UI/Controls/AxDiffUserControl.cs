@@ -23,9 +23,16 @@ namespace SelsaRen.Diff.Shared.UI.Controls
         }
 
         /// <summary>
+        /// Adjusts the captions to the data shown; the pages that have such captions override it.
+        /// </summary>
+        public virtual void AdjustCaptions()
+        {
+        }
+
+        /// <summary>
         /// Static, so every settings screen reads and edits the same shared options objects.
         /// </summary>
-        protected static Options TempProjectOptions
+        protected static Engine.Options.Options TempProjectOptions
         {
             get
             {
@@ -41,7 +48,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls
             }
         }
 
-        protected static Options CO
+        protected static Engine.Options.Options CO
         {
             get
             {

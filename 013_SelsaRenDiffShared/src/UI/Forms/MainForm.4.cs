@@ -16,21 +16,15 @@ using SelsaRen.Common.SC;
 using SelsaRen.Common.SourceControl;
 using SelsaRen.Common.UI;
 using SelsaRen.Common.UI.Classes;
-using SelsaRen.Common.UI.Enums;
-using SelsaRen.Common.UI.Enums.AlneTor;
-using SelsaRen.Common.UI.Extensions;
 using SelsaRen.Common.UI.Forms;
-using SelsaRen.Common.UI.Forms.MainForm;
 using SelsaRen.Diff.Shared.Common;
-using SelsaRen.Diff.Shared.Engine.Core;
+using static SelsaRen.Diff.Shared.Engine.Core;
 using SelsaRen.Diff.Shared.Engine.Db;
 using SelsaRen.Diff.Shared.Engine.Options;
 using SelsaRen.Diff.Shared.Properties;
 using SelsaRen.Diff.Shared.UI.Controls;
 using SelsaRen.Diff.Shared.UI.Controls.MainGrid;
 using SelsaRen.Diff.Shared.UI.Options;
-using SelsaRen.SourceControl.Git;
-using SelsaRen.SourceControl.ModelAPI;
 using DevExpress.XtraBars.Docking;
 using DevExpress.XtraBars.Ribbon;
 using DevExpress.Utils;
@@ -39,13 +33,9 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraTab;
 using SelsaRen.Common.Dependency;
 using SelsaRen.Common.SsisLoader;
-using SelsaRen.Common.MsSQL.UI.Forms.SQLScriptResults;
-using SelsaRen.Common.UI.Windows.Tile.InteriorItems;
 using System.Security.Principal;
 using System.Security.Permissions;
-using SelsaRen.Diff.Shared.UI.Controls.Tasks;
-using Commons = SelsaRen.Diff.Shared.UI.AppCommons;
-using SelsaRen.Diff.Shared.Synchronization.Core;
+using Commons = SelsaRen.Diff.Shared.UI.Commons;
 
 namespace SelsaRen.Diff.Shared.UI.Forms
 {
@@ -379,7 +369,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
                     // to follow, either a post-processing script or an automatic recompare.
                     // Otherwise nothing is left to cancel.
                     case ScriptExecutor.ScriptOrder.Script:
-                        if (m_gridDatasource.CP.Options.PostProcessingScript.ProcessingScriptType != ProcessingScriptType.Disabled
+                        if (m_gridDatasource.CP.Options.PostProcessingScript.ProcessingScriptType != ProcessingType.None
                             || m_gridDatasource.RootDiffProject.SynchronizationWizardOptions.AutoRecompare)
                         {
                             dialogMsg = strings.SyncExecutionErrorContinue;
@@ -435,7 +425,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
 
         private void ShowAbout()
         {
-            ActivationUI.ShowAbout(this, Commons.RootDiffProject.ActivationManager, -1);
+            ActivationUI.ShowAbout(this, Engine.Core.DiffActivationManager, -1);
         }
 
         /// <summary>
@@ -476,7 +466,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
                     // After the main script, results appear at once if there were errors, or if
                     // post-processing is disabled and this is the last step. Otherwise they are
                     // left for the post-script step to show.
-                    if (hasErrors || m_gridDatasource.CP.Options.PostProcessingScript.ProcessingScriptType == ProcessingScriptType.Disabled)
+                    if (hasErrors || m_gridDatasource.CP.Options.PostProcessingScript.ProcessingScriptType == ProcessingType.None)
                     {
                         if (se.ServerMsgs.Count > 0)
                         {
@@ -555,7 +545,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
 
             if (m_mode == ComparisonMode.PACKAGE)
             {
-                axPackageComparisonResults1.FillControl(Commons.RootDiffProject.PackageProject);
+                axPackageComparisonResults1.FillControl(Commons.CurrentProject.PackageProject);
             }
 
             CheckCommandsEnable();

@@ -8,31 +8,18 @@ using System.Data;
 using System.Windows.Forms;
 using SelsaRen.Diff.Shared;
 using SelsaRen.Diff.Shared.Common;
-using SelsaRen.Diff.Shared.Common.Snapshot;
 using SelsaRen.Diff.Shared.Engine.Db;
 using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
-using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects.Tables;
-using SelsaRen.Diff.Shared.Engine.Db.ComparisonProviders;
 using SelsaRen.Diff.Shared.Engine.Package;
-using SelsaRen.Diff.Shared.Engine.Package.Connections;
-using SelsaRen.Diff.Shared.Engine.Rules;
-using SelsaRen.Diff.Shared.Invokers;
 using SelsaRen.Diff.Shared.Properties;
-using SelsaRen.Diff.Shared.UI.Classes.Nodes;
 using SelsaRen.Diff.Shared.UI.Controls.MainGrid;
-using SelsaRen.Diff.Shared.UI.Controls.ObjectFilter;
-using SelsaRen.Diff.Shared.UI.FilterForms;
 using SelsaRen.Diff.Shared.UI.Forms;
-using SelsaRen.Diff.Shared.UI.Forms.FilterForms;
 using SelsaRen.Diff.Shared.UI.Options;
-using SelsaRen.Diff.Shared.UI.Options.RecentMenu;
 using SelsaRen.Diff.Shared.UI.ProgressInfos;
-using SelsaRen.Diff.Shared.Utils;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.MsSQL;
 using SelsaRen.Common.MsSQL.Db;
 using SelsaRen.Common.MsSQL.UI.Classes;
-using SelsaRen.Common.Shared;
 using SelsaRen.Common.UI;
 using SelsaRen.Common.UI.Classes;
 using SelsaRen.Common.UI.Forms;
@@ -41,42 +28,16 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Selection;
 using DevExpress.XtraLayout.Utils;
 using SelsaRen.Diff.Shared.DiffCommon;
-using SelsaRen.Diff.Shared.UI.Forms.FilterForms;
 using DevExpress.Skins.XtraForm;
 using DevExpress.Utils.Layout;
 using System.Windows.Forms.VisualStyles;
 using DevExpress.XtraPrinting;
-using SelsaRen.Diff.Shared.DiffResults;
-using SelsaRen.Diff.Shared.DiffSnapshot;
-using Microsoft.SqlServer.Management.Common;
 using System.Globalization;
 using System.IO;
-using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects.Collections;
 using SelsaRen.Activation;
-using SelsaRen.Common.Constants;
 using SelsaRen.Common.ReactiveTelemetry;
-using SelsaRen.Common.UI.ExceptionHandler;
-using SelsaRen.Common.UI.Forms.Search;
-using SelsaRen.Common.UI.Phantom;
-using SelsaRen.Common.UI.Win32;
-using SelsaRen.Common.UI.Windows;
 using DevExpress.XtraRichEdit.Export.OpenDocument;
-using IScript = SelsaRen.Common.Shared.IScript;
-using DiffIBuildDependency = SelsaRen.Diff.Shared.Engine.Db.Interfaces.IBuildDependency;
-using DiffIDependency = SelsaRen.Diff.Shared.Engine.Db.Interfaces.IDependency;
-using CoreConsts = SelsaRen.Diff.Shared.Engine.Core.Consts;
-using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects.SchemaObjects;
-using SelsaRen.Diff.Shared.Engine.Rules.ReservedFeatures.ExcludeColumnRule;
-using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects.Root;
-using SelsaRen.Diff.Shared.Engine.Package.DatabaseObjects;
-using SelsaRen.Diff.Shared.Engine.Rules.Autofix;
-using SelsaRen.Common.Constants;
-using SelsaRen.Diff.Shared.Engine.Core;
-using SelsaRen.Diff.Shared.Engine.Package.CustomScripts;
-using SelsaRen.Diff.Shared.Engine.Package.DatabaseObjects.Collections;
-using SelsaRen.Diff.Shared.Engine.Package.Enums;
-using SelsaRen.Diff.Shared.Engine.Package.Logging;
-using SelsaRen.Diff.Shared.Invokers.Collections;
+using static SelsaRen.Diff.Shared.Engine.Core;
 
 namespace SelsaRen.Diff.Shared.UI.Forms
 {
@@ -925,7 +886,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
             grid.ClearFilter();
             axObjectFilter1.ObjectTypes.BuildFilterConditions();
 
-            foreach (var item in m_gridDatasource.CP.Catalog.CollectionsByObjectClass.Values)
+            foreach (IMatchedObjectsCollection item in m_gridDatasource.CP.Catalog.CollectionsByObjectClass.Values)
             {
                 // Collections that are not loaded are skipped and keep their previous match flags.
                 if (item.Loaded)

@@ -1,10 +1,7 @@
 using SelsaRen.Diff.Shared.Engine.Comments;
 using SelsaRen.Diff.Shared.Engine.Helper;
 using SelsaRen.Activation;
-using SelsaRen.Common.MsSQL.Scripting;
 using SelsaRen.Common.Scripting;
-using SelsaRen.Common.Shared;
-using SelsaRen.Diff.ObjectModel;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -538,7 +535,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 
             // With SQL Server 2000 compatibility the rowguid property is not recreated, even
             // though it was dropped above.
-            if (CurrentProject.SynchronizeCompatibilityLevel != SqlCompatibilityLevel.SQLServer2000)
+            if (CurrentProject.SynchronizeCompatibilityLevel != ScriptCompatibilityLevel.SQLServer2000)
                 foreach (MatchedColumns mcl in Rowguid)
                     scriptAfter.Write(ColumnsAlterHelper.SyncScriptCreateRowguid(TableDestination, mcl.ColumnSource));
             scriptAfter.Flush();
