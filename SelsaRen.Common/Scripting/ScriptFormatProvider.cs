@@ -52,8 +52,11 @@ namespace SelsaRen.Common.Scripting
         /// <summary>The indentation.</summary>
         public string Tab { get { return "\t"; } }
 
-        /// <summary>The statement delimiter: ";" unless the options ask for none.</summary>
-        public string Delimiter { get { return Options.UseBlankDelimiter ? string.Empty : ";"; } }
+        /// <summary>
+        /// What ends a statement of a script: the batch separator, or only a line break when the
+        /// options ask for a blank delimiter (the statement goes inside EXEC or a BEGIN ... END).
+        /// </summary>
+        public string Delimiter { get { return Options.UseBlankDelimiter ? Cr : Go; } }
 
         /// <summary>The line break.</summary>
         public string Cr { get { return "\r\n"; } }

@@ -63,6 +63,16 @@ namespace SelsaRen.Common.Scripting
             SqlObjClass.ExternalResourcePool, SqlObjClass.SecurityPolicy,
         };
 
+        /// <summary>
+        /// The collections that hold the objects of several kinds besides the collections of those
+        /// kinds: the roles with the application roles, and every trigger.
+        /// </summary>
+        private static readonly Dictionary<SqlObjClass, SqlObjClass[]> s_mixed = new Dictionary<SqlObjClass, SqlObjClass[]>
+        {
+            { SqlObjClass.MixedRoles, new[] { SqlObjClass.Role, SqlObjClass.ApplicationRole } },
+            { SqlObjClass.Triggers, new[] { SqlObjClass.Trigger, SqlObjClass.DdlTrigger } },
+        };
+
         private readonly Dictionary<SqlObjClass, ObjectsCollection> m_collections = new Dictionary<SqlObjClass, ObjectsCollection>();
         private readonly ObjectsCollection m_objects = new ObjectsCollection();
         private readonly SubObjectsCollection m_exProperties = new SubObjectsCollection();
@@ -78,7 +88,7 @@ namespace SelsaRen.Common.Scripting
         /// </summary>
         public Scripting()
         {
-            foreach (SqlObjClass k in s_kinds)
+            foreach (SqlObjClass k in s_kinds.Concat(s_mixed.Keys))
             {
                 m_collections[k] = new ObjectsCollection();
             }
@@ -175,6 +185,8 @@ namespace SelsaRen.Common.Scripting
         public ObjectsCollection Views { get { return C(SqlObjClass.View); } }
         /// <summary>The procedures.</summary>
         public ObjectsCollection Procedures { get { return C(SqlObjClass.Procedure); } }
+        /// <summary>The roles and the application roles.</summary>
+        public ObjectsCollection MixedRoles { get { return C(SqlObjClass.MixedRoles); } }
         /// <summary>The functions.</summary>
         public ObjectsCollection Functions { get { return C(SqlObjClass.Function); } }
         /// <summary>The DML triggers.</summary>
@@ -265,7 +277,8 @@ namespace SelsaRen.Common.Scripting
         }
 
         /// <summary>
-        /// Reloads the objects of one kind; true when it has a source.
+        /// Reloads the objects of one kind (of each kind of a collection of several); true when it
+        /// has a source.
         /// </summary>
         public bool ReloadObjectsList(SqlObjClass objectClass)
         {
@@ -276,10 +289,13 @@ namespace SelsaRen.Common.Scripting
             }
             foreach (ISqlObject o in c.Items.ToList())
             {
-                m_objects.Remove(o);
+                RemoveObject((SqlObject)o);
             }
-            c.Clear();
-            m_source.Load(this, objectClass);
+            SqlObjClass[] kinds;
+            foreach (SqlObjClass kind in s_mixed.TryGetValue(objectClass, out kinds) ? kinds : new[] { objectClass })
+            {
+                m_source.Load(this, kind);
+            }
             return true;
         }
 
@@ -315,7 +331,17 @@ namespace SelsaRen.Common.Scripting
                 m_collections[obj.ObjectClass] = c;
             }
             c.Add(obj);
+            foreach (SqlObjClass mixed in MixedCollectionsOf(obj.ObjectClass))
+            {
+                m_collections[mixed].Add(obj);
+            }
             m_objects.Add(obj);
+        }
+
+        /// <summary>The collections of several kinds that hold the objects of the kind.</summary>
+        internal static IEnumerable<SqlObjClass> MixedCollectionsOf(SqlObjClass objectClass)
+        {
+            return s_mixed.Where(m => m.Value.Contains(objectClass)).Select(m => m.Key);
         }
 
         /// <summary>
@@ -324,6 +350,10 @@ namespace SelsaRen.Common.Scripting
         public void RemoveObject(SqlObject obj)
         {
             GetCollectionByObjectClass(obj.ObjectClass)?.Remove(obj);
+            foreach (SqlObjClass mixed in MixedCollectionsOf(obj.ObjectClass))
+            {
+                m_collections[mixed].Remove(obj);
+            }
             m_objects.Remove(obj);
         }
 

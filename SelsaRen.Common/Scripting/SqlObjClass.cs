@@ -4,9 +4,13 @@ namespace SelsaRen.Common.Scripting
 {
     /// <summary>
     /// The kinds of SQL objects. Every kind the catalog keeps a collection of has its own bit, so a
-    /// set of kinds is a bit mask (the CLI's object type switch); kinds that live only inside
-    /// other objects (columns, keys, permissions ...) and the markers have values above the
-    /// collection bits. The further names are the spellings the callers use for the same kind.
+    /// set of kinds is a bit mask (the CLI's object type switch); the bits are those the program
+    /// writes as numbers (Function 1, View 4, Procedure 16, Role 32, Default 64, Rule 128, Trigger
+    /// 256, Type 4096, User 8192, Schema 16384, DdlTrigger 2^19, Service 2^22, Queue 2^24,
+    /// MessageType 2^25, RemoteServiceBinding 2^31, FullTextStopList 2^34, DatabaseProperties 2^41,
+    /// and the kinds SQL Server 2005 brought among 2^15 .. 2^46). Kinds that live only inside
+    /// other objects (columns, keys, permissions ...), the markers and the collections of several
+    /// kinds (MixedRoles, Triggers) have values above the collection bits. The further names are the spellings the callers use for the same kind.
     /// Not marked [Flags]: mono names a flags value with every other name of 0 before its own
     /// ("Undefined, NONE_Unknown, NoClass, SqlNone, SQL_TABLE"), and the program uses the name of
     /// a kind as an XML element and attribute name (project profiles and filters).
@@ -15,94 +19,96 @@ namespace SelsaRen.Common.Scripting
     {
         /// <summary>No kind.</summary>
         None = 0,
-        /// <summary>User table.</summary>
-        Table = 1L << 0,
-        /// <summary>View.</summary>
-        View = 1L << 1,
-        /// <summary>Stored procedure.</summary>
-        Procedure = 1L << 2,
         /// <summary>Function (scalar, table valued, aggregate).</summary>
-        Function = 1L << 3,
-        /// <summary>Bound default.</summary>
-        Default = 1L << 4,
-        /// <summary>Bound rule.</summary>
-        Rule = 1L << 5,
-        /// <summary>DML trigger.</summary>
-        Trigger = 1L << 6,
-        /// <summary>Database user.</summary>
-        User = 1L << 7,
-        /// <summary>Database role.</summary>
-        Role = 1L << 8,
+        Function = 1L << 0,
+        /// <summary>User table.</summary>
+        Table = 1L << 1,
+        /// <summary>View.</summary>
+        View = 1L << 2,
         /// <summary>Application role.</summary>
-        ApplicationRole = 1L << 9,
-        /// <summary>User defined data type.</summary>
-        Type = 1L << 10,
+        ApplicationRole = 1L << 3,
+        /// <summary>Stored procedure.</summary>
+        Procedure = 1L << 4,
+        /// <summary>Database role.</summary>
+        Role = 1L << 5,
+        /// <summary>Bound default.</summary>
+        Default = 1L << 6,
+        /// <summary>Bound rule.</summary>
+        Rule = 1L << 7,
+        /// <summary>DML trigger.</summary>
+        Trigger = 1L << 8,
         /// <summary>Full-text catalog.</summary>
-        FullTextCatalog = 1L << 11,
-        /// <summary>CLR assembly.</summary>
-        Assembly = 1L << 12,
-        /// <summary>Synonym.</summary>
-        Synonym = 1L << 13,
+        FullTextCatalog = 1L << 9,
+        /// <summary>Extended stored procedure.</summary>
+        StoreProcedureExtended = 1L << 10,
+        /// <summary>Server login.</summary>
+        Login = 1L << 11,
+        /// <summary>User defined data type.</summary>
+        Type = 1L << 12,
+        /// <summary>Database user.</summary>
+        User = 1L << 13,
         /// <summary>Schema.</summary>
         Schema = 1L << 14,
         /// <summary>XML schema collection.</summary>
         XmlSchemaCollection = 1L << 15,
+        /// <summary>Synonym.</summary>
+        Synonym = 1L << 16,
+        /// <summary>CLR assembly.</summary>
+        Assembly = 1L << 17,
         /// <summary>Credential.</summary>
-        Credential = 1L << 16,
+        Credential = 1L << 18,
         /// <summary>Database DDL trigger.</summary>
-        DdlTrigger = 1L << 17,
-        /// <summary>Certificate.</summary>
-        Certificate = 1L << 18,
-        /// <summary>Cryptographic key.</summary>
-        CryptoKey = 1L << 19,
+        DdlTrigger = 1L << 19,
         /// <summary>Partition function.</summary>
         PartitionFunction = 1L << 20,
         /// <summary>Partition scheme.</summary>
         PartitionScheme = 1L << 21,
-        /// <summary>Service broker queue.</summary>
-        Queue = 1L << 22,
         /// <summary>Service broker service.</summary>
-        Service = 1L << 23,
+        Service = 1L << 22,
         /// <summary>Service broker route.</summary>
-        Route = 1L << 24,
+        Route = 1L << 23,
+        /// <summary>Service broker queue.</summary>
+        Queue = 1L << 24,
         /// <summary>Service broker message type.</summary>
         MessageType = 1L << 25,
-        /// <summary>Extended stored procedure.</summary>
-        StoreProcedureExtended = 1L << 26,
+        /// <summary>Certificate.</summary>
+        Certificate = 1L << 26,
+        /// <summary>Cryptographic key.</summary>
+        CryptoKey = 1L << 27,
         /// <summary>Assembly kinds added in SQL Server 2008.</summary>
-        Assembly08 = 1L << 27,
+        Assembly08 = 1L << 28,
         /// <summary>Symmetric key.</summary>
-        SymmetricKey = 1L << 28,
+        SymmetricKey = 1L << 29,
         /// <summary>Asymmetric key.</summary>
-        AsymmetricKey = 1L << 29,
-        /// <summary>Database master key.</summary>
-        MasterKey = 1L << 30,
-        /// <summary>Service broker contract.</summary>
-        Contract = 1L << 31,
-        /// <summary>External data source.</summary>
-        ExternalDataSource = 1L << 32,
-        /// <summary>External file format.</summary>
-        ExternalFileFormat = 1L << 33,
+        AsymmetricKey = 1L << 30,
         /// <summary>Remote service binding.</summary>
-        RemoteServiceBinding = 1L << 34,
+        RemoteServiceBinding = 1L << 31,
+        /// <summary>Database master key.</summary>
+        MasterKey = 1L << 32,
+        /// <summary>External data source.</summary>
+        ExternalDataSource = 1L << 33,
+        /// <summary>Full-text stop list.</summary>
+        FullTextStopList = 1L << 34,
         /// <summary>Security policy.</summary>
         SecurityPolicy = 1L << 35,
         /// <summary>Database scoped credential.</summary>
         DatabaseScopedCredential = 1L << 36,
         /// <summary>External resource pool.</summary>
         ExternalResourcePool = 1L << 37,
+        /// <summary>External file format.</summary>
+        ExternalFileFormat = 1L << 38,
         /// <summary>The database itself.</summary>
-        Database = 1L << 38,
-        /// <summary>Server login.</summary>
-        Login = 1L << 39,
+        Database = 1L << 39,
         /// <summary>File group.</summary>
         FileGroup = 1L << 40,
+        /// <summary>The database's properties (its extended properties), compared as one object.</summary>
+        DatabaseProperties = 1L << 41,
         /// <summary>Server DDL trigger.</summary>
         ServerTrigger = 1L << 42,
+        /// <summary>Service broker contract.</summary>
+        Contract = 1L << 43,
         /// <summary>Event notification.</summary>
-        EventNotification = 1L << 43,
-        /// <summary>Full-text stop list.</summary>
-        FullTextStopList = 1L << 44,
+        EventNotification = 1L << 44,
         /// <summary>Sequence.</summary>
         Sequence = 1L << 45,
         /// <summary>Search property list.</summary>
@@ -159,8 +165,6 @@ namespace SelsaRen.Common.Scripting
         FullTextStopListStopWords = (1L << 56) + 17,
         /// <summary>Role membership.</summary>
         Database_Principals_DbRoleMember = (1L << 56) + 18,
-        /// <summary>Database properties.</summary>
-        DatabaseProperties = (1L << 56) + 19,
         /// <summary>Column of a user defined type.</summary>
         U_D_T_Column = (1L << 56) + 20,
         /// <summary>Multi statement table valued function.</summary>
@@ -209,8 +213,8 @@ namespace SelsaRen.Common.Scripting
         StoredProceduresExtendedApplication = (1L << 56) + 42,
         /// <summary>Compact stored procedures.</summary>
         StoredProceduresCompact = (1L << 56) + 43,
-        /// <summary>Database stored procedures.</summary>
-        StoredProceduresDatabase = (1L << 56) + 44,
+        /// <summary>Every trigger: the DML and the database DDL triggers (a collection of the catalog).</summary>
+        Triggers = (1L << 56) + 44,
         /// <summary>Data info.</summary>
         oc_data = (1L << 56) + 45,
         /// <summary>Info.</summary>
@@ -229,7 +233,7 @@ namespace SelsaRen.Common.Scripting
         FileStream = (1L << 56) + 52,
         /// <summary>File table.</summary>
         FileTable = (1L << 56) + 53,
-        /// <summary>Mixed roles.</summary>
+        /// <summary>The roles and the application roles together (a collection of the catalog).</summary>
         MixedRoles = (1L << 56) + 54,
         /// <summary>Scripts.</summary>
         Scripts = (1L << 56) + 55,
@@ -259,11 +263,11 @@ namespace SelsaRen.Common.Scripting
         NoClass = None, SqlNone = None, NONE_Unknown = None, Undefined = None,
         Tables = Table, ClsTable = Table, SQL_TABLE = Table, SqlTable = Table, SqlUserTable = Table, UserTableType = Type, UserDefinedTableType = Type,
         Views = View, ClsView = View, SQL_VIEW = View, SqlView = View,
-        Procedures = Procedure, StoredProcedure = Procedure, Proc = Procedure, ClsProcedure = Procedure, SQL_PROCEDURE = Procedure, SQL_STOREDPROCEDURE = Procedure, SqlStoredProcedure = Procedure, AssemblyProcedures = Procedure,
+        Procedures = Procedure, StoredProcedure = Procedure, Proc = Procedure, ClsProcedure = Procedure, SQL_PROCEDURE = Procedure, SQL_STOREDPROCEDURE = Procedure, SqlStoredProcedure = Procedure, AssemblyProcedures = Procedure, StoredProceduresDatabase = Procedure,
         Functions = Function, Userfunctions = Function, ClsFunction = Function, SQL_FUNCTION = Function, SqlScalarFunction = Function, SqlStoredFunction = Function, AggregateFunction = Function, AssemblyFunctions = Function,
         Defaults = Default, ClsDefault = Default, SQL_DEFAULT = Default, SqlDefault = Default,
         Rules = Rule, ClsRule = Rule, SQL_RULE = Rule, SqlRule = Rule,
-        Triggers = Trigger, ClsTrigger = Trigger, SQL_TRIGGER = Trigger, SqlTrigger = Trigger, DmlTriggers = Trigger, LocalTrigger = Trigger,
+        ClsTrigger = Trigger, SQL_TRIGGER = Trigger, SqlTrigger = Trigger, DmlTriggers = Trigger, LocalTrigger = Trigger,
         Users = User, ClsUser = User, SQL_USER = User, SqlUser = User,
         Roles = Role, ClsRole = Role, SQL_ROLE = Role, SqlRole = Role, Database_Role = Role,
         AppRole = ApplicationRole, AppRoles = ApplicationRole, ApplicationRoles = ApplicationRole, Application_Role = ApplicationRole, ClsApplicationRole = ApplicationRole, SQL_APPLICATION_ROLE = ApplicationRole,

@@ -174,6 +174,10 @@ namespace SelsaRen.Common.Scripting
         {
             m_key = null;
             Catalog?.GetCollectionByObjectClass(ObjectClass)?.Rekey();
+            foreach (SqlObjClass mixed in Scripting.MixedCollectionsOf(ObjectClass))
+            {
+                Catalog?.GetCollectionByObjectClass(mixed)?.Rekey();
+            }
         }
 
         /// <summary>The quoted, owner-qualified name used in scripts.</summary>

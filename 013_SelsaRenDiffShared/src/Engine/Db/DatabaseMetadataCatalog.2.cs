@@ -12,9 +12,9 @@ namespace SelsaRen.Diff.Shared.Engine.Db
     {
         /// <summary>
         /// Keeps the parsed objects that have no scripting object for the lookup by name, and
-        /// gives every scripted object its Order: 1 for an object that depends on no other scripted
-        /// object, else one more than the highest Order of what it depends on (a circular reference
-        /// is not followed again), so objects are created after what they use.
+        /// gives every scripted object its Order: a number of its own (the sync script sorts by it),
+        /// above the Orders of what it depends on (a circular reference is not followed again), so
+        /// objects are created after what they use.
         /// </summary>
         private void InvestigateObjectsOrder()
         {
@@ -47,7 +47,6 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                 return 0;
             }
 
-            order = 1;
             if (parsed.Dependencies != null)
             {
                 foreach (Dependency dependency in parsed.Dependencies)
@@ -56,11 +55,12 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                     if (dependency.ScripterSqlObject != null && dependency.ScripterSqlObject.Key != key &&
                         parsedObjects.TryGetValue(dependency.ScripterSqlObject.Key, out used))
                     {
-                        order = Math.Max(order, OrderOf(used.ParserObject, orders, visiting) + 1);
+                        OrderOf(used.ParserObject, orders, visiting);
                     }
                 }
             }
             visiting.Remove(key);
+            order = orders.Count + 1;
             orders[key] = order;
 
             SqlObject sqlObject = parsed.ScripterSqlObject as SqlObject;

@@ -1,4 +1,4 @@
-﻿using System;
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
@@ -249,8 +249,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
 				item.Clear();
 			}
 			Objects.Clear();
-			// A source catalog without a mixed roles collection gives no MixedRoles here.
-			if (MixedRoles != null) MixedRoles.Clear();
+			MixedRoles.Clear();
 			Compared.Clear();
 
 			// These are replaced with new empty arrays rather than set to null, so code that reads
