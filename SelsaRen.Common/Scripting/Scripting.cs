@@ -64,13 +64,16 @@ namespace SelsaRen.Common.Scripting
         };
 
         /// <summary>
-        /// The collections that hold the objects of several kinds besides the collections of those
-        /// kinds: the roles with the application roles, and every trigger.
+        /// The further collections the objects of a kind go into besides the collection of their
+        /// kind: the collection of the roles (MixedRoles) holds the application roles too, Roles
+        /// holds the database roles alone, Triggers every trigger.
         /// </summary>
-        private static readonly Dictionary<SqlObjClass, SqlObjClass[]> s_mixed = new Dictionary<SqlObjClass, SqlObjClass[]>
+        private static readonly Dictionary<SqlObjClass, SqlObjClass[]> s_alsoIn = new Dictionary<SqlObjClass, SqlObjClass[]>
         {
-            { SqlObjClass.MixedRoles, new[] { SqlObjClass.Role, SqlObjClass.ApplicationRole } },
-            { SqlObjClass.Triggers, new[] { SqlObjClass.Trigger, SqlObjClass.DdlTrigger } },
+            { SqlObjClass.Role, new[] { SqlObjClass.Roles } },
+            { SqlObjClass.ApplicationRole, new[] { SqlObjClass.MixedRoles } },
+            { SqlObjClass.Trigger, new[] { SqlObjClass.Triggers } },
+            { SqlObjClass.DdlTrigger, new[] { SqlObjClass.Triggers } },
         };
 
         private readonly Dictionary<SqlObjClass, ObjectsCollection> m_collections = new Dictionary<SqlObjClass, ObjectsCollection>();
@@ -88,7 +91,7 @@ namespace SelsaRen.Common.Scripting
         /// </summary>
         public Scripting()
         {
-            foreach (SqlObjClass k in s_kinds.Concat(s_mixed.Keys))
+            foreach (SqlObjClass k in s_kinds.Concat(s_alsoIn.Values.SelectMany(c => c)))
             {
                 m_collections[k] = new ObjectsCollection();
             }
@@ -185,8 +188,6 @@ namespace SelsaRen.Common.Scripting
         public ObjectsCollection Views { get { return C(SqlObjClass.View); } }
         /// <summary>The procedures.</summary>
         public ObjectsCollection Procedures { get { return C(SqlObjClass.Procedure); } }
-        /// <summary>The roles and the application roles.</summary>
-        public ObjectsCollection MixedRoles { get { return C(SqlObjClass.MixedRoles); } }
         /// <summary>The functions.</summary>
         public ObjectsCollection Functions { get { return C(SqlObjClass.Function); } }
         /// <summary>The DML triggers.</summary>
@@ -291,8 +292,7 @@ namespace SelsaRen.Common.Scripting
             {
                 RemoveObject((SqlObject)o);
             }
-            SqlObjClass[] kinds;
-            foreach (SqlObjClass kind in s_mixed.TryGetValue(objectClass, out kinds) ? kinds : new[] { objectClass })
+            foreach (SqlObjClass kind in new[] { objectClass }.Concat(s_alsoIn.Where(a => a.Value.Contains(objectClass)).Select(a => a.Key)))
             {
                 m_source.Load(this, kind);
             }
@@ -338,10 +338,11 @@ namespace SelsaRen.Common.Scripting
             m_objects.Add(obj);
         }
 
-        /// <summary>The collections of several kinds that hold the objects of the kind.</summary>
+        /// <summary>The further collections that hold the objects of the kind.</summary>
         internal static IEnumerable<SqlObjClass> MixedCollectionsOf(SqlObjClass objectClass)
         {
-            return s_mixed.Where(m => m.Value.Contains(objectClass)).Select(m => m.Key);
+            SqlObjClass[] further;
+            return s_alsoIn.TryGetValue(objectClass, out further) ? further : new SqlObjClass[0];
         }
 
         /// <summary>

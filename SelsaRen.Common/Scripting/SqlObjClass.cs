@@ -10,7 +10,7 @@ namespace SelsaRen.Common.Scripting
     /// MessageType 2^25, RemoteServiceBinding 2^31, FullTextStopList 2^34, DatabaseProperties 2^41,
     /// and the kinds SQL Server 2005 brought among 2^15 .. 2^46). Kinds that live only inside
     /// other objects (columns, keys, permissions ...), the markers and the collections of several
-    /// kinds (MixedRoles, Triggers) have values above the collection bits. The further names are the spellings the callers use for the same kind.
+    /// kinds (Roles, Triggers) have values above the collection bits. The further names are the spellings the callers use for the same kind.
     /// Not marked [Flags]: mono names a flags value with every other name of 0 before its own
     /// ("Undefined, NONE_Unknown, NoClass, SqlNone, SQL_TABLE"), and the program uses the name of
     /// a kind as an XML element and attribute name (project profiles and filters).
@@ -29,7 +29,7 @@ namespace SelsaRen.Common.Scripting
         ApplicationRole = 1L << 3,
         /// <summary>Stored procedure.</summary>
         Procedure = 1L << 4,
-        /// <summary>Database role.</summary>
+        /// <summary>Database role; its collection (MixedRoles) holds the application roles too.</summary>
         Role = 1L << 5,
         /// <summary>Bound default.</summary>
         Default = 1L << 6,
@@ -233,8 +233,8 @@ namespace SelsaRen.Common.Scripting
         FileStream = (1L << 56) + 52,
         /// <summary>File table.</summary>
         FileTable = (1L << 56) + 53,
-        /// <summary>The roles and the application roles together (a collection of the catalog).</summary>
-        MixedRoles = (1L << 56) + 54,
+        /// <summary>The database roles alone (a collection of the catalog; the collection of Role holds the application roles too).</summary>
+        Roles = (1L << 56) + 54,
         /// <summary>Scripts.</summary>
         Scripts = (1L << 56) + 55,
         /// <summary>Database extended properties.</summary>
@@ -269,7 +269,7 @@ namespace SelsaRen.Common.Scripting
         Rules = Rule, ClsRule = Rule, SQL_RULE = Rule, SqlRule = Rule,
         ClsTrigger = Trigger, SQL_TRIGGER = Trigger, SqlTrigger = Trigger, DmlTriggers = Trigger, LocalTrigger = Trigger,
         Users = User, ClsUser = User, SQL_USER = User, SqlUser = User,
-        Roles = Role, ClsRole = Role, SQL_ROLE = Role, SqlRole = Role, Database_Role = Role,
+        MixedRoles = Role, ClsRole = Role, SQL_ROLE = Role, SqlRole = Role, Database_Role = Role,
         AppRole = ApplicationRole, AppRoles = ApplicationRole, ApplicationRoles = ApplicationRole, Application_Role = ApplicationRole, ClsApplicationRole = ApplicationRole, SQL_APPLICATION_ROLE = ApplicationRole,
         Types = Type, DataType = Type, UserType = Type, UserDefinedType = Type, UserDefinedDataType = Type, User_Defined_Data_Type = Type, ClsDataType = Type, SQL_DATATYPE = Type, SqlUserDefinedDataType = Type, SqlUserDefinedTypeUDT = Type, CreateType = Type, SqlTableType = Type,
         FulltextCatalog = FullTextCatalog, FullTextCatalogs = FullTextCatalog, Catalogs = FullTextCatalog, ClsFullTextCatalog = FullTextCatalog, SQL_FULLTEXT_CATALOG = FullTextCatalog, SqlFulltextCatalog = FullTextCatalog, Fulltext = FullTextCatalog,
