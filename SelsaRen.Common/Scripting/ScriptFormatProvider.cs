@@ -554,11 +554,16 @@ namespace SelsaRen.Common.Scripting
         #region helpers
 
         /// <summary>
-        /// The text a script writer wrote into a memory stream.
+        /// The text a script writer wrote into a memory stream, in the encoding its byte order mark
+        /// names (UTF-8 without one).
         /// </summary>
         public static void MemoryStreamToString(MemoryStream stream, out string text)
         {
-            text = new UTF8Encoding(false).GetString(stream.ToArray());
+            // The writer may have used the script encoding (UTF-16 with its byte order mark) or UTF-8.
+            using (StreamReader reader = new StreamReader(new MemoryStream(stream.ToArray()), new UTF8Encoding(false), true))
+            {
+                text = reader.ReadToEnd();
+            }
         }
 
         #endregion

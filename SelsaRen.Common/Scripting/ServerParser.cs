@@ -261,7 +261,11 @@ namespace SelsaRen.Common.Scripting
 
             public override void Visit(TriggerObject node)
             {
-                Names.Add(node.Name);
+                // A trigger ON DATABASE or ON ALL SERVER names no object.
+                if (node.Name != null)
+                {
+                    Names.Add(node.Name);
+                }
             }
         }
     }

@@ -257,6 +257,8 @@ namespace SelsaRen.Common.Scripting
         SQL_AGGREGATE = (1L << 56) + 64,
         /// <summary>A physical partition of a table or index.</summary>
         Partition = (1L << 56) + 65,
+        /// <summary>Triggers whose actions the synchronization writes before all else (the catalog keeps no collection of them).</summary>
+        LocalTrigger = (1L << 56) + 66,
         StoredProc = Procedure, Partitions = Partition, ExternalLangauge = ExternalLanguage, SQL_TYPE = User_Defined_Type,
 
         // The other spellings.
@@ -267,7 +269,7 @@ namespace SelsaRen.Common.Scripting
         Functions = Function, Userfunctions = Function, ClsFunction = Function, SQL_FUNCTION = Function, SqlScalarFunction = Function, SqlStoredFunction = Function, AggregateFunction = Function, AssemblyFunctions = Function,
         Defaults = Default, ClsDefault = Default, SQL_DEFAULT = Default, SqlDefault = Default,
         Rules = Rule, ClsRule = Rule, SQL_RULE = Rule, SqlRule = Rule,
-        ClsTrigger = Trigger, SQL_TRIGGER = Trigger, SqlTrigger = Trigger, DmlTriggers = Trigger, LocalTrigger = Trigger,
+        ClsTrigger = Trigger, SQL_TRIGGER = Trigger, SqlTrigger = Trigger, DmlTriggers = Trigger,
         Users = User, ClsUser = User, SQL_USER = User, SqlUser = User,
         MixedRoles = Role, ClsRole = Role, SQL_ROLE = Role, SqlRole = Role, Database_Role = Role,
         AppRole = ApplicationRole, AppRoles = ApplicationRole, ApplicationRoles = ApplicationRole, Application_Role = ApplicationRole, ClsApplicationRole = ApplicationRole, SQL_APPLICATION_ROLE = ApplicationRole,

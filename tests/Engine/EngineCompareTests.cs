@@ -32,16 +32,22 @@ namespace SelsaRen.Tests.Engine
 
             // The default folder layout: a subfolder per object class.
             Write(m_source, @"Tables\dbo.Customers.sql",
-                "CREATE TABLE [dbo].[Customers] ([Id] int NOT NULL CONSTRAINT [PK_Customers] PRIMARY KEY, [Name] nvarchar(100) NOT NULL)\r\nGO\r\n");
+                "CREATE TABLE [dbo].[Customers] ([Id] int NOT NULL CONSTRAINT [PK_Customers] PRIMARY KEY, [Name] nvarchar(100) NOT NULL)\r\nGO\r\n"
+                + "CREATE TRIGGER dbo.trCustomers ON dbo.Customers AFTER INSERT AS SELECT 1\r\nGO\r\n");
+            Write(m_source, @"Tables\dbo.Log.sql", "CREATE TABLE dbo.Log (Id int NOT NULL)\r\nGO\r\nCREATE TRIGGER dbo.trLog ON dbo.Log AFTER INSERT AS SELECT 1\r\nGO\r\n");
             Write(m_source, @"Tables\dbo.Orders.sql",
                 "CREATE TABLE dbo.Orders (Id int NOT NULL, CustomerId int NOT NULL, Total decimal(10, 2) NULL CONSTRAINT DF_Orders_Total DEFAULT (0))\r\nGO\r\n"
                 + "CREATE INDEX IX_Orders_Customer ON dbo.Orders (CustomerId)\r\nGO\r\n");
             Write(m_source, @"Stored Procedures\dbo.GetCustomer.sql",
                 "CREATE PROCEDURE dbo.GetCustomer @Id int AS SELECT Name FROM dbo.Customers WHERE Id = @Id\r\nGO\r\n");
             Write(m_source, @"Roles\Readers.sql", "CREATE ROLE [Readers]\r\nGO\r\n");
+            Write(m_source, @"Application Roles\Reporting.sql", "CREATE APPLICATION ROLE [Reporting] WITH PASSWORD = N'x', DEFAULT_SCHEMA = [dbo]\r\nGO\r\n");
+            Write(m_source, @"Functions\dbo.Twice.sql", "CREATE FUNCTION dbo.Twice (@n int) RETURNS int AS BEGIN RETURN 2 * @n END\r\nGO\r\n");
 
             Write(m_destination, @"Tables\dbo.Customers.sql",
-                "CREATE TABLE [dbo].[Customers] ([Id] int NOT NULL CONSTRAINT [PK_Customers] PRIMARY KEY, [Name] nvarchar(50) NOT NULL)\r\nGO\r\n");
+                "CREATE TABLE [dbo].[Customers] ([Id] int NOT NULL CONSTRAINT [PK_Customers] PRIMARY KEY, [Name] nvarchar(50) NOT NULL)\r\nGO\r\n"
+                + "CREATE TRIGGER dbo.trCustomers ON dbo.Customers AFTER INSERT AS SELECT 2\r\nGO\r\n");
+            Write(m_destination, @"Tables\dbo.Log.sql", "CREATE TABLE dbo.Log (Id int NOT NULL)\r\nGO\r\nCREATE TRIGGER dbo.trLog ON dbo.Log AFTER INSERT AS SELECT 2\r\nGO\r\n");
             Write(m_destination, @"Stored Procedures\dbo.GetCustomer.sql",
                 "CREATE PROCEDURE dbo.GetCustomer @Id int AS SELECT Name FROM dbo.Customers WHERE Id = @Id\r\nGO\r\n");
             Write(m_destination, @"Roles\Readers.sql", "CREATE ROLE [Readers]\r\nGO\r\n");
@@ -96,6 +102,7 @@ namespace SelsaRen.Tests.Engine
             Assert.True(Compared("BigOrders").InTargetOnly);
             Assert.True(Compared("GetCustomer").Equal);
             Assert.True(Compared("Readers").Equal);
+            Assert.True(Compared("trLog").Different);
 
             string sync = File.ReadAllText(script);
             int drop = sync.IndexOf("DROP VIEW [dbo].[BigOrders]\r\nGO", StringComparison.Ordinal);
@@ -103,6 +110,9 @@ namespace SelsaRen.Tests.Engine
             int create = sync.IndexOf("CREATE TABLE [dbo].[Orders]", StringComparison.Ordinal);
             Assert.True(drop >= 0 && alter > drop && create > alter, sync);
             Assert.Contains("CREATE NONCLUSTERED INDEX [IX_Orders_Customer] ON [dbo].[Orders]", sync);
+            Assert.Contains("ALTER TRIGGER dbo.trLog ON dbo.Log AFTER INSERT AS SELECT 1\r\nGO", sync);
+            Assert.DoesNotContain("SELECT 2", sync);
+            Assert.Contains("CREATE APPLICATION ROLE [Reporting]", sync);
 
             string html = File.ReadAllText(report);
             Assert.Contains("BigOrders", html);
@@ -120,7 +130,7 @@ namespace SelsaRen.Tests.Engine
 
             // Exit code 102: no differences.
             Assert.Equal(102, Run("/rece", "/sf1:" + m_source, "/sn2:" + snapshot));
-            Assert.Equal(new[] { "Customers", "GetCustomer", "Orders", "Readers" },
+            Assert.Equal(new[] { "Customers", "GetCustomer", "Log", "Orders", "Readers", "Reporting", "trCustomers", "trLog", "Twice" },
                 Commons.CurrentProject.Catalog.Compared.Cast<CatalogObject>().Select(o => o.Name).OrderBy(n => n));
             Assert.All(Commons.CurrentProject.Catalog.Compared.Cast<CatalogObject>(), o => Assert.True(o.Equal));
         }

@@ -820,10 +820,21 @@ namespace SelsaRen.Common.Scripting.Metadata
             }
             fn.IsSchemaBound = f.Options.Any(o => o.OptionKind == FunctionOptionKind.SchemaBinding);
             fn.IsEncripted = f.Options.Any(o => o.OptionKind == FunctionOptionKind.Encryption);
+            // The return value is the parameter 0, as the catalog lists it: the scalar type, or table.
+            Sql2005Parameter ret = new Sql2005Parameter { Name = string.Empty, ColumnId = 0, NativeTypeName = "table", NativeTypeId = SystemTypeId("table") };
             if (f.ReturnType is ScalarFunctionReturnType sr)
             {
                 fn.ReturnTypeDefinition = Text(sr.DataType);
+                SqlColumn typeHolder = new SqlColumn();
+                SetType(typeHolder, sr.DataType);
+                ret.NativeTypeName = typeHolder.NativeTypeName;
+                ret.NativeTypeId = typeHolder.NativeTypeId;
+                ret.MaxLength = typeHolder.MaxLength;
+                ret.Precision = typeHolder.Precision;
+                ret.Scale = typeHolder.Scale;
+                ret.UserTypeName = typeHolder.UserTypeName;
             }
+            fn.ReturnParameter = ret;
             Module(fn, f.Name, f, code);
             Parameters(fn, f.Parameters);
             if (f.ReturnType is TableValuedFunctionReturnType tv && tv.DeclareTableVariableBody?.Definition != null)

@@ -12,8 +12,9 @@ namespace SelsaRen.Diff.Shared.Engine.Db
     {
         /// <summary>
         /// Keeps the parsed objects that have no scripting object for the lookup by name, and
-        /// gives every scripted object its Order: a number of its own (the sync script sorts by it),
-        /// above the Orders of what it depends on (a circular reference is not followed again), so
+        /// gives every scripted object its Order: a number of its own on either side (the sync
+        /// script sorts by it, and a source object may take its destination's), above the Orders of
+        /// what it depends on (a circular reference is not followed again), so
         /// objects are created after what they use.
         /// </summary>
         private void InvestigateObjectsOrder()
@@ -33,6 +34,9 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                 OrderOf(dp.ParserObject, orders, visiting);
             }
         }
+
+        /// <summary>The last Order given, counted over both sides, so no two objects share one.</summary>
+        private static long s_lastOrder;
 
         private long OrderOf(ParsedObject parsed, Dictionary<string, long> orders, HashSet<string> visiting)
         {
@@ -60,7 +64,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                 }
             }
             visiting.Remove(key);
-            order = orders.Count + 1;
+            order = System.Threading.Interlocked.Increment(ref s_lastOrder);
             orders[key] = order;
 
             SqlObject sqlObject = parsed.ScripterSqlObject as SqlObject;
