@@ -841,6 +841,8 @@ namespace SelsaRen.Diff.Shared.UI.Forms
         private void TreeAddObjectType(TreeListNode tn, SqlObjClass cls)
         {
             ICatalog cat = TP.Structure;
+            // Classes the structure catalog keeps no collection of get no node.
+            if (cat.CollectionByType(cls) == null) return;
             // The node uses the same icon index for normal, selected and state images.
             int imageIdx = GridSource.GetTypeIcon(cls);
 
@@ -1058,9 +1060,9 @@ namespace SelsaRen.Diff.Shared.UI.Forms
 
         protected virtual void TvObjects1_AfterSelect(object sender, NodeEventArgs e)
         {
-            // A tag-less node (root or group) shows the summary page instead of a per-class
+            // No node, or a tag-less node (root or group), shows the summary page instead of a per-class
             // pattern page.
-            if (e.Node.Tag is null)
+            if (e.Node == null || e.Node.Tag is null)
             {
                 frameObjects.SelectedPage = pageObjects;
                 return;
