@@ -15,10 +15,14 @@ namespace SelsaRen.Tests.Engine
     /// the licence check, as Startup.Main runs it after the check): two script folders compared,
     /// the synchronization script and the HTML report that result, and a snapshot of a folder
     /// that loads back equal to it. One class, so the runs, which share the program's static
-    /// state, do not overlap.
+    /// state, do not overlap, and a collection that runs alone, so no other test's run does.
     /// </summary>
+    [Collection(Name)]
     public class EngineCompareTests : IDisposable
     {
+        /// <summary>The collection of the tests that run the program's engine.</summary>
+        public const string Name = "The program's engine";
+
         private readonly string m_root;
         private readonly string m_source;
         private readonly string m_destination;
@@ -134,5 +138,14 @@ namespace SelsaRen.Tests.Engine
                 Commons.CurrentProject.Catalog.Compared.Cast<CatalogObject>().Select(o => o.Name).OrderBy(n => n));
             Assert.All(Commons.CurrentProject.Catalog.Compared.Cast<CatalogObject>(), o => Assert.True(o.Equal));
         }
+    }
+
+    /// <summary>
+    /// The tests that run the program's engine share its static state (the current projects, the
+    /// options): they run alone.
+    /// </summary>
+    [CollectionDefinition(EngineCompareTests.Name, DisableParallelization = true)]
+    public class EngineCollection
+    {
     }
 }
