@@ -61,6 +61,8 @@ namespace SelsaRen.Common.Scripting
             SqlObjClass.RemoteServiceBinding, SqlObjClass.EventNotification, SqlObjClass.Credential,
             SqlObjClass.DatabaseScopedCredential, SqlObjClass.ExternalDataSource, SqlObjClass.ExternalFileFormat,
             SqlObjClass.ExternalResourcePool, SqlObjClass.SecurityPolicy,
+            // Stays empty: the comparison makes the database's properties of ExProperties.
+            SqlObjClass.DatabaseProperties,
         };
 
         /// <summary>
