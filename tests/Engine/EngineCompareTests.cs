@@ -122,6 +122,8 @@ namespace SelsaRen.Tests.Engine
             Assert.Contains("BigOrders", html);
             Assert.Contains("Orders", html);
             Assert.Contains("Customers", html);
+            Assert.Contains("trLog", html);
+            Assert.Contains("Reporting", html);
         }
 
         [Fact]
