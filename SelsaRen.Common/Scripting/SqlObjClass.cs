@@ -128,137 +128,138 @@ namespace SelsaRen.Common.Scripting
         /// <summary>External stream.</summary>
         ExternalStream = 1L << 53,
 
-        // Kinds inside other objects and markers: above the collection bits.
+        // Kinds inside other objects and markers: numbers in the bits above the collection bits,
+        // so no mask of collection bits meets them.
         /// <summary>Table or view column.</summary>
-        Column = (1L << 56) + 1,
+        Column = 1L << 56,
         /// <summary>Computed column.</summary>
-        ComputedColumn = (1L << 56) + 2,
+        ComputedColumn = 2L << 56,
         /// <summary>Index.</summary>
-        Index = (1L << 56) + 3,
+        Index = 3L << 56,
         /// <summary>Primary key.</summary>
-        PrimaryKey = (1L << 56) + 4,
+        PrimaryKey = 4L << 56,
         /// <summary>Foreign key.</summary>
-        ForeignKeyConstraint = (1L << 56) + 5,
+        ForeignKeyConstraint = 5L << 56,
         /// <summary>Check constraint.</summary>
-        CheckConstraint = (1L << 56) + 6,
+        CheckConstraint = 6L << 56,
         /// <summary>Default constraint.</summary>
-        DefaultConstraint = (1L << 56) + 7,
+        DefaultConstraint = 7L << 56,
         /// <summary>Unique constraint.</summary>
-        UniqueKey = (1L << 56) + 8,
+        UniqueKey = 8L << 56,
         /// <summary>Key of any kind.</summary>
-        Key = (1L << 56) + 9,
+        Key = 9L << 56,
         /// <summary>Constraint of any kind.</summary>
-        Constraint = (1L << 56) + 10,
+        Constraint = 10L << 56,
         /// <summary>Statistics.</summary>
-        Statistics = (1L << 56) + 11,
+        Statistics = 11L << 56,
         /// <summary>Permission.</summary>
-        Permission = (1L << 56) + 12,
+        Permission = 12L << 56,
         /// <summary>Extended property.</summary>
-        ExtendedProperty = (1L << 56) + 13,
+        ExtendedProperty = 13L << 56,
         /// <summary>Full-text index.</summary>
-        FullTextIndex = (1L << 56) + 14,
+        FullTextIndex = 14L << 56,
         /// <summary>XML index.</summary>
-        SQL_XML_INDEX = (1L << 56) + 15,
+        SQL_XML_INDEX = 15L << 56,
         /// <summary>Search property.</summary>
-        SearchProperty = (1L << 56) + 16,
+        SearchProperty = 16L << 56,
         /// <summary>Stop word of a full-text stop list.</summary>
-        FullTextStopListStopWords = (1L << 56) + 17,
+        FullTextStopListStopWords = 17L << 56,
         /// <summary>Role membership.</summary>
-        Database_Principals_DbRoleMember = (1L << 56) + 18,
+        Database_Principals_DbRoleMember = 18L << 56,
         /// <summary>Column of a user defined type.</summary>
-        U_D_T_Column = (1L << 56) + 20,
+        U_D_T_Column = 20L << 56,
         /// <summary>Multi statement table valued function.</summary>
-        Multi_Table_Func = (1L << 56) + 21,
+        Multi_Table_Func = 21L << 56,
         /// <summary>CLR user defined type.</summary>
-        User_Defined_Type = (1L << 56) + 22,
+        User_Defined_Type = 22L << 56,
         /// <summary>Alias data type as the dependency parser names it.</summary>
-        UserDataType = (1L << 56) + 23,
+        UserDataType = 23L << 56,
         /// <summary>CLR stored procedure.</summary>
-        AssemblyProcedure = (1L << 56) + 24,
+        AssemblyProcedure = 24L << 56,
         /// <summary>Extended procedure as the dependency parser names it.</summary>
-        X_Procedure = (1L << 56) + 25,
+        X_Procedure = 25L << 56,
         /// <summary>Pass-through routine.</summary>
-        PassThrough_Routine = (1L << 56) + 26,
+        PassThrough_Routine = 26L << 56,
         /// <summary>Owner of the database.</summary>
-        OwnerDatabase = (1L << 56) + 27,
+        OwnerDatabase = 27L << 56,
         /// <summary>System external table.</summary>
-        SysExternalTable = (1L << 56) + 28,
+        SysExternalTable = 28L << 56,
         /// <summary>Plain (non system-versioned, non external) table.</summary>
-        StandardTable = (1L << 56) + 29,
+        StandardTable = 29L << 56,
         /// <summary>Plain view.</summary>
-        StandardView = (1L << 56) + 30,
+        StandardView = 30L << 56,
         /// <summary>System view.</summary>
-        SystemView = (1L << 56) + 31,
+        SystemView = 31L << 56,
         /// <summary>Data space.</summary>
-        DataSpace = (1L << 56) + 32,
+        DataSpace = 32L << 56,
         /// <summary>A script that is no object.</summary>
-        Script = (1L << 56) + 33,
+        Script = 33L << 56,
         /// <summary>Rename marker.</summary>
-        Rename = (1L << 56) + 34,
+        Rename = 34L << 56,
         /// <summary>Object with a name only.</summary>
-        WMName = (1L << 56) + 35,
+        WMName = 35L << 56,
         /// <summary>Core metadata.</summary>
-        CoreMeta = (1L << 56) + 36,
+        CoreMeta = 36L << 56,
         /// <summary>Connection string.</summary>
-        ConStr = (1L << 56) + 37,
+        ConStr = 37L << 56,
         /// <summary>Masks.</summary>
-        Masks = (1L << 56) + 38,
+        Masks = 38L << 56,
         /// <summary>Language alias.</summary>
-        LanguageAlias = (1L << 56) + 39,
+        LanguageAlias = 39L << 56,
         /// <summary>Application stored procedures.</summary>
-        StoredProceduresApplication = (1L << 56) + 40,
+        StoredProceduresApplication = 40L << 56,
         /// <summary>Extended database stored procedures.</summary>
-        StoredProceduresExtendedDatabase = (1L << 56) + 41,
+        StoredProceduresExtendedDatabase = 41L << 56,
         /// <summary>Extended application stored procedures.</summary>
-        StoredProceduresExtendedApplication = (1L << 56) + 42,
+        StoredProceduresExtendedApplication = 42L << 56,
         /// <summary>Compact stored procedures.</summary>
-        StoredProceduresCompact = (1L << 56) + 43,
+        StoredProceduresCompact = 43L << 56,
         /// <summary>Every trigger: the DML and the database DDL triggers (a collection of the catalog).</summary>
-        Triggers = (1L << 56) + 44,
+        Triggers = 44L << 56,
         /// <summary>Data info.</summary>
-        oc_data = (1L << 56) + 45,
+        oc_data = 45L << 56,
         /// <summary>Info.</summary>
-        oc_info = (1L << 56) + 46,
+        oc_info = 46L << 56,
         /// <summary>Schema info.</summary>
-        oc_schema = (1L << 56) + 47,
+        oc_schema = 47L << 56,
         /// <summary>Unreadable object.</summary>
-        Bad = (1L << 56) + 48,
+        Bad = 48L << 56,
         /// <summary>Unknown kind.</summary>
-        Unknown = (1L << 56) + 49,
+        Unknown = 49L << 56,
         /// <summary>Internal table.</summary>
-        SQL_INTERNAL_TABLE = (1L << 56) + 50,
+        SQL_INTERNAL_TABLE = 50L << 56,
         /// <summary>List of extended properties.</summary>
-        SQL_EXTENDEDPROPERTY_LIST = (1L << 56) + 51,
+        SQL_EXTENDEDPROPERTY_LIST = 51L << 56,
         /// <summary>File stream data.</summary>
-        FileStream = (1L << 56) + 52,
+        FileStream = 52L << 56,
         /// <summary>File table.</summary>
-        FileTable = (1L << 56) + 53,
+        FileTable = 53L << 56,
         /// <summary>The database roles alone (a collection of the catalog; the collection of Role holds the application roles too).</summary>
-        Roles = (1L << 56) + 54,
+        Roles = 54L << 56,
         /// <summary>Scripts.</summary>
-        Scripts = (1L << 56) + 55,
+        Scripts = 55L << 56,
         /// <summary>Database extended properties.</summary>
-        DatabaseExtendedProperties = (1L << 56) + 56,
+        DatabaseExtendedProperties = 56L << 56,
         /// <summary>Database role membership list.</summary>
-        DatabaseRoles = (1L << 56) + 57,
+        DatabaseRoles = 57L << 56,
         /// <summary>The table of a table type.</summary>
-        TableTypeObject = (1L << 56) + 58,
+        TableTypeObject = 58L << 56,
         /// <summary>Cryptographic provider.</summary>
-        CryptographicProvider = (1L << 56) + 59,
+        CryptographicProvider = 59L << 56,
         /// <summary>Database scoped configuration settings.</summary>
-        DatabaseScope = (1L << 56) + 60,
+        DatabaseScope = 60L << 56,
         /// <summary>Referenced key.</summary>
-        ReferenceKey = (1L << 56) + 61,
+        ReferenceKey = 61L << 56,
         /// <summary>Resource governor pool.</summary>
-        ResourcePool = (1L << 56) + 62,
+        ResourcePool = 62L << 56,
         /// <summary>Resource governor workload group.</summary>
-        WorkloadGroup = (1L << 56) + 63,
+        WorkloadGroup = 63L << 56,
         /// <summary>CLR aggregates, as the load options name them.</summary>
-        SQL_AGGREGATE = (1L << 56) + 64,
+        SQL_AGGREGATE = 64L << 56,
         /// <summary>A physical partition of a table or index.</summary>
-        Partition = (1L << 56) + 65,
+        Partition = 65L << 56,
         /// <summary>Triggers whose actions the synchronization writes before all else (the catalog keeps no collection of them).</summary>
-        LocalTrigger = (1L << 56) + 66,
+        LocalTrigger = 66L << 56,
         StoredProc = Procedure, Partitions = Partition, ExternalLangauge = ExternalLanguage, SQL_TYPE = User_Defined_Type,
 
         // The other spellings.
