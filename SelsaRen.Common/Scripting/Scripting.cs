@@ -61,6 +61,21 @@ namespace SelsaRen.Common.Scripting
             SqlObjClass.RemoteServiceBinding, SqlObjClass.EventNotification, SqlObjClass.Credential,
             SqlObjClass.DatabaseScopedCredential, SqlObjClass.ExternalDataSource, SqlObjClass.ExternalFileFormat,
             SqlObjClass.ExternalResourcePool, SqlObjClass.SecurityPolicy,
+            // Stays empty: the comparison makes the database's properties of ExProperties.
+            SqlObjClass.DatabaseProperties,
+        };
+
+        /// <summary>
+        /// The further collections the objects of a kind go into besides the collection of their
+        /// kind: the collection of the roles (MixedRoles) holds the application roles too, Roles
+        /// holds the database roles alone, Triggers every trigger.
+        /// </summary>
+        private static readonly Dictionary<SqlObjClass, SqlObjClass[]> s_alsoIn = new Dictionary<SqlObjClass, SqlObjClass[]>
+        {
+            { SqlObjClass.Role, new[] { SqlObjClass.Roles } },
+            { SqlObjClass.ApplicationRole, new[] { SqlObjClass.MixedRoles } },
+            { SqlObjClass.Trigger, new[] { SqlObjClass.Triggers } },
+            { SqlObjClass.DdlTrigger, new[] { SqlObjClass.Triggers } },
         };
 
         private readonly Dictionary<SqlObjClass, ObjectsCollection> m_collections = new Dictionary<SqlObjClass, ObjectsCollection>();
@@ -78,7 +93,7 @@ namespace SelsaRen.Common.Scripting
         /// </summary>
         public Scripting()
         {
-            foreach (SqlObjClass k in s_kinds)
+            foreach (SqlObjClass k in s_kinds.Concat(s_alsoIn.Values.SelectMany(c => c)))
             {
                 m_collections[k] = new ObjectsCollection();
             }
@@ -265,7 +280,8 @@ namespace SelsaRen.Common.Scripting
         }
 
         /// <summary>
-        /// Reloads the objects of one kind; true when it has a source.
+        /// Reloads the objects of one kind (of each kind of a collection of several); true when it
+        /// has a source.
         /// </summary>
         public bool ReloadObjectsList(SqlObjClass objectClass)
         {
@@ -276,10 +292,12 @@ namespace SelsaRen.Common.Scripting
             }
             foreach (ISqlObject o in c.Items.ToList())
             {
-                m_objects.Remove(o);
+                RemoveObject((SqlObject)o);
             }
-            c.Clear();
-            m_source.Load(this, objectClass);
+            foreach (SqlObjClass kind in new[] { objectClass }.Concat(s_alsoIn.Where(a => a.Value.Contains(objectClass)).Select(a => a.Key)))
+            {
+                m_source.Load(this, kind);
+            }
             return true;
         }
 
@@ -315,7 +333,18 @@ namespace SelsaRen.Common.Scripting
                 m_collections[obj.ObjectClass] = c;
             }
             c.Add(obj);
+            foreach (SqlObjClass mixed in MixedCollectionsOf(obj.ObjectClass))
+            {
+                m_collections[mixed].Add(obj);
+            }
             m_objects.Add(obj);
+        }
+
+        /// <summary>The further collections that hold the objects of the kind.</summary>
+        internal static IEnumerable<SqlObjClass> MixedCollectionsOf(SqlObjClass objectClass)
+        {
+            SqlObjClass[] further;
+            return s_alsoIn.TryGetValue(objectClass, out further) ? further : new SqlObjClass[0];
         }
 
         /// <summary>
@@ -324,6 +353,10 @@ namespace SelsaRen.Common.Scripting
         public void RemoveObject(SqlObject obj)
         {
             GetCollectionByObjectClass(obj.ObjectClass)?.Remove(obj);
+            foreach (SqlObjClass mixed in MixedCollectionsOf(obj.ObjectClass))
+            {
+                m_collections[mixed].Remove(obj);
+            }
             m_objects.Remove(obj);
         }
 
