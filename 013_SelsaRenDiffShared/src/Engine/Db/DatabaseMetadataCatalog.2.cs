@@ -12,9 +12,10 @@ namespace SelsaRen.Diff.Shared.Engine.Db
     {
         /// <summary>
         /// Keeps the parsed objects that have no scripting object for the lookup by name, and
-        /// gives every scripted object its Order: 1 for an object that depends on no other scripted
-        /// object, else one more than the highest Order of what it depends on (a circular reference
-        /// is not followed again), so objects are created after what they use.
+        /// gives every scripted object its Order: a number of its own on either side (the sync
+        /// script sorts by it, and a source object may take its destination's), above the Orders of
+        /// what it depends on (a circular reference is not followed again), so
+        /// objects are created after what they use.
         /// </summary>
         private void InvestigateObjectsOrder()
         {
@@ -34,6 +35,9 @@ namespace SelsaRen.Diff.Shared.Engine.Db
             }
         }
 
+        /// <summary>The last Order given, counted over both sides, so no two objects share one.</summary>
+        private static long s_lastOrder;
+
         private long OrderOf(ParsedObject parsed, Dictionary<string, long> orders, HashSet<string> visiting)
         {
             string key = parsed.ScripterSqlObject.Key;
@@ -47,7 +51,6 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                 return 0;
             }
 
-            order = 1;
             if (parsed.Dependencies != null)
             {
                 foreach (Dependency dependency in parsed.Dependencies)
@@ -56,11 +59,12 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                     if (dependency.ScripterSqlObject != null && dependency.ScripterSqlObject.Key != key &&
                         parsedObjects.TryGetValue(dependency.ScripterSqlObject.Key, out used))
                     {
-                        order = Math.Max(order, OrderOf(used.ParserObject, orders, visiting) + 1);
+                        OrderOf(used.ParserObject, orders, visiting);
                     }
                 }
             }
             visiting.Remove(key);
+            order = System.Threading.Interlocked.Increment(ref s_lastOrder);
             orders[key] = order;
 
             SqlObject sqlObject = parsed.ScripterSqlObject as SqlObject;
