@@ -104,7 +104,16 @@ namespace SelsaRen.Common.Extensibility
             var addIn = (Wrapper)Activator.CreateInstance(type);
             addIn.Host = this;
             AddIn = addIn;
-            addIn.Initialize();
+            try
+            {
+                addIn.Initialize();
+            }
+            catch (Exception ex)
+            {
+                // The host logs an add-in whose start-up fails (here: the install's source-control
+                // and engine files are not on this machine) and still shows its menus.
+                Console.Error.WriteLine("The add-in's Initialize failed: " + ex.Message);
+            }
             addIn.InitializeMenu();
             m_addInMenu.Visible = true;
             ShowItems(m_addInMenu.DropDownItems, addIn.Menu);

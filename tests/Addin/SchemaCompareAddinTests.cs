@@ -13,31 +13,17 @@ namespace SelsaRen.Tests.Addin
     public class SchemaCompareAddinTests
     {
         /// <summary>
-        /// The add-in as the host loads it from this assembly. Its Initialize also loads the
-        /// source-control loader, TFS and engine assemblies of an installed add-in folder, which
-        /// nothing here builds; that step is passed over.
+        /// The add-in as the host loads it. Its Initialize also loads the source-control loader, TFS
+        /// and engine assemblies of an installed add-in folder, which nothing here builds; the host
+        /// logs that and goes on.
         /// </summary>
-        public class InstalledAddin : SelsaRen.Diff.Addin.Addin
-        {
-            public override void Initialize()
-            {
-                try
-                {
-                    base.Initialize();
-                }
-                catch (FileNotFoundException)
-                {
-                }
-            }
-        }
-
         [Fact]
         public void AddIn_InTheHost_ShowsItsMenusAndPutsTheSelectedDatabasesIntoTheCompareWindow()
         {
             var host = new WrapperHost();
             try
             {
-                host.LoadAddIn(typeof(InstalledAddin).Assembly.Location);
+                host.LoadAddIn(typeof(SelsaRen.Diff.Addin.Addin).Assembly.Location);
                 host.MainWindow.Show();
                 Assert.Contains("Launch", host.GetMenuItems());
                 Assert.Contains("Resources/About...", host.GetMenuItems());
