@@ -208,7 +208,7 @@ namespace SelsaRen.Diff.Shared.UI.Options
             m_scriptEditor = SelsaRen.Common.Editor.EditorType.SELSAREN;
             showSystemDatabase = true;
             showExternalViewerInContextMenu = true;
-            diffViewerExecutable = exePath + "\\SelsaRen.Diff.ScriptDifferencesViewer.exe";
+            diffViewerExecutable = Path.Combine(exePath, "SelsaRen.Diff.ScriptDifferencesViewer.exe");
             diffViewerArguments = "{filepath1} {filepath2} {objectname1} {objectname2}";
             SetAxEditorsDefaults();
             ignoreCompOptionsWhenViewDDL = false;
