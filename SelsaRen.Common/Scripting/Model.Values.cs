@@ -250,7 +250,7 @@ namespace SelsaRen.Common.Scripting
         /// <summary>The computed text.</summary>
         public string ComputedText { get { return Get<string>(); } set { Set(value); } }
         /// <summary>The collation.</summary>
-        public string Collation { get { return Get<string>(); } set { Set(value); } }
+        public string Collation { get { return Get<string>(string.Empty); } set { Set(value); } }
         /// <summary>The ident seed.</summary>
         public int IdentSeed { get { return Get<int>(); } set { Set(value); } }
         /// <summary>The ident incr.</summary>

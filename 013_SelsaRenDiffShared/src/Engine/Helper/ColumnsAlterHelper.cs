@@ -227,7 +227,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                         {
                             // Collation is written only at compatibility 80 or higher. Below that,
                             // COLLATE is not emitted.
-                            if (!string.IsNullOrEmpty(ColumnSource.Collation)
+                            if (ColumnSource.Collation.Length > 0
                                 && (int)ColumnSource.Formater.Options.ScriptCompatibility >= 80)
                             {
                                 Script.AppendFormat(CultureInfo.InvariantCulture, " COLLATE {0}", ColumnSource.Collation);
@@ -240,7 +240,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                     Script.Append(ColumnSource.TypeStatement);
                     if (!ColumnSource.Formater.Options.IgnoreCollations || ColumnSource.Formater.Options.IgnoreOptions)
                     {
-                        if (!string.IsNullOrEmpty(ColumnSource.Collation) && (int)ColumnSource.Formater.Options.ScriptCompatibility >= 80)
+                        if (ColumnSource.Collation.Length > 0 && (int)ColumnSource.Formater.Options.ScriptCompatibility >= 80)
                         {
                             Script.AppendFormat(CultureInfo.InvariantCulture, " COLLATE {0}", ColumnSource.Collation);
                         }
@@ -489,7 +489,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                     {
                         // Unlike the add path, ALTER writes collation regardless of compatibility
                         // level.
-                        if (!string.IsNullOrEmpty(ColumnSource.Collation))
+                        if (ColumnSource.Collation.Length > 0)
                         {
                             Script.AppendFormat(CultureInfo.InvariantCulture, " COLLATE {0}", ColumnSource.Collation);
                         }
@@ -501,7 +501,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                 Script.Append(ColumnSource.TypeStatement);
                 if (!ColumnSource.Formater.Options.IgnoreCollations || ColumnSource.Formater.Options.IgnoreOptions)
                 {
-                    if (!string.IsNullOrEmpty(ColumnSource.Collation))
+                    if (ColumnSource.Collation.Length > 0)
                     {
                         Script.AppendFormat(CultureInfo.InvariantCulture, " COLLATE {0}", ColumnSource.Collation);
                     }
