@@ -13,7 +13,6 @@ namespace SelsaRen.Common.SsisLoader
     /// </summary>
     public class PackageCompare
     {
-        private IProgressInfo m_progressInfo;
         private Connection m_connection;
         private PackageStore m_store;
 
@@ -43,12 +42,11 @@ namespace SelsaRen.Common.SsisLoader
 
         /// <summary>
         /// Prepares the SSIS libraries of each version (<see cref="SsisLibraryManager"/>); the
-        /// progress, when given, is moved package by package while packages are loaded.
+        /// progress is the caller's own (the program's progress window follows its stages).
         /// </summary>
         public void Initialize(IProgressInfo progressInfo, string localPath2005, string localPath2008, string localPath2012,
             string localPath2014, string localPath2016, string localPath2017, string localPath2019)
         {
-            m_progressInfo = progressInfo;
             Initialize(localPath2005, localPath2008, localPath2012, localPath2014, localPath2016, localPath2017, localPath2019);
         }
 
