@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using SelsaRen.Activation.UI.Misc;
 using SelsaRen.Common.Cli;
 using SelsaRen.Common.Logging;
 using SelsaRen.Common.Misc;
-using SelsaRen.Diff.UI;
+using SelsaRen.Diff.Shared.DiffCommon;
+using SelsaRen.Diff.Shared.UI;
 
-namespace SelsaRen.Diff.Cli
+namespace SelsaRen.Diff.Shared.Cli
 {
 	public class CliHtmlHelpGenerator
 	{
@@ -26,7 +26,7 @@ namespace SelsaRen.Diff.Cli
 				{
 					var htmlFile = new StringBuilder();
 			
-					var htmlbegin = ReadHtmlResource("CliHelpBegin.htm").Replace("%APP_NAME%", ProductInfo.ProductName);
+					var htmlbegin = ReadHtmlResource("CliHelpBegin.htm").Replace("%APP_NAME%", ProductInfo.Instance.ProductName);
 
 					htmlFile.AppendLine(htmlbegin);
 
@@ -136,8 +136,8 @@ namespace SelsaRen.Diff.Cli
 					// The version is shown as major, ".0", then minor; for example 5 and 3 gives
 					// "5.03".
 					var htmlEnd = ReadHtmlResource("CliHelpEnd.htm")
-						.Replace("%APP_NAME%", ProductInfo.ProductName)
-						.Replace("%VERSION%", string.Format("{0}.0{1}", ProductInfo.Version.Major, ProductInfo.Version.Minor));
+						.Replace("%APP_NAME%", ProductInfo.Instance.ProductName)
+						.Replace("%VERSION%", string.Format("{0}.0{1}", ProductInfo.Instance.Version.Major, ProductInfo.Instance.Version.Minor));
 								
 					htmlFile.AppendLine(htmlEnd);
 
@@ -160,7 +160,7 @@ namespace SelsaRen.Diff.Cli
 
 		private string ReadHtmlResource(string htmlResource)
 		{
-			using (var sr = new System.IO.StreamReader(Resources.GetEmbeddedResource(htmlPrefix + htmlResource)))
+			using (var sr = new System.IO.StreamReader(ResourcesHelper.GetEmbeddedResource(htmlPrefix + htmlResource)))
 			{
 				return sr.ReadToEnd();
 			}

@@ -1,5 +1,5 @@
 //the interface is implemented for window , since user control does not implement context help tip
-namespace SelsaRen.Diff.UI
+namespace SelsaRen.Diff.Shared.UI
 {
 	/// <summary>
 	/// Implemented by windows that can show context help.
