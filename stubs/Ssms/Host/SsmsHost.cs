@@ -29,6 +29,7 @@ namespace SsmsStandIn
         public const string DefaultAddInClass = "SelsaRen.Diff.Ssms.SsmsCommandTarget";
 
         private readonly ObjectExplorerService m_objectExplorer = new ObjectExplorerService();
+        private readonly ContextMenuStrip m_nodeMenu = new ContextMenuStrip();
         private object m_addIn;
         private int m_queryCount;
 
@@ -264,9 +265,9 @@ namespace SsmsStandIn
             var items = SelectedNodeMenu().GetMenuItems();
             if (items.Length > 0)
             {
-                var menu = new ContextMenuStrip();
-                menu.Items.AddRange(items);
-                menu.Show(ObjectExplorer, e.Location);
+                m_nodeMenu.Items.Clear();
+                m_nodeMenu.Items.AddRange(items);
+                m_nodeMenu.Show(ObjectExplorer, e.Location);
             }
         }
 
