@@ -102,6 +102,9 @@ namespace SelsaRen.Diff.Addin
             Window.OnClose += WindowOnClose;
 
             Commons.ApplicationKind = ApplicationKind.Addin;
+            // Inside a host the entry assembly is the host's: the product is the add-in.
+            ProductInfo.Instance.Initialize(ProductId, Assembly.GetExecutingAssembly());
+            SelsaRen.Activation.UI.Misc.ProductInfo.SetApplicationAssembly(Assembly.GetExecutingAssembly());
 
             ResolveAssemblies();
 

@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using SelsaRen.Activation;
 using SelsaRen.Activation.UI;
+using SelsaRen.Common.Misc;
 using SelsaRen.Common.UI.Forms;
 
 namespace SelsaRen.Common.UI.Classes
@@ -44,7 +45,7 @@ namespace SelsaRen.Common.UI.Classes
         /// </summary>
         public static void ShowAbout(IWin32Window owner, ActivationManager manager, int numberOfLicenses)
         {
-            AboutForm.Show(owner, manager, Application.ProductName, numberOfLicenses);
+            AboutForm.Show(owner, manager, ProductInfo.Instance.ProductName, numberOfLicenses);
         }
     }
 }
