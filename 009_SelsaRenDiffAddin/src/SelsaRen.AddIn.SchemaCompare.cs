@@ -102,9 +102,10 @@ namespace SelsaRen.Diff.Addin
             Window.OnClose += WindowOnClose;
 
             Commons.ApplicationKind = ApplicationKind.Addin;
-            // Inside a host the entry assembly is the host's: the product is the add-in.
+            // Inside a host the entry assembly is the host's: the product and its logs are the add-in's.
             ProductInfo.Instance.Initialize(ProductId, Assembly.GetExecutingAssembly());
             SelsaRen.Activation.UI.Misc.ProductInfo.SetApplicationAssembly(Assembly.GetExecutingAssembly());
+            DiffLogger.LogFolder = LogHelper.GetSettingsFolder();
 
             ResolveAssemblies();
 
