@@ -240,17 +240,17 @@ namespace SelsaRen.Diff.Shared.Cli
         }
 
         /// <summary>
-        /// Reads the catalog packages switch, not the server packages switch, and parses it the
-        /// same way as InitSSISDBCatalogPackages.
+        /// Reads the server packages switch and parses it the same way as
+        /// InitSSISDBCatalogPackages.
         /// </summary>
         public void InitSqlServerPackages(SQLServerSSISConnection conn)
         {
             conn.Packages = new List<Package>();
 
-            if (!SwitchIncludeSSISDBCatalogPackages.IsApplied)
+            if (!SwitchIncludeSqlServerPackages.IsApplied)
                 return;
 
-            var switchValue = SwitchIncludeSSISDBCatalogPackages.StringValue;
+            var switchValue = SwitchIncludeSqlServerPackages.StringValue;
             var success = true;
 
             try
@@ -406,7 +406,7 @@ namespace SelsaRen.Diff.Shared.Cli
             if (!success)
             {
                 string message = string.Format(CultureInfo.InvariantCulture,
-                    IcorrectSwitchFormatFmt, switchValue, SwitchIncludeSSISDBCatalogPackages.AppliedName);
+                    IcorrectSwitchFormatFmt, switchValue, SwitchIncludeSqlServerPackages.AppliedName);
 
                 throw new CliException(7, message);
             }
