@@ -266,8 +266,8 @@ namespace SelsaRen.Diff.Shared.Engine.SSIS
 
         /// <summary>
         /// Finds this package among the loaded list by path, ignoring case, and takes its metadata
-        /// version and, for server items, its source. When no entry matches, the version stays
-        /// unchanged.
+        /// version, its loading error and, for server items, its source. When no entry matches, the
+        /// version stays unchanged.
         /// </summary>
         public void InitPackageVersion(PackageCompare packageCompare)
         {
@@ -278,6 +278,7 @@ namespace SelsaRen.Diff.Shared.Engine.SSIS
                 if (string.Equals(item.PackagePath, this.Path, StringComparison.CurrentCultureIgnoreCase))
                 {
                     PackageVersion = item.PackageVersion;
+                    LoadingException = item.LoadingException;
                     SsisPackagesListItem sourceSsisPackage = item as SsisPackagesListItem;
 
                     if (sourceSsisPackage != null)

@@ -285,8 +285,12 @@ namespace SelsaRen.Diff.Shared.Engine.SSIS
                 // The location property is removed from both sides before comparing, so differing
                 // storage locations are not reported as differences.
                 string locationProperty = "PackageLocation";
-                // PackageVersion must already be loaded here; a mapped package without one throws
-                // a NullReferenceException.
+                // A mapped package that failed to load stops the comparison with its loading error.
+                if (l.Package1.LoadingException != null || l.Package2.LoadingException != null)
+                {
+                    throw l.Package1.LoadingException ?? l.Package2.LoadingException;
+                }
+
                 if (l.Package1.PackageVersion.Properties.ContainsKey(locationProperty))
                 {
                     l.Package1.PackageVersion.Properties.Remove(locationProperty);
