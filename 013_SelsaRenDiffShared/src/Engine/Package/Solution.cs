@@ -525,7 +525,7 @@ namespace SelsaRen.Diff.Shared.Engine.Package
             // arrays are empty.
             string[] files = m_sourceFiles.ToArray();
             string[] resFiles = m_resourceFiles.ToArray();
-            string[] assemblies = new string[] { "System.dll", "System.Data.dll", "System.Drawing.dll", "System.Windows.Forms.dll", "System.XML.dll" };
+            string[] assemblies = new string[] { "System.dll", "System.Data.dll", "System.Drawing.dll", "System.Windows.Forms.dll", "System.Xml.dll" };
             string path = System.IO.Path.GetDirectoryName(netExeName);
             if (string.IsNullOrEmpty(path))
             {
