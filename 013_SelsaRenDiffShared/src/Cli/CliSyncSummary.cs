@@ -48,9 +48,9 @@ namespace SelsaRen.Diff.Shared.Cli
             // collection adds to the earlier totals.
             foreach (Engine.Db.IMatchedObject sqlMatchObject in matchedObjects)
             {
-                // Only objects marked for synchronization count; an object only in the target
+                // Only objects marked for synchronization count; an object only in the destination
                 // counts as deleted, one only in the source as added.
-                Deleted += sqlMatchObject.CheckedForSynchronize && sqlMatchObject.InTargetOnly ? 1 : 0;
+                Deleted += sqlMatchObject.CheckedForSynchronize && sqlMatchObject.InDestinationOnly ? 1 : 0;
                 // An object in both places counts as updated only when it differs, so identical
                 // objects are left out of all three counts.
                 Updated += sqlMatchObject.CheckedForSynchronize && sqlMatchObject.InBoth && sqlMatchObject.Different ? 1 : 0;

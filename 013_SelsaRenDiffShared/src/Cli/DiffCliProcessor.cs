@@ -1044,7 +1044,7 @@ namespace SelsaRen.Diff.Shared.Cli
             foreach (IMatchedObject imo in UI.Commons.CurrentProject.Catalog.Compared)
             {
                 imo.CheckedForSynchronize = false;
-                if ((val_d && imo.Different) || (val_m && imo.InSourceOnly) || (val_a && imo.InTargetOnly))
+                if ((val_d && imo.Different) || (val_m && imo.InSourceOnly) || (val_a && imo.InDestinationOnly))
                 {
                     imo.CheckedForSynchronize = true;
                 }
