@@ -173,14 +173,13 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 		{
 			script = String.Empty;
 			// The drop script is written to memory so it can be returned as a string. The writer
-			// is flushed by MemoryStreamToString or when it is closed, not before the stream is
-			// rewound.
+			// is flushed before the stream is rewound.
 			MemoryStream msTmp = new MemoryStream();
 			StreamWriter swScriptDrop = new StreamWriter(msTmp, t.Formater.Options.ScriptEncoding);
 
 			ScriptDrop(t, swScriptDrop);
 
-			msTmp.Flush();
+			swScriptDrop.Flush();
 			msTmp.Seek(0, SeekOrigin.Begin);
 			ScriptFormatProvider.MemoryStreamToString(msTmp, out script);
 			swScriptDrop.Close();
