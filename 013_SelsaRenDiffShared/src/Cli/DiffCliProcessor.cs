@@ -947,10 +947,10 @@ namespace SelsaRen.Diff.Shared.Cli
                         unionSources.Add(UI.Commons.CurrentProject.Catalog.Objects);
                     else
                     {
-                        // A name that maps to 0 is treated as unknown and rejected with the
+                        // A name that maps to Bad is treated as unknown and rejected with the
                         // bitmask error text.
                         value = (long) SelsaRen.Diff.Shared.Engine.Helper.SqlHelper.SqlObjClassByName(typZnacky);
-                        if (value == 0)
+                        if (value == (long) SqlObjClass.Bad)
                         {
                             throw new CliException(CliCodes.INVALID_BITWIZE_CONSTANT_VALUE,
                                                    errString);
@@ -1704,7 +1704,7 @@ namespace SelsaRen.Diff.Shared.Cli
 
         /// <summary>
         /// A numeric value is cast directly to one object class, not used as a mask. A name that
-        /// maps to 0, or a class with no collection, raises the invalid-constant error.
+        /// maps to Bad, or a class with no collection, raises the invalid-constant error.
         /// </summary>
         private static IMatchedObjectsCollection GetCollectionByType(string objType)
         {
@@ -1724,7 +1724,7 @@ namespace SelsaRen.Diff.Shared.Cli
                 else
                 {
                     value = (long) SelsaRen.Diff.Shared.Engine.Helper.SqlHelper.SqlObjClassByName(objType);
-                    if (value == 0)
+                    if (value == (long) SqlObjClass.Bad)
                     {
                         throw new CliException(CliCodes.INVALID_BITWIZE_CONSTANT_VALUE,
                                                errString);
