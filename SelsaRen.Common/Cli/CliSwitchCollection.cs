@@ -135,6 +135,7 @@ namespace SelsaRen.Common.Cli
             yield return new ReturnCode(CliCodes.INVALID_BITWIZE_CONSTANT_VALUE, "InvalidBitwiseConstant", "An object type is not a valid bitwise constant");
             yield return new ReturnCode(CliCodes.NO_FILE, "FileNotFound", "A file or folder that a switch names does not exist");
             yield return new ReturnCode(CliCodes.INVALID_FILE, "InvalidFile", "A file that a switch names is of the wrong kind");
+            yield return new ReturnCode(15, "ConnectionFailed", "A data source could not be connected to");
             yield return new ReturnCode((int)ErrorLevel.IoError, "IoError", "A file could not be read or written");
             yield return new ReturnCode((int)ErrorLevel.ScriptFolderExportError, "ScriptFolderExportError", "The data source could not be exported to the script folder");
         }
