@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using SelsaRen.Diff.Shared.Cli;
 using SelsaRen.Diff.Shared.Engine;
 using SelsaRen.Diff.Shared.UI;
@@ -9,8 +10,9 @@ using Xunit;
 namespace SelsaRen.Tests.Program
 {
     /// <summary>
-    /// The command line's compare of two script folders to an HTML report, run through
-    /// DiffCliProcessor as Startup runs it once the licence check has passed. Windows Forms on
+    /// The command line's compare of two script folders to an HTML report and sync script, its
+    /// synchronization of a script folder and its errors, run through DiffCliProcessor as Startup
+    /// runs it once the licence check has passed. Windows Forms on
     /// mono needs an X display (run under xvfb-run).
     /// </summary>
     public class CliCompareTests : IDisposable
@@ -28,6 +30,7 @@ namespace SelsaRen.Tests.Program
         public void Dispose()
         {
             Environment.SetEnvironmentVariable("HOME", m_home);
+            Commons.LocalAppChangesLogFileName = null;
             Directory.Delete(m_folder, true);
         }
 
@@ -50,11 +53,75 @@ namespace SelsaRen.Tests.Program
             Assert.Contains("&lt;&gt;", html); // the table differs: the source has a column more
         }
 
-        private string Write(string name, string script)
+        [Fact]
+        public void ATableOnlyInTheDestinationIsDroppedByTheSyncScript()
         {
-            string tables = Path.Combine(m_folder, name, "Tables");
-            Directory.CreateDirectory(tables);
-            File.WriteAllText(Path.Combine(tables, "dbo.Orders.sql"), script + Environment.NewLine + "GO" + Environment.NewLine);
+            string source = Write("source", "CREATE TABLE [dbo].[Orders] ([Id] int NOT NULL)");
+            string destination = Write("destination", "CREATE TABLE [dbo].[Orders] ([Id] int NOT NULL)");
+            Write("destination", "CREATE TABLE [dbo].[Old] ([Id] int NOT NULL)", "Tables/dbo.Old.sql");
+            string script = Path.Combine(m_folder, "sync.sql");
+
+            Assert.Equal(0, Run("/sf1:" + source, "/sf2:" + destination, "/ot:sql", "/on:" + script));
+            Assert.Contains("DROP TABLE [dbo].[Old]", File.ReadAllText(script));
+        }
+
+        [Fact]
+        public void SynchronizingTheDestinationToTheSourceFolderCountsInThatDirection()
+        {
+            string source = Write("source", "CREATE TABLE [dbo].[Orders] ([Id] int NOT NULL, [Note] nvarchar(50) NULL)");
+            Write("source", "CREATE VIEW [dbo].[vOrders] AS SELECT [Id] FROM [dbo].[Orders]", "Views/dbo.vOrders.sql");
+            string destination = Write("destination", "CREATE TABLE [dbo].[Orders] ([Id] int NOT NULL)");
+            Write("destination", "CREATE TABLE [dbo].[Old] ([Id] int NOT NULL)", "Tables/dbo.Old.sql");
+            Write("destination", "CREATE VIEW [dbo].[vOld] AS SELECT [Id] FROM [dbo].[Old]", "Views/dbo.vOld.sql");
+            string summary = Path.Combine(m_folder, "changes.log");
+
+            Assert.Equal(0, Run("/sf1:" + source, "/sf2:" + destination, "/sync", "/dts", "/suo:" + summary));
+
+            // The change table: updated, additional and deleted objects of each type.
+            string changes = Regex.Replace(File.ReadAllText(summary), " +", " ");
+            Assert.Contains("Tables 1 1 0" + Environment.NewLine, changes);
+            Assert.Contains("Views 0 1 1" + Environment.NewLine, changes);
+        }
+
+        [Theory]
+        [InlineData("/sf1:{folder}/source /sf2:{folder}/destination /ot:html /on:{folder}/report.html /inc:Bogus:x", 8, "The object type should be a bitwise constant: Bogus")]
+        [InlineData("/pfs1:{folder}/package.dtsx /pfs2:{folder}/other.dtsx", 1, "is not an SSIS package")]
+        public void AWrongObjectTypeOrPackageEndsInItsExitCodeAndMessage(string arguments, int exitCode, string message)
+        {
+            Write("source", "CREATE TABLE [dbo].[Orders] ([Id] int NOT NULL)");
+            Write("destination", "CREATE TABLE [dbo].[Orders] ([Id] int NOT NULL)");
+            File.WriteAllText(Path.Combine(m_folder, "package.dtsx"), "<?xml version=\"1.0\"?><DTS:Executable xmlns:DTS=\"www.microsoft.com/SqlServer/Dts\" " +
+                "DTS:refId=\"Package\" DTS:ExecutableType=\"Microsoft.Package\" DTS:DTSID=\"{6F1C2A4E-1111-4B22-9C33-0A1B2C3D4E5F}\" DTS:ObjectName=\"Orders\" />");
+            File.WriteAllText(Path.Combine(m_folder, "other.dtsx"), "<?xml version=\"1.0\"?><Project><Item /></Project>");
+            StringWriter error = new StringWriter();
+            TextWriter console = Console.Error;
+            Console.SetError(error);
+            try
+            {
+                Assert.Equal(exitCode, Run(arguments.Replace("{folder}", m_folder).Split(' ')));
+            }
+            finally
+            {
+                Console.SetError(console);
+            }
+
+            Assert.Contains(message, error.ToString());
+        }
+
+        private static int Run(params string[] args)
+        {
+            CoreProject.IsGuiMode = false;
+            Commons.ApplicationKind = ApplicationKind.CLI;
+            Commons.RootDiffProject = Commons.CreateProject();
+            GuiOptions.Instance.SetDefaults();
+            return new DiffCliProcessor().Process(args);
+        }
+
+        private string Write(string name, string script, string file = "Tables/dbo.Orders.sql")
+        {
+            string path = Path.Combine(m_folder, name, file);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, script + Environment.NewLine + "GO" + Environment.NewLine);
             return Path.Combine(m_folder, name);
         }
     }
