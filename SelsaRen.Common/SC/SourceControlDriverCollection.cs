@@ -48,15 +48,12 @@ namespace SelsaRen.Common.SC
         }
 
         /// <summary>
-        /// The Addins folder beside the program.
+        /// The Addins folder beside the program: beside this library, which is installed with it,
+        /// also where another process hosts the program (an add-in, a test run that shadow-copies).
         /// </summary>
         public static string AddinsFolder
         {
-            get
-            {
-                Assembly entry = Assembly.GetEntryAssembly() ?? typeof(SourceControlDriverCollection).Assembly;
-                return Path.Combine(Path.GetDirectoryName(entry.Location) ?? string.Empty, "Addins");
-            }
+            get { return Path.Combine(Path.GetDirectoryName(new Uri(typeof(SourceControlDriverCollection).Assembly.CodeBase).LocalPath) ?? string.Empty, "Addins"); }
         }
 
         /// <summary>The number of drivers.</summary>

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using SelsaRen.Diff.Shared.Cli;
 using SelsaRen.Diff.Shared.Engine;
 using SelsaRen.Diff.Shared.UI;
@@ -48,6 +50,32 @@ namespace SelsaRen.Tests.Program
             string html = File.ReadAllText(report);
             Assert.Contains(">Orders<", html);
             Assert.Contains("&lt;&gt;", html); // the table differs: the source has a column more
+        }
+
+        [Fact]
+        public void AScriptFolderIsComparedWithARepositoryFolderAndSynchronizedIntoIt()
+        {
+            string source = Write("source", "CREATE TABLE [dbo].[Orders] ([Id] int NOT NULL, [Note] nvarchar(50) NULL)");
+            string repository = Write("repository", "CREATE TABLE [dbo].[Orders] ([Id] int NOT NULL)");
+            string report = Path.Combine(m_folder, "report.html");
+            string[] destination = { "/sf1:" + source, "/sct2:folder", "/scr2:" + repository, "/scu2:tester", "/scf2:" + Path.Combine(m_folder, "work") };
+
+            Assert.Equal(0, Process(destination.Concat(new[] { "/ot:html", "/on:" + report })));
+            Assert.Contains("&lt;&gt;", File.ReadAllText(report));
+
+            Assert.Equal(0, Process(destination.Concat(new[] { "/sync", "/scsc:Add the note", "/scsl:v2" })));
+            Assert.Contains("[Note]", File.ReadAllText(Path.Combine(repository, "Tables", "dbo.Orders.sql")));
+            Assert.Contains("\ttester\tAdd the note\t$/Tables/dbo.Orders.sql", File.ReadAllText(Path.Combine(repository, ".folder-sc", "log")));
+            Assert.Contains("[Note]", File.ReadAllText(Path.Combine(repository, ".folder-sc", "labels", "v2", "Tables", "dbo.Orders.sql")));
+        }
+
+        private static int Process(IEnumerable<string> args)
+        {
+            CoreProject.IsGuiMode = false;
+            Commons.ApplicationKind = ApplicationKind.CLI;
+            Commons.RootDiffProject = Commons.CreateProject();
+            GuiOptions.Instance.SetDefaults();
+            return new DiffCliProcessor().Process(args.ToArray());
         }
 
         private string Write(string name, string script)
