@@ -1645,14 +1645,6 @@ namespace SelsaRen.Diff.Shared.Cli
                         dbi.Depot = cli.SCR2.StringValue.Trim();
                     }
 
-                    // Any other driver (none of the above set a project or a depot) takes the
-                    // repository and project as InitSourceControl gives them to it.
-                    if (string.IsNullOrEmpty(dbi.ProjectPath) && string.IsNullOrEmpty(dbi.Depot))
-                    {
-                        dbi.Repository = cli.SCR2.StringValue;
-                        dbi.ProjectPath = cli.SCJ2.IsApplied ? cli.SCJ2.StringValue.Trim() : "$";
-                    }
-
                     SrcControl.Instance.SetConnectionString(dbi);
                     SrcControl.Instance.SetWorkingFolder(dbi.WorkingFolder);
 
