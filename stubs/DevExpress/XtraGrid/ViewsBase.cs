@@ -374,6 +374,7 @@ namespace DevExpress.XtraGrid.Views.Base
         private PropertyDescriptorCollection m_properties = new PropertyDescriptorCollection(null);
         private IBindingList m_bindingList;
         private List<int> m_rows = new List<int>();
+        private List<object> m_rowObjects = new List<object>();
         private int m_focusedRowHandle = GridControl.InvalidRowHandle;
         private string m_activeFilterString = string.Empty;
         private string m_findFilterText = string.Empty;
@@ -502,7 +503,7 @@ namespace DevExpress.XtraGrid.Views.Base
         protected virtual bool IsGroupHandle(int rowHandle) => false;
 
         /// <summary>The object of a data row (null for others).</summary>
-        public override object GetRow(int rowHandle) => IsDataRow(rowHandle) ? m_list[m_rows[rowHandle]] : null;
+        public override object GetRow(int rowHandle) => IsDataRow(rowHandle) && m_rows[rowHandle] < m_list.Count ? m_list[m_rows[rowHandle]] : null;
 
         /// <summary>The object of the focused row.</summary>
         public object GetFocusedRow() => GetRow(m_focusedRowHandle);
@@ -541,7 +542,7 @@ namespace DevExpress.XtraGrid.Views.Base
             {
                 return GetRowCellValue(rowHandle, column);
             }
-            return IsDataRow(rowHandle) ? ExpressionEvaluator.GetValue(m_list[m_rows[rowHandle]], fieldName) : null;
+            return ExpressionEvaluator.GetValue(GetRow(rowHandle), fieldName);
         }
 
         /// <summary>The value of a focused row's cell.</summary>
@@ -778,6 +779,10 @@ namespace DevExpress.XtraGrid.Views.Base
         /// <summary>The value of a source row in a column.</summary>
         protected object GetListValue(int sourceIndex, GridColumn column)
         {
+            if (sourceIndex >= m_list.Count)
+            {
+                return null;
+            }
             object row = m_list[sourceIndex];
             PropertyDescriptor property = m_properties.Find(column.FieldName, false);
             if (property != null)
@@ -807,10 +812,12 @@ namespace DevExpress.XtraGrid.Views.Base
             m_building = true;
             try
             {
-                object focusedRow = GetRow(m_focusedRowHandle);
-                List<object> selectedRows = Selected.Where(IsDataRow).Select(GetRow).ToList();
+                // The rows as last built: the list may have changed under them already.
+                object focusedRow = IsDataRow(m_focusedRowHandle) ? m_rowObjects[m_focusedRowHandle] : null;
+                List<object> selectedRows = Selected.Where(IsDataRow).Select(h => m_rowObjects[h]).ToList();
                 LoadList();
                 BuildRows();
+                m_rowObjects = m_rows.Select(r => m_list[r]).ToList();
                 Selected.Clear();
                 foreach (object row in selectedRows)
                 {
