@@ -1135,9 +1135,9 @@ namespace DevExpress.XtraEditors
             m_box.Text = Properties.Caption;
             m_box.ThreeState = Properties.AllowGrayed;
             m_box.AutoEllipsis = !Properties.AutoWidth;
-            if (Properties.AutoWidth && Dock == DockStyle.None)
+            if (Properties.AutoWidth)
             {
-                Width = m_box.GetPreferredSize(Size.Empty).Width + 4;
+                Width = CaptionWidth;
             }
             m_box.AutoCheck = !Properties.ReadOnly;
             m_box.Appearance = System.Windows.Forms.Appearance.Normal;
@@ -1153,6 +1153,19 @@ namespace DevExpress.XtraEditors
             {
                 m_box.BackColor = Properties.Appearance.BackColor;
             }
+        }
+
+        // The check glyph and the caption (mono's check box answers its default size as preferred).
+        private int CaptionWidth => 20 + TextRenderer.MeasureText(Properties.Caption ?? string.Empty, m_box.Font).Width;
+
+        /// <summary>Keeps the width to the caption when AutoWidth is on, unless the dock sets the width.</summary>
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+        {
+            if (Properties != null && Properties.AutoWidth && Dock != DockStyle.Top && Dock != DockStyle.Bottom && Dock != DockStyle.Fill)
+            {
+                width = CaptionWidth;
+            }
+            base.SetBoundsCore(x, y, width, height, specified);
         }
 
         private void Box_CheckStateChanged(object sender, EventArgs e)
