@@ -552,6 +552,10 @@ namespace DevExpress.XtraBars
                 {
                     ToolStripMenuItem menuItem = new ToolStripMenuItem();
                     menuItem.Click += (s, e) => Item.OnClick(this);
+                    if (Item is BarButtonItem button && (button.ButtonStyle == BarButtonStyle.DropDown || button.ButtonStyle == BarButtonStyle.CheckDropDown) && button.DropDownControl is PopupMenu menu)
+                    {
+                        menu.FillItems(menuItem.DropDownItems);
+                    }
                     shown = menuItem;
                 }
             }
