@@ -125,9 +125,10 @@ namespace DevExpress.XtraLayout
         {
         }
 
-        /// <summary>Places the item's content in its layout bounds.</summary>
-        internal virtual void Arrange(LayoutControl owner, Rectangle bounds)
+        /// <summary>Places the item's content in its layout bounds; answers the room it took.</summary>
+        internal virtual Rectangle Arrange(LayoutControl owner, Rectangle bounds)
         {
+            return bounds;
         }
     }
 
@@ -147,6 +148,12 @@ namespace DevExpress.XtraLayout
         private Control m_control;
         private Label m_label;
 
+        /// <summary>Creates an item with the designer's default padding.</summary>
+        public LayoutControlItem()
+        {
+            Padding = new Utils.Padding(2);
+        }
+
         /// <summary>The control.</summary>
         public Control Control
         {
@@ -165,7 +172,7 @@ namespace DevExpress.XtraLayout
         /// <summary>Whether the item is the control's only item (kept as given).</summary>
         public bool ControlAlignment { get; set; }
 
-        internal override void Arrange(LayoutControl owner, Rectangle bounds)
+        internal override Rectangle Arrange(LayoutControl owner, Rectangle bounds)
         {
             bool hidden = IsHidden;
             Rectangle inner = new Rectangle(bounds.X + Padding.Left, bounds.Y + Padding.Top, Math.Max(0, bounds.Width - Padding.Width), Math.Max(0, bounds.Height - Padding.Height));
@@ -198,7 +205,7 @@ namespace DevExpress.XtraLayout
             }
             if (m_control == null)
             {
-                return;
+                return bounds;
             }
             if (m_control.Parent != owner)
             {
@@ -207,8 +214,11 @@ namespace DevExpress.XtraLayout
             m_control.Visible = !hidden && ContentVisible;
             if (!hidden)
             {
+                // The control may keep a larger size (its minimum or its own size): the item takes that room.
                 m_control.Bounds = inner;
+                return Rectangle.Union(bounds, new Rectangle(m_control.Left - Padding.Left, m_control.Top - Padding.Top, m_control.Width + Padding.Width, m_control.Height + Padding.Height));
             }
+            return bounds;
         }
     }
 
@@ -314,14 +324,16 @@ namespace DevExpress.XtraLayout
             return group;
         }
 
-        internal override void Arrange(LayoutControl owner, Rectangle bounds)
+        internal override Rectangle Arrange(LayoutControl owner, Rectangle bounds)
         {
             Size design = Size;
+            List<Rectangle[]> placed = new List<Rectangle[]>();
+            Rectangle taken = bounds;
             int offsetX = GroupBordersVisible ? 2 : 0;
             int offsetY = GroupBordersVisible && TextVisible ? 20 : 0;
             double sx = design.Width > 0 ? (double)bounds.Width / design.Width : 1;
             double sy = design.Height > 0 ? (double)bounds.Height / design.Height : 1;
-            foreach (BaseLayoutItem item in Items)
+            foreach (BaseLayoutItem item in Items.OrderBy(i => i.Location.Y))
             {
                 Rectangle r = item.Bounds;
                 int x = bounds.X + offsetX + (int)Math.Round((r.X - Location.X) * sx);
@@ -343,8 +355,19 @@ namespace DevExpress.XtraLayout
                     width = Math.Max(width, item.MinSize.Width);
                     height = Math.Max(height, item.MinSize.Height);
                 }
-                item.Arrange(owner, new Rectangle(x, y, Math.Max(0, width), Math.Max(0, height)));
+                // An item starts below the room taken by the items above it in the design that share its columns.
+                foreach (Rectangle[] above in placed)
+                {
+                    if (above[0].Bottom <= r.Y && above[0].X < r.Right && r.X < above[0].Right)
+                    {
+                        y = Math.Max(y, above[1].Bottom);
+                    }
+                }
+                Rectangle room = item.Arrange(owner, new Rectangle(x, y, Math.Max(0, width), Math.Max(0, height)));
+                placed.Add(new[] { r, room });
+                taken = Rectangle.Union(taken, room);
             }
+            return taken;
         }
     }
 
