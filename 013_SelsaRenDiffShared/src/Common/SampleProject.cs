@@ -30,6 +30,11 @@ namespace SelsaRen.Diff.Shared.Common
 
         private string version;
 
+        /// <summary>
+        /// The product of the projects the program writes, whose root element is "AlneTorProject".
+        /// </summary>
+        protected override string ProductName => "AlneTor";
+
         public override bool ReadProjectDocument(bool firstTime)
         {
             version = Version;

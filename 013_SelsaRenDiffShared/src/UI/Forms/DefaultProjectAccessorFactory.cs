@@ -133,6 +133,11 @@ namespace SelsaRen.Diff.Shared.UI.Forms
             Version = "3";
         }
 
+        /// <summary>
+        /// The product of the projects the program writes, whose root element is "AlneTorProject".
+        /// </summary>
+        protected override string ProductName => "AlneTor";
+
         #region public string Database
         public override string Database
         {
