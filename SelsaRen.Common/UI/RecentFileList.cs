@@ -66,6 +66,21 @@ namespace SelsaRen.Common.UI
         }
 
         /// <summary>
+        /// Puts a file at the top of the list as the most recent; a file already in the list moves
+        /// there and keeps its pin.
+        /// </summary>
+        public void AddFirst(string filePath)
+        {
+            int index = IndexOf(filePath);
+            RecentFile file = index < 0 ? new RecentFile(filePath) : m_files[index];
+            if (index >= 0)
+            {
+                m_files.RemoveAt(index);
+            }
+            m_files.Insert(0, file);
+        }
+
+        /// <summary>
         /// Removes a file from the list; false when it was not in it.
         /// </summary>
         public bool Remove(string filePath)

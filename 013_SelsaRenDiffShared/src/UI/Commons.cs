@@ -96,13 +96,25 @@ namespace SelsaRen.Diff.Shared.UI
         public static bool InCw { get; set; }
 
         /// <summary>
-        /// Creates a new project document. A core project is created first when there is none, so
-        /// the current and temporary projects are always there to be filled.
+        /// Creates a new project document, which goes onto the recent projects when it is opened or
+        /// saved. A core project is created first when there is none, so the current and temporary
+        /// projects are always there to be filled.
         /// </summary>
         public static DiffProject CreateProject()
         {
             EnsureCoreProject();
-            return new DiffProject();
+            DiffProject project = new DiffProject();
+            project.FileOpen += AddRecentProject;
+            project.FileSave += AddRecentProject;
+            return project;
+        }
+
+        /// <summary>
+        /// Puts an opened or saved project at the top of the recent projects.
+        /// </summary>
+        private static void AddRecentProject(string fileName)
+        {
+            GuiOptions.Instance.RecentProjects.AddFirst(Path.GetFullPath(fileName));
         }
 
         /// <summary>
