@@ -75,11 +75,16 @@ namespace SelsaRen.Diff.Shared.UI
         }
 
         /// <summary>
-        /// The options of the current project; null without a current project.
+        /// The options of the current project. A core project is created first when there is none,
+        /// as the options are read at start before the first project is made.
         /// </summary>
         public static Engine.Options.Options CurrentProjectOptions
         {
-            get { return CurrentProject?.Options; }
+            get
+            {
+                EnsureCoreProject();
+                return CurrentProject.Options;
+            }
         }
 
         /// <summary>
