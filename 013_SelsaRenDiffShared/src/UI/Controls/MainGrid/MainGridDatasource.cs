@@ -662,7 +662,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.MainGrid
                 {
                     foreach (CatalogObject obj in scoll.AsICollection)
                     {
-                        if (obj.Compared && scoll.CheckFilter(obj) && obj.FilterMatched)
+                        if (!(obj.Compared && scoll.CheckFilter(obj) && obj.FilterMatched))
                         {
                             res++;
                         }
