@@ -196,7 +196,7 @@ namespace SelsaRen.Diff.Shared.UI
                     break;
                 case OptionsType.HTMLDetailed:
                     SetHtmlParameters();
-                    TagsHelper.Instance.Template = GuiOptions.Instance.ExportTemplateMapper["HTML report"];
+                    TagsHelper.Instance.Template = GuiOptions.Instance.ExportTemplateMapper[GuiOptions.HTML_REPORT];
                     s_fileName = TagsHelper.Instance.GetHtmlName();
                     break;                
                 case OptionsType.HTMLStructure:
@@ -216,7 +216,7 @@ namespace SelsaRen.Diff.Shared.UI
                 // Excel and XML set a template and XML extension; HTML cases get their extension
                 // and filter from SetHtmlParameters.
                 case OptionsType.Excel:
-                    TagsHelper.Instance.Template = GuiOptions.Instance.ExportTemplateMapper["Excel export"];
+                    TagsHelper.Instance.Template = GuiOptions.Instance.ExportTemplateMapper[GuiOptions.EXCEL_REPORT];
                     s_fileName = TagsHelper.Instance.GetXmlName();
                     s_extension = ".xml";
                     s_filter = "XML for Excel (*.xml)| *.xml";
