@@ -991,7 +991,7 @@ SelsaRen.Diff.Shared.Engine.Db
 						item20.TopOrder += minTopOrder;
 					}
 					if (item20.ActionType ==
-						ScriptActionType.ScriptCreate)
+						ScriptActionType.Create)
 					{
 						item20.TopOrder -= minTopOrder;
 					}
@@ -1001,7 +1001,7 @@ SelsaRen.Diff.Shared.Engine.Db
 					// Create summaries, except full-text ones, are rebased against minTopOrder.
 					// Because minTopOrder is usually a large negative number near long.MinValue,
 					// this step depends on that value being small in magnitude to avoid overflow.
-					if (item.ActionType == ScriptActionType.ScriptCreate)
+					if (item.ActionType == ScriptActionType.Create)
 					{
 						if (item.TopObject == null || item.TopObject.ObjectClass != SqlObjClass.Fulltext)
 						{
@@ -1067,7 +1067,7 @@ SelsaRen.Diff.Shared.Engine.Db
 				{
 					if (item23.TopObject != null && item23.TopObject
 						.ObjectClass == SqlObjClass.Trigger && item23
-						.ActionType == ScriptActionType.ScriptDrop)
+						.ActionType == ScriptActionType.Drop)
 					{
 						// Negative orders are flipped to positive before being offset. For
 						// example, -5 with maxOrder2 = 100 becomes 105.
@@ -1101,7 +1101,7 @@ SelsaRen.Diff.Shared.Engine.Db
 					if (item24.TopObject != null && (long)item24
 						.TopObject.ObjectClass == (long)SqlObjClass
 						.LocalTrigger && item24.ActionType ==
-						ScriptActionType.ScriptDrop)
+						ScriptActionType.Drop)
 					{
 						if (item24.TopOrder < 0)
 						{

@@ -70,10 +70,6 @@ namespace SelsaRen.Common.Scripting
         SchemaBindSet,
         /// <summary>Schema binding removed.</summary>
         UnSchemaBinding,
-
-        SCRIPT_CREATE = Create, sat_Create = Create, CreateObject = Create, ScriptCreate = Create,
-        SCRIPT_DROP = Drop, sat_Drop = Drop, DropObject = Drop, ScriptDrop = Drop,
-        SCRIPT_ALTER = Alter, SCRIPT_BIND = Bind, sat_Disable = Disable,
     }
 
     /// <summary>

@@ -182,7 +182,7 @@ namespace SelsaRen.Common.Scripting
             {
                 return false;
             }
-            WriteParserComment(script);
+            WriteSummary(script, ScriptActionType.Create);
             ScriptAnsi(script);
             if (Bodies.Count > 1)
             {

@@ -355,7 +355,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                                         {
                                             // Each column using the changed user type gets its own
                                             // alter action.
-                                            dep.Parent.DependentActions.AddScriptAction(new ScriptAction(dep.Parent, tmpTable, col, ScriptActionType.SCRIPT_ALTER));
+                                            dep.Parent.DependentActions.AddScriptAction(new ScriptAction(dep.Parent, tmpTable, col, ScriptActionType.Alter));
                                         }
                                     }
                                 }
@@ -376,7 +376,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                                     dep.Parent.DependentActions.AddScriptAction(new ScriptAction(dep.Parent,
                                                                                                     tmpTable,
                                                                                                     boundRule,
-                                                                                                    ScriptActionType.SCRIPT_BIND));
+                                                                                                    ScriptActionType.Bind));
                                 }
                             }
                         }
@@ -393,7 +393,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                                     dep.Parent.DependentActions.AddScriptAction(new ScriptAction(dep.Parent,
                                                                                                     tmpTable,
                                                                                                     boundDefault,
-                                                                                                    ScriptActionType.SCRIPT_BIND));
+                                                                                                    ScriptActionType.Bind));
                                 }
                             }
                         }
@@ -431,13 +431,13 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                                         {
                                             if (tmpIndex.Columns.Contains(col.Name) && !passedIndexes.Contains(tmpIndex.Name))
                                             {
-                                                dep.Parent.DependentActions.AddScriptAction(new ScriptAction(dep.Parent, tmpTable, tmpIndex, ScriptActionType.SCRIPT_DROP));
+                                                dep.Parent.DependentActions.AddScriptAction(new ScriptAction(dep.Parent, tmpTable, tmpIndex, ScriptActionType.Drop));
                                                 if (dep.Parent.InSource && dep.Parent.SqlObjectSource != null)
                                                 {
                                                     dep.Parent.DependentActions.AddScriptAction(new ScriptAction(dep.Parent,
                                                                                                                     dep.Parent.SqlObjectSource,
                                                                                                                     tmpIndex,
-                                                                                                                    ScriptActionType.SCRIPT_CREATE, true));
+                                                                                                                    ScriptActionType.Create, true));
                                                 }
                                                 passedIndexes.Add(tmpIndex.Name);
                                             }
@@ -449,13 +449,13 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                                         dep.Obj.DependentActions.AddScriptAction(new ScriptAction(dep.Parent,
                                                                                                     tmpTable,
                                                                                                     col,
-                                                                                                    ScriptActionType.SCRIPT_DROP));
+                                                                                                    ScriptActionType.Drop));
                                         if (dep.Parent.InSource && dep.Parent.SqlObjectSource != null)
                                         {
                                             dep.Obj.DependentActions.AddScriptAction(new ScriptAction(dep.Parent,
                                                                                                         dep.Parent.SqlObjectSource,
                                                                                                         col,
-                                                                                                        ScriptActionType.SCRIPT_CREATE, true));
+                                                                                                        ScriptActionType.Create, true));
                                         }
                                     }
                                 }
@@ -472,12 +472,12 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                                     // dropped and recreated through the shared unbind list;
                                     // recreation happens only when the table and the matched
                                     // constraint exist in the source.
-                                    unbindSchemaBindingActions.AddScriptAction(new ScriptAction(dep.Parent, tmpTable, col, ScriptActionType.SCRIPT_DROP));
+                                    unbindSchemaBindingActions.AddScriptAction(new ScriptAction(dep.Parent, tmpTable, col, ScriptActionType.Drop));
                                     if (ctlg.InSource)
                                     {
                                         MatchedTablesSubobjects MatchedDefaultConstraints = CatalogTable.GetMatchedSubObjectBySqlSubObject(col, ctlg.MatchedDefaults, false);
                                         if (MatchedDefaultConstraints != null && MatchedDefaultConstraints.InSource)
-                                            unbindSchemaBindingActions.AddScriptAction(new ScriptAction(dep.Parent, ctlg.SqlObjectSource, MatchedDefaultConstraints.SubObjSource, ScriptActionType.SCRIPT_CREATE, true));
+                                            unbindSchemaBindingActions.AddScriptAction(new ScriptAction(dep.Parent, ctlg.SqlObjectSource, MatchedDefaultConstraints.SubObjSource, ScriptActionType.Create, true));
                                     }
                                 }
                             }
@@ -485,12 +485,12 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                             {
                                 if (DatabaseMetadataCatalog.ContainsFunctionCall(tmpFunction, col.Body))
                                 {
-                                    unbindSchemaBindingActions.AddScriptAction(new ScriptAction(dep.Parent, tmpTable, col, ScriptActionType.SCRIPT_DROP));
+                                    unbindSchemaBindingActions.AddScriptAction(new ScriptAction(dep.Parent, tmpTable, col, ScriptActionType.Drop));
                                     if (ctlg.InSource)
                                     {
                                         MatchedTablesSubobjects MatchedCheckConstraints = CatalogTable.GetMatchedSubObjectBySqlSubObject(col, ctlg.MatchedChecks, false);
                                         if (MatchedCheckConstraints != null && MatchedCheckConstraints.InSource)
-                                            unbindSchemaBindingActions.AddScriptAction(new ScriptAction(dep.Parent, ctlg.SqlObjectSource, MatchedCheckConstraints.SubObjSource, ScriptActionType.SCRIPT_CREATE, true));
+                                            unbindSchemaBindingActions.AddScriptAction(new ScriptAction(dep.Parent, ctlg.SqlObjectSource, MatchedCheckConstraints.SubObjSource, ScriptActionType.Create, true));
                                     }
                                 }
                             }
@@ -502,7 +502,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                             {
                                 // A table typed against a changed XML schema collection gets a
                                 // bind action on the collection instead of being recreated.
-                                dep.Obj.DependentActions.AddScriptAction(new ScriptAction(dep.Parent, dep.Parent.SqlObjectDestination, null, ScriptActionType.SCRIPT_BIND));
+                                dep.Obj.DependentActions.AddScriptAction(new ScriptAction(dep.Parent, dep.Parent.SqlObjectDestination, null, ScriptActionType.Bind));
                             }
                             break;
                         }
@@ -531,7 +531,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                                 ISql2005ModuleObject tmpModule = dep.Parent.SqlObjectDestination as ISql2005ModuleObject;
                                 if (tmpModule != null && tmpModule.IsSchemaBound)
                                 {
-                                    unbindSchemaBindingActions.AddScriptAction(new ScriptAction(dep.Parent, dep.Parent.SqlObjectDestination, null, ScriptActionType.SCRIPT_BIND));
+                                    unbindSchemaBindingActions.AddScriptAction(new ScriptAction(dep.Parent, dep.Parent.SqlObjectDestination, null, ScriptActionType.Bind));
                                 }
                             }
                         }
@@ -574,10 +574,10 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                                     }
                                     if (eventHaveFound == true)
                                     {
-                                        dep.Parent.DependentActions.AddScriptAction(new ScriptAction(dep.Parent, tmpFunction, null, ScriptActionType.SCRIPT_DROP));
+                                        dep.Parent.DependentActions.AddScriptAction(new ScriptAction(dep.Parent, tmpFunction, null, ScriptActionType.Drop));
                                         if (dep.Parent.InSource && dep.Parent.SqlObjectSource != null)
                                         {
-                                            dep.Parent.DependentActions.AddScriptAction(new ScriptAction(dep.Parent, dep.Parent.SqlObjectSource, null, ScriptActionType.SCRIPT_CREATE, false));
+                                            dep.Parent.DependentActions.AddScriptAction(new ScriptAction(dep.Parent, dep.Parent.SqlObjectSource, null, ScriptActionType.Create, false));
                                         }
                                         // Returning false lets the caller force the function to be
                                         // dropped and recreated as well.
@@ -619,10 +619,10 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                                     }
                                     if (eventHaveFound == true)
                                     {
-                                        dep.Parent.DependentActions.AddScriptAction(new ScriptAction(dep.Parent, tmpProcedure, null, ScriptActionType.SCRIPT_DROP));
+                                        dep.Parent.DependentActions.AddScriptAction(new ScriptAction(dep.Parent, tmpProcedure, null, ScriptActionType.Drop));
                                         if (dep.Parent.InSource && dep.Parent.SqlObjectSource != null)
                                         {
-                                            dep.Parent.DependentActions.AddScriptAction(new ScriptAction(dep.Parent, dep.Parent.SqlObjectSource, null, ScriptActionType.SCRIPT_CREATE, false));
+                                            dep.Parent.DependentActions.AddScriptAction(new ScriptAction(dep.Parent, dep.Parent.SqlObjectSource, null, ScriptActionType.Create, false));
                                         }
                                     }
                                 }
@@ -655,7 +655,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                                     dep.Parent.DependentActions.AddScriptAction(new ScriptAction(dep.Parent,
                                                                                                     tmpDataType,
                                                                                                     tmpBoundDefault,
-                                                                                                    ScriptActionType.SCRIPT_BIND));
+                                                                                                    ScriptActionType.Bind));
                                     return true;
                                 }
                             }
@@ -674,7 +674,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                                     dep.Parent.DependentActions.AddScriptAction(new ScriptAction(dep.Parent,
                                                                                                     tmpDataType,
                                                                                                     tmpBoundRule,
-                                                                                                    ScriptActionType.SCRIPT_BIND));
+                                                                                                    ScriptActionType.Bind));
                                     return true;
                                 }
                             }
@@ -691,8 +691,8 @@ namespace SelsaRen.Diff.Shared.Engine.Db
             if (dep.Obj.ObjectClass == SqlObjClass.SQL_XML_SCHEMA &&
                 dep.Parent.ObjectClass != SqlObjClass.SQL_TABLE)
             {
-                dep.Parent.DependentActions.AddScriptAction(new ScriptAction(dep.Parent, dep.Parent.SqlObjectDestination, null, ScriptActionType.SCRIPT_DROP));
-                dep.Parent.DependentActions.AddScriptAction(new ScriptAction(dep.Parent, dep.Parent.SqlObjectDestination, null, ScriptActionType.SCRIPT_CREATE));
+                dep.Parent.DependentActions.AddScriptAction(new ScriptAction(dep.Parent, dep.Parent.SqlObjectDestination, null, ScriptActionType.Drop));
+                dep.Parent.DependentActions.AddScriptAction(new ScriptAction(dep.Parent, dep.Parent.SqlObjectDestination, null, ScriptActionType.Create));
             }
             return true;
         }

@@ -460,7 +460,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
             {
                 if (tableSource == null || tableSource.PrimaryKey == null || DiffPrimaryKeys || checkIndexedConstraint(tableDestination.PrimaryKey))
                 {
-                    before.AddScriptAction(this, destReference.Parent as SqlObject, destReference, ScriptActionType.DropObject);
+                    before.AddScriptAction(this, destReference.Parent as SqlObject, destReference, ScriptActionType.Drop);
                     flag = true;
                 }
 
@@ -470,7 +470,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                 // columns changed is not recreated here.
                 if (matchedSubObjectBySqlSubObject.InSource && tableSource != null && tableSource.PrimaryKey != null && ((!DiffPrimaryKeys & flag) || (DiffPrimaryKeys && !IsPrimaryKeyDifferentEnough(tableDestination.PrimaryKey))))
                 {
-                    after.AddScriptAction(this, destReference.Parent as SqlObject, sqlReference ?? destReference, ScriptActionType.CreateObject);
+                    after.AddScriptAction(this, destReference.Parent as SqlObject, sqlReference ?? destReference, ScriptActionType.Create);
                 }
 
                 return;
@@ -487,12 +487,12 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                         bool flag3 = false;
                         if (value.InDestinationOnly || flag2)
                         {
-                            before.AddScriptAction(this, destReference.Parent as SqlObject, destReference, ScriptActionType.DropObject);
+                            before.AddScriptAction(this, destReference.Parent as SqlObject, destReference, ScriptActionType.Drop);
                         }
 
                         if ((value.InSource && flag2) || (!value.InSource && flag3))
                         {
-                            after.AddScriptAction(this, destReference.Parent as SqlObject, sqlReference ?? destReference, ScriptActionType.CreateObject);
+                            after.AddScriptAction(this, destReference.Parent as SqlObject, sqlReference ?? destReference, ScriptActionType.Create);
                         }
 
                         return;
@@ -510,12 +510,12 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                         bool num = value2.Different || checkIndexedConstraint(sqlIndexedConstraint2);
                         if (value2.InDestinationOnly || num)
                         {
-                            before.AddScriptAction(this, destReference.Parent as SqlObject, destReference, ScriptActionType.DropObject);
+                            before.AddScriptAction(this, destReference.Parent as SqlObject, destReference, ScriptActionType.Drop);
                         }
 
                         if (value2.InSource && num)
                         {
-                            after.AddScriptAction(this, destReference.Parent as SqlObject, sqlReference ?? destReference, ScriptActionType.CreateObject);
+                            after.AddScriptAction(this, destReference.Parent as SqlObject, sqlReference ?? destReference, ScriptActionType.Create);
                         }
 
                         return;

@@ -197,13 +197,13 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
             {
                 switch (ActionType)
                 {
-                    case ScriptActionType.sat_Create:
+                    case ScriptActionType.Create:
                         return SubObject.ScriptCreate(out script);
-                    case ScriptActionType.sat_Drop:
+                    case ScriptActionType.Drop:
                         return SubObject.ScriptDrop(out script);
                     // Disable only produces text for constraints; for other subobjects the script
                     // stays empty but true is still returned.
-                    case ScriptActionType.sat_Disable:
+                    case ScriptActionType.Disable:
                         cnst = SubObject as SqlConstraint;
                         if (cnst != null)
                         {
@@ -218,9 +218,9 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
             {
                 switch (ActionType)
                 {
-                    case ScriptActionType.sat_Create:
+                    case ScriptActionType.Create:
                         return SqlScriptObject.ScriptCreate(out script);
-                    case ScriptActionType.sat_Drop:
+                    case ScriptActionType.Drop:
                         return SqlScriptObject.ScriptDrop(out script);
                 }
             }
@@ -252,10 +252,10 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                 {
                     switch (ActionType)
                     {
-                        case ScriptActionType.sat_Create:
+                        case ScriptActionType.Create:
                             return SubObject.ScriptCreate(scriptStream);
 
-                        case ScriptActionType.sat_Drop:
+                        case ScriptActionType.Drop:
                             SqlReference fk = SubObject as SqlReference;
                             if (fk != null) //SQL Server 2000 referenced Foreign Key
                             {
@@ -272,7 +272,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                                 return result;
                             }
                             return SubObject.ScriptDrop(scriptStream);
-                        case ScriptActionType.sat_Disable:
+                        case ScriptActionType.Disable:
                             SqlConstraint cnst = SubObject as SqlConstraint;
                             if (cnst != null)
                             {
@@ -299,9 +299,9 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
             {
                 switch (ActionType)
                 {
-                    case ScriptActionType.sat_Create:
+                    case ScriptActionType.Create:
                         return SqlScriptObject.ScriptCreate(scriptStream);
-                    case ScriptActionType.sat_Drop:
+                    case ScriptActionType.Drop:
                         return SqlScriptObject.ScriptDrop(scriptStream);
                 }
             }
@@ -410,7 +410,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                     {
                         // A create supersedes a pending disable of the same foreign key: the
                         // disable is removed and false lets the create be added.
-                        if (containsAction.ActionType == ScriptActionType.sat_Disable && action.ActionType == ScriptActionType.sat_Create)
+                        if (containsAction.ActionType == ScriptActionType.Disable && action.ActionType == ScriptActionType.Create)
                         {
                             List.Remove(action.Key);
 
@@ -421,7 +421,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 
                 if (containsAction.SubObject != null)
                 {
-                    if ((containsAction.SubObject is SqlReference || containsAction.SubObject is SqlForeignKey) && containsAction.ActionType == ScriptActionType.sat_Create && action.ActionType == ScriptActionType.sat_Disable)
+                    if ((containsAction.SubObject is SqlReference || containsAction.SubObject is SqlForeignKey) && containsAction.ActionType == ScriptActionType.Create && action.ActionType == ScriptActionType.Disable)
                     {
                         noNeedAddAction = true;
                     }
