@@ -96,14 +96,14 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
            items.Add((int)OutputActionType.NetExecutable, GuiStrings.CreateExecutableInstaller);
 
             // Rebinding replaces the whole list, so this must run before CurrentOutputAction is
-            // assigned; the setter selects rows by position in this list.
+            // assigned; the setter selects rows by their action value.
             cmbOutputActions.Properties.DataSource = new BindingSource(items, null);
             cmbOutputActions.Properties.DisplayMember = "Value";
             cmbOutputActions.Properties.ValueMember = "Key";
             cmbOutputActions.Properties.PopulateColumns();
 
             cmbOutputActions.Properties.ForceInitialize();
-            cmbOutputActions.ItemIndex = (int)CurrentOutputAction;
+            CurrentOutputAction = CurrentOutputAction;
             cmbOutputActions.Properties.UseDropDownRowsAsMaxCount = true;
         }
 
@@ -506,9 +506,9 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
                     }
                 }
 
-                // Plain concatenation, so a folder ending in "\" gives a doubled separator, which
+                // Plain concatenation, so a folder ending in the separator gives a doubled one, which
                 // FileInfo accepts.
-                filePath = edtFolderCreateSyncScript.Text + "\\" + edtFileNameCreateSyncScript.Text;
+                filePath = edtFolderCreateSyncScript.Text + Path.DirectorySeparatorChar + edtFileNameCreateSyncScript.Text;
             }
             else
             {   
@@ -575,7 +575,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
                     // User is notified with save messages. No need to notify again
                 }
 
-                filePath = edtSyncNowFolder.Text + "\\" + edtSyncNow.Text;
+                filePath = edtSyncNowFolder.Text + Path.DirectorySeparatorChar + edtSyncNow.Text;
             }
 
             if (isValidFile)
@@ -698,29 +698,30 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
             }
             set
             {
-                // ItemIndex values are row positions in the list from FillOutputActionTypes, not
-                // OutputActionType values.
+                // Rows are selected by their OutputActionType value: the list from
+                // FillOutputActionTypes has a synchronize row only for some destinations.
                 switch (value)
                 {
                     case SynchronizationWizardOptions.OutputAction.CSharp:
-                        cmbOutputActions.ItemIndex = 3;
+                        cmbOutputActions.EditValue = (int)OutputActionType.CSharp;
                         rbtDisplay.Checked = true;
                         break;
                     case SynchronizationWizardOptions.OutputAction.NetExecutable:
-                        cmbOutputActions.ItemIndex = 4;
+                        cmbOutputActions.EditValue = (int)OutputActionType.NetExecutable;
                         break;
                     case SynchronizationWizardOptions.OutputAction.Display:
-                        cmbOutputActions.ItemIndex = 0;
+                        cmbOutputActions.EditValue = (int)OutputActionType.CreateSyncScript;
                         rbtDisplay.Checked = true;
                         break;
                     case SynchronizationWizardOptions.OutputAction.Write:
-                        cmbOutputActions.ItemIndex = 0;
+                        cmbOutputActions.EditValue = (int)OutputActionType.CreateSyncScript;
                         rbtWrite.Checked = true;
                         break;
                     case SynchronizationWizardOptions.OutputAction.Execute:
-                    // Any other value selects row 1, the destination-specific synchronize action.
+                    // Any other value selects row 1, the destination-specific synchronize action,
+                    // when the list has one (it follows the create-script row).
                     default:
-                        cmbOutputActions.ItemIndex = 1;
+                        cmbOutputActions.ItemIndex = IsSyncPossible ? 1 : 0;
                         break;
                 }
             }
@@ -741,13 +742,13 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
 
             if (!IsSynchronizeNow)
             {
-                // With an empty folder the stored path becomes "\" followed by the name.
-                wi.ScriptPath = edtFolderCreateSyncScript.Text + "\\" +
+                // With an empty folder the stored path becomes the separator followed by the name.
+                wi.ScriptPath = edtFolderCreateSyncScript.Text + Path.DirectorySeparatorChar +
                 edtFileNameCreateSyncScript.Text;
             }
             else
             {
-                wi.ScriptPath = edtSyncNowFolder.Text + "\\" +
+                wi.ScriptPath = edtSyncNowFolder.Text + Path.DirectorySeparatorChar +
                edtSyncNow.Text;
             }
 
