@@ -182,7 +182,7 @@ namespace SelsaRen.Common.Scripting
             {
                 return false;
             }
-            WriteSummary(script, ScriptActionType.Create);
+            WriteParserComment(script);
             ScriptAnsi(script);
             if (Bodies.Count > 1)
             {

@@ -307,7 +307,7 @@ namespace SelsaRen.Common.Scripting
             {
                 return false;
             }
-            WriteSummary(script, ScriptActionType.Create);
+            WriteParserComment(script);
             script.Write(create.TrimEnd());
             script.Write(Fmt.Go);
             ScriptCreatePermissions(script);
@@ -316,17 +316,14 @@ namespace SelsaRen.Common.Scripting
         }
 
         /// <summary>
-        /// Writes, for top objects, the comment that tells the dependency parser which object the
-        /// script belongs to when the options ask for it; else, while summaries are collected and
-        /// the script is more than a plain CREATE, the action's summary (recorded, with its
-        /// comment and PRINT).
+        /// Writes the comment that tells the dependency parser which object the script belongs
+        /// to (only top objects, and only when the options ask for it).
         /// </summary>
-        protected void WriteSummary(StreamWriter script, ScriptActionType action)
+        protected void WriteParserComment(StreamWriter script)
         {
             if (!(this is SqlSubObject))
             {
-                script.Write(Fmt.Summaries == null || Opt.ScriptType == ObjectScriptType.CreateOnly
-                    ? Fmt.GetCommentForParser(this) : Fmt.ProcessSummary(action, this));
+                script.Write(Fmt.GetCommentForParser(this));
             }
         }
 
@@ -348,7 +345,6 @@ namespace SelsaRen.Common.Scripting
             {
                 return false;
             }
-            WriteSummary(script, ScriptActionType.Drop);
             script.Write(drop);
             script.Write(Fmt.Go);
             return true;

@@ -317,7 +317,7 @@ namespace SelsaRen.Common.Scripting
         /// </summary>
         public virtual bool ScriptCreate(StreamWriter script, out string fkPart, out string afterTable)
         {
-            WriteSummary(script, ScriptActionType.Create);
+            WriteParserComment(script);
             script.Write(CreateStatement);
             script.Write(Fmt.Go);
             ScriptCreateIndexes(script);

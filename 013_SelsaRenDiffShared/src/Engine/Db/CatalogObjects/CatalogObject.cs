@@ -2148,7 +2148,9 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 					}
 				}
 
-				before = before + drop;
+				// The drop gets its summary line (comment, PRINT, summary entry), as the column
+				// helpers write theirs.
+				before = before + (drop.Length > 0 ? SqlObjectDestination.Formater.ProcessSummary(ScriptActionType.Drop, SqlObjectDestination) : string.Empty) + drop;
 			}
 
 			if (InSourceOnly || (InSource && (EnforceCreate || NeedRecreate)))
@@ -2219,7 +2221,9 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 					}
 				}
 
-				after = after + create;
+				// The create gets its summary line (comment, PRINT, summary entry), as the column
+				// helpers write theirs.
+				after = after + (create.Length > 0 ? SqlObjectSource.Formater.ProcessSummary(ScriptActionType.Create, SqlObjectSource) : string.Empty) + create;
 
 				// need to return this back to false if in other class will be needed this to have 
 				// false value

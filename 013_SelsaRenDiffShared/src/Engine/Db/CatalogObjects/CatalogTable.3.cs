@@ -647,6 +647,8 @@ public sealed partial class CatalogTable : CatalogObject
             TableDestination.Formater.Options.IgnorePrimaryKeys = true;
 
             ScriptDrop(TableDestination, out before);
+            // The drop gets its summary line, as the column helpers write theirs.
+            before = TableDestination.Formater.ProcessSummary(ScriptActionType.Drop, TableDestination) + before;
 
             TableDestination.Formater.Options.IgnoreForeignKeys = ignoreFks;
             TableDestination.Formater.Options.IgnoreExtendedProperties = ignoreEx;
@@ -669,6 +671,8 @@ public sealed partial class CatalogTable : CatalogObject
             var ignoreEx = TableSource.Formater.Options.IgnoreExtendedProperties;
             TableSource.Formater.Options.IgnoreExtendedProperties = true;
             TableSource.ScriptCreate(out after, out fkPart);
+            // The create gets its summary line, as the column helpers write theirs.
+            after = TableSource.Formater.ProcessSummary(ScriptActionType.Create, TableSource) + after;
             TableSource.Formater.Options.IgnoreForeignKeys = ignoreFks;
             TableSource.Formater.Options.IgnoreChecks = ignoreChecks;
             TableSource.Formater.Options.IgnoreExtendedProperties = ignoreEx;
