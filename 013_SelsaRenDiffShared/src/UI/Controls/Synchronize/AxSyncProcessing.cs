@@ -506,7 +506,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
                     }
                 }
 
-                // Plain concatenation, so a folder ending in the separator gives a doubled one, which
+                // Plain concatenation, so a folder ending in the separator gives it doubled, which
                 // FileInfo accepts.
                 filePath = edtFolderCreateSyncScript.Text + Path.DirectorySeparatorChar + edtFileNameCreateSyncScript.Text;
             }
