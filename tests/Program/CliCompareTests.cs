@@ -8,6 +8,7 @@ using SelsaRen.Diff.Shared.Common;
 using SelsaRen.Diff.Shared.DiffCommon.ProjectActions;
 using SelsaRen.Diff.Shared.Engine;
 using SelsaRen.Diff.Shared.UI;
+using SelsaRen.Diff.Shared.UI.Controls.MainGrid;
 using SelsaRen.Diff.Shared.UI.Forms;
 using SelsaRen.Diff.Shared.UI.Options;
 using Xunit;
@@ -18,7 +19,8 @@ namespace SelsaRen.Tests.Program
     /// The command line's compare of two script folders to an HTML report and sync script, its
     /// synchronization of a script folder and its errors, run through DiffCliProcessor as Startup
     /// runs it once the licence check has passed; the project of such a compare saved and read
-    /// back, and the options read back as at start. Windows Forms on
+    /// back, the options read back as at start, its synchronization summary and the grid's shown
+    /// count. Windows Forms on
     /// mono needs an X display (run under xvfb-run).
     /// </summary>
     public class CliCompareTests : IDisposable
@@ -176,6 +178,43 @@ namespace SelsaRen.Tests.Program
             Assert.Contains(message, error.ToString());
         }
 
+        /// <summary>
+        /// The synchronization of a table only in the source and a view only in the destination:
+        /// its summary (the /aco file and the wizard's groups) lists the table's create and the
+        /// view's drop.
+        /// </summary>
+        [Fact]
+        public void SynchronizationSummaryListsTheTableCreatedAndTheViewDropped()
+        {
+            string actions = Path.Combine(m_folder, "actions.txt");
+
+            Assert.Equal(0, Run("/sf1:" + SourceWithTable(), "/sf2:" + DestinationWithView(), "/ot:sql",
+                "/on:" + Path.Combine(m_folder, "sync.sql"), "/aco:" + actions));
+            string[] lines = File.ReadAllLines(actions);
+            Assert.Contains("Create table [dbo].[Customers]", lines);
+            Assert.Contains("Drop view [dbo].[vOrders]", lines);
+            string[] groups = Commons.CurrentProject.Summaries.GetSummaryList().Select(s => s.Category).ToArray();
+            Assert.Contains("Create table", groups);
+            Assert.Contains("Drop view", groups);
+        }
+
+        /// <summary>
+        /// The status bar's shown count (all objects less those filtered out) is the number of
+        /// grid rows, also when the object filter hides one.
+        /// </summary>
+        [Fact]
+        public void ShownCountIsTheRowsShownUnderAFilter()
+        {
+            Assert.Equal(0, Run("/sf1:" + SourceWithTable(), "/sf2:" + DestinationWithView(), "/ot:sql",
+                "/on:" + Path.Combine(m_folder, "sync.sql")));
+            MainGridDatasource grid = new MainGridDatasource();
+            Assert.Equal(grid.Count, grid.Count - grid.FilteredOutCount);
+
+            grid.GetRowObjectBindingList().OfType<GridRowObject>().First(r => r.Object.Name2 == "vOrders").Object.FilterMatched = false;
+            Assert.Equal(grid.Count - 1, grid.Count - grid.FilteredOutCount);
+            Assert.Equal(grid.GetRowObjectBindingList().Count(r => r.FilterMatched), grid.Count - grid.FilteredOutCount);
+        }
+
         private static int Run(params string[] args)
         {
             CoreProject.IsGuiMode = false;
@@ -183,6 +222,18 @@ namespace SelsaRen.Tests.Program
             Commons.RootDiffProject = Commons.CreateProject();
             GuiOptions.Instance.SetDefaults();
             return new DiffCliProcessor().Process(args);
+        }
+
+        private string SourceWithTable()
+        {
+            Write("source", "CREATE TABLE [dbo].[Customers] ([Id] int NOT NULL)", "Tables/dbo.Customers.sql");
+            return Write("source", "CREATE TABLE [dbo].[Orders] ([Id] int NOT NULL)");
+        }
+
+        private string DestinationWithView()
+        {
+            Write("destination", "CREATE VIEW [dbo].[vOrders] AS SELECT [Id] FROM [dbo].[Orders]", "Views/dbo.vOrders.sql");
+            return Write("destination", "CREATE TABLE [dbo].[Orders] ([Id] int NOT NULL, [Note] int NULL)");
         }
 
         private string Write(string name, string script, string file = "Tables/dbo.Orders.sql")
