@@ -89,6 +89,8 @@ namespace SelsaRen.Common.SsisCompareEngine
 
                     case TypeCode.UInt64:
                     case TypeCode.Decimal:
+                        if (minType == TypeCode.Single || minType == TypeCode.Double)
+                            return GetDoubleValue(value1, type1) == GetDoubleValue(value2, type2);
                         decimal decValue1 = GetDecimalValue(value1, type1);
                         decimal decValue2 = GetDecimalValue(value2, type2);
                         return decValue1 == decValue2;
