@@ -27,7 +27,7 @@ namespace SelsaRen.Common.SsisCompareEngine.Export
 				name = (element as NamedElementComparisonResult).ElementName;
 			}
 
-			streamWriter.WriteLine(string.Format("<h2>Element: {0}, status = {1}</h2>",name,element.Status.ToString()));
+			streamWriter.WriteLine(string.Format("<h2>Element: {0}, status = {1}</h2>",System.Security.SecurityElement.Escape(name),element.Status.ToString()));
 
 		}
 
@@ -54,7 +54,7 @@ namespace SelsaRen.Common.SsisCompareEngine.Export
 			}
 			foreach (string v in value)
 			{
-				streamWriter.WriteLine(string.Format("{0}<br>", v));
+				streamWriter.WriteLine(string.Format("{0}<br>", System.Security.SecurityElement.Escape(v)));
 			}
 		}
 
