@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
 
@@ -56,6 +57,7 @@ namespace SelsaRen.Common.SsisCompareEngine
             if (isSerializable)
             {
                 BinaryFormatter formatter = new BinaryFormatter();
+                formatter.Binder = new ScalarTypeBinder();
                 return formatter.Deserialize(reader.BaseStream);
             }
             else
@@ -120,5 +122,28 @@ namespace SelsaRen.Common.SsisCompareEngine
 
         }
         #endregion
+
+        private sealed class ScalarTypeBinder : SerializationBinder
+        {
+            private static readonly Type[] ScalarTypes = new Type[]
+            {
+                typeof(bool), typeof(byte), typeof(sbyte), typeof(char), typeof(short), typeof(ushort),
+                typeof(int), typeof(uint), typeof(long), typeof(ulong), typeof(float), typeof(double),
+                typeof(decimal), typeof(string), typeof(DateTime), typeof(DateTimeOffset), typeof(TimeSpan),
+                typeof(Guid), typeof(DBNull), typeof(byte[])
+            };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                foreach (Type type in ScalarTypes)
+                {
+                    if (type.FullName == typeName)
+                    {
+                        return type;
+                    }
+                }
+                throw new SerializationException("Unexpected type in scalar data: " + typeName);
+            }
+        }
     }
 }
