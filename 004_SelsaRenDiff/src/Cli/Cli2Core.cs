@@ -793,7 +793,7 @@ namespace SelsaRen.Diff.Cli
                 Encoding encoding = Encoding.Unicode;
                 if (cli.Encoding.HasValueOf(DiffCliProcessor.Encodings.Ansi))
                 {
-                    encoding = Encoding.ASCII;
+                    encoding = Encoding.Default;
                 }
                 else if (cli.Encoding.HasValueOf(DiffCliProcessor.Encodings.UTF7))
                 {
@@ -882,7 +882,11 @@ namespace SelsaRen.Diff.Cli
                         }
 
                         CheckForInternetConnection();
-                        SynchronizeToScriptFolder();
+                        int syncResult = SynchronizeToScriptFolder();
+                        if (syncResult != 0)
+                        {
+                            return syncResult;
+                        }
                     }
                 }
                 // The script stage runs whenever a live database is being synchronized, whatever
@@ -1572,12 +1576,12 @@ namespace SelsaRen.Diff.Cli
         {
             var result = 0;
             // Only plain sql output writes the script straight to the target path. Package outputs
-            // build from a temporary script file.
-            var tmpFile = outType.HasValueOf(DiffCliProcessor.Formats.sql) ? ofp : Path.GetTempFileName();
+            // build from a temporary script file, or from the script of the previous call.
+            var tmpFile = outType.HasValueOf(DiffCliProcessor.Formats.sql) ? ofp
+                : (isScriptCreated ? m_outSyncScript : Path.GetTempFileName());
 
             // When isScriptCreated is true, the script from the previous call is reused
-            // (m_outSyncScript and the check states stay as they are). Only the package step runs,
-            // and tmpFile is a new, empty temp file for non-sql types.
+            // (m_outSyncScript and the check states stay as they are). Only the package step runs.
             if (!isScriptCreated)
             {
                 if (cli.PF.IsApplied ? IsIgnoreProjectSelection : CP.Catalog.CountCheckedForSynchronize == 0)
