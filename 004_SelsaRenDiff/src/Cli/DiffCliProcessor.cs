@@ -350,12 +350,12 @@ namespace SelsaRen.Diff.Cli
 		[Flags]
 		enum Exros
 		{
-			[CliAlias("e")] Equal = SHROS.Equal,
-			[CliAlias("d")] Different = SHROS.Different,
-			[CliAlias("s")] Source = SHROS.Source,
-			[CliAlias("t")] Destination = SHROS.Destination,
-			[CliAlias("co")] CheckedOnly = SHROS.CheckedOnly,
-			[CliAlias("is")] IncludeScripts = SHROS.IncludeScripts,
+			[CliAlias("e")] Equal = (int)SHROS.Equal,
+			[CliAlias("d")] Different = (int)SHROS.Different,
+			[CliAlias("s")] Source = (int)SHROS.Source,
+			[CliAlias("t")] Destination = (int)SHROS.Destination,
+			[CliAlias("co")] CheckedOnly = (int)SHROS.CheckedOnly,
+			[CliAlias("is")] IncludeScripts = (int)SHROS.IncludeScripts,
 			[CliAlias("dft")] [CliDescription("ReportOptionsDefaultValueHelp", typeof(SelsaRen.Diff.Properties.CliStrings))]
 			Default = Different | Equal | Destination | Source,
 		}
@@ -1126,11 +1126,11 @@ namespace SelsaRen.Diff.Cli
 		}
 		internal void ApplyStructSyncOptions()
 		{
-			// ManageOwners is set before the project check. With a project file and no /mo, the
-			// project's ManageOwners value is overwritten with false.
-			CO.ManageOwners = this.MO.IsApplied;
+			// ManageOwners is set after the project check. With a project file and no /mo, the
+			// project's ManageOwners value is kept.
 			if (!MO.IsApplied && PF.IsApplied)
 				return;
+			CO.ManageOwners = this.MO.IsApplied;
 			// With no /mo and no project file the switch default is None, so owners stay
 			// unmanaged. Only the first matching value is used.
 			if (MO.HasValueOf(MOS.None))
@@ -1221,7 +1221,7 @@ namespace SelsaRen.Diff.Cli
 					string all = string.Format("/{0}:{1} or /{2}:{3}", OutType.FullName, Formats.html_schema_source, OutType.FullName, Formats.html_schema_destination);
 					throw new CliException(CliException.DEPENDENCY_ERROR, string.Format(dependsFormat, m_strucrure_report_options.AppliedName, all));
 				}
-				if (m_structure_report_options2.IsApplied && !OutType.HasValueOf(Formats.html_schema_source) && !OutType.HasValueOf(Formats.html_schema_destination))
+				if (m_structure_report_options2.IsApplied && !OutType2.HasValueOf(Formats.html_schema_source) && !OutType2.HasValueOf(Formats.html_schema_destination))
 				{
 					string all = string.Format("/{0}:{1} or /{2}:{3}", OutType2.FullName, Formats.html_schema_source, OutType2.FullName, Formats.html_schema_destination);
 					throw new CliException(CliException.DEPENDENCY_ERROR, string.Format(dependsFormat, m_structure_report_options2.AppliedName, all));
@@ -1283,10 +1283,10 @@ namespace SelsaRen.Diff.Cli
 						// Any of these switches counts as naming the first source. Backup and
 						// source control type are accepted even though the message lists four
 						// switches.
-						if (!D1.IsApplied && !SN1.IsApplied && !SF1.IsApplied && !SCT1.IsApplied && !B1.IsApplied)
+						if (!D1.IsApplied && !SN1.IsApplied && !SF1.IsApplied && (SCT1 == null || !SCT1.IsApplied) && !B1.IsApplied)
 							IllegalArgument(string.Format(CultureInfo.InvariantCulture, SelsaRen.Diff.Properties.CliStrings.OneOfFourSwitchesMustBeSpecified,
 															D1.ShortName, SN1.ShortName, SF1.ShortName, SCF1.ShortName));
-						if (!D2.IsApplied && !SN2.IsApplied && !SF2.IsApplied && !SCT2.IsApplied && !B2.IsApplied)
+						if (!D2.IsApplied && !SN2.IsApplied && !SF2.IsApplied && (SCT2 == null || !SCT2.IsApplied) && !B2.IsApplied)
 							IllegalArgument(string.Format(SelsaRen.Diff.Properties.CliStrings.OneOfFourSwitchesMustBeSpecified,
 															D2.ShortName, SN2.ShortName, SF2.ShortName, SCF2.ShortName));
 					}
@@ -1582,8 +1582,8 @@ namespace SelsaRen.Diff.Cli
 			CliSwitch csHtml = Csc["hth"];
 			if (csHtml == null)
 				csHtml = Csc["help_to_html"];
-			bool datasourceSpecified = !D1.IsApplied && !SN1.IsApplied && !SF1.IsApplied && !SCT1.IsApplied && !B1.IsApplied &&
-										!D2.IsApplied && !SN2.IsApplied && !SF2.IsApplied && !SCT2.IsApplied && !B2.IsApplied;  
+			bool datasourceSpecified = !D1.IsApplied && !SN1.IsApplied && !SF1.IsApplied && (SCT1 == null || !SCT1.IsApplied) && !B1.IsApplied &&
+										!D2.IsApplied && !SN2.IsApplied && !SF2.IsApplied && (SCT2 == null || !SCT2.IsApplied) && !B2.IsApplied;  
 			return (csHtml != null && csHtml.IsApplied) && datasourceSpecified;
 		}
 		private void ValidateDatabaseBackup()
