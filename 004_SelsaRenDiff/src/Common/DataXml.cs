@@ -44,7 +44,7 @@ namespace SelsaRen.Diff.Common
         {
             // The table is copied because a DataTable can belong to only one DataSet; adding the
             // original would throw if it already has one.
-            DataSet ds = new DataSet(dt.TableName);
+            DataSet ds = string.IsNullOrEmpty(dt.TableName) ? new DataSet() : new DataSet(dt.TableName);
             ds.Tables.Add(dt.Copy());
 
             string xml = DataSetToXml(ds);
