@@ -8,6 +8,7 @@ using SelsaRen.Diff.UI;
 using SelsaRen.Common.Misc;
 using SelsaRen.Common.Scripting;
 using System.Globalization;
+using System.Security;
 using System.Text;
 using SelsaRen.Common.UI;
 #if !ALTOVA
@@ -242,17 +243,16 @@ namespace SelsaRen.Diff.Common
 
         public void ClearObjectsSelection()
         {
-            foreach (XmlNode child in Profile.ChildNodes)
+            for (int i = Profile.ChildNodes.Count - 1; i >= 0; i--)
             {
+                XmlNode child = Profile.ChildNodes[i];
                 XmlAttribute a = child.Attributes["Type"];
                 if (a != null)
                 {
                     Profile.RemoveChild(child);
-                    break;
                 } else if (child.Name == "UsingFilters")
                 {
                     Profile.RemoveChild(child);
-                    break;
                 };
             };
             foreach (XmlNode child in xe.ChildNodes)
@@ -409,8 +409,8 @@ namespace SelsaRen.Diff.Common
             foreach (DbTypeToFileNameMapItem p in map.Map)
             {
                 sb.AppendFormat("\t<Item Type=\"{0}\" WriteToSubfolder=\"{1}\" FileName=\"{2}\" Extension=\"{3}\" Folder=\"{4}\" IsIncluded=\"{5}\" />\r\n",
-                    p.Type, p.WriteToSubfolder ? "1" : "0", p.FileName,
-                    p.Extension, p.Folder, p.IsIncluded ? "1" : "0");
+                    p.Type, p.WriteToSubfolder ? "1" : "0", SecurityElement.Escape(p.FileName),
+                    SecurityElement.Escape(p.Extension), SecurityElement.Escape(p.Folder), p.IsIncluded ? "1" : "0");
             }
             el.InnerXml = sb.ToString();
         }
@@ -913,7 +913,8 @@ namespace SelsaRen.Diff.Common
                 ReportSettings.SetXml(ReportOptionsSection);
                 if (!IgnoreObjectSelection)
                 {
-                    ApplyUseFilters(TP);
+                    if (xe["UsingFilters"] != null || Profile["UsingFilters"] != null)
+                        ApplyUseFilters(TP);
                     ApplyLoadingObjects(TP);
                 }
                 TP.MapDbTypeToFileName1 = MapDbTypeToFileName1;
