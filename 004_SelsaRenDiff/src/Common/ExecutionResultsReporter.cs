@@ -40,8 +40,8 @@ namespace SelsaRen.Diff.Common
          }
 
          // The separator is added only between messages, so the last message has no trailing
-         // newline; for messages "a" and "b" the text is "ab" + newline.
-         string results = msgs.Select(m => m.Message).Aggregate((x, y) => x += y + Environment.NewLine);
+         // newline; for messages "a" and "b" the text is "a" + newline + "b".
+         string results = msgs.Select(m => m.Message).Aggregate((x, y) => x + Environment.NewLine + y);
 
          SaveResults(results, filePath);
       }
