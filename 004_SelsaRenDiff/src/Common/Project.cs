@@ -119,12 +119,13 @@ namespace SelsaRen.Diff.Common
         /// <param name="ro">Report options to be cloned</param>
         public void Clone(ReportOptions ro)
         {
-            // Only these four sections are copied. Xml and SSIS keep their current values after
-            // SetXml or Clone, even when the imported XML contains them.
+            // Every section is copied, so nothing keeps its earlier value after SetXml or Clone.
             StructurePlainHtml = ro.StructurePlainHtml;
             StructureDetailedHtml = ro.StructureDetailedHtml;
             StructureHtml = ro.StructureHtml;
             Excel = ro.Excel;
+            Xml = ro.Xml;
+            SSIS = ro.SSIS;
         }
 
         /// <summary>
