@@ -170,6 +170,10 @@ namespace SelsaRen.Diff.Common
                 CheckError(this, args);
                 result = args.Cancel;
             }
+            // The messages are already in ServerMsgs, so a run that goes on clears them and the
+            // next stage does not copy them again.
+            if (!result)
+                DB.ClearErrors();
             return result;
         }
 
@@ -232,8 +236,8 @@ namespace SelsaRen.Diff.Common
                     db.ExecuteScriptFile(m_project.Options.PreProcessingScript.ProcessingFile, false);
                 }
 
-                // Appends every message the connection has collected so far. ExecuteFullScript's
-                // main step copies the same collection again after the main script.
+                // Appends every message the connection has collected since the last error check,
+                // which clears them when the run goes on.
                 ServerMsgs.AddRange(db.SQLServerMessages);
             }
 
@@ -520,6 +524,10 @@ namespace SelsaRen.Diff.Common
             finally
             {
                 DB.ProgressChanged -= db_ProgressChanged;
+                if (DB.Connection != null)
+                {
+                    DB.Connection.Close();
+                }
                 // Cleared even on failure, so DB is null after every call ends.
                 database = null;
 
