@@ -144,11 +144,11 @@ namespace SelsaRen.Diff.Common
             sb.AppendLine("GO");
             sb.AppendLine(Environment.NewLine);
 
-            // SCOPE_IDENTITY() must be read right after the job INSERT and after the GO, so the
+            // The job ID is read after the GO from the table's current identity, so the
             // variable is declared in the new batch; every later INSERT refers to it and must stay
             // in this same batch.
             sb.AppendLine("DECLARE @ComparisonJobID int");
-            sb.AppendLine("SELECT @ComparisonJobID = SCOPE_IDENTITY()");
+            sb.AppendLine("SELECT @ComparisonJobID = IDENT_CURRENT('[dbo].[SchemaComparisonJob]')");
             sb.AppendLine(Environment.NewLine);
 
             sb.AppendLine("DECLARE @AffectedObjectID int");
@@ -226,13 +226,12 @@ namespace SelsaRen.Diff.Common
                     {
                         #region SchemaComparisonObjectDiffs
 
+                        // @AffectedObjectID is taken from the details row just inserted.
+                        sb.AppendLine("SELECT @AffectedObjectID = SCOPE_IDENTITY()");
+                        sb.AppendLine(Environment.NewLine);
+
                         if (cO.Different)//if store differences
                         {
-                            // @AffectedObjectID is taken from the details row just inserted; it is
-                            // set only for objects that differ.
-                            sb.AppendLine("SELECT @AffectedObjectID = SCOPE_IDENTITY()");
-                            sb.AppendLine(Environment.NewLine);
-
                             foreach (var diff in cO.Diff.GetDescriptions())
                             {
                                 sb.Append("INSERT INTO [dbo].[SchemaComparisonObjectDiffs](");
@@ -259,9 +258,7 @@ namespace SelsaRen.Diff.Common
                         #endregion
 
                         #region SchemaComparisonWarnings
-                        // Warnings reuse @AffectedObjectID, which is reassigned only when the
-                        // object is different; for other objects it holds whatever the last
-                        // different object set, or NULL if none yet.
+                        // Warnings reuse @AffectedObjectID, which holds this object's details row.
                         var warnings = project.Warnings.GetWarningsByObject(cO.SqlObject2);
                         if (warnings.Length >= 1)
                         {
