@@ -276,9 +276,17 @@ namespace SelsaRen.Diff.Common
         {
             AutoRecompare = swo.AutoRecompare;
             CurrentOutputAction = swo.CurrentOutputAction;
-            // Only these three values are copied on import. All other settings, such as the source
-            // control and backup ones, keep their current values.
+            // All saved settings are copied on import, including the source control and backup ones.
             ScriptPath = swo.ScriptPath;
+            SaveScript = swo.SaveScript;
+            SourceControlComments = swo.SourceControlComments;
+            SourceControlLabelName = swo.SourceControlLabelName;
+            OpenScriptFolderAfterSynchronization = swo.OpenScriptFolderAfterSynchronization;
+            BackupScriptsBeforeSynchronization = swo.BackupScriptsBeforeSynchronization;
+            BackupScriptsSnapshotFilePath = swo.BackupScriptsSnapshotFilePath;
+            CopyScriptFolder = swo.CopyScriptFolder;
+            CopyScriptFolderDirectory = swo.CopyScriptFolderDirectory;
+            CreateDifferentialSnapshot = swo.CreateDifferentialSnapshot;
         }
 
         /// <summary>
