@@ -28,10 +28,13 @@ namespace SelsaRen.Diff.Engine.Batch.Outputs
                 {
 
                     // Starts the dialog at the current sync script path, split into its folder and
-                    // file name.
-                    var fi = new FileInfo(UI.Commons.RootDiffProject.SynchronizationWizardOptions.ScriptPath);
-                    saveAsDialog.FileName = fi.Name;
-                    saveAsDialog.InitialDirectory = fi.DirectoryName;
+                    // file name, when there is one.
+                    if (!string.IsNullOrEmpty(UI.Commons.RootDiffProject.SynchronizationWizardOptions.ScriptPath))
+                    {
+                        var fi = new FileInfo(UI.Commons.RootDiffProject.SynchronizationWizardOptions.ScriptPath);
+                        saveAsDialog.FileName = fi.Name;
+                        saveAsDialog.InitialDirectory = fi.DirectoryName;
+                    }
                     saveAsDialog.Filter = "SQL script file|*.sql";
                     saveAsDialog.Title = "Save as";
 
