@@ -115,9 +115,9 @@ namespace SelsaRen.Diff.Engine.Batch.Translators
 
             if (!trusted)
             {
-				// The login and password are not quoted, so values with spaces split into separate
+				// The login and password are quoted, so values with spaces stay single
 				// arguments.
-				sourceInfo += string.Format(CultureInfo.InvariantCulture, " /user{0}:{1} /password{0}:{2}", comparisonType, dbInfo.Login, dbInfo.Password);
+				sourceInfo += string.Format(CultureInfo.InvariantCulture, " /user{0}:\"{1}\" /password{0}:\"{2}\"", comparisonType, dbInfo.Login, dbInfo.Password);
             }
             return sourceInfo;
         }
