@@ -257,6 +257,10 @@ $@" /sourcecontrol_sync_label:""{RootDiffProject.SynchronizationWizardOptions.So
             var batchContent = new StringBuilder();
 
             batchContent.Append(Encoding);
+            if (BatchModelTranslator.Instance.IsSynchronizeNow && Backup == null)
+            {
+                Backup = UI.Commons.Backup;
+            }
             batchContent.Append(SynchronizeNow);
             var synchronizationOptions = SyncOptions + AdditionalScripts + ScriptFormat + DiffSnapshotSwitch;
             batchContent.Append(synchronizationOptions);
