@@ -202,8 +202,10 @@ namespace SelsaRen.Diff.Engine.Datasources
                             backups.Add(backup);
                             break;
                         }
-                        // Without a set id the first backup in the files is used; an empty file
-                        // list leaves first null, and reading its Type then throws.
+                        // Without a set id the first backup in the files is used; files that
+                        // hold no backups make the load fail.
+                        if (first == null)
+                            throw new DatasourceException(strings.ThereIsNoSelectedBackupset);
                         if (first.Type == BackupType.DatabaseDifferential)
                         {
                             foreach (IBackup backup in backupSource)
