@@ -154,10 +154,10 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                                         isMatched = true;
                                         break;
                                     }
-
-                                    if (isMatched == false)
-                                    { mChecks.SubObjDestination.ScriptCreate(wb); }
                                 }
+
+                                if (isMatched == false && mChecks.InDestination)
+                                { mChecks.SubObjDestination.ScriptCreate(wb); }
                             }
 
                             // Foreign keys, checks and defaults are scripted separately, so
@@ -307,6 +307,14 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     bool ignoredefaults = SqlObjectSource.Formater.Options.IgnoreDefaults;
                     SqlObjectSource.Formater.Options.IgnoreDefaults = true;
                     bool ignorepks = SqlObjectSource.Formater.Options.IgnorePrimaryKeys;
+                    // The primary key is scripted separately by ScriptCreateAdditional under the
+                    // same conditions, so it is left out of the create script then.
+                    if (!destIsMemoryOptim && !sourceIsRemoteDataArchive &&
+                        (int)SqlObjectSource.Formater.Options.ScriptCompatibility < (int)ScriptCompatibility.SQLServer2014 &&
+                        (int)SqlObjectSource.Formater.Options.ScriptCompatibility != (int)ScriptCompatibility.SQLAzureV12)
+                    {
+                        SqlObjectSource.Formater.Options.IgnorePrimaryKeys = true;
+                    }
                     bool ignoreUniques = SqlObjectSource.Formater.Options.IgnoreUniques;
                     // Below SQL Server 2005 compatibility, uniques are left out of the create
                     // script and added later by ScriptCreateUniques.
@@ -365,7 +373,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
                     if (temporalTable != null)
                     {
-                            temporalTable.TemporalType = tempType;
+                            temporalTable.TemporalType = (byte)tempType;
                         }
 
                     //Revert settings
@@ -557,8 +565,9 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     CreateReferences(createFK);
                     wb.Flush();
                 }
-                // The writer was flushed before this, so the memory stream holds all text. It is
-                // rewound to read from the start.
+                // The writer is flushed, so the memory stream holds all text. It is rewound to
+                // read from the start.
+                wb.Flush();
                 mb.Seek(0, SeekOrigin.Begin);
                 ScriptFormatProvider.MemoryStreamToString(mb, out before);
                 wb.Close();
