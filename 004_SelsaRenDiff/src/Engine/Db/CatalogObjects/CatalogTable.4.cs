@@ -386,7 +386,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             {
                 CurrentProject.Warnings.Add(WarningType.ColumnDataLoss, TableDestination.Name, cl.ColumnDestination.Name, TableDestination);
 
-                scriptBefore.Write(ColumnsAlterHelper.SyncScriptDrop(TableSource, cl.ColumnDestination));
+                scriptBefore.Write(ColumnsAlterHelper.SyncScriptDrop(TableDestination, cl.ColumnDestination));
             }
             scriptBefore.Flush();
 
@@ -567,7 +567,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             // Issue 16031
             foreach (SqlColumn context1 in Table1.Columns)
                 foreach (SqlColumn context in Table2.Columns)
-                    if (!context.Matched && CurrentProject.CaseOptedEqualNames(context1.Name, context.Name))
+                    if (!context1.Matched && !context.Matched && CurrentProject.CaseOptedEqualNames(context1.Name, context.Name))
                         {
                             CreateInstanceOfMatchedColumn(context1, context);
                             break;
