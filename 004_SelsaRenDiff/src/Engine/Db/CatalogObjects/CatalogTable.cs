@@ -210,7 +210,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             ScriptDrop(t, sw);
             // The memory stream is rewound to the start before it is read back; otherwise the read
             // begins at the end.
-            oMemoryStream.Flush();
+            sw.Flush();
             oMemoryStream.Seek(0, SeekOrigin.Begin);
             ScriptFormatProvider.MemoryStreamToString(oMemoryStream, out script);
             sw.Close();
