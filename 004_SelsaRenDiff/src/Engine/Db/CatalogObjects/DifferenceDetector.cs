@@ -1030,8 +1030,14 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                         !ComparisonHelper.IsParametersEqual(srcFun2005, dstFun2005, obj));
                     // The function's formatter is given to its return parameter before the return
                     // type is read and compared.
-                    srcFun2005.ReturnParameter.Formater = srcFun2005.Formater;
-                    dstFun2005.ReturnParameter.Formater = dstFun2005.Formater;
+                    if (srcFun2005.ReturnParameter != null)
+                    {
+                        srcFun2005.ReturnParameter.Formater = srcFun2005.Formater;
+                    }
+                    if (dstFun2005.ReturnParameter != null)
+                    {
+                        dstFun2005.ReturnParameter.Formater = dstFun2005.Formater;
+                    }
                     // A return type definition of "[]" on either side is compared by the return
                     // parameter's native type id instead of by its text. The existing note says
                     // this happens for XML return types.
