@@ -497,9 +497,16 @@ namespace SelsaRen.Diff.Engine.Db
             catalog.FormatProvider.Options.AddOwnerCommentForParser = false;
             catalog.FormatProvider.Options.IgnoreExtendedProperties = oldVal;
 
-            using (FileStream fs = new FileStream(tempFile, FileMode.Open, FileAccess.Read))
+            try
             {
-                this.Parser.ParseScript(fs, Catalog.Description.Name);
+                using (FileStream fs = new FileStream(tempFile, FileMode.Open, FileAccess.Read))
+                {
+                    this.Parser.ParseScript(fs, Catalog.Description.Name);
+                }
+            }
+            finally
+            {
+                File.Delete(tempFile);
             }
         }
 
@@ -636,12 +643,16 @@ namespace SelsaRen.Diff.Engine.Db
                 this.parsedObjectsWithoutDependentSqlObject = new List<DiffParsedObject>();
 
                 // Indexed by the scripting object's key. Parsed objects with no scripting object
-                // are left out, and a duplicate key makes SortedList.Add throw.
+                // go to a separate list, and a duplicate key makes SortedList.Add throw.
                 for (int i = 0; i < pAll.Count; i++)
                 {
                     if (pAll[i].ScripterSqlObject != null)
                     {
                         parsedObjects.Add(pAll[i].ScripterSqlObject.Key, new DiffParsedObject(pAll[i]));
+                    }
+                    else
+                    {
+                        parsedObjectsWithoutDependentSqlObject.Add(new DiffParsedObject(pAll[i]));
                     }
                 }
 
