@@ -443,8 +443,8 @@ namespace SelsaRen.Diff.Engine.Db
         }
 
         /// <summary>
-        /// All fields are compared ordinally and are case-sensitive. Branch and working folder are
-        /// not compared, so sessions that differ only in those are equal.
+        /// All fields are compared ordinally and are case-sensitive. The working folder is not
+        /// compared, so sessions that differ only in it are equal.
         /// </summary>
         internal static bool AreScInfoEqual(ISCConnectionInfo c1, ISCConnectionInfo c2)
         {
@@ -489,6 +489,11 @@ namespace SelsaRen.Diff.Engine.Db
             }
 
             if (string.Compare(c1.Workspace, c2.Workspace, StringComparison.Ordinal) != 0)
+            {
+                return false;
+            }
+
+            if (string.Compare(c1.Branch, c2.Branch, StringComparison.Ordinal) != 0)
             {
                 return false;
             }
@@ -877,8 +882,8 @@ namespace SelsaRen.Diff.Engine.Db
                     if (DiffDataSourceType.SourceControl == db.DiffSourceType)
                     {
                         // Only for source control does the script path become the working folder.
-                        // It is assigned directly, without trimming the project path.
-                        sci.WorkingFolder = lsp;
+                        // The saved path includes the project path, which is trimmed before storing.
+                        sci.WorkingFolder = db is DiffSession ds ? ds.TrimWorkingFolder(lsp) : lsp;
                         if (el.HasAttribute("NativeDriver"))
                         {
                             sci.IsNative = el.GetAttribute("NativeDriver") == "1";
