@@ -146,7 +146,7 @@ namespace SelsaRen.Diff.Engine.Db
                     xmlStream.Seek(0, SeekOrigin.Begin);
 
                     StreamReader reader = new StreamReader(xmlStream);
-                    char[] readBuffer = new char[1024 * 2];
+                    char[] readBuffer = new char[1024];
                     byte[] utf8StreamBuffer = new byte[BUFFER_SIZE];
 
                     using (Stream fStream = CreateFileStream())
@@ -161,9 +161,8 @@ namespace SelsaRen.Diff.Engine.Db
                                 if (charsRead == 0)
                                     break;
 
-                                // 2048 chars encode to at most 6144 UTF-8 bytes, which can exceed
-                                // the 4096-byte buffer for text outside ASCII, and UTF-16 needs
-                                // exactly 4096 bytes.
+                                // 1024 chars encode to at most 3072 UTF-8 bytes and 2048 UTF-16
+                                // bytes, both within the 4096-byte buffer.
                                 int utf8BytesRead = Encoding.UTF8.GetBytes(readBuffer, 0, charsRead, utf8StreamBuffer, 0);
                                 ostream.Write(utf8StreamBuffer, 0, utf8BytesRead);
 
@@ -242,7 +241,8 @@ namespace SelsaRen.Diff.Engine.Db
             }
             catch (IndexOutOfRangeException)
             {
-                ; // sometimes this appears when scriping some special DBs :(
+                // sometimes this appears when scriping some special DBs :(
+                throw;
             }
         }
         #endregion
