@@ -590,6 +590,21 @@ namespace SelsaRen.Diff.Engine.Db
                                 Thread.Sleep(100);
                             }
 
+                            if (!sourceReloadResult || !destinationReloadResult)
+                            {
+                                return false;
+                            }
+
+                            if (sourceReloadException != null)
+                            {
+                                throw sourceReloadException;
+                            }
+
+                            if (destinationReloadException != null)
+                            {
+                                throw destinationReloadException;
+                            }
+
                             // The flag is set only after both threads have finished without a
                             // cancel or an error, so the sequential reload below is skipped only
                             // in that case.
