@@ -462,6 +462,7 @@ namespace SelsaRen.Diff.Engine.Db
             if (action.ScriptObject != null && action.SqlScriptObject != null)
             {
                 if (action.SqlScriptObject.ObjectClass == SqlObjClass.StoredProcedure ||
+                    action.SqlScriptObject.ObjectClass == SqlObjClass.View ||
                     action.SqlScriptObject.ObjectClass == SqlObjClass.ScalarFunction)
                 {
                     SqlCommentedObject obj = action.SqlScriptObject as SqlCommentedObject;
