@@ -228,8 +228,14 @@ namespace SelsaRen.Diff.Engine.Db
                         currentProject.Options.Load.UncheckAll();
                         currentProject.Options.Load[SqlObjClass.Role] = true;
                         currentProject.Options.Load[SqlObjClass.Schema] = true;
-                        result = currentProject.Database1.Catalog.ReloadObjectsList();
-                        currentProject.Options.Load.AsXml = save;
+                        try
+                        {
+                            result = currentProject.Database1.Catalog.ReloadObjectsList();
+                        }
+                        finally
+                        {
+                            currentProject.Options.Load.AsXml = save;
+                        }
                     }
                     else
                     {
@@ -271,8 +277,14 @@ namespace SelsaRen.Diff.Engine.Db
                             currentProject.Options.Load.UncheckAll();
                             currentProject.Options.Load[SqlObjClass.Role] = true;
                             currentProject.Options.Load[SqlObjClass.Schema] = true;
-                            result = currentProject.Database2.Catalog.ReloadObjectsList();
-                            currentProject.Options.Load.AsXml = save;
+                            try
+                            {
+                                result = currentProject.Database2.Catalog.ReloadObjectsList();
+                            }
+                            finally
+                            {
+                                currentProject.Options.Load.AsXml = save;
+                            }
                         }
                         else
                         {
@@ -354,7 +366,8 @@ namespace SelsaRen.Diff.Engine.Db
                     currentProject.Options.ScriptCompatibility = ScriptCompatibilityLevel.SqlServer2019;
                     break;
                 default:
-					currentProject.Options.ScriptCompatibility = ScriptCompatibilityLevel.SqlServer7;
+					currentProject.Options.ScriptCompatibility = currentProject.DestinationDatabase.Catalog.Description.Version > SqlCommonPathes.VersionSql2019
+						? ScriptCompatibilityLevel.SqlServer2019 : ScriptCompatibilityLevel.SqlServer7;
 					break;
 			}
 		}
