@@ -311,7 +311,9 @@ namespace SelsaRen.Diff.Engine.Helper
 
                     // Level1Name is set back on every property after the drop, so the target
                     // object is left unchanged for later steps.
-                    if (target.ExProperties.Count > 0)
+                    if (target.ExProperties.Count > 0
+                        && target.ObjectClass != SqlObjClass.Trigger
+                        && target.ObjectClass != SqlObjClass.DDLTrigger)
                     {
                         foreach (SqlExProperty property in target.ExProperties)
                         {
