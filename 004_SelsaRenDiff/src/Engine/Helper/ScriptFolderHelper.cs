@@ -95,9 +95,12 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                         continue;
                     }
 
-                    // Only the first action of the group is written on Add, so any further objects
-                    // sharing the path are not scripted into that file.
-                    AddFile(dict[filePath][0]);
+                    // A single action is written on its own; a group sharing the path is written
+                    // together into that one file.
+                    if (dict[filePath].Count == 1)
+                        AddFile(dict[filePath][0]);
+                    else
+                        UpdateFile(dict[filePath], false);
                 }
                 else
                 {
@@ -261,9 +264,9 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                 sw.Close();
             }
 
-            // The rewritten file is removed when any grouped object was deleted, but only if
+            // The rewritten file is removed when every grouped object was deleted, but only if
             // deleting is allowed and the source control is not Perforce.
-            if (allowDeleteFile && includesDeletedObject && !SrcControl.Instance.IsPerforce)
+            if (allowDeleteFile && includesDeletedObject && actions.TrueForAll(a => a.SourceObject == null) && !SrcControl.Instance.IsPerforce)
                 File.Delete(actions[0].FilePath);
         }
 
