@@ -52,10 +52,12 @@ namespace SelsaRen.Diff.Engine.Helper
                 }
                 else
                 {
-                    batchNum++;
-                    // A GO with nothing before it still emits a batch with an empty body and uses
-                    // up a batch number.
-                    VBScript.Append(RawVBScriptFromTSQLBatch(batchBuilder.ToString(), batchNum));
+                    // A GO with nothing before it emits no batch and uses no batch number.
+                    if (batchBuilder.Length > 0)
+                    {
+                        batchNum++;
+                        VBScript.Append(RawVBScriptFromTSQLBatch(batchBuilder.ToString(), batchNum));
+                    }
                     batchBuilder.Length = 0;
                 }
             }
@@ -80,9 +82,9 @@ namespace SelsaRen.Diff.Engine.Helper
         /// <returns>True if the transactional processing is in the script, false means it is not</returns>
         private static bool TransactionProcessing(string TSQL)
         {
-            // The match is against "BEGINTRAN" with no space, and both words may appear anywhere,
+            // The match is against "BEGIN TRAN", and both words may appear anywhere,
             // including in comments or string literals.
-            if (TSQL.IndexOf("BEGINTRAN", StringComparison.OrdinalIgnoreCase) > -1 &&
+            if (TSQL.IndexOf("BEGIN TRAN", StringComparison.OrdinalIgnoreCase) > -1 &&
                 TSQL.IndexOf("COMMIT", StringComparison.OrdinalIgnoreCase) > -1)
             {
                 return true;
