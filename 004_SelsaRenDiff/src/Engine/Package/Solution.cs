@@ -493,7 +493,7 @@ namespace SelsaRen.Diff.Engine.Package
             }
             catch (PathTooLongException)
             {
-                return;
+                throw;
             }
             catch (Exception e)
             {
@@ -516,7 +516,7 @@ namespace SelsaRen.Diff.Engine.Package
             }
             catch (PathTooLongException)
             {
-                return;
+                throw;
             }
             catch (Exception e)
             {
@@ -777,7 +777,7 @@ namespace SelsaRen.Diff.Engine.Package
                     }
                     catch (PathTooLongException)
                     {
-                        return;
+                        throw;
                     }
                     catch (Exception e)
                     {
