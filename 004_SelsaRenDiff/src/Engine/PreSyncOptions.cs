@@ -47,12 +47,18 @@ namespace SelsaRen.Diff.Shared.Engine
                 // direction is reversed again afterwards to restore it.
                 ReverseDirections();
                 bool backup = Commons.CurrentProjectOptions.Backup;
-                // Backup is turned off for the rollback script. If Synchronize throws, neither
-                // Backup nor the direction is restored.
+                // Backup is turned off for the rollback script. Backup and the direction are
+                // restored even if Synchronize throws.
                 Commons.CurrentProjectOptions.Backup = false;
-                Commons.CurrentProject.Catalog.Synchronize(Path.Combine(Commons.CurrentProjectOptions.RollbackScriptFilePath, Commons.CurrentProjectOptions.RollbackScriptFileName), Commons.GetEncoding(), true);
-                Commons.CurrentProjectOptions.Backup = backup;
-                ReverseDirections();
+                try
+                {
+                    Commons.CurrentProject.Catalog.Synchronize(Path.Combine(Commons.CurrentProjectOptions.RollbackScriptFilePath, Commons.CurrentProjectOptions.RollbackScriptFileName), Commons.GetEncoding(), true);
+                }
+                finally
+                {
+                    Commons.CurrentProjectOptions.Backup = backup;
+                    ReverseDirections();
+                }
             }
             catch (Exception ex)
             {
