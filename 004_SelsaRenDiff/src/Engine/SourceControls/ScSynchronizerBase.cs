@@ -108,10 +108,21 @@ namespace SelsaRen.Diff.Engine.SourceControls
                 if (CoreProject.IsGuiMode)
                 {
                     var re = new System.Threading.ManualResetEvent(false);
+                    Exception workerError = null;
                     System.Threading.ThreadPool.QueueUserWorkItem(c =>
                     {
-                        UpdateFiles();
-                        re.Set();
+                        try
+                        {
+                            UpdateFiles();
+                        }
+                        catch (Exception e)
+                        {
+                            workerError = e;
+                        }
+                        finally
+                        {
+                            re.Set();
+                        }
                     });
 
                     // The UI thread pumps messages every 200 ms so the window stays responsive,
@@ -119,6 +130,10 @@ namespace SelsaRen.Diff.Engine.SourceControls
                     while (!re.WaitOne(200))
                     {
                         System.Windows.Forms.Application.DoEvents();
+                    }
+                    if (workerError != null)
+                    {
+                        throw workerError;
                     }
                 }
                 else
