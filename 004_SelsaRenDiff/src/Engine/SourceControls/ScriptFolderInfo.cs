@@ -320,7 +320,7 @@ namespace SelsaRen.Diff.Engine.SourceControls
 			{
                 if (obj.ScriptIndex >= 0)
                 { 
-				    scriptObjects.Add(obj.Key, obj);
+				    scriptObjects[obj.Key] = obj;
                 }
 			}
 			
