@@ -52,6 +52,19 @@ namespace SelsaRen.Diff.UI.Controls.Compare
             bool isFolderFilled = edtFolder.Text.Length > 0;
             bool doesFolderExist = Directory.Exists(edtFolder.Text);
 
+            if (isFolderFilled && doesFolderExist && edtFolder.Text != DiffSession.LocalScriptPath)
+            {
+                if (new DatabaseSettingsInfo().Load(edtFolder.Text))
+                {
+                    DiffSession.LocalScriptPath = edtFolder.Text;
+                    LoadDatabaseSettingsInfo();
+                }
+                else
+                {
+                    m_hasDBSettings = false;
+                }
+            }
+
             if (isFolderFilled && doesFolderExist && m_hasDBSettings)
             {
                 // The path is copied into the session only once validation passes, so a typed but
