@@ -95,10 +95,9 @@ namespace SelsaRen.Diff.UI.Controls.Compare
             this.chkIgnoreCollation.Checked = options.IgnoreCollations;
             this.chkIgnoreColumnOrder.Checked = options.IgnoreColumnOrders;
             // The page has one checkbox for both checks and defaults, so it shows as checked if
-            // either setting is on. The defaults flag is read from TO rather than from options,
-            // while SaveOptions writes both flags into options, so the two reads do not have to
-            // come from the same object.
-            this.chkIgnoreChecksDefault.Checked = options.IgnoreChecks || TO.IgnoreDefaults;
+            // either setting is on. Both flags are read from options, where SaveOptions writes
+            // them.
+            this.chkIgnoreChecksDefault.Checked = options.IgnoreChecks || options.IgnoreDefaults;
             this.chkIgnoreConstraintNames.Checked = options.IgnoreConstraintNames;
             this.chkIgnoreDataspaces.Checked = options.IgnoreFileGroups;
             this.chkIgnoreFKs.Checked = options.IgnoreForeignKeys;
@@ -131,9 +130,7 @@ namespace SelsaRen.Diff.UI.Controls.Compare
             {
                 return;
             }
-            // Resetting to defaults does not touch chkIgnoreStat or chkIgnoreUDDT, because neither
-            // appears in either list, so both keep whatever value they had. Every other checkbox
-            // is set false here, or true in the next loop.
+            // Every checkbox is set false here, or true in the next loop.
             foreach (System.Windows.Forms.Control control in new UICheckBox[]
                 {
                     chkIgnoreChecksDefault,
@@ -152,7 +149,9 @@ namespace SelsaRen.Diff.UI.Controls.Compare
                     chkIgnoreWithNoCheck,
                     chkIgnoreLockPropertiesOfIndexes,
                     chkIgnoreNotForReplication,
-                    chkIgnoreSecondaryAttributes
+                    chkIgnoreSecondaryAttributes,
+                    chkIgnoreStat,
+                    chkIgnoreUDDT
             })
             {
                 (control as UICheckBox).Checked = false;
