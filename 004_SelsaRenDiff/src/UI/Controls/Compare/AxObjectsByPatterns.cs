@@ -349,6 +349,7 @@ namespace SelsaRen.Diff.UI.Controls.Compare
         public void CheckSelected(object sender, EventArgs e)
         {
             this.SetCheckState(true, true);
+            NotifyCheckedObjectsChanged();
         }
 
         /// <summary>
@@ -357,6 +358,7 @@ namespace SelsaRen.Diff.UI.Controls.Compare
         public void UncheckSelected(object sender, EventArgs e)
         {
             this.SetCheckState(false, true);
+            NotifyCheckedObjectsChanged();
         }
 
         /// <summary>
@@ -365,6 +367,7 @@ namespace SelsaRen.Diff.UI.Controls.Compare
         public void CheckAll(object sender, EventArgs e)
         {
             this.SetCheckState(true, false);
+            NotifyCheckedObjectsChanged();
         }
 
         /// <summary>
@@ -373,6 +376,7 @@ namespace SelsaRen.Diff.UI.Controls.Compare
         public void UncheckAll(object sender, EventArgs e)
         {
             this.SetCheckState(false, false);
+            NotifyCheckedObjectsChanged();
         }
 
         /// <summary>
