@@ -392,6 +392,8 @@ namespace SelsaRen.Diff.UI.Controls.Compare.Connect
 		#region Dispose
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+				OnInitialDirectoryUpdated -= UpdateInitialDirectory;
 			if (disposing && (fu != null))
 			{
 				fu.Dispose();
