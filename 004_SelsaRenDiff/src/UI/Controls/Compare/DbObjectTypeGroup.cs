@@ -106,6 +106,9 @@ namespace SelsaRen.Diff.UI.Controls.Compare
         private void UpdateInterface()
         {
             // Kinds in CurrentObjectTypes that have no row are ignored.
+            if (SupportedObjectTypes == null)
+                return;
+
             for (int i = 0; i < SupportedObjectTypes.Length; i++)
             {
                 int j = -1;
