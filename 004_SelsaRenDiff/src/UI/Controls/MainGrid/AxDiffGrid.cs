@@ -253,9 +253,9 @@ namespace SelsaRen.Diff.UI.Controls.MainGrid
         {
             get
             {
-                if (gvCentered.FocusedRowHandle >= 0)
+                if (GridView.FocusedRowHandle >= 0)
                 {
-                    GridRowObject row = gvCentered.GetRow(gvCentered.FocusedRowHandle) as GridRowObject;
+                    GridRowObject row = GridView.GetRow(GridView.FocusedRowHandle) as GridRowObject;
                     return row.Object;                    
                 }
                 else
@@ -628,6 +628,8 @@ namespace SelsaRen.Diff.UI.Controls.MainGrid
             foreach (int rowHandle in GridView.GetSelectedRows())
             {
                 GridRowObject row = GridView.GetRow(rowHandle) as GridRowObject;
+                if (row == null)
+                    continue;
                 row.Checked = check;
             }
 
