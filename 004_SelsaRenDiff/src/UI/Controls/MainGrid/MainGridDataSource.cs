@@ -128,8 +128,8 @@ namespace SelsaRen.Diff.UI.Controls.MainGrid
 			{
 				// True when at least one side is source control that is not native; only then is
 				// reloading marshalled to the UI thread.
-				return ((Commons.CurrentProject.Database1.DatabaseInfo.DiffSourceType == DiffDataSourceType.SourceControl && !((ISCConnectionInfo)Commons.CurrentProject.Database1.DatabaseInfo).IsNative) ||
-					(Commons.CurrentProject.Database2.DatabaseInfo.DiffSourceType == DiffDataSourceType.SourceControl && !((ISCConnectionInfo)Commons.CurrentProject.Database2.DatabaseInfo).IsNative));
+				return ((Commons.TemporaryProject.Database1.DatabaseInfo.DiffSourceType == DiffDataSourceType.SourceControl && !((ISCConnectionInfo)Commons.TemporaryProject.Database1.DatabaseInfo).IsNative) ||
+					(Commons.TemporaryProject.Database2.DatabaseInfo.DiffSourceType == DiffDataSourceType.SourceControl && !((ISCConnectionInfo)Commons.TemporaryProject.Database2.DatabaseInfo).IsNative));
 			}
 		}
 
