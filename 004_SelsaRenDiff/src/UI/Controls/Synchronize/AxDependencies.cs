@@ -269,11 +269,13 @@ namespace SelsaRen.Diff.UI.Controls.Synchronize
 			// The grid is detached before cosWithDeps is rebuilt, so it never reads the list while
 			// it is being changed.
 			gexDepsNew.DataSource = null;
+			bool refreshed = !needRefreshDeps;
 			if (needRefreshDeps)
 			{
 				// SetCheck raises the change handler, which sets needRefreshDeps to true. The
 				// reset therefore has to come after it.
 				SetCheck(false);
+				SaveOptions(false);
 				needRefreshDeps = false;
 			}
 			else
@@ -295,7 +297,7 @@ namespace SelsaRen.Diff.UI.Controls.Synchronize
 			bool visible = (gexDepsNew.GetRows() != null && gexDepsNew.GetRows().Length > 0);
 			btnUncheckAll.Visible = btnExpandAll.Visible = btnCollapseAll.Visible = btnCheckAll.Visible = visible;
 			gexDepsNew.VerticalScrollPosition = 0;
-			return !needRefreshDeps;
+			return refreshed;
 		}
 
 		/// <summary>
@@ -329,7 +331,7 @@ namespace SelsaRen.Diff.UI.Controls.Synchronize
 			if (RefreshDeps())
 				SetDirty();
 			else
-				SetCheck(!(chkIncludeDependentObjects.Checked));
+				SetCheck(false);
 		}
 
 		/// <summary>
