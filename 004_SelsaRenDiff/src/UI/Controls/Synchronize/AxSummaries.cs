@@ -182,6 +182,7 @@ namespace SelsaRen.Diff.UI.Controls.Synchronize
 				// caller's list.
 				List<ScriptFolderAction> actions = new List<ScriptFolderAction>(fileActions);
 				tlFileActions.BeginUnboundLoad();
+				tlFileActions.ClearNodes();
 				var actionGroups = actions
 					.GroupBy(s => s.FileAction)
 					.Select(g => new { FileAction = g.Key, Entity = g.Select(v => v) });
@@ -417,7 +418,7 @@ namespace SelsaRen.Diff.UI.Controls.Synchronize
 			// The lambdas read list when they are invoked, not when they are created. This lets
 			// list be assigned after the dictionary is built. The keys must match the extensions
 			// in the dialog filter below.
-			Dictionary<string, Action<string>> exporters = new Dictionary<string, Action<string>>
+			Dictionary<string, Action<string>> exporters = new Dictionary<string, Action<string>>(StringComparer.OrdinalIgnoreCase)
 			{
 				{ ".txt", CreateReport(s => list.ExportToText(s)) },
 				{ ".html", CreateReport(s => list.ExportToHtml(s)) },
