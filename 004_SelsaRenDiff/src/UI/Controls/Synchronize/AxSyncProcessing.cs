@@ -591,21 +591,21 @@ namespace SelsaRen.Diff.UI.Controls.Synchronize
                 // Reached when neither radio button is checked.
                 return SynchronizationWizardOptions.OutputAction.Write;
             }
-            // Selects rows by position, not by key. The positions depend on the row order built in
-            // FillOutputActionTypes.
+            // Selects rows by position, except C# and executable, which are selected by key. The
+            // positions depend on the row order built in FillOutputActionTypes.
             set
             {
                 switch (value)
                 {
                     case SynchronizationWizardOptions.OutputAction.CSharp:
                         {
-                            cmbOutputActions.ItemIndex = 3;
+                            cmbOutputActions.EditValue = (int)OutputActionType.CSharp;
                             rbtDisplay.Checked = true;
                             break;
                         }
                     case SynchronizationWizardOptions.OutputAction.NetExecutable:
                         {
-                            cmbOutputActions.ItemIndex = 4;
+                            cmbOutputActions.EditValue = (int)OutputActionType.NetExecutable;
                             break;
                         }
                     case SynchronizationWizardOptions.OutputAction.Display:
@@ -799,8 +799,8 @@ namespace SelsaRen.Diff.UI.Controls.Synchronize
             // synchronized.
             if (IsSynchronizeNow && !IsSyncPossible)
             {
-                cmbOutputActions.EditValue = (cmbOutputActions.Properties.DataSource as Dictionary<string, Object>)["Synchronize now"];
-                cmbOutputActions.ItemIndex = 1;
+                cmbOutputActions.EditValue = (int)OutputActionType.CreateSyncScript;
+                cmbOutputActions.ItemIndex = 0;
                 rbtDisplay.Checked = true;
             }
 
@@ -866,7 +866,7 @@ namespace SelsaRen.Diff.UI.Controls.Synchronize
         }
 
         /// <summary>
-        /// Returns true when the folder has no subfolders, or has no files. Returns false whenever
+        /// Returns true when the folder has neither subfolders nor files. Returns false whenever
         /// the chosen action is not UpdateScriptFolder. DirectoryInfo throws if the folder does not
         /// exist.
         /// </summary>
@@ -880,7 +880,7 @@ namespace SelsaRen.Diff.UI.Controls.Synchronize
             DirectoryInfo[] dirs = di.GetDirectories();
             FileInfo[] files = di.GetFiles();
 
-            return (dirs.Length < 1 || files.Length < 1);
+            return (dirs.Length < 1 && files.Length < 1);
         }
         #endregion
 
