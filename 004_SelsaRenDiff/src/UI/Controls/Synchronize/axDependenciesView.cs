@@ -194,13 +194,9 @@ namespace SelsaRen.Diff.UI.Controls.Synchronize
 
             tlDependentObjects.ClearNodes();
             // When the dialog did not return OK, the tree is left empty and the cached list is
-            // left as it was. The flag is then cleared, so RefreshDepsIfNeeded will not retry on
-            // its own.
-            if (m_needRefreshDeps)
-            {
-                m_needRefreshDeps = false;
-            }
-            else
+            // left as it was. The flag then stays set, so RefreshDepsIfNeeded retries on its
+            // next call.
+            if (!m_needRefreshDeps)
             {
                 m_catalogObjectsWithDeps.Clear();
 
@@ -367,9 +363,14 @@ namespace SelsaRen.Diff.UI.Controls.Synchronize
                 return;
             }
 
-            // Only the six extensions in the dictionary have an action. Any other extension makes
-            // the indexer throw KeyNotFoundException.
+            // Only the six extensions in the dictionary have an action. Any other extension
+            // exports nothing.
             var ext = Path.GetExtension(sfd.FileName);
+            Action<string> exportAction;
+            if (!exportActions.TryGetValue(ext, out exportAction))
+            {
+                return;
+            }
 
             // View auto-width is turned off so best-fit widths, not the panel width, go into the
             // file. The prior setting is restored afterwards.
@@ -378,7 +379,7 @@ namespace SelsaRen.Diff.UI.Controls.Synchronize
             list.OptionsView.AutoWidth = false;
             list.BestFitColumns();
 
-            exportActions[ext](sfd.FileName);
+            exportAction(sfd.FileName);
 
             list.OptionsView.AutoWidth = autoWidth;
             list.BestFitColumns();
