@@ -408,8 +408,8 @@ namespace SelsaRen.Diff.UI.Controls
 
             // Filter conditions must be rebuilt before any CheckObject call below.
             axObjectFilterSSIS1.ObjectTypes.BuildFilterConditions();
-            // Requires m_packageProject, which FillControl sets; a ChangeData event raised before
-            // that would dereference null here.
+            // Requires m_packageProject, which FillControl sets; the ChangeData handler skips
+            // events raised before that.
             foreach (PackageElementComparisonResult elementItem in m_packageProject.ComparedPackages)
             {
                 ApplyFilterConditions(elementItem);
@@ -787,6 +787,11 @@ namespace SelsaRen.Diff.UI.Controls
 
         private void AxObjectFilterSSIS1_ChangeData(object sender, EventArgs e)
         {
+            if (m_packageProject == null)
+            {
+                return;
+            }
+
             ApplyFilter();
         }
 
