@@ -1370,6 +1370,7 @@ namespace SelsaRen.Diff.UI.Forms
                         // BeginInvoke closes the progress dialog on its own thread, since this
                         // code may be running from that dialog's work. No message is shown for
                         // this exception here.
+                        if (progressBarFormForConnection != null)
                         progressBarFormForConnection.BeginInvoke(new Action(()=>
                                                     {
                                                         progressBarFormForConnection.Close();
@@ -1385,6 +1386,7 @@ namespace SelsaRen.Diff.UI.Forms
                     catch (SnapshotException e)
                     {
                         MetroMessage.Warning(this, e.Message, MessageBoxButtons.OK);
+                        if (progressBarFormForConnection != null)
                         progressBarFormForConnection.BeginInvoke(new Action(() =>
                                                     {
                                                         progressBarFormForConnection.Close();
