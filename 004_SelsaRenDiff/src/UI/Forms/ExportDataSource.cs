@@ -53,6 +53,7 @@ namespace SelsaRen.Diff.UI.Forms
         const string snapExt = ".axsnp";
         string snapshotFilepath = null;
         ISCConnectionInfo scConnection = null;
+        volatile bool exportFailed = false;
 
         private SimpleButton btnOK;
         private SimpleButton btnCancel;
@@ -128,7 +129,7 @@ namespace SelsaRen.Diff.UI.Forms
                 listSQLObjClass.AddRange(DiffBaseClass.SQL2005Classes);
             }
 
-            if ((int)dbInfo.CompatibilityLevel >= 105)
+            if ((int)dbInfo.CompatibilityLevel >= 100)
             {
                 listSQLObjClass.AddRange(DiffBaseClass.SQL2008Classes);
             }
@@ -165,12 +166,13 @@ namespace SelsaRen.Diff.UI.Forms
             info.ProgressForm = progressBarFormForExportToSnap;
             info.Project = SelsaRen.Diff.Engine.Core.StructureProject;
             // CreateSnapshots reports its own errors as warnings and does not rethrow them. The
-            // result of the progress dialog alone decides whether success is reported.
+            // result of the progress dialog and the recorded failure decide whether success is reported.
             info.OnStartWork += CreateSnapshots;
+            exportFailed = false;
             DialogResult result = progressBarFormForExportToSnap.ShowDialog(this);
             Application.DoEvents();
 
-            if (DialogResult.OK != result)
+            if (DialogResult.OK != result || exportFailed)
             {
                 return false;
             }
@@ -196,22 +198,27 @@ namespace SelsaRen.Diff.UI.Forms
             }
             catch (SqlException e)
             {
+                exportFailed = true;
                 MetroMessage.Warning(this, e.Message, MessageBoxButtons.OK);
             }
             catch (UnauthorizedAccessException e)
             {
+                exportFailed = true;
                 MetroMessage.Warning(this, e.Message, MessageBoxButtons.OK);
             }
             catch (NotEnoughRightsException e)
             {
+                exportFailed = true;
                 MetroMessage.Warning(this, e.Message, MessageBoxButtons.OK);
             }
             catch (InvalidOperationException e)
             {
+                exportFailed = true;
                 MetroMessage.Warning(this, e.Message, MessageBoxButtons.OK);
             }
             catch (ReloadingErrorException e)
             {
+                exportFailed = true;
                 MetroMessage.Warning(this, e.Message, MessageBoxButtons.OK);
             }
         }
@@ -311,6 +318,7 @@ namespace SelsaRen.Diff.UI.Forms
                     // field. The field is cleared in the finally block, so it holds a value only
                     // while the progress dialog is open.
                     scConnection = selectedConnection;
+                    exportFailed = false;
                     ExportingToSourceControlProgressInfo info = new ExportingToSourceControlProgressInfo();
                     progressBarFormForExportToSourceControl = new DiffProgressForm(info, true);
                     info.ProgressForm = progressBarFormForExportToSourceControl;
@@ -324,7 +332,7 @@ namespace SelsaRen.Diff.UI.Forms
                     scConnection = null;
                 }
 
-                if (DialogResult.OK == result)
+                if (DialogResult.OK == result && !exportFailed)
                 {
                     MetroMessage.Info(this, SelsaRen.Diff.Properties.strings.DatabaseSuccessfullyExportedToSourceControl);
                     return true;
@@ -366,6 +374,7 @@ namespace SelsaRen.Diff.UI.Forms
             }
             catch (Exception ex)
             {
+                exportFailed = true;
                 MetroMessage.Warning(this, ex.Message, MessageBoxButtons.OK);
 
             }
@@ -378,17 +387,25 @@ namespace SelsaRen.Diff.UI.Forms
                 ScriptExporter exp = new ScriptExporter(Commons.CurrentProject, dbInfo, RootScriptsFolder, exportMapDbTypeToFileName);
                 exp.Export();
             }
-            catch (SqlException)
+            catch (SqlException e)
             {
+                exportFailed = true;
+                MetroMessage.Warning(this, e.Message, MessageBoxButtons.OK);
             }            
-            catch (UnauthorizedAccessException)
+            catch (UnauthorizedAccessException e)
             {
+                exportFailed = true;
+                MetroMessage.Warning(this, e.Message, MessageBoxButtons.OK);
             }
-            catch (InvalidOperationException)
+            catch (InvalidOperationException e)
             {
+                exportFailed = true;
+                MetroMessage.Warning(this, e.Message, MessageBoxButtons.OK);
             }
-            catch (ReloadingErrorException)
+            catch (ReloadingErrorException e)
             {
+                exportFailed = true;
+                MetroMessage.Warning(this, e.Message, MessageBoxButtons.OK);
             }
         }
 
@@ -437,7 +454,8 @@ namespace SelsaRen.Diff.UI.Forms
             info.ProgressForm = progressBarFormForExportToScriptFolder;
             info.Project = SelsaRen.Diff.Engine.Core.StructureProject;
             info.OnStartWork += new ExportingToScriptFolderProgressInfo.DelegateOnStartWork(ExportToScriptFolderInner);
-            if (DialogResult.OK != progressBarFormForExportToScriptFolder.ShowDialog(this))
+            exportFailed = false;
+            if (DialogResult.OK != progressBarFormForExportToScriptFolder.ShowDialog(this) || exportFailed)
             {
                 return false;
             }
