@@ -159,12 +159,11 @@ namespace SelsaRen.Diff.UI.Forms
                         return;
                     case SynchronizationWizardOptions.OutputAction.Display:
                         string historyComment = SelsaRen.Diff.Properties.strings.BatchSynchronizing;
-                        // When an external editor is configured, it is launched with empty
-                        // arguments and the method returns. The built-in editor path below is
-                        // skipped.
+                        // When an external editor is configured, it is launched with the script
+                        // file and the method returns. The built-in editor path below is skipped.
                         if (GuiOptions.Instance.IsOtherEditor)
                         {
-                            string arguments = "";
+                            string arguments = string.IsNullOrEmpty(GuiOptions.Instance.OtherEditorArguments) ? string.Format("\"{0}\"", filePathForScript) : GuiOptions.Instance.OtherEditorArguments.Replace("%file%", filePathForScript);
 
                             try
                             {
@@ -191,7 +190,7 @@ namespace SelsaRen.Diff.UI.Forms
                             // and turned back on in the finally block.
                             serverValue = GuiOptions.Instance.IsSelsaRenEditor;
                             // pooling seems to breaks LoadScriptIntoCurrentSession
-                            destDbInfo.Pooling = serverWasPooling;
+                            destDbInfo.Pooling = false;
                             try
                             {
                                 bool isDbToDbSynchronization = DiffDataSourceType.Database == destDbInfo.DiffSourceType;
