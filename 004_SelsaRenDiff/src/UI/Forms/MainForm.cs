@@ -658,9 +658,9 @@ namespace SelsaRen.Diff.UI.Forms
             SoftDisableMainForm(true);
             try
             {
-                // NONE takes the database path here, the same as in DoRefreshInternal. Any other
-                // mode is treated as a package comparison.
-                if (m_mode == ComparisonMode.NONE)
+                // NONE and DATABASE take the database path here, the same as in DoRefreshInternal.
+                // Any other mode is treated as a package comparison.
+                if (m_mode == ComparisonMode.NONE || m_mode == ComparisonMode.DATABASE)
                 {
                     using (var wiz = new SelsaRen.Diff.UI.Controls.Compare.ComparisonWizard())
                     {
@@ -723,7 +723,7 @@ namespace SelsaRen.Diff.UI.Forms
                 return;
             }
 
-            if (m_mode == ComparisonMode.NONE)
+            if (m_mode == ComparisonMode.NONE || m_mode == ComparisonMode.DATABASE)
             {
                 // Runs before DoCompare so that the compare works with the checked profile filled
                 // from the current compare project.
