@@ -341,9 +341,8 @@ namespace SelsaRen.Diff.UI.Forms
 				// When the options say to ignore pre-processing script failures, a failing
 				// pre-script never prompts and always continues.
 				bool flag = scriptExecutor.CurrentStep == ScriptExecutor.ScriptOrder.PreScript && m_gridDatasource.CP.Options.StructureSynchronization.IgnorePreProcessingScriptFailure;
-				// Only an explicit No stops the run. Yes and Cancel both fall through and let
-				// execution go on.
-				if (text != null && !flag && MetroMessage.Question(this, text, MessageBoxButtons.YesNoCancel) == DialogResult.No)
+				// Only an explicit Yes lets execution go on. No and Cancel both stop the run.
+				if (text != null && !flag && MetroMessage.Question(this, text, MessageBoxButtons.YesNoCancel) != DialogResult.Yes)
 				{
 					e.Cancel = true;
 					return;
@@ -369,10 +368,10 @@ namespace SelsaRen.Diff.UI.Forms
 			dpObjectFilter.Visibility = (GuiOptions.Instance.ShowObjectFilter ? DockVisibility.Visible : DockVisibility.Hidden);
 			dpDifferencesByType.Visibility = (GuiOptions.Instance.ShowDiffByType ? DockVisibility.Visible : DockVisibility.Hidden);
 			dpScriptDifferenceView.Visibility = (GuiOptions.Instance.ShowScriptDiffView ? DockVisibility.Visible : DockVisibility.Hidden);
-			// The shared container is hidden when either the object filter or the
-			// differences-by-type panel is off. Its Hide is called only if it is not already
+			// The shared container is hidden when both the object filter and the
+			// differences-by-type panel are off. Its Hide is called only if it is not already
 			// hidden.
-			if (!GuiOptions.Instance.ShowObjectFilter || !GuiOptions.Instance.ShowDiffByType)
+			if (!GuiOptions.Instance.ShowObjectFilter && !GuiOptions.Instance.ShowDiffByType)
 			{
 				if (panelContainer1.Visibility != DockVisibility.Hidden)
 				{
