@@ -45,6 +45,7 @@ namespace SelsaRen.Diff.UI.Forms
             ApplyUILanguage();
             SetDefaultTab();
             FillInComboForOutputTypes();
+            cmbOutputType.EditValueChanging += CmbOutputType_EditValueChanging1;
             UpdateTooltips();
             InitVariables();
             SetVariable();
@@ -84,7 +85,7 @@ namespace SelsaRen.Diff.UI.Forms
         {
             base.OnClosing(e);
 
-            if (this.DesignMode)
+            if (this.DesignMode || this.DialogResult != DialogResult.OK)
             {
                 return;
             }
@@ -188,43 +189,52 @@ namespace SelsaRen.Diff.UI.Forms
 
             if (Regex.Matches(axVariables1.Text, text).Count > 1)
             {
-                axVariables1.Text = axVariables1.Text.Remove(axVariables1.Text.LastIndexOf(TIME_VARIABLE), TIME_VARIABLE.Length);
+                axVariables1.Text = RemoveLastVariable(axVariables1.Text, TIME_VARIABLE);
             }
 
             text = DATE_VARIABLE.Replace("_", "");
 
             if (Regex.Matches(axVariables1.Text, text).Count > 1)
             {
-                axVariables1.Text = axVariables1.Text.Remove(axVariables1.Text.LastIndexOf(DATE_VARIABLE), DATE_VARIABLE.Length);
+                axVariables1.Text = RemoveLastVariable(axVariables1.Text, DATE_VARIABLE);
             }
 
             text = DATABASE_VARIABLE.Replace("_", "");
 
             if (Regex.Matches(axVariables1.Text, text).Count > 1)
             {
-                axVariables1.Text = axVariables1.Text.Remove(axVariables1.Text.LastIndexOf(DATABASE_VARIABLE), DATABASE_VARIABLE.Length);
+                axVariables1.Text = RemoveLastVariable(axVariables1.Text, DATABASE_VARIABLE);
             }
 
             text = DATABASE_VARIABLE_2.Replace("_", "");
 
             if (Regex.Matches(axVariables1.Text, text).Count > 1)
             {
-                axVariables1.Text = axVariables1.Text.Remove(axVariables1.Text.LastIndexOf(DATABASE_VARIABLE_2), DATABASE_VARIABLE_2.Length);
+                axVariables1.Text = RemoveLastVariable(axVariables1.Text, DATABASE_VARIABLE_2);
             }
 
             text = SERVER_VARIABLE.Replace("_", "");
 
             if (Regex.Matches(axVariables1.Text, text).Count > 1)
             {
-                axVariables1.Text = axVariables1.Text.Remove(axVariables1.Text.LastIndexOf(SERVER_VARIABLE), SERVER_VARIABLE.Length);
+                axVariables1.Text = RemoveLastVariable(axVariables1.Text, SERVER_VARIABLE);
             }
 
             text = SERVER_VARIABLE_2.Replace("_", "");
 
             if (Regex.Matches(axVariables1.Text, text).Count > 1)
             {
-                axVariables1.Text = axVariables1.Text.Remove(axVariables1.Text.LastIndexOf(SERVER_VARIABLE_2), SERVER_VARIABLE_2.Length);
+                axVariables1.Text = RemoveLastVariable(axVariables1.Text, SERVER_VARIABLE_2);
             }
+        }
+
+        private static string RemoveLastVariable(string text, string underscored)
+        {
+            int index = text.LastIndexOf(underscored, StringComparison.Ordinal);
+            if (index >= 0)
+                return text.Remove(index, underscored.Length);
+            string bare = underscored.Substring(1);
+            return text.Remove(text.LastIndexOf(bare, StringComparison.Ordinal), bare.Length);
         }
 
         private void CmbOutputType_EditValueChanging1(object sender, DevExpress.XtraEditors.Controls.ChangingEventArgs e)
