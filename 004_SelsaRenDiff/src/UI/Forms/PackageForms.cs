@@ -90,11 +90,10 @@ namespace SelsaRen.Diff.UI.Forms
             switch (this.PackageOutput)
             {
                 case PackageAction.Executable:
-                    // The batch content uses the suggested file name, not the name chosen in the
-                    // save dialog.
-                    return this.outputNet1.GetExeBatchContent(outputLevel, Commons.SuggestedFileName(EXECUTABLE_EXTENSION));
+                    // The batch content uses the file name chosen in the save dialog.
+                    return this.outputNet1.GetExeBatchContent(outputLevel, m_fileName);
                 case PackageAction.CSharp:
-                    return this.outputNet1.GetCSharpBatchContent(outputLevel, Commons.SuggestedFileName(CSHARP_SOLUTION_EXTENSION));
+                    return this.outputNet1.GetCSharpBatchContent(outputLevel, m_fileName);
             }
 
             // Any PackageOutput other than Executable or CSharp yields an empty batch.
