@@ -349,6 +349,7 @@ namespace SelsaRen.Diff.UI.Forms
                 xmlDoc.Load(Path.Combine(Commons.TemporaryPath, "Options.xml"));
                 XmlElement defaultOptions = xmlDoc.DocumentElement["DefaultOptions"];
                 defaultOptions.InnerText = Engine.Options.Options.DefaultOptions.OptionsToXml();
+                xmlDoc.Save(Path.Combine(Commons.TemporaryPath, "Options.xml"));
             }
             catch (Exception ex)
             {
@@ -365,7 +366,7 @@ namespace SelsaRen.Diff.UI.Forms
                 // A missing DefaultOptions element gives null here. The exception that follows is
                 // caught and logged.
                 XmlElement defaultOptions = xmlDoc.DocumentElement["DefaultOptions"];
-                Engine.Options.Options.DefaultOptions.OptionsFromXml(defaultOptions.OuterXml);
+                Engine.Options.Options.DefaultOptions.OptionsFromXml(defaultOptions.InnerText);
             }
             catch (Exception ex)
             {
