@@ -681,6 +681,10 @@ namespace SelsaRen.Diff.UI.Forms
                 {
                     return false;
                 }
+                catch (DiffApplicationException)
+                {
+                    return false;
+                }
             }
 
             try
@@ -1188,16 +1192,16 @@ namespace SelsaRen.Diff.UI.Forms
                     {
                         try
                         {
-                            // The existing file is deleted first because File.Move fails when the
-                            // target exists. The user has already agreed to overwrite it in
-                            // CheckSynchronizationFile. A failure is only logged, and the wizard
-                            // still closes with OK.
-                            File.Delete(m_savedFile);
-                            File.Move(s_lastOutputFile, m_savedFile);
+                            // The script is copied over the existing file. The user has already
+                            // agreed to overwrite it in CheckSynchronizationFile. A failure is
+                            // reported, and the wizard stays open.
+                            File.Copy(s_lastOutputFile, m_savedFile, true);
                         }
                         catch (Exception ex)
                         {
                             Logger.Exception(ex);
+                            MetroMessage.Exception(this, ex);
+                            return;
                         }
                     }
                 }
@@ -1540,7 +1544,7 @@ namespace SelsaRen.Diff.UI.Forms
         /// </summary>
         private void SynchronizationWizard_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (m_optionsShouldBeRestored)
+            if (m_optionsShouldBeRestored && !e.Cancel)
             {
                 RestoreOldOptions();
             }
