@@ -595,7 +595,7 @@ namespace SelsaRen.Diff.UI
 				{
 					GridEXRow row = item.GetRow();
 					if (row.RowType == RowType.Record)
-						this.selectedList.Add(row.Cells["Name"].Text, row.Cells["Type"].Text);
+						this.selectedList[row.Cells["Name"].Text] = row.Cells["Type"].Text;
 				}
 			}
         }
