@@ -762,7 +762,7 @@ namespace SelsaRen.Diff.UI
 
             startupAction = StartupActionType.ShowWizard;
 
-            colorSchemeName = "Blue";
+            m_colorSchemeName = "Blue";
 
             showDefaultQualification = false;
 
@@ -821,7 +821,7 @@ namespace SelsaRen.Diff.UI
 
             destination.startupAction = startupAction;
 
-            destination.colorSchemeName = colorSchemeName;
+            destination.m_colorSchemeName = m_colorSchemeName;
 
             destination.showDefaultQualification = showDefaultQualification;
 
@@ -842,16 +842,16 @@ namespace SelsaRen.Diff.UI
 
             // This is a chained assignment. The property value is copied to destination first, and
             // then the same value is stored in this object's mapper under the export kind.
-            m_exportTemplateMapper[SYNC_SCRIPT] = destination.SyncScriptFileNameTemplate = SyncScriptFileNameTemplate;
-            m_exportTemplateMapper[HTML_REPORT] = destination.HtmlReportFileNameTemplate = HtmlReportFileNameTemplate;
-            m_exportTemplateMapper[HTML_SIMPLE_REPORT] = destination.HtmlSimpleReportFileNameTemplate = HtmlSimpleReportFileNameTemplate;
-            m_exportTemplateMapper[HTML_SOURCE_STRUCTURE] = destination.SourceStructureHtmlFileNameTemplate = SourceStructureHtmlFileNameTemplate;
-            m_exportTemplateMapper[HTML_TARGET_STRUCTURE] = destination.TargetStructureHtmlFileNameTemplate = TargetStructureHtmlFileNameTemplate;
-            m_exportTemplateMapper[EXCEL_REPORT] = destination.ExcelFileNameTemplate = ExcelFileNameTemplate;
-            m_exportTemplateMapper[SQL_SCRIPT] = destination.SqlScriptFileNameTemplate = SqlScriptFileNameTemplate;
-            m_exportTemplateMapper[XML_EXPORT] = destination.XmlFileNameTemplate = XmlFileNameTemplate;
-            m_exportTemplateMapper[DIFF_SNAPSHOT] = destination.DiffSnapshotFileNameTemplate = DiffSnapshotFileNameTemplate;
-            m_exportTemplateMapper[SSIS_DIFFERENCE_REPORT] = destination.SsisDiffReportFileNameTemplate = SsisDiffReportFileNameTemplate;
+            m_exportTemplateMapper[SYNC_SCRIPT] = destination.m_exportTemplateMapper[SYNC_SCRIPT] = destination.SyncScriptFileNameTemplate = SyncScriptFileNameTemplate;
+            m_exportTemplateMapper[HTML_REPORT] = destination.m_exportTemplateMapper[HTML_REPORT] = destination.HtmlReportFileNameTemplate = HtmlReportFileNameTemplate;
+            m_exportTemplateMapper[HTML_SIMPLE_REPORT] = destination.m_exportTemplateMapper[HTML_SIMPLE_REPORT] = destination.HtmlSimpleReportFileNameTemplate = HtmlSimpleReportFileNameTemplate;
+            m_exportTemplateMapper[HTML_SOURCE_STRUCTURE] = destination.m_exportTemplateMapper[HTML_SOURCE_STRUCTURE] = destination.SourceStructureHtmlFileNameTemplate = SourceStructureHtmlFileNameTemplate;
+            m_exportTemplateMapper[HTML_TARGET_STRUCTURE] = destination.m_exportTemplateMapper[HTML_TARGET_STRUCTURE] = destination.TargetStructureHtmlFileNameTemplate = TargetStructureHtmlFileNameTemplate;
+            m_exportTemplateMapper[EXCEL_REPORT] = destination.m_exportTemplateMapper[EXCEL_REPORT] = destination.ExcelFileNameTemplate = ExcelFileNameTemplate;
+            m_exportTemplateMapper[SQL_SCRIPT] = destination.m_exportTemplateMapper[SQL_SCRIPT] = destination.SqlScriptFileNameTemplate = SqlScriptFileNameTemplate;
+            m_exportTemplateMapper[XML_EXPORT] = destination.m_exportTemplateMapper[XML_EXPORT] = destination.XmlFileNameTemplate = XmlFileNameTemplate;
+            m_exportTemplateMapper[DIFF_SNAPSHOT] = destination.m_exportTemplateMapper[DIFF_SNAPSHOT] = destination.DiffSnapshotFileNameTemplate = DiffSnapshotFileNameTemplate;
+            m_exportTemplateMapper[SSIS_DIFFERENCE_REPORT] = destination.m_exportTemplateMapper[SSIS_DIFFERENCE_REPORT] = destination.SsisDiffReportFileNameTemplate = SsisDiffReportFileNameTemplate;
         }
 
         /// <summary>
