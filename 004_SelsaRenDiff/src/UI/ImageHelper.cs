@@ -249,8 +249,8 @@ namespace SelsaRen.Diff.Shared.UI
 
         private ImageHelper()
         {
-            // Must run before the loops below, which take their length from the filled
-            // dictionaries and read images from them.
+            // Must run before the loops below, which read images from the filled
+            // dictionaries.
             this.InitImagesHash();
 
             // Fixed 16x16 slots with DPI awareness turned off, so the collection does not rescale
@@ -258,9 +258,8 @@ namespace SelsaRen.Diff.Shared.UI
             iml16.ImageSize = new Size(16, 16);
             iml16.IsDpiAware = DefaultBoolean.False;
             // Slot ix in the collection holds the image for (Png16)ix, so screens can use an enum
-            // value as the image index. The loop runs once per registered image, not once per enum
-            // member.
-            for (int ix = 0; ix < this.imgRes16.Count; ix++)
+            // value as the image index. The loop runs once per Png16 member.
+            for (int ix = 0; ix < Enum.GetValues(typeof(Png16)).Length; ix++)
             {
                 Png16 index = (Png16)ix;
                 Bitmap img = null;
@@ -283,8 +282,8 @@ namespace SelsaRen.Diff.Shared.UI
             iml32.ImageSize = new Size(32, 32);
             iml32.IsDpiAware = DefaultBoolean.False;
             // Same placement rule as the 16-pixel list: slot ix holds the image for (Png32)ix, and
-            // the loop runs imgRes32.Count times.
-            for (int ix = 0; ix < this.imgRes32.Count; ix++)
+            // the loop runs once per Png32 member.
+            for (int ix = 0; ix < Enum.GetValues(typeof(Png32)).Length; ix++)
             {
                 Png32 index = (Png32)ix;
                 Bitmap img = null;
