@@ -94,6 +94,7 @@ namespace SelsaRen.Diff.UI
                 // header.
                 if (bFirstPage)
                 {
+                    iHeaderHeight = 0;
                     foreach (GridEXColumn gridExColumn in GridEX.RootTable.Columns)
                     {
                         if (!IgnoreColumn(gridExColumn))
@@ -106,7 +107,7 @@ namespace SelsaRen.Diff.UI
                             iTmpWidth = (int)Math.Floor(gridColWidth * ((double)e.MarginBounds.Width / (double)iTotalWidth));
 
                             //Save width and height of headres
-                            iHeaderHeight = (int)(e.Graphics.MeasureString(gridExColumn.Caption, m_rowFont, iTmpWidth).Height) + 11;
+                            iHeaderHeight = Math.Max(iHeaderHeight, (int)(e.Graphics.MeasureString(gridExColumn.Caption, m_rowFont, iTmpWidth).Height) + 11);
 
                             //Save left coordinates of columns and columnwidths
                             arrColumnLefts.Add(x);
