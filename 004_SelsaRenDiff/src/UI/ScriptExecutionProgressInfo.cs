@@ -48,8 +48,8 @@ namespace SelsaRen.Diff.UI
         {
             if (OnStartWork != null)
             {
-                // Exceptions, including the abort from CancelWork, are swallowed here so they
-                // never escape the worker thread.
+                // The abort from CancelWork is swallowed here so it never escapes the worker
+                // thread; other exceptions are passed on to the caller.
                 try
                 {
                     OnStartWork.Invoke(m_scriptExecutor);
@@ -59,6 +59,7 @@ namespace SelsaRen.Diff.UI
                 }
                 catch(Exception)
                 {
+                    throw;
                 }         
             } 
         }
