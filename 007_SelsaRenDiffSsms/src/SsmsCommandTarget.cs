@@ -557,14 +557,14 @@ namespace SelsaRen.Diff.Ssms
 				if (ci.TwoLetterISOLanguageName == "zh") // chinese
 				{
 					CultureInfo parent = ci.Parent; // we want zh-Hans
-					resName = parent.Name + "Tools"; // for instance "zh-HansTools"   
+					resName = parent.Name + name; // for instance "zh-HansTools"   
 				}
 				else
 				{
-					resName = ci.TwoLetterISOLanguageName + "Tools"; // for instance "enTools"
+					resName = ci.TwoLetterISOLanguageName + name; // for instance "enTools"
 				}
 
-				return resManager.GetString(resName);
+				return resManager.GetString(resName) ?? name;
 			}
 			catch (ArgumentException)
 			{
