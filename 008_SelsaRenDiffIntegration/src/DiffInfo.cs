@@ -52,9 +52,9 @@ namespace SelsaRen.Diff.Integration
         {
             get
             {
-                // Reads the executing assembly, not the one passed to SetApplicationAssembly, so
-                // that setting has no effect on ProductName or Version.
-                var asm = Assembly.GetExecutingAssembly();
+                // Reads the assembly passed to SetApplicationAssembly, falling back to the
+                // executing assembly when none has been set.
+                var asm = s_assembly ?? Assembly.GetExecutingAssembly();
                 var _productAttributes = asm.GetCustomAttributes(typeof(AssemblyProductAttribute), false);
 
                 // Returns an empty string, never null, when the assembly carries no product
@@ -71,7 +71,7 @@ namespace SelsaRen.Diff.Integration
         {
             get
             {
-                return Assembly.GetExecutingAssembly().GetName().Version;
+                return (s_assembly ?? Assembly.GetExecutingAssembly()).GetName().Version;
             }
         }
 
