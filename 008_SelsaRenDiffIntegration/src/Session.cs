@@ -148,6 +148,7 @@ namespace SelsaRen.Diff.Integration
                     DatabaseName = value.DatabaseName;
                     Login = value.Login;
                     Password = value.Password;
+                    CurrentSession.TrustedConnection = false;
                 }
             }
         }
@@ -162,9 +163,9 @@ namespace SelsaRen.Diff.Integration
             set
             {
                 m_databaseName = value;
-                // Write-through setters require m_currentSession to be non-null; on a deserialized
-                // instance they throw until CurrentSession is read.
-                m_currentSession.DatabaseName = value;
+                // Write-through setters go through CurrentSession, which rebuilds the connection
+                // info on a deserialized instance.
+                CurrentSession.DatabaseName = value;
             }
         }
 
@@ -178,12 +179,12 @@ namespace SelsaRen.Diff.Integration
             set
             {
                 m_login = value;
-                m_currentSession.Login = value;
-                // Setting a login never turns trusted mode off again; only Init rebuilds the
-                // connection info as non-trusted.
+                CurrentSession.Login = value;
+                // Setting a login does not turn trusted mode off by itself; Init and the
+                // CurrentSession setter set the connection info as non-trusted.
                 if (string.IsNullOrEmpty(value))
                 {
-                    m_currentSession.TrustedConnection = true;
+                    CurrentSession.TrustedConnection = true;
                     // An empty login is stored as null, so Login never returns an empty string.
                     m_login = null;
                 }
@@ -203,7 +204,7 @@ namespace SelsaRen.Diff.Integration
             set
             {
                 m_password = value;
-                m_currentSession.Password = value;
+                CurrentSession.Password = value;
                 // An empty password is stored as null, while the inner connection info keeps the
                 // empty string.
                 if (string.IsNullOrEmpty(value))
@@ -223,7 +224,7 @@ namespace SelsaRen.Diff.Integration
             set
             {
                 m_serverName = value;
-                m_currentSession.ServerName = value;
+                CurrentSession.ServerName = value;
             }
         }
 
@@ -292,7 +293,7 @@ namespace SelsaRen.Diff.Integration
         {
             // Comes from the inner connection info, not from Login, so it can be stale after
             // setter changes.
-            get { return m_currentSession.TrustedConnection; }
+            get { return CurrentSession.TrustedConnection; }
         }
 
         #endregion Part: Properties
