@@ -239,14 +239,14 @@ namespace SelsaRen.Diff.Integration
             ParentName = "";
             ParentSchemaName = "";
             Type = sqlObject.ObjectClassName;
-            // parent is dereferenced before the null check below, so a sub object without a parent
-            // throws.
+            // The schema is taken from the parent; a sub object without a parent keeps the empty
+            // schema.
             ISqlObject parent = sqlObject.Parent;
             if (parent is Sql2005SchemaScopedObject)
             {
                 SchemaName = ((Sql2005SchemaScopedObject)parent).SchemaName;
             }
-            else
+            else if (parent != null)
             {
                 SchemaName = parent.Owner;
             }
@@ -254,7 +254,7 @@ namespace SelsaRen.Diff.Integration
             {
                 // Both branches read the parent the same way; only the schema source differs,
                 // depending on whether the parent is schema scoped.
-                if (sqlObject is Sql2005SchemaScopedObject)
+                if (parent is Sql2005SchemaScopedObject)
                 {
                     ParentName = parent.Name;
                     ParentSchemaName = ((Sql2005SchemaScopedObject)parent).SchemaName;
