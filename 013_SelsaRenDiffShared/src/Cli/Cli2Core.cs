@@ -898,12 +898,11 @@ namespace SelsaRen.Diff.Shared.Cli
                 // Equal objects are unchecked before the summary and synchronization, so they are
                 // never counted as changes.
                 Commons.RootDiffProject.ResetCheckStateForEqualObjects(CP);
-                // Unicode is the default. Ansi maps to Encoding.ASCII, so characters outside ASCII
-                // are replaced.
+                // Unicode is the default. Ansi maps to the system's ANSI code page.
                 Encoding enc = Encoding.Unicode;
                 if (cli.Encoding.HasValueOf(DiffCliProcessor.Encodings.Ansi))
                 {
-                    enc = Encoding.ASCII;
+                    enc = Encoding.Default;
                 }
                 else if (cli.Encoding.HasValueOf(DiffCliProcessor.Encodings.UTF7))
                 {
@@ -1807,8 +1806,10 @@ namespace SelsaRen.Diff.Shared.Cli
         {
             int errorLevel = (int)ErrorLevel.Success;
             // Only the sql format writes to the requested path. The package formats first build
-            // the script into a temporary file that the solution embeds.
-            string outputFileName = outType.HasValueOf(DiffCliProcessor.Formats.sql) ? ofp : Path.GetTempFileName();
+            // the script into a temporary file that the solution embeds, or reuse the script
+            // already built for an earlier output.
+            string outputFileName = outType.HasValueOf(DiffCliProcessor.Formats.sql) ? ofp
+                : (isScriptCreated ? m_outSyncScript : Path.GetTempFileName());
 
             if (!isScriptCreated)
             {
