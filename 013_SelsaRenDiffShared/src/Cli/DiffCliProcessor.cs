@@ -1078,17 +1078,17 @@ namespace SelsaRen.Diff.Shared.Cli
         }
 
         /// <summary>
-        /// ManageOwners is set from MO.IsApplied before the project check, so it follows whether
-        /// /mo was given even when the project supplies the rest. The value checks then run in
+        /// ManageOwners is set from MO.IsApplied after the project check, so with a project file
+        /// and no /mo the project's value is kept. The value checks then run in
         /// order, and the first match wins. Include leaves ManageOwners true.
         /// </summary>
         internal void ApplyStructSyncOptions()
         {
-            CO.ManageOwners = MO.IsApplied;
             if (!MO.IsApplied && PF.IsApplied)
             {
                 return;
             }
+            CO.ManageOwners = MO.IsApplied;
             if (MO.HasValueOf(MOS.None))
             {
                 CO.ManageOwners = false;
@@ -1204,8 +1204,8 @@ namespace SelsaRen.Diff.Shared.Cli
 
             string missingSwitchMessage = "Switch /{0} is missing its dependent switch /{1}. Type AlneTor.com /? for help";
 
-            // Both schema report option switches depend on the primary /ot value being one of the
-            // two schema HTML formats. The second message only names /ot2 in its text.
+            // Each schema report option switch depends on its own /ot or /ot2 value being one of
+            // the two schema HTML formats.
             if (m_strucrure_report_options.IsApplied && !OutType.HasValueOf(Formats.html_schema_source) && !OutType.HasValueOf(Formats.html_schema_destination))
             {
                 string outTypeOptions = string.Format("/{0}:{1} or /{2}:{3}", OutType.FullName, Formats.html_schema_source.ToString(), OutType.FullName, Formats.html_schema_destination.ToString());
@@ -1213,7 +1213,7 @@ namespace SelsaRen.Diff.Shared.Cli
                                        string.Format(missingSwitchMessage,
                                                      m_strucrure_report_options.AppliedName, outTypeOptions));
             }
-            if (m_structure_report_options2.IsApplied && !OutType.HasValueOf(Formats.html_schema_source) && !OutType.HasValueOf(Formats.html_schema_destination))
+            if (m_structure_report_options2.IsApplied && !OutType2.HasValueOf(Formats.html_schema_source) && !OutType2.HasValueOf(Formats.html_schema_destination))
             {
                 string outTypeOptions = string.Format("/{0}:{1} or /{2}:{3}", OutType2.FullName, Formats.html_schema_source.ToString(), OutType2.FullName, Formats.html_schema_destination.ToString());
                 throw new CliException(CliCodes.ILLEGAL_ARGUMENT,
@@ -1324,12 +1324,12 @@ namespace SelsaRen.Diff.Shared.Cli
                 }
                 if (!ExportDatasource.IsApplied)
                 {
-                    if (!D1.IsApplied && !SN1.IsApplied && !SF1.IsApplied && !SCT1.IsApplied && !B1.IsApplied)
+                    if (!D1.IsApplied && !SN1.IsApplied && !SF1.IsApplied && SCT1?.IsApplied != true && !B1.IsApplied)
                         IllegalArgument(
                             string.Format(CultureInfo.InvariantCulture, Properties.CliStrings.OneOfFourSwitchesMustBeSpecified,
                                           D1.ShortName, SN1.ShortName, SF1.ShortName, SCF1.ShortName));
 
-                    if (!D2.IsApplied && !SN2.IsApplied && !SF2.IsApplied && !SCT2.IsApplied && !B2.IsApplied)
+                    if (!D2.IsApplied && !SN2.IsApplied && !SF2.IsApplied && SCT2?.IsApplied != true && !B2.IsApplied)
                         IllegalArgument(
                             string.Format(Properties.CliStrings.OneOfFourSwitchesMustBeSpecified,
                                           D2.ShortName, SN2.ShortName, SF2.ShortName, SCF2.ShortName)); 
@@ -1755,8 +1755,8 @@ namespace SelsaRen.Diff.Shared.Cli
             CliSwitch trn_hth = csc["hth"];
             if (trn_hth == null)
                 trn_hth = csc["help_to_html"];
-            bool sources = !D1.IsApplied && !SN1.IsApplied && !SF1.IsApplied && !SCT1.IsApplied && !B1.IsApplied &&
-                           !D2.IsApplied && !SN2.IsApplied && !SF2.IsApplied && !SCT2.IsApplied && !B2.IsApplied;
+            bool sources = !D1.IsApplied && !SN1.IsApplied && !SF1.IsApplied && SCT1?.IsApplied != true && !B1.IsApplied &&
+                           !D2.IsApplied && !SN2.IsApplied && !SF2.IsApplied && SCT2?.IsApplied != true && !B2.IsApplied;
             return trn_hth != null && trn_hth.IsApplied && sources;
         }
 
