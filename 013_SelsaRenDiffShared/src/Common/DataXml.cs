@@ -56,7 +56,7 @@ namespace SelsaRen.Diff.Shared.Common
 
             #region Initialize objects
 
-            DataSet dataSetObj = new DataSet(dt.TableName);
+            DataSet dataSetObj = dt.TableName.Length > 0 ? new DataSet(dt.TableName) : new DataSet();
 
             #endregion
 
