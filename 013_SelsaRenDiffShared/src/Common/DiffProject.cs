@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml;
@@ -473,21 +474,20 @@ namespace SelsaRen.Diff.Shared.Common
 		/// </summary>
 		public void ClearObjectsSelection()
 		{
-			// Each loop stops at its first removal: a single call removes either one typed
-			// selection element or one UsingFilters element from Profile, and one UsingFilters
-			// from the project element.
-			foreach (XmlNode child in Profile.ChildNodes)
+			// A single call removes every typed selection element and UsingFilters element from
+			// Profile, and one UsingFilters from the project element.
+			foreach (XmlNode child in Profile.ChildNodes.Cast<XmlNode>().ToList())
 			{
 				XmlNode childAtr = child.Attributes["Type"];
 				if (childAtr != null)
 				{
 					Profile.RemoveChild(child);
-					break;
+					continue;
 				}
 				if (child.Name.Equals("UsingFilters"))
 				{
 					Profile.RemoveChild(child);
-					break;
+					continue;
 				}
 			}
 			foreach (XmlNode child in xe.ChildNodes)
@@ -632,15 +632,14 @@ namespace SelsaRen.Diff.Shared.Common
 			StringBuilder builder = new StringBuilder("");
 			foreach (DbTypeToFileNameMapItem item in map.Map)
 			{
-				// The values are inserted into the XML text without escaping, so a FileName,
-				// Extension or Folder containing quotes or '<' produces XML that fails to parse.
+				// The values are escaped before they are inserted into the XML text.
 				builder.AppendFormat("\t<Item Type=\"{0}\" WriteToSubfolder=\"{1}\" " +
 					"FileName=\"{2}\" Extension=\"{3}\" Folder=\"{4}\" IsIncluded=\"{5}\" />\r\n",
 					item.Type,
 					item.WriteToSubfolder ? "1" : "0",
-					item.FileName,
-					item.Extension,
-					item.Folder,
+					System.Security.SecurityElement.Escape(item.FileName),
+					System.Security.SecurityElement.Escape(item.Extension),
+					System.Security.SecurityElement.Escape(item.Folder),
                     item.IsIncluded ? "1" : "0");
 			}
 
@@ -1269,7 +1268,8 @@ namespace SelsaRen.Diff.Shared.Common
 				// already in TP stay as they are.
 				if (!IgnoreObjectSelection)
 				{
-					ApplyUseFilters(TP);
+					if (xe["UsingFilters"] != null || this.Profile["UsingFilters"] != null)
+						ApplyUseFilters(TP);
 					ApplyLoadingObjects(TP);
 				}
 				
