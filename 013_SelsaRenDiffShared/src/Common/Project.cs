@@ -376,7 +376,8 @@ namespace SelsaRen.Diff.Shared.Common
 
         protected void ValidationHandler(object sender, ValidationEventArgs args)
         {
-            new Exception("Invalid project format");
+            if (args.Severity == XmlSeverityType.Error)
+                throw new Exception("Invalid project format");
         }
     }
 }
