@@ -76,8 +76,7 @@ namespace SelsaRen.Diff.Shared.Common
         SSISHtmlOptions m_SSISHtml;
 
         /// <summary>
-        /// Copies only the plain, detailed, structure and Excel settings; Xml and SSIS keep their
-        /// current values.
+        /// Copies the plain, detailed, structure, Excel, Xml and SSIS settings.
         /// </summary>
         public void Clone(ReportOptions ro)
         {
@@ -85,6 +84,8 @@ namespace SelsaRen.Diff.Shared.Common
             StructureDetailedHtml = ro.StructureDetailedHtml;
             StructureHtml = ro.StructureHtml;
             Excel = ro.Excel;
+            Xml = ro.Xml;
+            SSIS = ro.SSIS;
         }
 
         public ReportOptions()
