@@ -125,9 +125,8 @@ namespace SelsaRen.Diff.Shared.Common
             sb.Append("GETDATE());");//, modTime
             sb.AppendLine(Environment.NewLine);
 
-            // GO ends the batch, so @ComparisonJobID must be declared after it and read with
-            // SCOPE_IDENTITY() straight after the job insert.
-            sb.AppendLine("GO");
+            // @ComparisonJobID must be read with SCOPE_IDENTITY() in the same batch, straight
+            // after the job insert.
             sb.AppendLine(Environment.NewLine);
 
             sb.AppendLine("DECLARE @ComparisonJobID int");
@@ -196,6 +195,10 @@ namespace SelsaRen.Diff.Shared.Common
                     sb.Append(SqlScriptExportHelper.GetNullStringIfNull(catalogObject.SyncScript.Replace(formater.Cr, "\n").Replace("\r", "\n").Replace("\n", formater.Cr)));//syncScript
                     sb.Append("GETDATE());");//modTime
                     sb.AppendLine(Environment.NewLine);
+                    // This captures the details row just inserted, and it must come before any
+                    // diff or warning insert.
+                    sb.AppendLine("SELECT @AffectedObjectID = SCOPE_IDENTITY()");
+                    sb.AppendLine(Environment.NewLine);
 
                     // Diffs and warnings are written only when the destination object exists,
                     // because the warning lookup uses SqlObject2.
@@ -203,12 +206,6 @@ namespace SelsaRen.Diff.Shared.Common
                     {
                         if (catalogObject.Different)
                         {
-                            // This captures the details row just inserted, and it must come before
-                            // any diff insert. Otherwise SCOPE_IDENTITY() would return a diff
-                            // row's id.
-                            sb.AppendLine("SELECT @AffectedObjectID = SCOPE_IDENTITY()");
-                            sb.AppendLine(Environment.NewLine);
-
                             string[] diffs = catalogObject.Diff.GetDescriptions();
                             foreach (string diff in diffs)
                             {
@@ -222,9 +219,7 @@ namespace SelsaRen.Diff.Shared.Common
                                     }
                                 }
                                 sb.Append(") VALUES (");
-                                // @AffectedObjectID is only set when the object is Different. For
-                                // an object that only exists in the destination, it keeps the
-                                // value from the last object that was set, or NULL if none was.
+                                // @AffectedObjectID holds the id of this object's details row.
                                 sb.Append("@AffectedObjectID, ");
                                 sb.Append((catalogObject.SqlObjectCore1 != null ? catalogObject.SqlObject1.Id : -1) + ", ");//objectID1
                                 sb.Append((catalogObject.SqlObjectCore2 != null ? catalogObject.SqlObject2.Id : -1) + ", ");//objectID2
@@ -239,6 +234,8 @@ namespace SelsaRen.Diff.Shared.Common
                         {
                             foreach (Warning warning in warnings)
                             {
+                                if (!warning.ObjectName.Equals(catalogObject.QualifiedName2))
+                                    continue;
                                 sb.Append("INSERT INTO [dbo].[SchemaComparisonWarnings](");
                                 for (int i = 1; i < s_table3.Count; i++)
                                 {
@@ -251,8 +248,7 @@ namespace SelsaRen.Diff.Shared.Common
                                 sb.Append(") VALUES (");
 
                                 // Only warnings whose ObjectName equals QualifiedName2 are
-                                // written. The column list is appended before this check, so any
-                                // other warning leaves a partial INSERT in the script.
+                                // written. Any other warning is skipped before its INSERT starts.
                                 if (warning.ObjectName.Equals(catalogObject.QualifiedName2))
                                 {
                                     sb.Append("@AffectedObjectID, ");//affectedObjectId
