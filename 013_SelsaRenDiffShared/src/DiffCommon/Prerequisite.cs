@@ -93,6 +93,23 @@ namespace SelsaRen.Diff.Shared.DiffCommon
             bool noErrors = true;
             StringBuilder sb = new StringBuilder();
 
+            //If ADO is needed then check if not missing or outdated then add to message
+            if (checkADO && MissingADO())
+            {
+                cnt++;
+                sb.Append("MISSING PRE-REQUISITE ");
+                sb.Append(cnt);
+                sb.Append(": Microsoft Data Access Components (ADO) ");
+                sb.Append(minAdoVersion);
+                sb.Append(" or greater is a required prerequisite of this product. Installed version: ");
+                sb.Append(ADOVersion);
+                sb.Append("\nTo download this software see ");
+                sb.Append(linkMDAC);
+                sb.Append(" \n\n");
+
+                noErrors = false;
+            }
+
             //If WSP is needed then check if not missing then add to message
             if (checkWHS && MissingMSScriptRuntime())
             {
@@ -123,6 +140,38 @@ namespace SelsaRen.Diff.Shared.DiffCommon
             }
 
             return noErrors;
+        }
+
+        /// <summary>
+        /// Reads the ADO version from the COM connection class; missing, unreadable or older than
+        /// minAdoVersion counts as missing.
+        /// </summary>
+        private static bool MissingADO()
+        {
+            ADOVersion = "";
+            Type obj;
+            try
+            {
+                obj = Type.GetTypeFromProgID("ADODB.Connection");
+            }
+            catch (NotImplementedException)
+            {
+                // A runtime without COM activation (mono) has no ADO component to check.
+                return false;
+            }
+            if (obj != null)
+            {
+                try
+                {
+                    object instance = Activator.CreateInstance(obj);
+                    ADOVersion = Convert.ToString(obj.InvokeMember("Version", BindingFlags.GetProperty, null, instance, null));
+                    return new Version(ADOVersion) < minAdoVersion;
+                }
+                catch
+                {
+                }
+            }
+            return true;
         }
 
         /// <summary>
