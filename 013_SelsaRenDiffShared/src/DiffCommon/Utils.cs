@@ -68,7 +68,7 @@ namespace SelsaRen.Diff.Shared.DiffCommon
 
 			MemoryStream stream = new MemoryStream();
 			TripleDES des = TripleDES.Create();
-			des.Padding = PaddingMode.None;
+			des.Padding = PaddingMode.PKCS7;
 
 			if (string.IsNullOrEmpty(keySeed))
 				keySeed = "KEY_SEED_PLACEHOLDER";
