@@ -27,10 +27,13 @@ namespace SelsaRen.Diff.Shared.Engine.Batch.Outputs
                 using (XtraSaveFileDialog saveFileDialog = new XtraSaveFileDialog())
                 {
                     // Starts the dialog in the folder and with the file name of the current sync
-                    // script path.
-                    FileInfo syncScriptPath = new FileInfo(RootDiffProject.SynchronizationWizardOptions.ScriptPath);
-                    saveFileDialog.FileName = syncScriptPath.Name;
-                    saveFileDialog.InitialDirectory = syncScriptPath.DirectoryName;
+                    // script path, when there is one.
+                    if (!string.IsNullOrEmpty(RootDiffProject.SynchronizationWizardOptions.ScriptPath))
+                    {
+                        FileInfo syncScriptPath = new FileInfo(RootDiffProject.SynchronizationWizardOptions.ScriptPath);
+                        saveFileDialog.FileName = syncScriptPath.Name;
+                        saveFileDialog.InitialDirectory = syncScriptPath.DirectoryName;
+                    }
                     saveFileDialog.Filter = @"SQL script file|*.sql";
                     saveFileDialog.Title = @"Save as";
                     if (saveFileDialog.ShowDialog() == DialogResult.OK)
