@@ -107,7 +107,7 @@ namespace SelsaRen.Diff.Shared.Engine.Batch.Translators
             get => m_projectFileName;
             set
             {
-                if (m_projectFileName != null)
+                if (m_projectFileName != value)
                 {
                     m_projectFileName = value;
                     OnPropertyChanged();
