@@ -225,6 +225,10 @@ namespace SelsaRen.Diff.Shared.Engine.Batch.Translators
         {
             StringBuilder content = new StringBuilder();
             content.Append(Encoding);
+            if (Backup == null)
+            {
+                Backup = UI.Commons.Backup;
+            }
             content.Append(SynchronizeNow);
             content.Append(SyncOptions);
 			content.Append(AdditionalScripts);
