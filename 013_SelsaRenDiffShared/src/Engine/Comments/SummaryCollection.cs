@@ -75,15 +75,15 @@ namespace SelsaRen.Diff.Shared.Engine.Comments
 
         public bool SaveSummariesToFile(string filePath)
         {
-            Summary[] summaryList = GetSummaryList();
+            Summary[] summaryList = this.summaryCollection.GetValueList().OfType<Summary>().ToArray();
 
-            if (!summaryList.Any())
+            if (this.Count <= 0)
                 return false;
 
            // Sorting by TopOrder puts drops (negative orders) before creates, reverse-ranked, for
-           // example -3 before -1 before 2. Plain string entries would make this throw, because
-           // GetSummaryList casts every entry to Summary.
-           string summaries = summaryList.OrderBy(s => s.TopOrder).Select(s => s.Caption).Aggregate((x, y) => x = x + Environment.NewLine + y);
+           // example -3 before -1 before 2. Plain string entries carry no order and follow in
+           // insertion order.
+           string summaries = summaryList.OrderBy(s => s.TopOrder).Select(s => s.Caption).Concat(this.summaryCollection.GetValueList().OfType<string>()).Aggregate((x, y) => x = x + Environment.NewLine + y);
 
            File.WriteAllText(filePath, summaries);
 
