@@ -781,9 +781,9 @@ namespace SelsaRen.Diff.Shared.Engine.Comments
             foreach (object order in newWarnings.GetKeyList())
             {
                 Warning tWarning = newWarnings[order] as Warning;
-                // Compares with the object's Name, while the constructors fill ObjectName from
-                // QualifiedName, so warnings match only when the two strings are equal.
-                if (tWarning.ObjectName == sqlObject.Name)
+                // Compares with the object's QualifiedName, which the constructors use to fill
+                // ObjectName.
+                if (tWarning.ObjectName == sqlObject.QualifiedName)
                     warningsList.Add(newWarnings[order] as Warning);
             }
             return warningsList.ToArray();
