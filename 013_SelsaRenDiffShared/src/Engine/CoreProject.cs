@@ -909,11 +909,11 @@ namespace SelsaRen.Diff.Shared.Engine
 
         internal void SaveDatabaseSettingsInfo()
         {
-            // Writes the destination's collation and compatibility level together with the source
+            // Writes the source's collation and compatibility level together with the source
             // server and database names.
             DatabaseSettingsInfo.Save(DestinationDatabase.DatabaseInfo.LocalScriptPath,
-                DestinationDatabase.DatabaseInfo.DefaultCollation,
-                DestinationDatabase.DatabaseInfo.CompatibilityLevel,
+                SourceDatabase.DatabaseInfo.DefaultCollation,
+                SourceDatabase.DatabaseInfo.CompatibilityLevel,
                 SourceDatabase.DatabaseInfo.ServerName,
                 SourceDatabase.DatabaseInfo.DatabaseName);
 
