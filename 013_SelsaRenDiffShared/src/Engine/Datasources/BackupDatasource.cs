@@ -207,6 +207,9 @@ namespace SelsaRen.Diff.Shared.Engine.Datasources
                             break;
                         }
 
+                        if (firstFullBackup == null)
+                            throw new DatasourceException(strings.ThereIsNoSelectedBackupset);
+
                         //if log backup, we need to select a full backup also
                         if (firstFullBackup.Type == BackupType.LogBackup)
                         {
