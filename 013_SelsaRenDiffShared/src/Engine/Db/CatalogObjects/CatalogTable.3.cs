@@ -183,7 +183,8 @@ public sealed partial class CatalogTable : CatalogObject
     /// <summary>
     /// Produces the table's part of the sync script. Output goes to three parts: before (drops and
     /// preparation), after (creates and restores) and fkPart. The method always returns true. When
-    /// only dependent objects need work, it returns early with just those scripts.
+    /// only dependent objects need work, the table's own steps are skipped and just those scripts,
+    /// with the rename and schema-binding parts, are returned.
     /// </summary>
     public bool Synchronize(out string before, out string after, out string fkPart,
         ScriptActionsList dropFK, ScriptActionsList createFK)
@@ -308,7 +309,8 @@ public sealed partial class CatalogTable : CatalogObject
             if((Different && !NeedFullRecreate) || !Different)
             {
                 // flag stays true only if no dependent action settled the table. When it is
-                // cleared, the dependent scripts alone become the result.
+                // cleared, the table's own sync is skipped and only the dependent, rename and
+                // schema-binding scripts become the result.
                 bool flag = true;
 
                 foreach(ScriptAction action in DependentActions.List.Values)
@@ -558,9 +560,7 @@ public sealed partial class CatalogTable : CatalogObject
 
                 if(!flag)
                 {
-                    before = dependentBefore;
-                    after = dependentAfter;
-                    return true;
+                    goto restoreNameOwner;
                 }
             }
         }
@@ -771,6 +771,7 @@ public sealed partial class CatalogTable : CatalogObject
         
         // We can not see any actual changes after compare since we must change it to normal state after sync for not 
         // seeing that renamed object
+        restoreNameOwner:
         if(CurrentProject.Options.CheckDifferencesInNameOwner)
         {
             if(InBoth)
