@@ -296,6 +296,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
             // Both writers are flushed before the buffer is read, or late writes would be lost.
             before.Flush();
             streamWriter.Flush();
+            memoryStream.Seek(0L, SeekOrigin.Begin);
             ScriptFormatProvider.MemoryStreamToString(memoryStream, out var result);
             streamWriter.Close();
             fkPart += result;
