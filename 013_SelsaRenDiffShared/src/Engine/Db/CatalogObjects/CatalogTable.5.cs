@@ -342,10 +342,10 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                     test.AppendFormat("SET IDENTITY_INSERT {0} OFF{1}", TableSource.QualifiedName, "\r\n");
                 }
                 afterScript.Write(CommentsHelper.GetComment(CurrentProject.Options, "Restore data"));
-                // The guard targets the bare temp name, so the restore only runs when a preserved
-                // copy of the old table exists; without one the INSERT would fail on a missing
-                // table.
-                afterScript.Write("IF OBJECT_ID('{0}') IS NOT NULL{1}", tempName, "\r\n");  //table wasn't recreated, no temp table
+                // The guard targets the owner-qualified temp name, so the restore only runs when a
+                // preserved copy of the old table exists; without one the INSERT would fail on a
+                // missing table.
+                afterScript.Write("IF OBJECT_ID('{0}') IS NOT NULL{1}", tempTableName, "\r\n");  //table wasn't recreated, no temp table
                 // The restore is wrapped in sp_executesql so the batch still compiles when the
                 // temp table is absent; a direct INSERT that names a missing table would fail
                 // before the IF runs.
@@ -382,6 +382,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
             // References from other tables are recreated through fkPart so they run after the
             // rebuilt table and its keys exist.
             TableDestination.ScriptCreateReferences(ss);
+            ss.Flush();
             ms.Seek(0, SeekOrigin.Begin);
             StreamReader sr = new StreamReader(ms);
             fkPart += sr.ReadToEnd();
