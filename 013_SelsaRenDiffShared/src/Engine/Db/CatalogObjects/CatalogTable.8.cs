@@ -485,7 +485,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
             foreach (MatchedColumns mcl in drops)
             {
                 CurrentProject.Warnings.Add(WarningType.ColumnDataLoss, TableDestination.Name, mcl.ColumnDestination.Name, TableDestination);
-                scriptBefore.Write(ColumnsAlterHelper.SyncScriptDrop(TableSource, mcl.ColumnDestination));
+                scriptBefore.Write(ColumnsAlterHelper.SyncScriptDrop(TableDestination, mcl.ColumnDestination));
             }
             // Each group is flushed before the next one is written, so the script text follows the
             // order of the groups.
