@@ -770,8 +770,10 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                     // The return parameters take their function's formatter, so any later
                     // comparison that goes through the return parameter uses the same options as
                     // the function.
-                    src2005UDF.ReturnParameter.Formater = src2005UDF.Formater;
-                    dst2005UDF.ReturnParameter.Formater = dst2005UDF.Formater;
+                    if (src2005UDF.ReturnParameter != null)
+                        src2005UDF.ReturnParameter.Formater = src2005UDF.Formater;
+                    if (dst2005UDF.ReturnParameter != null)
+                        dst2005UDF.ReturnParameter.Formater = dst2005UDF.Formater;
 
                     //1. Check if return type is table, we use method for compare table type (cannot select nativeTypeID in CLR functions)
                     if ((string.Equals(src2005UDF.ReturnTypeDefinition, "[]")) || (string.Equals(dst2005UDF.ReturnTypeDefinition, "[]")))
