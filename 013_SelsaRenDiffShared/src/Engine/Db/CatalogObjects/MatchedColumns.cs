@@ -181,10 +181,10 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                 if (col3 == null && col4 == null)
                     return false;
 
-                // Both sides are Sql2005Column here; the result is true only when the XML document
-                // flag and the XML collection name both differ.
+                // Both sides are Sql2005Column here; the result is true when the XML document
+                // flag or the XML collection name differs.
                 if (col3 != null && col4 != null)
-                    return col3.IsXmlDocument != col4.IsXmlDocument && col3.XmlCollectionName != col4.XmlCollectionName;
+                    return col3.IsXmlDocument != col4.IsXmlDocument || col3.XmlCollectionName != col4.XmlCollectionName;
 
                 // Exactly one side is an Sql2005Column, so the columns are treated as different.
                 return true;
@@ -203,11 +203,10 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                     if (col1.IsMasked != col2.IsMasked)
                         return true;
 
-                    string.Compare(col1.MaskingFunction, col2.MaskingFunction, StringComparison.InvariantCultureIgnoreCase);
-                    return true;
+                    return string.Compare(col1.MaskingFunction, col2.MaskingFunction, StringComparison.InvariantCultureIgnoreCase) != 0;
                 }
 
-                return true;
+                return col1 != null || col2 != null;
             }
         }
 
