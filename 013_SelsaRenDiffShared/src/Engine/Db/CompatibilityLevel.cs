@@ -95,6 +95,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
 
                 // Case 105 has no 105 level of its own and stops at Sql2008 (100), the highest
                 // level listed below 110.
+                case 100:
                 case 105:
                     object[] compatibilityLevels105 =
                     {
@@ -110,7 +111,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                     };
                     return compatibilityLevels90;
 
-                // Any version not listed, including 100 and anything above 150, returns null
+                // Any version not listed, including anything above 150, returns null
                 // rather than an empty array, so callers must check for null before binding.
                 default:
                     return null;
