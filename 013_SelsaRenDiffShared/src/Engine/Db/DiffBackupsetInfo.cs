@@ -64,6 +64,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
             backup = another.backup;
             selected = another.Selected;
             id = another.Id;
+            name = another.name;
         }
 
         /// <summary>
