@@ -265,10 +265,9 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                                    bool storeEncryptedPassword)
         {
             ServerName = serverName;
-            // This overload fills private fields, not DatabaseName or TrustedConnection, so those
-            // base properties keep their defaults here.
-            this.dbName = dbName;
-            this.trusted = trusted;
+            // This overload leaves AuthenticationMethod at its default.
+            DatabaseName = dbName;
+            TrustedConnection = trusted;
             Login = userName;
             Password = password;
             StoreEncryptedPassword = storeEncryptedPassword;
@@ -543,16 +542,16 @@ namespace SelsaRen.Diff.Shared.Engine.Db
         }
 
         /// <summary>
-        /// This explicit getter has no setter and is separate from the public DatabaseForSysObjects
-        /// field, so the field is not returned through the interface.
+        /// This explicit getter has no setter and returns the public DatabaseForSysObjects
+        /// field through the interface.
         /// </summary>
-        string ISCConnectionInfo.DatabaseForSysObjects { get; }
+        string ISCConnectionInfo.DatabaseForSysObjects => DatabaseForSysObjects;
 
         /// <summary>
-        /// Likewise separate from the public BackupInfo property; reading through the interface
-        /// does not return the collection set on the object.
+        /// Likewise returns the public BackupInfo property; reading through the interface
+        /// gives the collection set on the object.
         /// </summary>
-        DiffBackupFileCollection IBackupDatasource.BackupInfo { get; }
+        DiffBackupFileCollection IBackupDatasource.BackupInfo => BackupInfo;
 
         /// <summary>
         /// source control type
