@@ -202,6 +202,8 @@ namespace SelsaRen.Diff.Shared.Engine.Db
 
             if (string.Compare(c1.Workspace, c2.Workspace, StringComparison.Ordinal) != 0) return false;
 
+            if (string.Compare(c1.Branch, c2.Branch, StringComparison.Ordinal) != 0) return false;
+
             if (c1.StoreEncryptedPassword != c2.StoreEncryptedPassword) return false;
 
             // The password counts only for the native driver. Otherwise the auxiliary project path
@@ -475,7 +477,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                     }
                     if (DiffDataSourceType.SourceControl == dbi.DiffSourceType)
                     {
-                        sc.WorkingFolder = working;
+                        sc.WorkingFolder = dbi.TrimWorkingFolder(working);
 
                         // A missing driver attribute means the native driver.
                         if (el.HasAttribute("NativeDriver"))
@@ -663,7 +665,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                     sb.AppendFormat("NativeDriver=\"{0}\" ", db.IsNative ? "1" : "0");
                     if (!db.IsNative)
                         sb.AppendFormat("AuxProjectPath=\"{0}\" ",
-                            sc.AuxProjectPath);
+                            XmlHelper.XmlEncode(sc.AuxProjectPath));
                 }
             }
             sb.Append("/>\r\n");
