@@ -145,10 +145,9 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                     
                     // now compress it
                     var reader = new StreamReader(stream);
-                    // Half as many chars as bytes, so their UTF-8 or UTF-16 form fits the byte
-                    // buffer for characters of up to two bytes; characters that need three UTF-8
-                    // bytes can overflow it.
-                    var chars = new char[BUFFER_SIZE / 2]; // chars
+                    // A third as many chars as bytes, so their UTF-8 form (at most three bytes
+                    // per char) or UTF-16 form always fits the byte buffer.
+                    var chars = new char[BUFFER_SIZE / 3]; // chars
                     var buffer = new byte[BUFFER_SIZE]; // bytes
                     using (Stream zipped = CreateFileStream())
                     {
