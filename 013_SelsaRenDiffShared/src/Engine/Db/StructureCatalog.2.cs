@@ -440,6 +440,15 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                                 Thread.Sleep(100);
                             }
 
+                            if (!sourceReloadResult)
+                                return false;
+                            if (sourceReloadException != null)
+                                throw sourceReloadException;
+                            if (!destinationReloadResult)
+                                return false;
+                            if (destinationReloadException != null)
+                                throw destinationReloadException;
+
                             // The sequential path below is skipped only after both threads have
                             // ended without a false result or an exception.
                             reloadedInParallel = true;
