@@ -535,6 +535,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                             currentProject.UpdateProgress(string.Format(System.Globalization.CultureInfo.CurrentCulture, strings.Synchronizing, cobject.QualifiedNameSource != null ? cobject.QualifiedNameSource : cobject.QualifiedNameDestination));
 
                             // We need to temporarily switch compability level in order to support assembly types on schema compare
+                            ScriptCompatibilityLevel savedCompatibility = currentProject.Options.ScriptCompatibility;
                             if (cobject.InSource)
                             {
                                 Sql2005Type type = cobject.SqlObjectSource as Sql2005Type;
@@ -567,11 +568,9 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                                 Sql2005Type type = cobject.SqlObjectSource as Sql2005Type;
                                 if (type != null)
                                 {
-                                    // This restores Sql2005 rather than the value saved before the
-                                    // switch. It matches the outer condition, which only lets this
-                                    // branch run when ScriptCompatibility is Sql2005 or higher.
+                                    // This restores the value saved before the switch.
                                     if (type.IsAssemblyType)
-                                        currentProject.Options.ScriptCompatibility = ScriptCompatibilityLevel.Sql2005;
+                                        currentProject.Options.ScriptCompatibility = savedCompatibility;
                                 }
                             }
                         }
