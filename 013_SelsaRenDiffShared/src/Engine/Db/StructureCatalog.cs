@@ -217,8 +217,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
 
                     // Loading one role class needs both role classes in the list, so the Load
                     // options are temporarily narrowed to roles only and a full list reload is
-                    // run. The saved XML is restored afterwards. If the reload throws, the options
-                    // are not restored.
+                    // run. The saved XML is restored afterwards, also when the reload throws.
                     if (objectClass == SqlObjClass.MixedRoles || objectClass == SqlObjClass.AppRoles)
                     {
                         // both role classes should be loaded... 
@@ -228,9 +227,14 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                         currentProject.Options.Load[SqlObjClass.MixedRoles] = true;
                         currentProject.Options.Load[SqlObjClass.AppRoles] = true;
                         // ... just to re-check all objects
-                        result = currentProject.Database1.Catalog.ReloadObjectsList();
-
-                        currentProject.Options.Load.AsXml = oldLoadParams;
+                        try
+                        {
+                            result = currentProject.Database1.Catalog.ReloadObjectsList();
+                        }
+                        finally
+                        {
+                            currentProject.Options.Load.AsXml = oldLoadParams;
+                        }
                     }
                     else
                         result = currentProject.Database1.Catalog.ReloadObjectsList(objectClass);
@@ -268,9 +272,14 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                             currentProject.Options.Load[SqlObjClass.MixedRoles] = true;
                             currentProject.Options.Load[SqlObjClass.AppRoles] = true;
                             // ... just to re-check all objects
-                            result = currentProject.Database2.Catalog.ReloadObjectsList();
-
-                            currentProject.Options.Load.AsXml = oldLoadParams;
+                            try
+                            {
+                                result = currentProject.Database2.Catalog.ReloadObjectsList();
+                            }
+                            finally
+                            {
+                                currentProject.Options.Load.AsXml = oldLoadParams;
+                            }
                         }
                         else
                             result = currentProject.Database2.Catalog.ReloadObjectsList(objectClass);
@@ -322,8 +331,8 @@ namespace SelsaRen.Diff.Shared.Engine.Db
         {
             ScriptCompatibilityLevel newLevel = ScriptCompatibilityLevel.Yukon;
             // The destination's catalog version selects the level used for generated scripts.
-            // Versions 100 and 105 share Denali, and any version not listed, including newer ones,
-            // falls back to Sphinx.
+            // Versions 100 and 105 share Denali, versions newer than 150 use SQL15, and any other
+            // version not listed falls back to Sphinx.
             switch (currentProject.DestinationDatabase.Catalog.Description.Version)
             {
                 case 70: newLevel = ScriptCompatibilityLevel.Sphinx; break;
@@ -336,7 +345,10 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                 case 130: newLevel = ScriptCompatibilityLevel.SQL13; break;
                 case 140: newLevel = ScriptCompatibilityLevel.SQL14; break;
                 case 150: newLevel = ScriptCompatibilityLevel.SQL15; break;
-                default: newLevel = ScriptCompatibilityLevel.Sphinx; break;
+                default:
+                    newLevel = currentProject.DestinationDatabase.Catalog.Description.Version > 150
+                        ? ScriptCompatibilityLevel.SQL15 : ScriptCompatibilityLevel.Sphinx;
+                    break;
             }
 
             currentProject.Options.ScriptCompatibility = newLevel;
