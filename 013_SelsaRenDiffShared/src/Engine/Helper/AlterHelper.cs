@@ -347,10 +347,10 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                     // current name, so the statement addresses the object as it exists in the
                     // target.
                     sobj2.DropExProperties(scriptBefore);
-                    // Every property gets back the saved name, including any that had a different
-                    // name before; if the first entry was not a SqlExProperty, the restored value
-                    // is null.
-                    if (sobj2.ExProperties.Count > 0)
+                    // When the names were replaced above, every property gets back the saved name,
+                    // including any that had a different name before; if the first entry was not a
+                    // SqlExProperty, the restored value is null.
+                    if (sobj2.ExProperties.Count > 0 && sobj2.ObjectClass != SqlObjClass.Trigger && sobj2.ObjectClass != SqlObjClass.DdlTrigger)
                     {
                         foreach (SqlExProperty ex in sobj2.ExProperties)
                         {
