@@ -564,9 +564,6 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                         break;
                 }
             }
-            catch
-            {
-            }
             finally
             {
                 obj.Formater.Options = formaterOptions;
