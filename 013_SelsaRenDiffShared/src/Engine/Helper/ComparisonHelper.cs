@@ -2498,11 +2498,11 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
             SqlCommentedObject obj2,
             Shared.Engine.Options.Options opts)
         {
-            // When decryption is off and encrypted objects are to be treated as different, the
-            // comparison stops before DifferentBodies is cleared.
+            // When decryption is off and encrypted objects are to be treated as different, an
+            // encrypted body on either side stops the comparison before DifferentBodies is cleared.
             if (!CoreProject.UseDecry)
             {
-                if (opts.TreatEncryptedObjectsAsDifferent)
+                if (opts.TreatEncryptedObjectsAsDifferent && (HasEncryptedBody(obj1) || HasEncryptedBody(obj2)))
                 {
                     return false;
                 }
@@ -2562,6 +2562,19 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
             }
 
             return isBodiesEqual;
+        }
+
+        private static bool HasEncryptedBody(SqlCommentedObject obj)
+        {
+            foreach (object key in obj.Bodies.AsIDictionary.Keys)
+            {
+                SqlBody body = obj.Bodies[key] as SqlBody;
+                if (body != null && body.IsEncrypted)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         /// <summary>
