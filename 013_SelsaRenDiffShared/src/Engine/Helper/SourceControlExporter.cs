@@ -313,8 +313,9 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
             {
                 scFolder = SrcControl.Instance.FindRepositoryNodeWhenTreeDoesntExpanded(connectionInfo.ProjectPath);
                 // This runs only when ProjectPath is given. If the lookup returns null,
-                // SetLocalPath throws NullReferenceException before the not-found check below.
-                scFolder.SetLocalPath(connectionInfo.SourceControlFolder, true);
+                // the not-found check below reports it.
+                if (scFolder != null)
+                    scFolder.SetLocalPath(connectionInfo.SourceControlFolder, true);
             }
             if (scFolder == null)
             {
