@@ -130,15 +130,24 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
         /// <returns></returns>
         public static string GetFormatedValue(object val)
         {
-            // GetFormatedValue puts only strings inside quotes. Other values are written with
-            // Convert.ToString, which uses the current culture.
-            if (IsNull(val))
+            // Strings, dates and guids are put inside quotes. Other values are written in a
+            // culture-independent form.
+            if (IsNull(val) || (val is System.Data.SqlTypes.INullable && ((System.Data.SqlTypes.INullable)val).IsNull))
                 return "NULL";
 
             if (val is string || val is System.Data.SqlTypes.SqlString)
                 return SqlQuoted(val.ToString());
 
-            return Convert.ToString(val);
+            if (val is bool)
+                return ((bool)val) ? "1" : "0";
+            if (val is DateTime)
+                return SqlQuoted(((DateTime)val).ToString("yyyyMMdd HH:mm:ss.fff", CultureInfo.InvariantCulture));
+            if (val is Guid)
+                return SqlQuoted(val.ToString());
+            if (val is byte[])
+                return "0x" + Bytes2HEX((byte[])val);
+
+            return Convert.ToString(val, CultureInfo.InvariantCulture);
         }
 
         internal static bool IsNull(object value)
@@ -754,7 +763,8 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                 res = res + BitConverter.ToString(data, i * BlockSize, BlockSize).Replace("-", "");
             }
             // Appends the bytes left over after the last full block.
-            res = res + BitConverter.ToString(data, i * BlockSize, data.Length - i * BlockSize).Replace("-", "");
+            if (data.Length > i * BlockSize)
+                res = res + BitConverter.ToString(data, i * BlockSize, data.Length - i * BlockSize).Replace("-", "");
 
             return res;
         }
