@@ -15,7 +15,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
         {
             StringBuilder sb = new StringBuilder();
             // A transaction is added around the batches only when the script does not already
-            // contain both BEGINTRAN and COMMIT.
+            // contain both BEGIN TRAN and COMMIT.
             bool addTrans = !TransactionProcessing(TSQL);
             sb.Append(VBScriptHeader(connectionString, addTrans));
 
@@ -44,7 +44,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                     // Batch numbers start at 1 and become the dictionary keys, so they also fix
                     // the execution order and appear in the error message.
                     cnt += 1;
-                    // Two GO lines in a row still emit a batch, with empty text.
+                    // Two GO lines in a row use up a batch number, but the empty batch is not added.
                     sb.Append(RawVBScriptFromTSQLBatch(cmdText.ToString(), cnt));
                     cmdText.Length = 0;
                 }
@@ -65,13 +65,12 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
         }
 
         /// <summary>
-        /// Matches "BEGINTRAN" without a space, so "BEGIN TRAN" alone does not count as existing
-        /// transaction handling.
+        /// Matches "BEGIN TRAN" (also in "BEGIN TRANSACTION") and COMMIT anywhere in the script.
         /// </summary>
         private static bool TransactionProcessing(string TSQL)
         {
             //If contains BEGIN and COMMIT TRANSACTION it is done
-            if (TSQL.IndexOf("BEGINTRAN", StringComparison.OrdinalIgnoreCase) > -1 &&
+            if (TSQL.IndexOf("BEGIN TRAN", StringComparison.OrdinalIgnoreCase) > -1 &&
                             TSQL.IndexOf("COMMIT", StringComparison.OrdinalIgnoreCase) > -1)
             { return true; }
 
@@ -194,9 +193,10 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                     sb.Append(Environment.NewLine);
                 }
 
-                // Even when no text was added, sql is added as is, which is the value left from
-                // the previous batch or an empty string.
-                sb.Append(Environment.NewLine + "   objBatchesCollection.Add " + BatchNum + ", sql" + Environment.NewLine + "\r\n");
+                // A batch with no text is not added, so the value of sql left from the previous
+                // batch is not added again.
+                if (txtAdded)
+                { sb.Append(Environment.NewLine + "   objBatchesCollection.Add " + BatchNum + ", sql" + Environment.NewLine + "\r\n"); }
             }
             else
             {
