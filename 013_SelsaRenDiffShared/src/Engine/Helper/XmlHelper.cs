@@ -40,9 +40,8 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
         private static XmlElement AddElement(XmlDocument doc, XmlElement node, string name, string value)
         {
             XmlElement element = doc.CreateElement(name);
-            // The text is escaped here, and assigning InnerText escapes it again, so a value like
-            // a&b is stored as a&amp;amp;b.
-            element.InnerText = XmlEncode(value).Trim();
+            // Assigning InnerText escapes the text when the document is written.
+            element.InnerText = (value ?? "").Trim();
             node.AppendChild(element);
             return element;
         }
@@ -235,15 +234,18 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                         name = child.Name;
                     switch (child.NodeType)
                     {
-                        // Text nodes are recreated as text; every other node type is treated as an
-                        // element.
+                        // Text nodes are recreated as text; elements are copied with mapped names and
+                        // other node types are imported as they are.
                         case XmlNodeType.Text:
                             x2.AppendChild(doc2.CreateTextNode(child.InnerText));
                             break;
                         default:
+                            if (!(child is XmlElement))
+                            {
+                                x2.AppendChild(doc2.ImportNode(child, true));
+                                break;
+                            }
                             XmlNode copy = doc2.CreateElement(name);
-                            // For a non-element child such as a comment or CDATA, the "as
-                            // XmlElement" casts yield null.
                             CopyAttributesAndValue(child as XmlElement, copy as XmlElement);
                             x2.AppendChild(copy);
                             CopyMapped(child as XmlElement, doc2, copy as XmlElement, map);
@@ -290,10 +292,15 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                 name = doc.DocumentElement.Name;
             XmlElement root = result.CreateElement(name);
             result.AppendChild(root);
-            // The foreach casts each child to XmlElement, so text or comments directly under the
-            // root throw InvalidCastException.
-            foreach (XmlElement element in doc.DocumentElement.ChildNodes)
+            // Non-element children directly under the root are imported as they are.
+            foreach (XmlNode node in doc.DocumentElement.ChildNodes)
             {
+                XmlElement element = node as XmlElement;
+                if (element == null)
+                {
+                    root.AppendChild(result.ImportNode(node, true));
+                    continue;
+                }
                 if (!map.TryGetValue(element.Name, out name))
                     name = element.Name;
                 XmlElement copy = result.CreateElement(name);
