@@ -57,9 +57,8 @@ namespace SelsaRen.Diff.Shared.Engine.Options
 
         public string DiffSnapshotFileName
         {
-            // This getter casts the option object itself, not its Value, unlike the setter and the
-            // other properties.
-            get { return (string)m_diffSnapshotFullFileName; }
+            // This getter reads the option's Value, like the setter and the other properties.
+            get { return m_diffSnapshotFullFileName.Value; }
             set { m_diffSnapshotFullFileName.Value = value; }
         }
 
