@@ -140,8 +140,8 @@ namespace SelsaRen.Diff.Shared.Engine
 
             ownerMapping.Rows.Add(mapped);
 
-            // OwnersMapList is kept in step only through Add. Clear in the AsXml setter and
-            // replacing OwnersMap do not touch it.
+            // OwnersMapList is kept in step through Add and the AsXml setter, which clears it
+            // with the table. Replacing OwnersMap does not touch it.
             this.OwnersMapList.Add(new OwnerMappingPair(ownerMaster, ownerTarget));
             return true;
         }
@@ -178,6 +178,7 @@ namespace SelsaRen.Diff.Shared.Engine
                 // the table first.
                 if (string.IsNullOrEmpty(value)) return;
                 this.ownerMapping.Clear();
+                this.OwnersMapList.Clear();
                 XmlDocument mappings = new XmlDocument();
                 mappings.LoadXml(value);
                 // Reads the nested form, where the document root wraps an OwnerMappings element.
