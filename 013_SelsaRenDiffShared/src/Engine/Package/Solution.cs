@@ -624,6 +624,7 @@ namespace SelsaRen.Diff.Shared.Engine.Package
             }
             catch (PathTooLongException)
             {
+                throw;
             }
             catch (Exception exc)
             { 
@@ -649,6 +650,7 @@ namespace SelsaRen.Diff.Shared.Engine.Package
             }
             catch (PathTooLongException)
             {
+                throw;
             }
             catch (Exception exc)
             {
@@ -907,6 +909,7 @@ namespace SelsaRen.Diff.Shared.Engine.Package
                     }
                     catch (PathTooLongException)
                     {
+                        throw;
                     }
                     catch (Exception exc)
                     {
