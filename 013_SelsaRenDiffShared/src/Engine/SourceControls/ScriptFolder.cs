@@ -137,7 +137,8 @@ namespace SelsaRen.Diff.Shared.Engine.SourceControls
                     }
                     else if (String.Compare(tableElement.Name, "ServerVersion", StringComparison.OrdinalIgnoreCase) == 0)
                     {
-                        // Only the names below change the version; any other text keeps Sql150.
+                        // Only the names below or a defined enum member name change the version;
+                        // any other text keeps Sql150.
                         // Sql2011 and Sql2012 both map to Sql110.
                         if (String.Compare(tableElement.InnerText, "Sql70", StringComparison.OrdinalIgnoreCase) == 0)
                         {
@@ -175,6 +176,11 @@ namespace SelsaRen.Diff.Shared.Engine.SourceControls
                         else if (String.Compare(tableElement.InnerText, "Sql2019", StringComparison.OrdinalIgnoreCase) == 0)
                         {
                             serverVersion = ScriptCompatibilityLevel.Sql150;
+                        }
+                        else if (Enum.TryParse(tableElement.InnerText, true, out ScriptCompatibilityLevel parsedVersion)
+                            && Enum.IsDefined(typeof(ScriptCompatibilityLevel), parsedVersion))
+                        {
+                            serverVersion = parsedVersion;
                         }
                     }
                     else if (String.Compare(tableElement.Name, "ServerName", StringComparison.OrdinalIgnoreCase) == 0)
@@ -350,14 +356,29 @@ namespace SelsaRen.Diff.Shared.Engine.SourceControls
                     // messages every 200 ms, so the form keeps redrawing until the work signals
                     // done.
                     ManualResetEvent doneEvent = new ManualResetEvent(false);
+                    Exception updateError = null;
                     ThreadPool.QueueUserWorkItem((state) =>
                     {
-                        UpdateFiles();
-                        doneEvent.Set();
+                        try
+                        {
+                            UpdateFiles();
+                        }
+                        catch (Exception e)
+                        {
+                            updateError = e;
+                        }
+                        finally
+                        {
+                            doneEvent.Set();
+                        }
                     });
                     while (!doneEvent.WaitOne(200))
                     {
                         Application.DoEvents();
+                    }
+                    if (updateError != null)
+                    {
+                        throw updateError;
                     }
                 }
                 else
