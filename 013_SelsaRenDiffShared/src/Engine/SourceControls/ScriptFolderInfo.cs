@@ -27,10 +27,10 @@ namespace SelsaRen.Diff.Shared.Engine.SourceControls
         #region fields
 
         /// <summary>
-        /// Keys come from SqlObject.Key and compare case-insensitively, so two parsed objects whose
-        /// keys differ only by case make the Add in ReloadInternal throw.
+        /// Keys come from SqlObject.Key and compare case-sensitively, so objects of a case-sensitive
+        /// database whose keys differ only by case are kept apart.
         /// </summary>
-        private readonly Dictionary<string, SqlObject> scriptObjects = new Dictionary<string, SqlObject>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<string, SqlObject> scriptObjects = new Dictionary<string, SqlObject>(StringComparer.Ordinal);
         private readonly List<Exception> errors = new List<Exception>();
         private string folderPath;
         private bool needReload = true;
