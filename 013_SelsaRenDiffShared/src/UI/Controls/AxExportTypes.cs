@@ -105,16 +105,16 @@ namespace SelsaRen.Diff.Shared.UI.Controls
 				switch (value)
 				{
 					case DiffDataSourceType.Snapshot:
-						btnSnapshot.Checked = true;
+						SelectButton(btnSnapshot);
 						break;
 					case DiffDataSourceType.ScriptFolder:
-						btnScriptFolder.Checked = true;
+						SelectButton(btnScriptFolder);
 						break;
 					case DiffDataSourceType.SourceControl:
-						btnSourceControl.Checked = true;
+						SelectButton(btnSourceControl);
 						break;
 					default:
-						btnSnapshot.Checked = true;
+						SelectButton(btnSnapshot);
 						break;
 				}
 			}
@@ -142,18 +142,25 @@ namespace SelsaRen.Diff.Shared.UI.Controls
             {
 				EditionNoticeForm.Show(this,
 									 GuiStrings.ScriptFolderExportProOnly);
-				btnSnapshot.Checked = true;
+				SelectButton(btnSnapshot);
 				return;
             }
 			else if (metroCheckButton.Name == "btnSourceControl" && !Core.IsSupportedDatasourceType(DiffDataSourceType.SourceControl))
 			{
 				EditionNoticeForm.Show(this,
 									 GuiStrings.SourceControlExportProOnly);
-				btnSnapshot.Checked = true;
+				SelectButton(btnSnapshot);
 				return;
 			}
 
-			metroCheckButton.Checked = true; 
+			SelectButton(metroCheckButton);
+		}
+
+		private void SelectButton(MetroButton button)
+		{
+			btnSnapshot.Checked = button == btnSnapshot;
+			btnScriptFolder.Checked = button == btnScriptFolder;
+			btnSourceControl.Checked = button == btnSourceControl;
 		}
 
 		protected override void Dispose(bool disposing)
