@@ -259,6 +259,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
         {
             // The code is the sum of both group values, formatted with the invariant culture so
             // the text doesn't change with the user's locale.
+            newBitwiseSet = Convert.ToDecimal(objectTypeGroupCommon.BitwiseSet + objectTypeGroupOther.BitwiseSet);
             edtBitwiseSet.Text = (objectTypeGroupCommon.BitwiseSet + objectTypeGroupOther.BitwiseSet).ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
 
