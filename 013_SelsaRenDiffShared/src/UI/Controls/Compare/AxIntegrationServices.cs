@@ -806,6 +806,11 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
 
             // Type is set first because it selects the combo item, which drives which case below
             // is run.
+            SSISServerSSISConnection savedServer = con as SSISServerSSISConnection;
+            if (savedServer != null)
+            {
+                m_ssisVersion = savedServer.ServerVersion;
+            }
             Type = con.PackageType;
             switch (Type)
             {
