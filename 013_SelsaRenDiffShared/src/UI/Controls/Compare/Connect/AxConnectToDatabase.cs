@@ -411,6 +411,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare.Connect
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            OnInitialDirectoryUpdated -= UpdateInitialDirectory;
             if (disposing && components != null)
             {
                 components.Dispose();
