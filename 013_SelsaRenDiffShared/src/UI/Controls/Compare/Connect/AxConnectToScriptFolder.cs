@@ -193,16 +193,18 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare.Connect
 		private void edtFolder_EditValueChanged(object sender, EventArgs e)
 		{
 			// An empty or missing folder does not clear the session path; it falls back to the
-			// last used folder, and settings are then reloaded from that path.
+			// last used folder, and settings are reloaded only for an existing folder so the
+			// typed text is kept.
 			if (edtFolder.Text.Length > 0 && System.IO.Directory.Exists(edtFolder.Text))
 			{
                 DiffSession.LocalScriptPath = edtFolder.Text;
+				LoadDatabaseSettingsInfo();
 			}
 			else
 			{
                 DiffSession.LocalScriptPath = GuiOptions.Instance.LastUsedScriptPath;
+				m_hasDBSettings = false;
 			}
-			LoadDatabaseSettingsInfo();
 			RaiseOptionsChanged();
 		}
 	}
