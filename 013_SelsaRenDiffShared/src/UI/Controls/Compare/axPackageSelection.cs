@@ -69,7 +69,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
     private void GridView1_CustomDrawColumnHeader(object sender, ColumnHeaderCustomDrawEventArgs e)
     {
       // Only the tick column header is custom drawn. The others keep the default painting.
-      if (this.colChecked == null || e.Column == null || e.Column != this.colChecked)
+      if (this.colChecked == null || e.Column == null || e.Column != this.colChecked || this.m_list == null)
         return;
       e.Info.InnerElements.Clear();
       e.Painter.DrawObject((ObjectInfoArgs) e.Info);
@@ -121,9 +121,8 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
         axPackageSelection.PackageInfo row = this.gridView1.GetRow(gridHitInfo.RowHandle) as axPackageSelection.PackageInfo;
         if (row == null)
           return;
-        // The row handle is used directly as an index into m_list, so grid row order must match
-        // list order.
-        this.m_list[gridHitInfo.RowHandle].Checked = !row.Checked;
+        // The row object under the click is toggled directly, so grid row order does not matter.
+        row.Checked = !row.Checked;
         this.gridView1.UpdateCurrentRow();
       }
       else
@@ -227,7 +226,11 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
       if (this.m_list != null)
       {
         foreach (axPackageSelection.PackageInfo packageInfo in this.m_list)
-          ssisConnection.Packages.Add(new Package(ssisConnection, packageInfo.FilePath, (Exception) null, packageInfo.Checked));
+        {
+          Package package = new Package(ssisConnection, packageInfo.FilePath, (Exception) null, packageInfo.Checked);
+          package.Password = packageInfo.Password;
+          ssisConnection.Packages.Add(package);
+        }
       }
       return ssisConnection;
     }
@@ -248,10 +251,13 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
       // Tick states are keyed by path before the picker opens. For duplicate paths the first entry
       // wins.
       Dictionary<string, Package> dictionary = new Dictionary<string, Package>();
-      foreach (axPackageSelection.PackageInfo packageInfo in this.m_list)
+      if (this.m_list != null)
       {
-        if (!dictionary.ContainsKey(packageInfo.FilePath))
-          dictionary.Add(packageInfo.FilePath, packageInfo.Package);
+        foreach (axPackageSelection.PackageInfo packageInfo in this.m_list)
+        {
+          if (!dictionary.ContainsKey(packageInfo.FilePath))
+            dictionary.Add(packageInfo.FilePath, packageInfo.Package);
+        }
       }
       if (servicesForm.ShowDialog() != DialogResult.OK)
         return;
