@@ -80,6 +80,8 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
 
             tvObjects.MouseWheel += TvObjects_MouseWheel;
             tvObjects.AfterCheckNode += TvObjects_AfterCheckNode;
+            tvObjects.AfterExpand += TvObjects_AfterExpand;
+            tvObjects.AfterCollapse += TvObjects_AfterCollapse;
         }
 
         private  void TvObjects_AfterExpand(object sender, DevExpress.XtraTreeList.NodeEventArgs e)
