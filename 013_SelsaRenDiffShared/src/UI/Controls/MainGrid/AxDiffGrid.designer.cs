@@ -359,9 +359,9 @@ public class AxDiffGrid : UserControl
     {
         get
         {
-            if (gvCentered.FocusedRowHandle >= 0)
+            if (GridView.FocusedRowHandle >= 0)
             {
-                GridRowObject row = gvCentered.GetRow(gvCentered.FocusedRowHandle) as GridRowObject;
+                GridRowObject row = GridView.GetRow(GridView.FocusedRowHandle) as GridRowObject;
                 return row.Object;
             }
             else
