@@ -148,7 +148,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.MainGrid
             // node.
             foreach (NodeFilterItem item in nodeFilterItemList)
             {
-                if (item.Node.Id == e.Node.Id)
+                if (item.TypeName == e.Node.GetDisplayText(0))
                 {
                     e.PreviewText = item.FilterText;
                 }
@@ -234,9 +234,9 @@ namespace SelsaRen.Diff.Shared.UI.Controls.MainGrid
             ObjectFilterItem item = GetItem(e.Node.GetDisplayText(0));
             if (item != null)
             {
-                // Matches by Id because the node objects stored in nodeFilterItemList can be
-                // replaced when the tree is rebuilt.
-                e.PreviewText = nodeFilterItemList?.Find(nodeFilterItem => nodeFilterItem.Node.Id == e.Node.Id)?.FilterText; 
+                // Matches by display text because the node objects stored in nodeFilterItemList
+                // can be replaced when the tree is rebuilt.
+                e.PreviewText = nodeFilterItemList?.Find(nodeFilterItem => nodeFilterItem.TypeName == e.Node.GetDisplayText(0))?.FilterText; 
             }
         }
 
@@ -288,13 +288,14 @@ namespace SelsaRen.Diff.Shared.UI.Controls.MainGrid
             // построи групповую таблицу
             this.FillGrid();
             // Built only once, from the nodes that exist at load. SetupTree clears and recreates
-            // nodes later, so entries keep old nodes and preview text is matched by node Id, not
-            // by reference.
+            // nodes later, so entries keep old nodes and preview text is matched by display text,
+            // not by reference.
             nodeFilterItemList = new List<NodeFilterItem>();
             foreach (TreeListNode node in tvObjects.TreeView.GetNodeList())
             {
                 NodeFilterItem nodeItem = new NodeFilterItem();
                 nodeItem.Node = node;
+                nodeItem.TypeName = node.GetDisplayText(0);
                 nodeFilterItemList.Add(nodeItem);
             }
             this.gvStatus.CustomDrawCell += this.GvStatus_CustomDrawCell;
@@ -561,7 +562,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.MainGrid
                     OnChangeData();
                     foreach (NodeFilterItem nodeFilterItem in nodeFilterItemList)
                     {
-                        if (nodeFilterItem.Node.Id == filterNode.Id)
+                        if (nodeFilterItem.TypeName == filterNode.GetDisplayText(0))
                         {
                             // An empty condition clears the preview, and CorrectFilterText is
                             // never called with an empty filter.
@@ -684,6 +685,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.MainGrid
             // old object. FillGrid rebinds the grid and tree to the new one.
             objectTypes = new ObjectFilterItemCollection();
             m_filterExpression = String.Empty;
+            nodeFilterItemList?.ForEach(nodeFilterItem => nodeFilterItem.FilterText = string.Empty);
             FillGrid();
             OnChangeData();
         }
@@ -1139,6 +1141,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.MainGrid
         private class NodeFilterItem
         {
             public TreeListNode Node { get; set; }
+            public string TypeName { get; set; }
             public string FilterText { get; set; }
         }
     }
