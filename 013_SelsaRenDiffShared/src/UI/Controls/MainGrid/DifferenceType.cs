@@ -26,7 +26,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.MainGrid
             var rpRepositoryItemCheckEdit = gridControl.RepositoryItems.Add("CheckEdit") as DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit;
             rpRepositoryItemCheckEdit.PictureChecked = ImageHelper.Instance[ImageHelper.Png16.DIFF_NO_EQUAL];
             rpRepositoryItemCheckEdit.PictureUnchecked = ImageHelper.Instance[ImageHelper.Png16.EMPTY];
-            rpRepositoryItemCheckEdit.CheckStyle = CheckStyles.Style16;
+            rpRepositoryItemCheckEdit.CheckStyle = CheckStyles.UserDefined;
             gridView1.Columns[gcChecked.FieldName].ColumnEdit = rpRepositoryItemCheckEdit;
         }
         #endregion
