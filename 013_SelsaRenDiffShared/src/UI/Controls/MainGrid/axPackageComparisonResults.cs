@@ -466,11 +466,14 @@ namespace SelsaRen.Diff.Shared.UI.Controls.MainGrid
 
             this.axObjectFilterSSIS1.ObjectTypes.BuildFilterConditions();
 
-            // Needs m_packageProject, which is assigned only in FillControl. A filter change
-            // before the first fill reaches this line with it still null.
-            foreach (PackageElementComparisonResult element in m_packageProject.ComparedPackages)
+            // Needs m_packageProject, which is assigned only in FillControl. Before the first
+            // fill there is nothing to flag, so the loop is skipped.
+            if (m_packageProject != null)
             {
-                ApplyFilterConditions(element);
+                foreach (PackageElementComparisonResult element in m_packageProject.ComparedPackages)
+                {
+                    ApplyFilterConditions(element);
+                }
             }
             gridView1.ActiveFilterString = "[FilterMatched] = true";
             treeListPackages.ActiveFilterString = "[FilterMatched] = true";
