@@ -364,6 +364,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
                 }
 
                 tlFileActions.BeginUnboundLoad();
+                tlFileActions.ClearNodes();
                 // GroupBy keeps the order in which each FileAction is first met in m_fileActions,
                 // so the groups appear in that order.
                 var actionsByType = actions.GroupBy(s => s.FileAction)
@@ -440,7 +441,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
             DevExpress.XtraTreeList.TreeList list = null;
             // The lambdas capture the variable list, not its value at this point, so they export
             // whichever tree list is assigned further down.
-            Dictionary<string, Action<string>> exportActions = new Dictionary<string, Action<string>>()
+            Dictionary<string, Action<string>> exportActions = new Dictionary<string, Action<string>>(StringComparer.OrdinalIgnoreCase)
             {
                 {".txt", CreateReport(s =>     list.ExportToText(s))},
                 {".html", CreateReport(s =>    list.ExportToHtml(s))},
@@ -510,7 +511,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
             list.OptionsView.AutoWidth = false;
             list.BestFitColumns();
 
-            // The extension is looked up exactly, including case, and must be one of the six
+            // The extension is looked up ignoring case, and must be one of the six
             // dictionary keys. The save dialog filter offers only those.
             exportActions[fileExtension].Invoke(reportSaveDialog.FileName);
 
