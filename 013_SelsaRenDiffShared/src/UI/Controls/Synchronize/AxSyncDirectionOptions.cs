@@ -28,9 +28,10 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
         public AxSyncDirectionOptions()
         {
             InitializeComponent();
-            // The constructor reads the current project at once, so the panel shows the saved
+            // When a project is loaded, the constructor reads it at once, so the panel shows the saved
             // direction before LoadOptions is called.
-            UpdateControls();
+            if (CoreProject != null)
+                UpdateControls();
         }
         #endregion
 
