@@ -158,9 +158,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
 
             tlDependentObjects.ClearNodes();
 
-            if (m_needRefreshDeps)
-                m_needRefreshDeps = false;
-            else
+            if (!m_needRefreshDeps)
             {
                 FillCatalogObjectsWithDeps();
 
@@ -312,6 +310,8 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
             }
 
             var fileExtension = Path.GetExtension(saveFileDialog.FileName);
+            if (!reportTypes.ContainsKey(fileExtension))
+                return;
             currentDependencyTree.OptionsPrint.AutoWidth = false;
             bool existingOptionsViewAutoWidth = currentDependencyTree.OptionsView.AutoWidth;
             currentDependencyTree.OptionsView.AutoWidth = false;
