@@ -1500,7 +1500,8 @@ namespace SelsaRen.Diff.Shared.UI.Forms
                     {
                         // This path can run on the progress form's worker thread, so the form is
                         // closed through BeginInvoke.
-                        progressBarFormForConnection.BeginInvoke(new Action(() => progressBarFormForConnection.Close()));
+                        DiffProgressForm connectionForm = progressBarFormForConnection;
+                        connectionForm?.BeginInvoke(new Action(() => connectionForm.Close()));
                         return false;
                     }
                     catch (DiffApplicationException e)
@@ -1511,7 +1512,8 @@ namespace SelsaRen.Diff.Shared.UI.Forms
                     catch (SnapshotException e)
                     {
                         MetroMessage.Warning(this, e.Message, MessageBoxButtons.OK);
-                        progressBarFormForConnection.BeginInvoke(new Action(() => progressBarFormForConnection.Close()));
+                        DiffProgressForm connectionForm = progressBarFormForConnection;
+                        connectionForm?.BeginInvoke(new Action(() => connectionForm.Close()));
                         return false;
                     }
 
