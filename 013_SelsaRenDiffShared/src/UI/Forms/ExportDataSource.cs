@@ -42,6 +42,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
         /// </summary>
         private static readonly DbTypeToFileNameMap exportMapDbTypeToFileName = ScriptFolderInfo.CreateDbTypeToFileNameMap();
         private string RootScriptsFolder = "";
+        private bool exportFailed;
 
         DiffProgressForm progressBarFormForExportToSnap;
         DiffProgressForm progressBarFormForExportToScriptFolder;
@@ -107,15 +108,15 @@ namespace SelsaRen.Diff.Shared.UI.Forms
         private IEnumerable<SqlObjClass> GetSupportedTypes()
         {
             // Object classes are cumulative: every compatibility level gets the base list, and
-            // each threshold adds the next set. Level 100 gets only the first two lists, because
-            // 100 is below 105; level 130 gets all five.
+            // each threshold adds the next set. Level 100 gets the first three lists; level 130
+            // gets all five.
             List<SqlObjClass> listClasses = new List<SqlObjClass>(DiffBaseClass.SQL2000Classes);
 
             if ((int)dbInfo.CompatibilityLevel >= 90)
             {
                 listClasses.AddRange(DiffBaseClass.SQL2005Classes);
             }
-            if ((int)dbInfo.CompatibilityLevel >= 105)
+            if ((int)dbInfo.CompatibilityLevel >= 100)
             {
                 listClasses.AddRange(DiffBaseClass.SQL2008Classes);
             }
@@ -164,14 +165,14 @@ namespace SelsaRen.Diff.Shared.UI.Forms
             info.ProgressForm = progressBarFormForExportToSnap;
             info.Project = Core.StructureProject;
             // CreateSnapshots runs when the progress form starts its work; it shows its own
-            // warnings and swallows the listed exceptions, so the result seen here comes only from
-            // the progress form's dialog result.
+            // warnings and swallows the listed exceptions, marking the export as failed.
             info.OnStartWork += CreateSnapshots;
+            exportFailed = false;
             DialogResult dlgResult = progressBarFormForExportToSnap.ShowDialog(this);
             // Lets pending window messages run after the progress form closes, before the next
             // message box appears.
             Application.DoEvents();
-            if (DialogResult.OK != dlgResult)
+            if (DialogResult.OK != dlgResult || exportFailed)
             {
                 return false;
             }
@@ -198,22 +199,27 @@ namespace SelsaRen.Diff.Shared.UI.Forms
             }
             catch (SqlException ex)
             {
+                exportFailed = true;
                 MetroMessage.Warning(this, ex.Message, MessageBoxButtons.OK);
             }
             catch (UnauthorizedAccessException ex)
             {
+                exportFailed = true;
                 MetroMessage.Warning(this, ex.Message, MessageBoxButtons.OK);
             }
             catch (NotEnoughRightsException ex)
             {
+                exportFailed = true;
                 MetroMessage.Warning(this, ex.Message, MessageBoxButtons.OK);
             }
             catch (InvalidOperationException ex)
             {
+                exportFailed = true;
                 MetroMessage.Warning(this, ex.Message, MessageBoxButtons.OK);
             }
             catch (ReloadingErrorException ex)
             {
+                exportFailed = true;
                 MetroMessage.Warning(this, ex.Message, MessageBoxButtons.OK);
             }
         }
@@ -307,10 +313,11 @@ namespace SelsaRen.Diff.Shared.UI.Forms
                     info.ProgressForm = progressBarFormForExportToSourceControl;
                     info.Project = Core.StructureProject;
                     info.OnStartWork += ExportToNativeSC;
+                    exportFailed = false;
                     var dlgResult = progressBarFormForExportToSourceControl.ShowDialog(this);
                     Application.DoEvents();
 
-                    if (DialogResult.OK == dlgResult)
+                    if (DialogResult.OK == dlgResult && !exportFailed)
                     {
                         MetroMessage.Info(this, strings.DatabaseSuccessfullyExportedToSourceControl);
                         return true;
@@ -355,30 +362,40 @@ namespace SelsaRen.Diff.Shared.UI.Forms
             }
             catch (Exception ex)
             {
+                exportFailed = true;
                 MetroMessage.Warning(this, ex.Message, MessageBoxButtons.OK);
             }
         }
 
         private void ExportToScriptFolderInner()
         {
+            exportFailed = false;
             try
             {
-                // The listed exceptions are swallowed with no message, so a failed export here can
-                // still end in the success message if the progress form returns OK.
+                // The listed exceptions are shown as warnings and mark the export as failed, so
+                // the success message is not shown afterwards.
                 ScriptExporter exporter = new ScriptExporter(Commons.CurrentProject, dbInfo, RootScriptsFolder, exportMapDbTypeToFileName, null);
                 exporter.Export();
             }
-            catch (SqlException)
+            catch (SqlException ex)
             {
+                exportFailed = true;
+                MetroMessage.Warning(this, ex.Message, MessageBoxButtons.OK);
             }
-            catch (UnauthorizedAccessException)
+            catch (UnauthorizedAccessException ex)
             {
+                exportFailed = true;
+                MetroMessage.Warning(this, ex.Message, MessageBoxButtons.OK);
             }
-            catch (InvalidOperationException)
+            catch (InvalidOperationException ex)
             {
+                exportFailed = true;
+                MetroMessage.Warning(this, ex.Message, MessageBoxButtons.OK);
             }
-            catch (ReloadingErrorException)
+            catch (ReloadingErrorException ex)
             {
+                exportFailed = true;
+                MetroMessage.Warning(this, ex.Message, MessageBoxButtons.OK);
             }
         }
         private bool ExportToScriptFolder()
@@ -429,7 +446,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
             info.ProgressForm = progressBarFormForExportToScriptFolder;
             info.Project = Core.StructureProject;
             info.OnStartWork += ExportToScriptFolderInner;
-            if (DialogResult.OK != progressBarFormForExportToScriptFolder.ShowDialog(this))
+            if (DialogResult.OK != progressBarFormForExportToScriptFolder.ShowDialog(this) || exportFailed)
             {
                 return false;
             }
