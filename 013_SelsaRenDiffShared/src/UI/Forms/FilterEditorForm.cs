@@ -506,6 +506,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
 		/// </summary>
 		private void InitializeComponent()
 		{
+			this.components = new System.ComponentModel.Container();
 			this.filterEditorControl1 = new DevExpress.XtraFilterEditor.FilterEditorControl();
 			this.btnOK = new DevExpress.XtraEditors.SimpleButton();
 			this.btnCancel = new DevExpress.XtraEditors.SimpleButton();
