@@ -382,9 +382,9 @@ namespace SelsaRen.Diff.Shared.UI.Forms
                 bool Msg = se.CurrentStep == ScriptExecutor.ScriptOrder.PreScript &&
                     m_gridDatasource.CP.Options.StructureSynchronization.IgnorePreProcessingScriptFailure;
 
-                // Only "No" cancels. "Yes" and "Cancel" both let execution go on.
+                // Only "Yes" lets execution go on. "No" and "Cancel" both cancel.
                 if (dialogMsg != null && !Msg &&
-                    MetroMessage.Question(this, dialogMsg, MessageBoxButtons.YesNoCancel) == DialogResult.No)
+                    MetroMessage.Question(this, dialogMsg, MessageBoxButtons.YesNoCancel) != DialogResult.Yes)
                 {
                     e.Cancel = true;
                     return;
@@ -412,9 +412,9 @@ namespace SelsaRen.Diff.Shared.UI.Forms
             dpDifferencesByType.Visibility = GuiOptions.Instance.ShowDiffByType ? DockVisibility.Visible : DockVisibility.Hidden;
             dpScriptDifferenceView.Visibility = GuiOptions.Instance.ShowScriptDiffView ? DockVisibility.Visible : DockVisibility.Hidden;
 
-            // The shared container is hidden when either of its two panels is turned off. It is
+            // The shared container is hidden when both of its two panels are turned off. It is
             // checked first so Hide is not called on a container that is already hidden.
-            if (!GuiOptions.Instance.ShowObjectFilter || !GuiOptions.Instance.ShowDiffByType)
+            if (!GuiOptions.Instance.ShowObjectFilter && !GuiOptions.Instance.ShowDiffByType)
             {
                 if (panelContainer1.Visibility != DockVisibility.Hidden)
                 {
