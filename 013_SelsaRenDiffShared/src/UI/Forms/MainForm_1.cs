@@ -172,7 +172,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
                         // returns, skipping the built-in editor and any recompare.
                         if (GuiOptions.Instance.IsOtherEditor)
                         {
-                            var arguments = string.Format("");
+                            var arguments = string.IsNullOrEmpty(GuiOptions.Instance.OtherEditorArguments) ? string.Format("\"{0}\"", scriptSavedFile) : GuiOptions.Instance.OtherEditorArguments.Replace("%file%", scriptSavedFile);
 
                             try
                             {
@@ -197,7 +197,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
                         {
                             doOpenScriptInSqlEditor = GuiOptions.Instance.IsSelsaRenEditor;
 
-                            destinationConnectionInfo.Pooling = savedPooling;
+                            destinationConnectionInfo.Pooling = false;
                             try
                             {
                                 // Pre- and post-processing scripts are switched off only while the
