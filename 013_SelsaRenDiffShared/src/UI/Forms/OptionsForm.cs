@@ -74,6 +74,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
 			ApplyUILanguage();
 			SetDefaultTab();
 			FillInComboForOutputTypes();
+			cmbOutputType.EditValueChanging += CmbOutputType_EditValueChanging1;
 			UpdateTooltips();
 			InitVariables();
 			// Runs after FillInComboForOutputTypes so that cmbOutputType.Text already names the
@@ -171,10 +172,10 @@ namespace SelsaRen.Diff.Shared.UI.Forms
 			if (DesignMode)
 				return;
 
-			// Every close, including Cancel, Escape and the title-bar button, goes through a save.
-			// A failed save keeps the dialog open.
-			if (!DoCheckAndSaveOptions())
-				e.Cancel = true;
+			// OK has already saved in btnOK_Click. Every other close, including Cancel, Escape and
+			// the title-bar button, restores the options copied when the form opened.
+			if (DialogResult != DialogResult.OK)
+				CancelChanges();
 		}
 
 		protected override void OnLoad(EventArgs e)
@@ -293,43 +294,55 @@ namespace SelsaRen.Diff.Shared.UI.Forms
 		{
 			// Each variable is counted by its token without the leading underscore, for example
 			// "%time%", so occurrences written with or without the underscore are both counted.
-			// When there are two or more, only the last underscored occurrence is removed, one per
-			// call.
+			// When there are two or more, the last underscored occurrence is removed, or the last
+			// bare one when none is underscored, one per call.
 			var variable = TIME_VARIABLE.Replace("_", "");
 			if (Regex.Matches(axVariables1.Text, variable).Count > 1)
 			{
-				axVariables1.Text = axVariables1.Text.Remove(axVariables1.Text.LastIndexOf(TIME_VARIABLE), TIME_VARIABLE.Length);
+				axVariables1.Text = RemoveLastVariable(axVariables1.Text, TIME_VARIABLE);
 			}
 
 			variable = DATE_VARIABLE.Replace("_", "");
 			if (Regex.Matches(axVariables1.Text, variable).Count > 1)
 			{
-				axVariables1.Text = axVariables1.Text.Remove(axVariables1.Text.LastIndexOf(DATE_VARIABLE), DATE_VARIABLE.Length);
+				axVariables1.Text = RemoveLastVariable(axVariables1.Text, DATE_VARIABLE);
 			}
 
 			variable = DATABASE_VARIABLE.Replace("_", "");
 			if (Regex.Matches(axVariables1.Text, variable).Count > 1)
 			{
-				axVariables1.Text = axVariables1.Text.Remove(axVariables1.Text.LastIndexOf(DATABASE_VARIABLE), DATABASE_VARIABLE.Length);
+				axVariables1.Text = RemoveLastVariable(axVariables1.Text, DATABASE_VARIABLE);
 			}
 
 			variable = DATABASE_VARIABLE_2.Replace("_", "");
 			if (Regex.Matches(axVariables1.Text, variable).Count > 1)
 			{
-				axVariables1.Text = axVariables1.Text.Remove(axVariables1.Text.LastIndexOf(DATABASE_VARIABLE_2), DATABASE_VARIABLE_2.Length);
+				axVariables1.Text = RemoveLastVariable(axVariables1.Text, DATABASE_VARIABLE_2);
 			}
 
 			variable = SERVER_VARIABLE.Replace("_", "");
 			if (Regex.Matches(axVariables1.Text, variable).Count > 1)
 			{
-				axVariables1.Text = axVariables1.Text.Remove(axVariables1.Text.LastIndexOf(SERVER_VARIABLE), SERVER_VARIABLE.Length);
+				axVariables1.Text = RemoveLastVariable(axVariables1.Text, SERVER_VARIABLE);
 			}
 
 			variable = SERVER_VARIABLE_2.Replace("_", "");
 			if (Regex.Matches(axVariables1.Text, variable).Count > 1)
 			{
-				axVariables1.Text = axVariables1.Text.Remove(axVariables1.Text.LastIndexOf(SERVER_VARIABLE_2), SERVER_VARIABLE_2.Length);
+				axVariables1.Text = RemoveLastVariable(axVariables1.Text, SERVER_VARIABLE_2);
 			}
+		}
+
+		/// <summary>
+		///     Removes the last underscored occurrence of the variable, or the last bare one.
+		/// </summary>
+		private static string RemoveLastVariable(string text, string underscored)
+		{
+			int index = text.LastIndexOf(underscored, StringComparison.Ordinal);
+			if (index >= 0)
+				return text.Remove(index, underscored.Length);
+			string bare = underscored.Substring(1);
+			return text.Remove(text.LastIndexOf(bare, StringComparison.Ordinal), bare.Length);
 		}
 
 		/// <summary>
