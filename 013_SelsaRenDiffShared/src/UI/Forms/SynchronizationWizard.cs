@@ -674,6 +674,10 @@ namespace SelsaRen.Diff.Shared.UI.Forms
                 {
                     return false;
                 }
+                catch (DiffApplicationException)
+                {
+                    return false;
+                }
             }
             try
             {
@@ -898,7 +902,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
                 return false;
             }
 
-            // The catalog writes into s_lastOutputFile. MakeFinish later moves that file or hands
+            // The catalog writes into s_lastOutputFile. MakeFinish later copies that file or hands
             // its path out through SavedFile.
             return GenerateScriptForDatabase(s_lastOutputFile);
         }
@@ -1081,23 +1085,19 @@ namespace SelsaRen.Diff.Shared.UI.Forms
                         return;
                     }
 
-                    //move file from temp location to file specified by user
+                    //copy file from temp location to file specified by user
                     try
                     {
-                        // File.Move throws when the destination exists, so the old file is removed
-                        // first. The user already confirmed the overwrite in
-                        // CheckSynchronizationFile.
-                        if (File.Exists(m_savedFile))
-                        {
-                            File.Delete(m_savedFile);
-                        }
-
-                        File.Move(s_lastOutputFile, m_savedFile);
+                        // The script is copied over the existing file. The user already confirmed
+                        // the overwrite in CheckSynchronizationFile.
+                        File.Copy(s_lastOutputFile, m_savedFile, true);
                     }
                     catch (Exception ex)
                     {
-                        // A failed move is only logged. SavedFile still holds the user's path.
+                        // A failed copy is logged and shown, and the wizard stays open.
                         SelsaRen.Common.Logging.Logger.Exception(ex);
+                        MetroMessage.Exception(this, ex);
+                        return;
                     }
 
                 }
@@ -1459,7 +1459,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
         {
             // After a successful finish, the options changed in the wizard are kept. Otherwise
             // they are rolled back.
-            if (m_optionsShouldBeRestored) RestoreOldOptions();
+            if (m_optionsShouldBeRestored && !e.Cancel) RestoreOldOptions();
         }
 
         private void axDependencies_OptionsChanged()
