@@ -133,7 +133,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
             // 
             // IntegrationServicesForm
             // 
-            this.AcceptButton = this.btnConnect;
+            this.AcceptButton = this.btnConnect1;
             this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
             this.AutoSize = true;
