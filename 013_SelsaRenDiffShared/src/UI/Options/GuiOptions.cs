@@ -216,7 +216,7 @@ namespace SelsaRen.Diff.Shared.UI.Options
             askSaveProjectOnAppClose = true;
             askSaveProjectOnNewOpenProject = true;
             startupAction = StartupActionType.ShowWizard;
-            colorSchemeName = "Blue";
+            m_colorSchemeName = "Blue";
             showDefaultQualification = false;
             // Author and Legal are stored in the current project options, so resetting defaults
             // also overwrites the current project's values.
@@ -259,6 +259,7 @@ namespace SelsaRen.Diff.Shared.UI.Options
             destination.askSaveProjectOnNewOpenProject = this.askSaveProjectOnNewOpenProject;
 			destination.startupAction = this.startupAction;
 			destination.colorSchemeName = this.colorSchemeName;
+			destination.m_colorSchemeName = this.m_colorSchemeName;
             destination.showDefaultQualification = this.showDefaultQualification;
             destination.Author = this.Author;
             destination.Legal = this.Legal;
@@ -281,18 +282,18 @@ namespace SelsaRen.Diff.Shared.UI.Options
         protected virtual void CopyExportTemplateMapper(GuiOptions destination)
         {
             // Each assignment runs right to left. This object's property value is copied to the
-            // destination and also written back into this object's mapper; the destination's
-            // mapper is not touched. Keys such as COMPARISON_SUMMARY are not copied.
-            m_exportTemplateMapper[SYNC_SCRIPT] = destination.SyncScriptFileNameTemplate = SyncScriptFileNameTemplate;
-            m_exportTemplateMapper[HTML_REPORT] = destination.HtmlReportFileNameTemplate = HtmlReportFileNameTemplate;
-            m_exportTemplateMapper[HTML_SIMPLE_REPORT] = destination.HtmlSimpleReportFileNameTemplate = HtmlSimpleReportFileNameTemplate;
-            m_exportTemplateMapper[HTML_SOURCE_STRUCTURE] = destination.SourceStructureHtmlFileNameTemplate = SourceStructureHtmlFileNameTemplate;
-            m_exportTemplateMapper[HTML_TARGET_STRUCTURE] = destination.TargetStructureHtmlFileNameTemplate = TargetStructureHtmlFileNameTemplate;
-            m_exportTemplateMapper[EXCEL_REPORT] = destination.ExcelFileNameTemplate = ExcelFileNameTemplate;
-            m_exportTemplateMapper[SQL_SCRIPT] = destination.SqlScriptFileNameTemplate = SqlScriptFileNameTemplate;
-            m_exportTemplateMapper[XML_EXPORT] = destination.XmlFileNameTemplate = XmlFileNameTemplate;
-            m_exportTemplateMapper[DIFF_SNAPSHOT] = destination.DiffSnapshotFileNameTemplate = DiffSnapshotFileNameTemplate;
-            m_exportTemplateMapper[SSIS_DIFFERENCE_REPORT] = destination.SsisDiffReportFileNameTemplate = SsisDiffReportFileNameTemplate;
+            // destination, into the destination's mapper and back into this object's mapper.
+            // Keys such as COMPARISON_SUMMARY are not copied.
+            m_exportTemplateMapper[SYNC_SCRIPT] = destination.m_exportTemplateMapper[SYNC_SCRIPT] = destination.SyncScriptFileNameTemplate = SyncScriptFileNameTemplate;
+            m_exportTemplateMapper[HTML_REPORT] = destination.m_exportTemplateMapper[HTML_REPORT] = destination.HtmlReportFileNameTemplate = HtmlReportFileNameTemplate;
+            m_exportTemplateMapper[HTML_SIMPLE_REPORT] = destination.m_exportTemplateMapper[HTML_SIMPLE_REPORT] = destination.HtmlSimpleReportFileNameTemplate = HtmlSimpleReportFileNameTemplate;
+            m_exportTemplateMapper[HTML_SOURCE_STRUCTURE] = destination.m_exportTemplateMapper[HTML_SOURCE_STRUCTURE] = destination.SourceStructureHtmlFileNameTemplate = SourceStructureHtmlFileNameTemplate;
+            m_exportTemplateMapper[HTML_TARGET_STRUCTURE] = destination.m_exportTemplateMapper[HTML_TARGET_STRUCTURE] = destination.TargetStructureHtmlFileNameTemplate = TargetStructureHtmlFileNameTemplate;
+            m_exportTemplateMapper[EXCEL_REPORT] = destination.m_exportTemplateMapper[EXCEL_REPORT] = destination.ExcelFileNameTemplate = ExcelFileNameTemplate;
+            m_exportTemplateMapper[SQL_SCRIPT] = destination.m_exportTemplateMapper[SQL_SCRIPT] = destination.SqlScriptFileNameTemplate = SqlScriptFileNameTemplate;
+            m_exportTemplateMapper[XML_EXPORT] = destination.m_exportTemplateMapper[XML_EXPORT] = destination.XmlFileNameTemplate = XmlFileNameTemplate;
+            m_exportTemplateMapper[DIFF_SNAPSHOT] = destination.m_exportTemplateMapper[DIFF_SNAPSHOT] = destination.DiffSnapshotFileNameTemplate = DiffSnapshotFileNameTemplate;
+            m_exportTemplateMapper[SSIS_DIFFERENCE_REPORT] = destination.m_exportTemplateMapper[SSIS_DIFFERENCE_REPORT] = destination.SsisDiffReportFileNameTemplate = SsisDiffReportFileNameTemplate;
         }
         /// <summary>
         /// Saves the options in the local application data directory
