@@ -117,7 +117,8 @@ namespace SelsaRen.Diff.Shared.UI.ProgressInfos
             // Handlers are removed after the worker ends; an exception above skips the removal.
             Project.OnStageStart += OnStageStart;
             Project.OnUpdateProgress += OnUpdateProgress;
-            m_worker = new Thread(StartWorkInternal);
+            System.Exception workerError = null;
+            m_worker = new Thread(() => { try { StartWorkInternal(); } catch (System.Exception ex) { workerError = ex; } });
             m_worker.Start();
 
             // Blocks the calling thread, polling every 500 ms; the events fire on the worker
@@ -129,6 +130,10 @@ namespace SelsaRen.Diff.Shared.UI.ProgressInfos
 
             Project.OnStageStart -= OnStageStart;
             Project.OnUpdateProgress -= OnUpdateProgress;
+            if (workerError != null)
+            {
+                throw workerError;
+            }
         }
     }
 }
