@@ -66,8 +66,8 @@ namespace SelsaRen.Diff.Shared.UI.ProgressInfos
         {
             if (OnStartWork != null)
             {
-                // All exceptions, abort included, are swallowed, so the worker never ends with an
-                // unhandled exception and the run looks finished.
+                // A thread abort is swallowed so a cancelled run ends quietly; other exceptions
+                // are passed on to the caller.
                 try
                 {
                     OnStartWork(m_scriptExecutor);
@@ -77,6 +77,7 @@ namespace SelsaRen.Diff.Shared.UI.ProgressInfos
                 }
                 catch (Exception)
                 {
+                    throw;
                 }
             }
         }
