@@ -267,15 +267,18 @@ namespace SelsaRen.Diff.Shared.UI
 
         private void ProcessFilegroups(StringBuilder sb)
         {
+            HashSet<string> emittedGroups = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+
             // Starts at 1 to skip the primary data file at index 0.
             for (int i = 1; i < DatabaseFiles.Count; i++)
             {
                 DatabaseFile file = DatabaseFiles[i];
 
                 // Only rows-data files off the primary filegroup get a FILEGROUP clause, one
-                // clause per file.
+                // clause per filegroup listing all of its files.
                 if (file.FileType == DbFileType.RowsData &&
-                    !file.IsOnPrimary)
+                    !file.IsOnPrimary &&
+                    emittedGroups.Add(file.Filegroup ?? string.Empty))
                 {
                     sb.Append(", ");
                     sb.Append(
@@ -283,22 +286,40 @@ namespace SelsaRen.Diff.Shared.UI
                     "FILEGROUP [{0}] ",
                     QuoteIdentifier(file.Filegroup)));
 
-                    sb.Append(
-                    string.Format(
-                    "(NAME = [{0}], FILENAME = '{1}') ",
-                    QuoteIdentifier(file.LogicalName),
-                    QuoteLiteral(Path.Combine(file.FilePath, file.FileName))));
+                    for (int j = i; j < DatabaseFiles.Count; j++)
+                    {
+                        DatabaseFile member = DatabaseFiles[j];
+
+                        if (member.FileType == DbFileType.RowsData &&
+                            !member.IsOnPrimary &&
+                            string.Equals(member.Filegroup ?? string.Empty, file.Filegroup ?? string.Empty, StringComparison.OrdinalIgnoreCase))
+                        {
+                            if (j > i)
+                            {
+                                sb.Append(", ");
+                            }
+
+                            sb.Append(
+                            string.Format(
+                            "(NAME = [{0}], FILENAME = '{1}') ",
+                            QuoteIdentifier(member.LogicalName),
+                            QuoteLiteral(Path.Combine(member.FilePath, member.FileName))));
+                        }
+                    }
                 }
             }
         }
 
         private void ProcessFilestreams(StringBuilder sb)
         {
+            HashSet<string> emittedGroups = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+
             for (int i = 1; i < DatabaseFiles.Count; i++)
             {
                 DatabaseFile file = DatabaseFiles[i];
 
-                if (file.FileType == DbFileType.FilestreamData)
+                if (file.FileType == DbFileType.FilestreamData &&
+                    emittedGroups.Add(file.Filegroup ?? string.Empty))
                 {
                     sb.Append(", ");
                     sb.Append(
@@ -306,11 +327,25 @@ namespace SelsaRen.Diff.Shared.UI
                         "FILEGROUP [{0}] CONTAINS FILESTREAM ",
                         QuoteIdentifier(file.Filegroup)));
 
-                    sb.Append(
-                    string.Format(
-                    "(NAME = [{0}], FILENAME = '{1}') ",
-                    QuoteIdentifier(file.LogicalName),
-                    QuoteLiteral(Path.Combine(file.FilePath, file.LogicalName))));
+                    for (int j = i; j < DatabaseFiles.Count; j++)
+                    {
+                        DatabaseFile member = DatabaseFiles[j];
+
+                        if (member.FileType == DbFileType.FilestreamData &&
+                            string.Equals(member.Filegroup ?? string.Empty, file.Filegroup ?? string.Empty, StringComparison.OrdinalIgnoreCase))
+                        {
+                            if (j > i)
+                            {
+                                sb.Append(", ");
+                            }
+
+                            sb.Append(
+                            string.Format(
+                            "(NAME = [{0}], FILENAME = '{1}') ",
+                            QuoteIdentifier(member.LogicalName),
+                            QuoteLiteral(Path.Combine(member.FilePath, member.LogicalName))));
+                        }
+                    }
                 }
             }
         }
