@@ -250,10 +250,13 @@ namespace SelsaRen.Diff.Shared.UI.Options
         /// </summary>
         internal void ExportProfile()
         {
-            // The dialog result is not checked, so a cancelled dialog passes its return value
-            // straight to SaveProfile.
+            // A cancelled dialog returns without saving anything.
             string newProfile = DialogHelp.ShowSaveFileDialog(strings.ExportProfile, ProfileFilter,
                 profileFileName);
+            if (string.IsNullOrEmpty(newProfile))
+            {
+                return;
+            }
             try
             {
                 // Save profile to the selected file
