@@ -91,7 +91,7 @@ namespace SelsaRen.Common.SsisCompareEngine.Export
 			{
 				writeValue("RightValue", element.RightValue);
 			}
-			if (element.LeftValue.Length == element.RightValue.Length && element.RightValue.Length == 0)
+			if ((element.LeftValue == null || element.LeftValue.Length == 0) && (element.RightValue == null || element.RightValue.Length == 0))
 			{
 				xmlWriter.WriteStartElement("LeftValue");
 				xmlWriter.WriteAttributeString("isNull", true.ToString());
