@@ -244,11 +244,13 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
 		public void CheckAll(object sender, EventArgs e)
 		{
 			SetCheckState(true, false);
+			NotifyCheckedObjectsChanged();
 		}
 
 		public void CheckSelected(object sender, System.EventArgs e)
 		{
 			SetCheckState(true, true);
+			NotifyCheckedObjectsChanged();
 		}
 
 		public void LoadDefaultOptions() { }
@@ -345,11 +347,13 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
 		public void UncheckAll(object sender, System.EventArgs e)
 		{
 			SetCheckState(false, false);
+			NotifyCheckedObjectsChanged();
 		}
 
 		public void UncheckSelected(object sender, System.EventArgs e)
 		{
 			SetCheckState(false, true);
+			NotifyCheckedObjectsChanged();
 		}
 
 		#endregion
