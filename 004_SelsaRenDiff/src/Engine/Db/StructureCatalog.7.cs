@@ -478,11 +478,12 @@ namespace SelsaRen.Diff.Engine.Db
 						}
 						currentProject.UpdateTotalProgress();
 						currentProject.UpdateProgress(string.Format(CultureInfo.CurrentCulture, Properties.strings.Synchronizing, item2.QualifiedNameSource ?? item2.QualifiedNameDestination));
+						ScriptCompatibilityLevel savedCompatibility = currentProject.Options.ScriptCompatibility;
 						if (item2.InSource && item2.SqlObjectSource is Sql2005Type typeBefore && typeBefore.IsAssemblyType)
 						{
 							// For an assembly type, the script level is lowered to the destination
-							// version just for this object. Afterwards it is set to Sql2005, not
-							// to the value it had before.
+							// version just for this object. Afterwards the value it had before is
+							// put back.
 							currentProject.Options.ScriptCompatibility = (ScriptCompatibilityLevel)currentProject.DestinationDatabase.DbVersion;
 						}
 						item2.Synchronize(out var script, out var script2);
@@ -498,7 +499,7 @@ namespace SelsaRen.Diff.Engine.Db
 						}
 						if (item2.InSource && item2.SqlObjectSource is Sql2005Type typeAfter && typeAfter.IsAssemblyType)
 						{
-							currentProject.Options.ScriptCompatibility = ScriptCompatibilityLevel.Sql2005;
+							currentProject.Options.ScriptCompatibility = savedCompatibility;
 						}
 					}
 				}
