@@ -143,32 +143,44 @@ namespace SelsaRen.Diff.UI
 
         private void ProcessFilegroups(StringBuilder sb)
         {            
+            HashSet<string> groups = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
             // Starts at index 1, so the first entry, the initial .mdf, is never treated as a
             // secondary filegroup.
             for (int i = 1; i < DatabaseFiles.Count; i++)
             {
                 DatabaseFile dbf = DatabaseFiles[i];                
-                if (dbf.FileType == DbFileType.RowsData && !dbf.IsOnPrimary)
+                if (dbf.FileType == DbFileType.RowsData && !dbf.IsOnPrimary && groups.Add(dbf.Filegroup ?? string.Empty))
                 {
                     sb.Append(", ");
                     sb.Append(string.Format("FILEGROUP {0} ", QuoteIdentifier(dbf.Filegroup)));
-                    sb.Append(string.Format("(NAME = {0}, FILENAME = '{1}') ", QuoteIdentifier(dbf.LogicalName), EscapeLiteral(Path.Combine(dbf.FilePath, dbf.FileName))));
+                    for (int j = i; j < DatabaseFiles.Count; j++)
+                    {
+                        DatabaseFile member = DatabaseFiles[j];
+                        if (member.FileType == DbFileType.RowsData && !member.IsOnPrimary && string.Equals(member.Filegroup ?? string.Empty, dbf.Filegroup ?? string.Empty, StringComparison.OrdinalIgnoreCase))
+                            sb.Append(string.Format("{0}(NAME = {1}, FILENAME = '{2}') ", j > i ? ", " : string.Empty, QuoteIdentifier(member.LogicalName), EscapeLiteral(Path.Combine(member.FilePath, member.FileName))));
+                    }
                 }
             }
         }
 
         private void ProcessFilestreams(StringBuilder sb)
         {
+            HashSet<string> groups = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
             for (int i = 1; i < DatabaseFiles.Count; i++)
             {
                 DatabaseFile dbf = DatabaseFiles[i];
-                if (dbf.FileType == DbFileType.FilestreamData)
+                if (dbf.FileType == DbFileType.FilestreamData && groups.Add(dbf.Filegroup ?? string.Empty))
                 {
                     sb.Append(", ");
                     sb.Append(string.Format("FILEGROUP {0} CONTAINS FILESTREAM ", QuoteIdentifier(dbf.Filegroup)));
                     // Unlike data files, the filestream path is built from LogicalName, not
                     // FileName.
-                    sb.Append(string.Format("(NAME = {0}, FILENAME = '{1}') ", QuoteIdentifier(dbf.LogicalName), EscapeLiteral(Path.Combine(dbf.FilePath, dbf.LogicalName))));
+                    for (int j = i; j < DatabaseFiles.Count; j++)
+                    {
+                        DatabaseFile member = DatabaseFiles[j];
+                        if (member.FileType == DbFileType.FilestreamData && string.Equals(member.Filegroup ?? string.Empty, dbf.Filegroup ?? string.Empty, StringComparison.OrdinalIgnoreCase))
+                            sb.Append(string.Format("{0}(NAME = {1}, FILENAME = '{2}') ", j > i ? ", " : string.Empty, QuoteIdentifier(member.LogicalName), EscapeLiteral(Path.Combine(member.FilePath, member.LogicalName))));
+                    }
                 }
             }
         }
