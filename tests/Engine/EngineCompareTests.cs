@@ -1,9 +1,11 @@
 using System;
 using System.IO;
 using System.Linq;
+using SelsaRen.Common.Scripting;
 using SelsaRen.Diff.Shared.Cli;
 using SelsaRen.Diff.Shared.Engine;
 using SelsaRen.Diff.Shared.Engine.Db.CatalogObjects;
+using SelsaRen.Diff.Shared.Engine.SourceControls;
 using SelsaRen.Diff.Shared.UI;
 using SelsaRen.Diff.Shared.UI.Options;
 using Xunit;
@@ -139,6 +141,16 @@ namespace SelsaRen.Tests.Engine
             Assert.Equal(new[] { "Customers", "GetCustomer", "Log", "Orders", "Readers", "Reporting", "trCustomers", "trLog", "Twice" },
                 Commons.CurrentProject.Catalog.Compared.Cast<CatalogObject>().Select(o => o.Name).OrderBy(n => n));
             Assert.All(Commons.CurrentProject.Catalog.Compared.Cast<CatalogObject>(), o => Assert.True(o.Equal));
+        }
+
+        [Fact]
+        public void AScriptFolderKeepsTheServerVersionItWasSavedWith()
+        {
+            DatabaseSettingsInfo.Save(m_source, "Latin1_General_CI_AS", ScriptCompatibilityLevel.Sql2016, "Server", "Db");
+
+            DatabaseSettingsInfo settings = new DatabaseSettingsInfo();
+            Assert.True(settings.Load(m_source));
+            Assert.Equal(ScriptCompatibilityLevel.Sql2016, settings.ServerVersion);
         }
     }
 
