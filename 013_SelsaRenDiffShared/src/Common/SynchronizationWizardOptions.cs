@@ -139,8 +139,7 @@ namespace SelsaRen.Diff.Shared.Common
         }
 
         /// <summary>
-        /// Copies only AutoRecompare, CurrentOutputAction and ScriptPath; other settings keep their
-        /// current values after SetXml.
+        /// Copies all settings, so SetXml loads the source control and backup ones too.
         /// </summary>
         public void Clone(SynchronizationWizardOptions swo)
         {
@@ -148,6 +147,15 @@ namespace SelsaRen.Diff.Shared.Common
             CurrentOutputAction = swo.CurrentOutputAction;
             // Reading swo.ScriptPath fills in the default when the loaded path is empty.
             ScriptPath = swo.ScriptPath;
+            SaveScript = swo.SaveScript;
+            SourceControlComments = swo.SourceControlComments;
+            SourceControlLabelName = swo.SourceControlLabelName;
+            OpenScriptFolderAfterSynchronization = swo.OpenScriptFolderAfterSynchronization;
+            BackupScriptsBeforeSynchronization = swo.BackupScriptsBeforeSynchronization;
+            BackupScriptsSnapshotFilePath = swo.BackupScriptsSnapshotFilePath;
+            CopyScriptFolder = swo.CopyScriptFolder;
+            CopyScriptFolderDirectory = swo.CopyScriptFolderDirectory;
+            CreateDifferentialSnapshot = swo.CreateDifferentialSnapshot;
         }
 
         /// <summary>
