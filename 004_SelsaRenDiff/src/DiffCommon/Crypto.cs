@@ -108,7 +108,7 @@ namespace SelsaRen.Diff.DiffCommon
 
             MemoryStream memoryStream = new MemoryStream();
             TripleDES triples = TripleDES.Create();
-            triples.Padding = PaddingMode.None;
+            triples.Padding = PaddingMode.PKCS7;
 
             if (string.IsNullOrEmpty(keySeed))
             {
