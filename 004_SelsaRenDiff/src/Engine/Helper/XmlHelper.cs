@@ -40,7 +40,7 @@ namespace SelsaRen.Diff.Engine.Helper
         private static XmlElement AddElement(XmlDocument doc, XmlElement node, string name, string value)
         {
             XmlElement element = doc.CreateElement(name);
-            element.InnerText = XmlEncode(value).Trim();
+            element.InnerText = (value ?? "").Trim();
             node.AppendChild(element);
             return element;
         }
@@ -248,12 +248,17 @@ namespace SelsaRen.Diff.Engine.Helper
 
                     switch (child.NodeType)
                     {
-                        // Text nodes are recreated as text; every other node type is treated as an
-                        // element, so comments or CDATA sections make the cast yield null.
+                        // Text nodes are recreated as text; elements are copied with mapped names and
+                        // other node types are imported as they are.
                         case XmlNodeType.Text:
                             x2.AppendChild(doc2.CreateTextNode(child.InnerText));
                             break;
                         default:
+                            if (!(child is XmlElement))
+                            {
+                                x2.AppendChild(doc2.ImportNode(child, true));
+                                break;
+                            }
                             XmlNode node = doc2.CreateElement(name);
                             CopyAttributesAndValue(child as XmlElement, node as XmlElement);
                             x2.AppendChild(node);
@@ -304,10 +309,15 @@ namespace SelsaRen.Diff.Engine.Helper
             XmlElement rootElement = newDoc.CreateElement(name);
             newDoc.AppendChild(rootElement);
 
-            // Every direct child of the root is cast to XmlElement, so a text or comment node at
-            // that level makes the loop throw InvalidCastException.
-            foreach (XmlElement child in doc.DocumentElement.ChildNodes)
+            // Non-element children directly under the root are imported as they are.
+            foreach (XmlNode node in doc.DocumentElement.ChildNodes)
             {
+                XmlElement child = node as XmlElement;
+                if (child == null)
+                {
+                    rootElement.AppendChild(newDoc.ImportNode(node, true));
+                    continue;
+                }
                 string name1;
 
                 if (!nameMapping.TryGetValue(child.Name, out name1))
