@@ -83,6 +83,20 @@ namespace SelsaRen.Tests.Program
         }
 
         [Fact]
+        public void TheSyncWizardSettingsOfASavedProjectAreReadBack()
+        {
+            string file = Path.Combine(m_folder, "one.axds");
+            Run("/sf1:" + SourceWithTable(), "/sf2:" + DestinationWithView());
+            Commons.RootDiffProject.SynchronizationWizardOptions.SourceControlComments = "Nightly sync";
+            Commons.RootDiffProject.FillProjectDocument(Commons.CurrentProject);
+            Commons.RootDiffProject.Save(file);
+
+            Commons.RootDiffProject = Commons.CreateProject();
+            Assert.True(Commons.RootDiffProject.LoadFromFile(file));
+            Assert.Equal("Nightly sync", Commons.RootDiffProject.SynchronizationWizardOptions.SourceControlComments);
+        }
+
+        [Fact]
         public void OptionsWrittenWithAnAuthorAreReadBackWhole()
         {
             string file = Path.Combine(m_folder, "one.axds");
