@@ -97,6 +97,16 @@ namespace SelsaRen.Tests.Program
         }
 
         [Fact]
+        public void ThePasswordOfAnOlderProjectIsReadBack()
+        {
+            System.Xml.XmlElement database = new System.Xml.XmlDocument().CreateElement("Database");
+            database.SetAttribute("Password", SelsaRen.Diff.Shared.DiffCommon.Crypto.EncryptMachineIndepended("secret"));
+            SelsaRen.Diff.Shared.Engine.Db.DiffSession session = new SelsaRen.Diff.Shared.Engine.Db.DiffSession();
+            SelsaRen.Diff.Shared.Engine.Db.DiffSession.ParseDatabaseInfoXml(session, database, true, false);
+            Assert.Equal("secret", session.Password);
+        }
+
+        [Fact]
         public void OptionsWrittenWithAnAuthorAreReadBackWhole()
         {
             string file = Path.Combine(m_folder, "one.axds");
