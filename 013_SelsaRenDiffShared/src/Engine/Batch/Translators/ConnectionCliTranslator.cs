@@ -109,10 +109,10 @@ namespace SelsaRen.Diff.Shared.Engine.Batch.Translators
             bool isTrustedConnection = comparisonType == @"1"
                                            ? Cp.Database1.DatabaseInfo.TrustedConnection
                                            : Cp.Database2.DatabaseInfo.TrustedConnection;
-            // Login and password are written, unquoted, only for connections not marked trusted.
+            // Login and password are written, quoted, only for connections not marked trusted.
             if (!isTrustedConnection)
             {
-                connectionInfo += String.Format(CultureInfo.InvariantCulture, @" /user{0}:{1} /password{0}:{2}",
+                connectionInfo += String.Format(CultureInfo.InvariantCulture, @" /user{0}:""{1}"" /password{0}:""{2}""",
                                                 comparisonType,
                                                 dbInfo.Login,
                                                 dbInfo.Password);
