@@ -952,11 +952,11 @@ namespace SelsaRen.Diff.Engine
         /// </summary>
         internal void SaveDatabaseSettingsInfo()
         {
-            // Writes the destination's collation and compatibility level, plus the source server
+            // Writes the source's collation and compatibility level, plus the source server
             // and database names, into the destination's local script folder.
             DatabaseSettingsInfo.Save(this.DestinationDatabase.DatabaseInfo.LocalScriptPath,
-                this.DestinationDatabase.DatabaseInfo.DefaultCollation,
-                this.DestinationDatabase.DatabaseInfo.CompatibilityLevel,
+                this.SourceDatabase.DatabaseInfo.DefaultCollation,
+                this.SourceDatabase.DatabaseInfo.CompatibilityLevel,
                 this.SourceDatabase.DatabaseInfo.ServerName,
                 this.SourceDatabase.DatabaseInfo.DatabaseName
                 );
