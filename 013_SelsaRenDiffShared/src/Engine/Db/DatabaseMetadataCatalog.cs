@@ -491,9 +491,16 @@ namespace SelsaRen.Diff.Shared.Engine.Db
             this.catalog.FormatProvider.Options.AddOwnerCommentForParser = false;
             this.catalog.FormatProvider.Options.IgnoreExtendedProperties = ignoreExtProps;
 
-			using (var fs = new FileStream(fn, FileMode.Open, FileAccess.Read))
+			try
 			{
-				Parser.ParseScript(fs, Catalog.Description.Name);
+				using (var fs = new FileStream(fn, FileMode.Open, FileAccess.Read))
+				{
+					Parser.ParseScript(fs, Catalog.Description.Name);
+				}
+			}
+			finally
+			{
+				File.Delete(fn);
 			}
 		}
 
@@ -647,14 +654,18 @@ namespace SelsaRen.Diff.Shared.Engine.Db
 				List<ParsedObject> parsedList = Parser.GetAllParsedObjects();
 				parsedObjects = new SortedList<string, DiffParsedObject>();
 				parsedObjectsWithoutDependentSqlObject = new List<DiffParsedObject>();
-				// Only parsed objects that link back to a scripting object are indexed, keyed by
-				// that object's Key. A duplicate key makes Add throw.
+				// Parsed objects that link back to a scripting object are indexed, keyed by that
+				// object's Key; the others go to a separate list. A duplicate key makes Add throw.
 				for (int pl = 0; pl < parsedList.Count; pl++)
 				{
 					ParsedObject p = (ParsedObject)parsedList[pl];
 					if (p.ScripterSqlObject != null)
 					{
 						parsedObjects.Add(p.ScripterSqlObject.Key, new DiffParsedObject(p));
+					}
+					else
+					{
+						parsedObjectsWithoutDependentSqlObject.Add(new DiffParsedObject(p));
 					}
 				}
 				AppLog.Info(string.Format("Parsing [{0}] finished", Catalog.Description.Name));
