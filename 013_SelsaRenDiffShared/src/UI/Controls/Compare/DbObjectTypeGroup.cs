@@ -117,6 +117,11 @@
           /// <summary>   Updates the interface visibility object type controls. </summary>
           private void UpdateInterface()
           {
+              if (SupportedObjectTypes == null)
+              {
+                  return;
+              }
+
               for (int index = 0; index < SupportedObjectTypes.Length; index++)
               {
                   int current = -1;
