@@ -239,6 +239,35 @@ namespace SelsaRen.Tests.Program
             Assert.Equal(grid.GetRowObjectBindingList().Count(r => r.FilterMatched), grid.Count - grid.FilteredOutCount);
         }
 
+        /// <summary>
+        /// A saved project's managed owners are kept when the run gives no /mo.
+        /// </summary>
+        [Fact]
+        public void ASavedProjectKeepsItsManagedOwners()
+        {
+            string file = Path.Combine(m_folder, "one.axds");
+            Run("/sf1:" + SourceWithTable(), "/sf2:" + DestinationWithView());
+            Commons.CurrentProject.Options.ManageOwners = true;
+            Commons.RootDiffProject.FillProjectDocument(Commons.CurrentProject);
+            Commons.RootDiffProject.Save(file);
+
+            Assert.Equal(0, Run("/pr:" + file, "/ot:sql", "/on:" + Path.Combine(m_folder, "sync.sql")));
+            Assert.True(Commons.CurrentProject.Options.ManageOwners);
+        }
+
+        /// <summary>
+        /// The secondary report's schema options go with the secondary output's schema format.
+        /// </summary>
+        [Fact]
+        public void SchemaReportOptionsOfTheSecondOutputFollowItsType()
+        {
+            string report = Path.Combine(m_folder, "schema.html");
+
+            Assert.Equal(0, Run("/sf1:" + SourceWithTable(), "/sf2:" + DestinationWithView(), "/ot:sql",
+                "/on:" + Path.Combine(m_folder, "sync.sql"), "/ot2:html_schema_source", "/on2:" + report, "/hsro2:d"));
+            Assert.True(File.Exists(report));
+        }
+
         private static int Run(params string[] args)
         {
             CoreProject.IsGuiMode = false;
