@@ -930,8 +930,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
             // and "open in editor" is forced.
             if (IsSynchronizeNow && !IsSyncPossible)
             {
-                cmbOutputActions.EditValue = (cmbOutputActions.Properties.DataSource as Dictionary<string, object>)["Synchronize now"];
-                cmbOutputActions.ItemIndex = 1;
+                cmbOutputActions.EditValue = (int)OutputActionType.CreateSyncScript;
                 rbtDisplay.Checked = true;
             }
 
