@@ -148,9 +148,6 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                         {
                             bool dropedHere = false;
 
-                            // The create call sits inside the loop over dropped constraints, so it
-                            // can run once for each non-matching entry checked before a match is
-                            // found.
                             foreach (SqlSubObject _sqlSubObject in droppedSqlConstraints)
                             {
                                 if ((matchedSubObject.InDestination) &&
@@ -159,11 +156,11 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                                     dropedHere = true;
                                     break;
                                 }
+                            }
 
-                                if (!dropedHere)
-                                {
-                                    matchedSubObject.SubObjDestination.ScriptCreate(sw);
-                                }
+                            if (!dropedHere && matchedSubObject.InDestination)
+                            {
+                                matchedSubObject.SubObjDestination.ScriptCreate(sw);
                             }
                         }
                         //create of this drop table to match drop checks actions
@@ -305,6 +302,11 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                 TableSource.Formater.Options.IgnoreDefaults = true;
 
                 bool p3 = TableSource.Formater.Options.IgnorePrimaryKeys;
+                // ScriptCreateAdditional adds the primary key below level 120, and not under -120,
+                // so it is left out of the table body then.
+                if (!destIsMemoryOptim && !sourceIsStretched &&
+                    (int)TableSource.Formater.Options.ScriptCompatibility < 120 && (int)TableSource.Formater.Options.ScriptCompatibility != -120)
+                    TableSource.Formater.Options.IgnorePrimaryKeys = true;
                 bool p4 = TableSource.Formater.Options.IgnoreUniques;
                 // Uniques are left out of the table body only below level 90, where
                 // ScriptCreateAdditional adds them afterward.
