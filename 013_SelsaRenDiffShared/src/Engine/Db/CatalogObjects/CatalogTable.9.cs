@@ -75,11 +75,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                 // runs before any similarity pass so exact names always win.
                 foreach (SqlColumn sqlColumn2 in Table2.Columns)
                 {
-                    // Unlike the later passes, sqlColumn1.Matched is not checked here, so a column
-                    // already paired by the custom rule may be offered again;
-                    // CreateInstanceOfMatchedColumn only skips the pair if its collection key
-                    // already exists.
-                    if (!sqlColumn2.Matched && CurrentProject.CaseOptedEqualNames(sqlColumn1.Name, sqlColumn2.Name))
+                    if (!sqlColumn1.Matched && !sqlColumn2.Matched && CurrentProject.CaseOptedEqualNames(sqlColumn1.Name, sqlColumn2.Name))
                     {
                         CreateInstanceOfMatchedColumn(sqlColumn1, sqlColumn2);
                         break;
