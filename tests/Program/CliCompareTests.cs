@@ -160,6 +160,17 @@ namespace SelsaRen.Tests.Program
         }
 
         [Fact]
+        public void AnAnsiSyncScriptKeepsNonAsciiNames()
+        {
+            string source = Write("source", "CREATE TABLE [dbo].[Caf\u00e9] ([Id] int NOT NULL)", "Tables/dbo.Caf\u00e9.sql");
+            string destination = Write("destination", "CREATE TABLE [dbo].[Orders] ([Id] int NOT NULL)");
+            string script = Path.Combine(m_folder, "sync.sql");
+
+            Assert.Equal(0, Run("/sf1:" + source, "/sf2:" + destination, "/ot:sql", "/on:" + script, "/enc:Ansi"));
+            Assert.Contains("CREATE TABLE [dbo].[Caf\u00e9]", File.ReadAllText(script, System.Text.Encoding.Default));
+        }
+
+        [Fact]
         public void SynchronizingTheDestinationToTheSourceFolderCountsInThatDirection()
         {
             string source = Write("source", "CREATE TABLE [dbo].[Orders] ([Id] int NOT NULL, [Note] nvarchar(50) NULL)");
