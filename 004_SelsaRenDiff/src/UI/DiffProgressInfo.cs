@@ -75,7 +75,8 @@ namespace SelsaRen.Diff.UI
             Project.OnStageStart += new CoreProject.DelegateOnStageStart(OnStageStart);
             Project.OnUpdateProgress += new CoreProject.DelegateOnUpdateProgress(OnUpdateProgress);
             
-            m_worker = new Thread(StartWorkInternal);
+            Exception workerError = null;
+            m_worker = new Thread(() => { try { StartWorkInternal(); } catch (Exception ex) { workerError = ex; } });
             m_worker.Start();
             // Blocks the calling thread until the worker finishes, checking every 500 ms.
             // Subclasses call Application.DoEvents from stage callbacks to keep the UI responsive.
@@ -84,6 +85,8 @@ namespace SelsaRen.Diff.UI
             
             Project.OnStageStart -= new CoreProject.DelegateOnStageStart(OnStageStart);
             Project.OnUpdateProgress -= new CoreProject.DelegateOnUpdateProgress(OnUpdateProgress);
+            if (workerError != null)
+                throw workerError;
         }
 
         protected abstract void StartWorkInternal();
