@@ -125,7 +125,8 @@ namespace SelsaRen.Diff.Shared.UI.ProgressInfos
             Project.OnStageStart += OnStageStart;
             Project.OnUpdateProgress += OnUpdateProgress;
 
-            worker = new Thread(StartWorkInternal);
+            System.Exception workerError = null;
+            worker = new Thread(() => { try { StartWorkInternal(); } catch (System.Exception ex) { workerError = ex; } });
             worker.Name = "ComparingThread";
             worker.Start();
 
@@ -136,6 +137,10 @@ namespace SelsaRen.Diff.Shared.UI.ProgressInfos
 
             Project.OnStageStart -= OnStageStart;
             Project.OnUpdateProgress -= OnUpdateProgress;
+            if (workerError != null)
+            {
+                throw workerError;
+            }
         }
 
         /// <summary>
