@@ -131,6 +131,21 @@ namespace SelsaRen.Tests.Program
         }
 
         [Fact]
+        public void CancelInTheOptionsFormKeepsTheTemplatesAfterDefaults()
+        {
+            GuiOptions options = new GuiOptions();
+            options.SetDefaults();
+            options.SyncScriptFileNameTemplate = "Mine";
+            GuiOptions kept = new GuiOptions();
+            options.Copy(kept); // the options form opens
+
+            options.SetDefaults(); // Defaults, then Cancel
+            kept.Copy(options);
+
+            Assert.Equal("Mine", options.ExportTemplateMapper["Synchronization script"]);
+        }
+
+        [Fact]
         public void AScriptFolderIsComparedWithARepositoryFolderAndSynchronizedIntoIt()
         {
             string source = Write("source", "CREATE TABLE [dbo].[Orders] ([Id] int NOT NULL, [Note] nvarchar(50) NULL)");
