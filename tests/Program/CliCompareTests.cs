@@ -3,10 +3,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Xml;
 using SelsaRen.Diff.Shared.Cli;
 using SelsaRen.Diff.Shared.Common;
 using SelsaRen.Diff.Shared.DiffCommon.ProjectActions;
 using SelsaRen.Diff.Shared.Engine;
+using SelsaRen.Diff.Shared.Engine.Db;
 using SelsaRen.Diff.Shared.UI;
 using SelsaRen.Diff.Shared.UI.Controls.MainGrid;
 using SelsaRen.Diff.Shared.UI.Forms;
@@ -143,6 +145,19 @@ namespace SelsaRen.Tests.Program
             kept.Copy(options);
 
             Assert.Equal("Mine", options.ExportTemplateMapper["Synchronization script"]);
+        }
+
+        [Fact]
+        public void AGitSideOfASavedProjectKeepsItsWorkingFolder()
+        {
+            DiffDatabaseInfo side = new DiffDatabaseInfo { DiffSourceType = DiffDataSourceType.SourceControl, SourceControlType = "Git", ProjectPath = "$/db", WorkingFolder = @"C:\work\" };
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(DiffSession.GetXmlString(side, 1, false, false));
+
+            DiffDatabaseInfo read = new DiffDatabaseInfo();
+            DiffSession.ParseDatabaseInfoXml(read, doc.DocumentElement, false, false);
+
+            Assert.Equal(side.LocalScriptPath, read.LocalScriptPath);
         }
 
         [Fact]
