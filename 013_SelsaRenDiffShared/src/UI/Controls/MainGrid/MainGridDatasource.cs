@@ -94,10 +94,10 @@ namespace SelsaRen.Diff.Shared.UI.Controls.MainGrid
             get
             {
                 // This is true when at least one side is source control and not native.
-                return (Commons.CurrentProject.Database1.DatabaseInfo.DiffSourceType == DiffDataSourceType.SourceControl &&
-                    !Commons.CurrentProject.Database1.DatabaseInfo.IsNative) ||
-                    (Commons.CurrentProject.Database2.DatabaseInfo.DiffSourceType == DiffDataSourceType.SourceControl &&
-                    !Commons.CurrentProject.Database2.DatabaseInfo.IsNative);
+                return (Commons.TemporaryProject.Database1.DatabaseInfo.DiffSourceType == DiffDataSourceType.SourceControl &&
+                    !Commons.TemporaryProject.Database1.DatabaseInfo.IsNative) ||
+                    (Commons.TemporaryProject.Database2.DatabaseInfo.DiffSourceType == DiffDataSourceType.SourceControl &&
+                    !Commons.TemporaryProject.Database2.DatabaseInfo.IsNative);
             }
         }
 
