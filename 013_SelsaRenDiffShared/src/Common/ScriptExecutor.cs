@@ -67,6 +67,10 @@ namespace SelsaRen.Diff.Shared.Common
                 cancel = (args.Cancel);
             }
 
+            // The messages are already in ServerMsgs, so a run that goes on clears them and the
+            // next stage does not copy them again.
+            if (!cancel)
+                DB.ClearErrors();
             return cancel;
         }
 
