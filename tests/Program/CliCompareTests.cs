@@ -72,6 +72,7 @@ namespace SelsaRen.Tests.Program
 
             Run("/sf1:" + source, "/sf2:" + destination);
             DiffProject project = Commons.RootDiffProject;
+            project.ReportSettings.Xml.Different = false;
             project.FillProjectDocument(Commons.CurrentProject);
             project.Save(file);
             project.UpdateComparedDate(); // as the compare of a saved project does
@@ -82,6 +83,9 @@ namespace SelsaRen.Tests.Program
             ProjectAccessor accessor = new DefaultProjectAccessorFactory().GetProjectAccessor(file);
             Assert.Equal(new[] { source, destination, "Script folder" }, new[] { accessor.Database, accessor.Database2, accessor.DatasourceType1 });
             Assert.Equal(file, GuiOptions.Instance.RecentProjects[0].FilePath);
+            project.ReportSettings.Xml.Different = true;
+            Assert.True(project.LoadFromFile(file));
+            Assert.False(project.ReportSettings.Xml.Different);
         }
 
         [Fact]
