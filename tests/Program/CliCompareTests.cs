@@ -3,10 +3,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Xml;
 using SelsaRen.Diff.Shared.Cli;
 using SelsaRen.Diff.Shared.Common;
 using SelsaRen.Diff.Shared.DiffCommon.ProjectActions;
 using SelsaRen.Diff.Shared.Engine;
+using SelsaRen.Diff.Shared.Engine.Db;
 using SelsaRen.Diff.Shared.UI;
 using SelsaRen.Diff.Shared.UI.Controls.MainGrid;
 using SelsaRen.Diff.Shared.UI.Forms;
@@ -70,6 +72,7 @@ namespace SelsaRen.Tests.Program
 
             Run("/sf1:" + source, "/sf2:" + destination);
             DiffProject project = Commons.RootDiffProject;
+            project.ReportSettings.Xml.Different = false;
             project.FillProjectDocument(Commons.CurrentProject);
             project.Save(file);
             project.UpdateComparedDate(); // as the compare of a saved project does
@@ -80,6 +83,33 @@ namespace SelsaRen.Tests.Program
             ProjectAccessor accessor = new DefaultProjectAccessorFactory().GetProjectAccessor(file);
             Assert.Equal(new[] { source, destination, "Script folder" }, new[] { accessor.Database, accessor.Database2, accessor.DatasourceType1 });
             Assert.Equal(file, GuiOptions.Instance.RecentProjects[0].FilePath);
+            project.ReportSettings.Xml.Different = true;
+            Assert.True(project.LoadFromFile(file));
+            Assert.False(project.ReportSettings.Xml.Different);
+        }
+
+        [Fact]
+        public void TheSyncWizardSettingsOfASavedProjectAreReadBack()
+        {
+            string file = Path.Combine(m_folder, "one.axds");
+            Run("/sf1:" + SourceWithTable(), "/sf2:" + DestinationWithView());
+            Commons.RootDiffProject.SynchronizationWizardOptions.SourceControlComments = "Nightly sync";
+            Commons.RootDiffProject.FillProjectDocument(Commons.CurrentProject);
+            Commons.RootDiffProject.Save(file);
+
+            Commons.RootDiffProject = Commons.CreateProject();
+            Assert.True(Commons.RootDiffProject.LoadFromFile(file));
+            Assert.Equal("Nightly sync", Commons.RootDiffProject.SynchronizationWizardOptions.SourceControlComments);
+        }
+
+        [Fact]
+        public void ThePasswordOfAnOlderProjectIsReadBack()
+        {
+            System.Xml.XmlElement database = new System.Xml.XmlDocument().CreateElement("Database");
+            database.SetAttribute("Password", SelsaRen.Diff.Shared.DiffCommon.Crypto.EncryptMachineIndepended("secret"));
+            SelsaRen.Diff.Shared.Engine.Db.DiffSession session = new SelsaRen.Diff.Shared.Engine.Db.DiffSession();
+            SelsaRen.Diff.Shared.Engine.Db.DiffSession.ParseDatabaseInfoXml(session, database, true, false);
+            Assert.Equal("secret", session.Password);
         }
 
         [Fact]
@@ -104,6 +134,34 @@ namespace SelsaRen.Tests.Program
             Assert.True(read.ShowDefaultQualification);
             Assert.Equal(file, read.RecentProjects[0].FilePath);
             Assert.Equal("Tester", read.Author);
+        }
+
+        [Fact]
+        public void CancelInTheOptionsFormKeepsTheTemplatesAfterDefaults()
+        {
+            GuiOptions options = new GuiOptions();
+            options.SetDefaults();
+            options.SyncScriptFileNameTemplate = "Mine";
+            GuiOptions kept = new GuiOptions();
+            options.Copy(kept); // the options form opens
+
+            options.SetDefaults(); // Defaults, then Cancel
+            kept.Copy(options);
+
+            Assert.Equal("Mine", options.ExportTemplateMapper["Synchronization script"]);
+        }
+
+        [Fact]
+        public void AGitSideOfASavedProjectKeepsItsWorkingFolder()
+        {
+            DiffDatabaseInfo side = new DiffDatabaseInfo { DiffSourceType = DiffDataSourceType.SourceControl, SourceControlType = "Git", ProjectPath = "$/db", WorkingFolder = @"C:\work\" };
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(DiffSession.GetXmlString(side, 1, false, false));
+
+            DiffDatabaseInfo read = new DiffDatabaseInfo();
+            DiffSession.ParseDatabaseInfoXml(read, doc.DocumentElement, false, false);
+
+            Assert.Equal(side.LocalScriptPath, read.LocalScriptPath);
         }
 
         [Fact]
@@ -133,6 +191,17 @@ namespace SelsaRen.Tests.Program
 
             Assert.Equal(0, Run("/sf1:" + source, "/sf2:" + destination, "/ot:sql", "/on:" + script));
             Assert.Contains("DROP TABLE [dbo].[Old]", File.ReadAllText(script));
+        }
+
+        [Fact]
+        public void AnAnsiSyncScriptKeepsNonAsciiNames()
+        {
+            string source = Write("source", "CREATE TABLE [dbo].[Caf\u00e9] ([Id] int NOT NULL)", "Tables/dbo.Caf\u00e9.sql");
+            string destination = Write("destination", "CREATE TABLE [dbo].[Orders] ([Id] int NOT NULL)");
+            string script = Path.Combine(m_folder, "sync.sql");
+
+            Assert.Equal(0, Run("/sf1:" + source, "/sf2:" + destination, "/ot:sql", "/on:" + script, "/enc:Ansi"));
+            Assert.Contains("CREATE TABLE [dbo].[Caf\u00e9]", File.ReadAllText(script, System.Text.Encoding.Default));
         }
 
         [Fact]
@@ -213,6 +282,35 @@ namespace SelsaRen.Tests.Program
             grid.GetRowObjectBindingList().OfType<GridRowObject>().First(r => r.Object.Name2 == "vOrders").Object.FilterMatched = false;
             Assert.Equal(grid.Count - 1, grid.Count - grid.FilteredOutCount);
             Assert.Equal(grid.GetRowObjectBindingList().Count(r => r.FilterMatched), grid.Count - grid.FilteredOutCount);
+        }
+
+        /// <summary>
+        /// A saved project's managed owners are kept when the run gives no /mo.
+        /// </summary>
+        [Fact]
+        public void ASavedProjectKeepsItsManagedOwners()
+        {
+            string file = Path.Combine(m_folder, "one.axds");
+            Run("/sf1:" + SourceWithTable(), "/sf2:" + DestinationWithView());
+            Commons.CurrentProject.Options.ManageOwners = true;
+            Commons.RootDiffProject.FillProjectDocument(Commons.CurrentProject);
+            Commons.RootDiffProject.Save(file);
+
+            Assert.Equal(0, Run("/pr:" + file, "/ot:sql", "/on:" + Path.Combine(m_folder, "sync.sql")));
+            Assert.True(Commons.CurrentProject.Options.ManageOwners);
+        }
+
+        /// <summary>
+        /// The secondary report's schema options go with the secondary output's schema format.
+        /// </summary>
+        [Fact]
+        public void SchemaReportOptionsOfTheSecondOutputFollowItsType()
+        {
+            string report = Path.Combine(m_folder, "schema.html");
+
+            Assert.Equal(0, Run("/sf1:" + SourceWithTable(), "/sf2:" + DestinationWithView(), "/ot:sql",
+                "/on:" + Path.Combine(m_folder, "sync.sql"), "/ot2:html_schema_source", "/on2:" + report, "/hsro2:d"));
+            Assert.True(File.Exists(report));
         }
 
         private static int Run(params string[] args)
