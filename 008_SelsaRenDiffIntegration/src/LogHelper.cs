@@ -4,7 +4,7 @@ using System.Reflection;
 using System.Threading;
 using SelsaRen.Activation;
 using SelsaRen.Activation.UI;
-using SelsaRen.Common.Compress.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 using SelsaRen.Common.Utils;
 
 namespace SelsaRen.Diff.Integration

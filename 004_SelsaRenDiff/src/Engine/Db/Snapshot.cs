@@ -9,7 +9,7 @@ namespace SelsaRen.Diff.Engine.Db
     using System.Security.Cryptography;
 
     using Properties;
-    using SelsaRen.Common.Compress.GZip;
+    using ICSharpCode.SharpZipLib.GZip;
     using SelsaRen.Common.Scripting;
     using System.Text;
     using SelsaRen.Diff.Common;

@@ -3,7 +3,7 @@ using System.Security.Cryptography;
 using System.Text;
 using System.IO;
 using System.Xml;
-using SelsaRen.Common.Compress.GZip;
+using ICSharpCode.SharpZipLib.GZip;
 using SelsaRen.Common.Scripting;
 using SelsaRen.Common.Misc;
 using SelsaRen.Diff.Shared.Common;
