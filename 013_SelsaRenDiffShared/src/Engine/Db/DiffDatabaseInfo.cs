@@ -219,9 +219,6 @@ namespace SelsaRen.Diff.Shared.Engine.Db
         /// </summary>
         public string DatabaseForSysObjects;
 
-        private string dbName;
-        private bool trusted;
-
         /// <summary>
         /// constructor
         /// </summary>
