@@ -93,8 +93,8 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                     };
                     return compatibilityLevels110;
 
-                // Case 105 has no 105 level of its own and stops at Sql2008 (100), the highest
-                // level listed below 110.
+                // Versions 100 and 105 share one list: 105 has no level of its own and stops at
+                // Sql2008 (100), the highest level listed below 110.
                 case 100:
                 case 105:
                     object[] compatibilityLevels105 =
