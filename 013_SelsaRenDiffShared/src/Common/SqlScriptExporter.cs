@@ -234,6 +234,8 @@ namespace SelsaRen.Diff.Shared.Common
                         {
                             foreach (Warning warning in warnings)
                             {
+                                // Only warnings whose ObjectName equals QualifiedName2 are
+                                // written. Any other warning is skipped before its INSERT starts.
                                 if (!warning.ObjectName.Equals(catalogObject.QualifiedName2))
                                     continue;
                                 sb.Append("INSERT INTO [dbo].[SchemaComparisonWarnings](");
@@ -246,19 +248,13 @@ namespace SelsaRen.Diff.Shared.Common
                                     }
                                 }
                                 sb.Append(") VALUES (");
-
-                                // Only warnings whose ObjectName equals QualifiedName2 are
-                                // written. Any other warning is skipped before its INSERT starts.
-                                if (warning.ObjectName.Equals(catalogObject.QualifiedName2))
-                                {
-                                    sb.Append("@AffectedObjectID, ");//affectedObjectId
-                                    sb.Append(SqlScriptExportHelper.GetNullStringIfNull(warning.ObjectName));//affectedObjectName
-                                    sb.Append(SqlScriptExportHelper.GetNullStringIfNull(warning.Priority));//warningLvLDescription
-                                    sb.Append(SqlScriptExportHelper.GetNullStringIfNull(warning.IntPriority.ToString()));//warningLvl
-                                    sb.Append(SqlScriptExportHelper.GetNullStringIfNull(warning.Caption));//warningCaption
-                                    sb.Append(SqlScriptExportHelper.GetInSingleQuotesAndComma(warning.Description));//warningDescription
-                                    sb.Append("GETDATE());");//modTime
-                                }
+                                sb.Append("@AffectedObjectID, ");//affectedObjectId
+                                sb.Append(SqlScriptExportHelper.GetNullStringIfNull(warning.ObjectName));//affectedObjectName
+                                sb.Append(SqlScriptExportHelper.GetNullStringIfNull(warning.Priority));//warningLvLDescription
+                                sb.Append(SqlScriptExportHelper.GetNullStringIfNull(warning.IntPriority.ToString()));//warningLvl
+                                sb.Append(SqlScriptExportHelper.GetNullStringIfNull(warning.Caption));//warningCaption
+                                sb.Append(SqlScriptExportHelper.GetInSingleQuotesAndComma(warning.Description));//warningDescription
+                                sb.Append("GETDATE());");//modTime
                             }
                         }
                     }
