@@ -255,10 +255,6 @@ namespace SelsaRen.Diff.Shared.Engine.Batch.Translators
                     content.Append(SnapshotFilePathForFolder);
                     content.Append(BackupScriptFolder);
                 }
-            if (Backup == null)
-            {
-                Backup = UI.Commons.Backup;
-            }
         }
 			
 			return content.ToString();
