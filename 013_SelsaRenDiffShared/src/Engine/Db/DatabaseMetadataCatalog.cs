@@ -622,7 +622,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
 							Parser.SkipScanningDropNonessentialClasses = false;
 						}
 
-						// DEV-100060: Fix for parsing users when source and target schemas are selected.
+						// Fix for parsing users when source and target schemas are selected.
 						// The "User" is on the list of SkipScanningDropNonessentialClasses classes, but it is necessary
 						// in Searching procedure to get models of every procedure for filtering it by schema name.
 						if (((ICollection)this.Catalog.Queues).Count > 0)

@@ -228,7 +228,6 @@ namespace SelsaRen.Diff.Shared.Engine.Db
             }
             catch (IndexOutOfRangeException)
             {
-                // SFS - 24221
                 // ignored! 
             }
         }
@@ -274,7 +273,6 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                     throw new DiffApplicationException(strings.SnapshotFileHasIncorrectHeader);
                 }
 
-                // SFS - 31658
                 string lastSection = headerString.Substring(1000, headerString.Length - 1000);
                 // If "HASH:" is missing, IndexOf gives -1 and the start becomes 4, so the check
                 // below does not catch that case.
@@ -300,7 +298,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                         // is complete Base64.
                         if (header.Length >= BUFFER_SIZE)
                         {
-                            if (header.Length > 2) // SFS - 34521
+                            if (header.Length > 2)
                             {
                                 byte[] buffer = Convert.FromBase64String(header.ToString());
                                 zipped.Write(buffer, 0, buffer.Length);
@@ -308,7 +306,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                             header.Length = 0;
                         }
                     }
-                    if (header.Length > 2)  // SFS - 34521
+                    if (header.Length > 2)
                     {
                         byte[] buffer = Convert.FromBase64String(header.ToString());
                         zipped.Write(buffer, 0, buffer.Length);

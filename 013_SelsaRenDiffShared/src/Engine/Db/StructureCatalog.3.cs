@@ -31,29 +31,29 @@ namespace SelsaRen.Diff.Shared.Engine.Db
 			bool result = true;
 			int count = 0;
 
-			//#87157 - Do not check file groups if file groups are disabled
+			//Do not check file groups if file groups are disabled
 			if (currentProject.Options.IgnoreFileGroups)
 			{
 				currentProject.Options.IgnoreDataCompression = true;
 			}
-			//#90470 - If new object are ignored, set the flag that all objects are not being compared
+			//If new object are ignored, set the flag that all objects are not being compared
 			if (currentProject.Options.IgnoreNewObjects)
 			{
 				CompareAll = false;
 			}
 
 
-			//SQL-1115: save the initial script compatibility level to use it later
+			//save the initial script compatibility level to use it later
 			ScriptCompatibilityLevel savedSCL = currentProject.Options.ScriptCompatibility;
 
-			//SQL-1115: use the comparison compatibility level as the script compatibility level while comparing
+			//use the comparison compatibility level as the script compatibility level while comparing
 			currentProject.Options.ScriptCompatibility = currentProject.ComparisonCompatibilityLevel;
 
 			// Options are prepared after the compatibility level swap, so they see the comparison
 			// level rather than the script level.
 			SelsaRen.Diff.Shared.Engine.Helper.BodiesHelper.PrepareOptions(CurrentProject.Options);
 
-			//SQL-3585 - comparison log not detailed enough
+			//detailed comparison log
 			int comparedCount = 0;
 			if (!CoreProject.IsGuiMode && !IsRecompare)
 			{
@@ -151,7 +151,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
 			}
 			finally
 			{
-				//SQL-1115: restore back the script compatibility level
+				//restore back the script compatibility level
 				currentProject.Options.ScriptCompatibility = savedSCL;
 				LogComparingDetails();
 			}
@@ -355,7 +355,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
 				if (fileStream != null)
 				{
 					fileStream.Close();
-					//SQL-3566 - log output of the sync script path
+					//log output of the sync script path
 					if (!CoreProject.IsGuiMode)
 					{
 						// Set only in command-line mode; in GUI mode, the last script path is left
@@ -549,7 +549,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
 				// wins.
 				foreach (CatalogObject obj in Objects)
 				{
-					// check for schemaless object (#73476)
+					// check for schemaless object
 					if (obj.Name1 == dep.ObjectName || obj.Name2 == dep.ObjectName)
 						objDep = obj;
 				}
@@ -609,7 +609,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
 			SortedList<string, ParentDep> reqParents = new SortedList<string, ParentDep>();
 			SortedList<string, string> incompatibilityParents = new SortedList<string, string>();
 			List<CatalogObject> finished = new List<CatalogObject>();
-			//SQL-4364 Treat reqParents and incompatibilityParents separately
+			//Treat reqParents and incompatibilityParents separately
 			while (toCheck.Count > 0)
 			{
 				reqDependencies.Clear();
@@ -622,7 +622,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
 					{
 						if (obj.InSource && currentProject.SourceDatabase.Parser != null)
 						{
-							//SQL-3807 - "Object does not exist" error received when dependent objects' checkbox is unchecked
+							//"Object does not exist" error received when dependent objects' checkbox is unchecked
 							if (currentProject.Options.IncludeDependentObjects)
 							{
 								FillNewDependencies(reqDependencies, obj);

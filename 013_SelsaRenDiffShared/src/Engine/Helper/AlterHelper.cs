@@ -324,8 +324,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                 // remove extended properties and permissions for alter purpose
                 if (obj.Diff.Get(DiffCode.ExtendedProperties))
                 {
-                    // Workaround for bug 16820. 
-                    // Drop an ExtendedProperty and Create it with a different name raise the 16820 bug for Sql 2005+.
+                    // Dropping an ExtendedProperty and creating it with a different name fails for Sql 2005+.
                     // Set the LevelValueName of the Extended Property to the new LevelValueName.
                     object level1Name = null;
 
@@ -765,7 +764,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
             }
             // Flushing here writes the member drops to the before-stream before anything else is
             // queued, which keeps role member changes in the order they are executed.
-            scriptBefore.Flush(); // BUG 14761: Added "flush" so role members can be scripted in proper order
+            scriptBefore.Flush(); // Added "flush" so role members can be scripted in proper order
 
 
             scriptSummary = false;
@@ -989,8 +988,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                 // remove extended properties and permissions for alter purpose
                 if (obj.Diff.Get(DiffCode.ExtendedProperties))
                 {
-                    // Workaround for bug 16820. 
-                    // Drop an ExtendedProperty and Create it with a different name raise the 16820 bug for Sql 2005+.
+                    // Dropping an ExtendedProperty and creating it with a different name fails for Sql 2005+.
                     // Set the LevelValueName of the Extended Property to the new LevelValueName.
                     object level1Name = null;
 

@@ -516,7 +516,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
             string script = string.Empty;
             try
             {
-                //Table Trigger will be cleared of owner - DDC-3589
+                //Table Trigger will be cleared of owner
                 switch (obj)
                 {
                     case SqlCommentedObject commentedObject:
@@ -787,7 +787,6 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
         }
 
         /// <summary>
-        /// For DDC-3336 also DDC-3285
         /// This method will replace first CREATE token into first ALTER
         /// and even though still need to parse body further. 
         /// </summary>

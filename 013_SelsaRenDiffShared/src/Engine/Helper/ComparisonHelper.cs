@@ -1016,7 +1016,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                         case "USER":
                         case "SCHEMA":
                             {
-                                // SUM:BITS:72272: user ALPHA and user BETA have the same eprops
+                                // user ALPHA and user BETA have the same eprops
                                 string level0name1 = prop1.Level0Name as string;
                                 string level0name2 = prop2.Level0Name as string;
                                 if (level0name1 != null && level0name2 != null)
@@ -1156,7 +1156,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                 columnStoreIndex2 = sql2012Index2.IsColumnstoreIndex;
             }
 
-            // SUM:BITS:86102: if table is memory optimized then Clustered attributes makes no sense
+            // if table is memory optimized then Clustered attributes makes no sense
             if (!(ind1.IsClustered && columnStoreIndex1 && ind2.IsClustered && columnStoreIndex2)
                 && formater.CompareStrings(ind1.ColList, ind2.ColList, formater.Options.IgnoreCaseInNames) != 0)
             {
@@ -2258,7 +2258,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
             if (ind1.FulltextCatalog != null && ind2.FulltextCatalog != null
                 && formater.CompareStrings(ind1.FulltextCatalog.Name, ind2.FulltextCatalog.Name, formater.Options.IgnoreCaseInNames) != 0)
             {
-                // SUM:BITS:61586: 'Owner' & 'IncludedTable' cannot be a subject of comparison since object owner and constraint table could be mapped
+                // 'Owner' & 'IncludedTable' cannot be a subject of comparison since object owner and constraint table could be mapped
                 return false;
             }
 
@@ -2390,7 +2390,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                         }
                         break;
 
-                    // SUM:BITS: 63131 parameterTypeName == native
+                    // parameterTypeName == native
                     default:
                         switch (prm1.NativeTypeName)
                         {
@@ -2635,7 +2635,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
 
                     if (format.Options.IgnoreCase)
                     {
-                        // SUM:BITS:73144:IgnoreCaseInNames is handled in function (v1 and v2 already formatted in function below)
+                        // IgnoreCaseInNames is handled in function (v1 and v2 already formatted in function below)
                         areEqual = v1.ToUpper(CultureInfo.InvariantCulture) == v2.ToUpper(CultureInfo.InvariantCulture);
                     }
                     else
@@ -2648,7 +2648,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                         return true;
                     }
 
-                    // SUM:BITS:85040: this method apply formater.FormatSqlBodyForCompare()
+                    // this method apply formater.FormatSqlBodyForCompare()
                     // parsed object name and passed that parameter cannot be null (tsql)
                     // to support renames we have to use reformated body here
                     v1 = BodiesHelper.TrimLastCr(BodiesHelper.FormatBodyForComparison(parentObj1.Formater, FormatObjectName(parentObj1, false, addWithEncryprion), parentObj1.Db.ServerVersion));
@@ -2662,7 +2662,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
 
             if (format.Options.IgnoreCase)
             {
-                // SUM:BITS:73144:IgnoreCaseInNames is handled in function (v1 and v2 already formatted in function below)
+                // IgnoreCaseInNames is handled in function (v1 and v2 already formatted in function below)
                 return v1.ToUpper(CultureInfo.InvariantCulture) == v2.ToUpper(CultureInfo.InvariantCulture);
             }
             else

@@ -606,7 +606,6 @@ namespace SelsaRen.Diff.Shared.Engine.SourceControls
                         if (m_connectionInfo.SourceControlType.Contains("Team Foundation Server"))
                         {
                             ClearFolder();
-                            // tswg-3798
                             // To force the Get() to overwrite the working directory
                             // Removes the mapping so that the source control gives no message
                             // And overwrites the working folder

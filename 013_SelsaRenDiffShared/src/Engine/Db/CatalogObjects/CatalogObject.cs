@@ -2747,7 +2747,6 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 						var Sbody = SQLobject.Bodies.AsIDictionary[x] as SqlBody;
 						if (Sbody.Number > 1)
 						{
-							//Related to defect #271612
 							if (!dic.ContainsKey(x))
 							{
 								dic.Add(x, Sbody.Body);
@@ -2778,7 +2777,6 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 				obj.Formater.Options.IgnoreSpace = ignoreSpace;
 
 
-				//Related to defect #271612
 				//set original body in destination/source after ScriptCreate call
 				if (dic.Count > 0)//is the body update
 				{

@@ -318,7 +318,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                                 // A table type has no nullability of its own, so any Nullable flag
                                 // set by the shared scalar checks above is cleared here.
                                 result.Set(DiffCode.Nullable, false);
-                                //80743 - clone Sql object formater to be able later to compare table type with update columns and constraints table columns
+                                //clone Sql object formater to be able later to compare table type with update columns and constraints table columns
                                 bool ignoreIndexesName = src2008Type.Formater.Options.IgnoreIndexesName;
                                 bool ignoreConstraintNames = src2008Type.Formater.Options.IgnoreConstraintNames;
                                 bool ignoreFileGroups = src2008Type.Formater.Options.IgnoreFileGroups;
@@ -348,7 +348,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                                     result.Set(DiffCode.MemoryOptimizedTable, !(src2014Type.IsMemoryOptimized == dst2014Type.IsMemoryOptimized));
                                 }
 
-                                //80743 - restore Sql object formater
+                                //restore Sql object formater
                                 src2008Type.Formater.Options.IgnoreIndexesName = ignoreIndexesName;
                                 src2008Type.Formater.Options.IgnoreConstraintNames = ignoreConstraintNames;
                                 src2008Type.Formater.Options.IgnoreFileGroups = ignoreFileGroups; 
