@@ -222,9 +222,9 @@ SelsaRen.Diff.Shared.Engine.Db
 				sortedTopSummaryList.Sort(CompareByTopOrderUserAddRolesForCreate);
 				long orderIndex = -9223372036854775807L;
 				foreach (SelsaRen.Diff.Shared.Engine.Comments.Summary
-					item2 in sortedTopSummaryList)
+					summary in sortedTopSummaryList)
 				{
-					item2.TopOrder = orderIndex++;
+					summary.TopOrder = orderIndex++;
 				}
 				sortedTopSummaryList.Clear();
 				sortedTopSummaryList = null;
@@ -260,47 +260,47 @@ SelsaRen.Diff.Shared.Engine.Db
 					for (int j = 0; j < countBeforeFulltextCatalogs; j++)
 					{
 						SelsaRen.Diff.Shared.Engine.Comments.Summary
-					item3 = currentProject.Summaries
+					summary = currentProject.Summaries
 							.Summaries.GetByIndex(currentProject
 							.Summaries.Summaries.Count -
 							countBeforeFulltextCatalogs + j) as
 							SelsaRen.Diff.Shared.Engine.Comments.Summary;
-						item3.TopOrder = orderIndex++;
+						summary.TopOrder = orderIndex++;
 					}
 				}
 				num = 0;
 				int countBefore = currentProject.Summaries
 					.Summaries.Count;
-				foreach (CatalogObject item4 in this[SqlObjClass
+				foreach (CatalogObject stoplist in this[SqlObjClass
 					.Fulltext])
 				{
-					if (!item4.IncludeInSyncScript)
+					if (!stoplist.IncludeInSyncScript)
 					{
 						continue;
 					}
 					// Stoplists are only created when the compatibility level value is 105 or
 					// higher. Below that a warning is recorded and nothing is scripted.
-					if (item4.InSourceOnly)
+					if (stoplist.InSourceOnly)
 					{
 						if ((int)CurrentProject.SynchronizeCompatibilityLevel <
 							105)
 						{
 							CurrentProject.Warnings.Add(SelsaRen.Diff.Shared.Engine.Comments.WarningType
-									.FulltextStoplistIsNotSupported, item4
+									.FulltextStoplistIsNotSupported, stoplist
 									.SqlObjectSource.QualifiedName,
-									item4.SqlObjectSource);
+									stoplist.SqlObjectSource);
 						}
 						else
 						{
-							item4.SqlObjectSource
+							stoplist.SqlObjectSource
 								.ScriptCreate(streamWriter);
 						}
 					}
-					else if (item4.Different && item4.Diff
+					else if (stoplist.Different && stoplist.Diff
 						.Get(SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 						.DiffCode.Owner))
 					{
-						item4.SqlObjectDestination
+						stoplist.SqlObjectDestination
 							.ScriptDrop(streamWriter);
 					}
 					// Each summary added by this object takes the next TopOrder in sequence,
@@ -308,16 +308,16 @@ SelsaRen.Diff.Shared.Engine.Db
 					if (currentProject.Summaries.Summaries.Count >
 						countBefore)
 					{
-						int diff2008 = currentProject.Summaries
+						int addedCount = currentProject.Summaries
 							.Summaries.Count - countBefore;
-						for (int k = 0; k < diff2008; k++)
+						for (int k = 0; k < addedCount; k++)
 						{
 							SelsaRen.Diff.Shared.Engine.Comments.Summary
-					item5 = currentProject.Summaries
+					summary = currentProject.Summaries
 								.Summaries.GetByIndex(currentProject
 								.Summaries.Summaries.Count -
-								diff2008 + k) as SelsaRen.Diff.Shared.Engine.Comments.Summary;
-							item5.TopOrder = orderIndex++;
+								addedCount + k) as SelsaRen.Diff.Shared.Engine.Comments.Summary;
+							summary.TopOrder = orderIndex++;
 						}
 						countBefore = currentProject.Summaries
 							.Summaries.Count;
@@ -329,13 +329,13 @@ SelsaRen.Diff.Shared.Engine.Db
 					= this[SqlObjClass.SearchPropertyList];
 				if (searchPropertyListCollection != null)
 				{
-					foreach (CatalogObject item6
+					foreach (CatalogObject searchPropertyList
 						in searchPropertyListCollection)
 					{
 						CurrentProject.CheckCancel();
-						if (item6.IncludeInSyncScript)
+						if (searchPropertyList.IncludeInSyncScript)
 						{
-							if (item6.InSourceOnly)
+							if (searchPropertyList.InSourceOnly)
 							{
 								// Search property lists require a compatibility level value of 110
 								// or higher. Below that only a warning is added.
@@ -345,35 +345,35 @@ SelsaRen.Diff.Shared.Engine.Db
 								{
 									CurrentProject.Warnings.Add(SelsaRen.Diff.Shared.Engine.Comments.WarningType
 										.SearchPropertyListIsNotSupported,
-										item6.SqlObjectSource.QualifiedName,
-										item6.SqlObjectSource);
+										searchPropertyList.SqlObjectSource.QualifiedName,
+										searchPropertyList.SqlObjectSource);
 								}
 								else
 								{
-									item6.SqlObjectSource
+									searchPropertyList.SqlObjectSource
 											.ScriptCreate(streamWriter);
 								}
 							}
-							else if (item6.Different && item6.Diff
+							else if (searchPropertyList.Different && searchPropertyList.Diff
 								.Get(DiffCode.Owner))
 							{
-								item6.SqlObjectDestination
+								searchPropertyList.SqlObjectDestination
 									.ScriptDrop(streamWriter);
 							}
 							if (currentProject.Summaries.Summaries
 								.Count > countBefore)
 							{
-								int diff2008 = currentProject
+								int addedCount = currentProject
 									.Summaries.Summaries.Count -
 									countBefore;
-								for (int i2 = 0; i2 < diff2008; i2++)
+								for (int i2 = 0; i2 < addedCount; i2++)
 								{
 									SelsaRen.Diff.Shared.Engine.Comments.Summary
-						item7 = currentProject.Summaries
+						summary = currentProject.Summaries
 									.Summaries.GetByIndex(currentProject
 										.Summaries.Summaries.Count -
-										diff2008 + i2) as SelsaRen.Diff.Shared.Engine.Comments.Summary;
-									item7.TopOrder = orderIndex++;
+										addedCount + i2) as SelsaRen.Diff.Shared.Engine.Comments.Summary;
+									summary.TopOrder = orderIndex++;
 								}
 								countBefore = currentProject.Summaries
 									.Summaries.Count;
@@ -389,7 +389,7 @@ SelsaRen.Diff.Shared.Engine.Db
 					// restored afterwards, so the index commands use mapped owners.
 					CurrentProject.Options.UseMappedOwners = true;
 					num = 0;
-					foreach (CatalogTable item8 in Tables)
+					foreach (CatalogTable catalogTable in Tables)
 					{
 						if (num++ % 100 == 0)
 						{
@@ -397,32 +397,32 @@ SelsaRen.Diff.Shared.Engine.Db
 						}
 						// Constraint bookkeeping from earlier runs is cleared for every table,
 						// including tables that are excluded, before anything is scripted.
-						item8.createdSqlConstraints.Clear();
-						item8.droppedSqlConstraints.Clear();
-						if (!item8.IncludeInSyncScript)
+						catalogTable.createdSqlConstraints.Clear();
+						catalogTable.droppedSqlConstraints.Clear();
+						if (!catalogTable.IncludeInSyncScript)
 						{
 							continue;
 						}
 						string command;
 						bool includeFulltext = false;
-						Sql2005Table table = ((item8.InDestination)
-							? (item8.TableDestination as Sql2005Table) : null);
+						Sql2005Table table = ((catalogTable.InDestination)
+							? (catalogTable.TableDestination as Sql2005Table) : null);
 						// Fulltext catalog scripting is included only when the destination index's
 						// catalog is itself part of the sync.
 						if (table != null && table.FulltextIndex !=
 							null && table.FulltextIndex.FulltextCatalog
 							!= null)
 						{
-							CatalogObject catalogObject2 = GetCatalogObject(SqlObjClass
+							CatalogObject fulltextCatalog = GetCatalogObject(SqlObjClass
 								.FullTextCatalog, string.Empty, table.FulltextIndex
 								.FulltextCatalog.Name);
-							if (catalogObject2 != null && catalogObject2
+							if (fulltextCatalog != null && fulltextCatalog
 								.IncludeInSyncScript)
 							{
 								includeFulltext = true;
 							}
 						}
-						item8.DropFulltextIndexes(out command,
+						catalogTable.DropFulltextIndexes(out command,
 							includeFulltext);
 						if (!string.IsNullOrEmpty(command))
 						{
@@ -436,31 +436,31 @@ SelsaRen.Diff.Shared.Engine.Db
 							continue;
 						}
 						string command2;
-						item8.CreateFulltextIndexes(out command2,
+						catalogTable.CreateFulltextIndexes(out command2,
 							includeFulltext);
 						if (string.IsNullOrEmpty(command2))
 						{
 							continue;
 						}
-						if (item8.InDestination)
+						if (catalogTable.InDestination)
 						{
-							if (!item8
+							if (!catalogTable
 								.WarningForSplitTransactionWasGenerated)
 							{
 								currentProject.Warnings.Add(SelsaRen.Diff.Shared.Engine.Comments.WarningType
-									.FulltextIndexAdded, item8.QualifiedNameDestination,
-									item8.SqlObjectDestination);
-								item8
+									.FulltextIndexAdded, catalogTable.QualifiedNameDestination,
+									catalogTable.SqlObjectDestination);
+								catalogTable
 									.WarningForSplitTransactionWasGenerated = true;
 							}
 						}
-						else if (item8.InSource && !item8
+						else if (catalogTable.InSource && !catalogTable
 							.WarningForSplitTransactionWasGenerated)
 						{
 							currentProject.Warnings.Add(SelsaRen.Diff.Shared.Engine.Comments.WarningType
-								.FulltextIndexAdded, item8.QualifiedNameSource,
-								item8.SqlObjectSource);
-							item8
+								.FulltextIndexAdded, catalogTable.QualifiedNameSource,
+								catalogTable.SqlObjectSource);
+							catalogTable
 								.WarningForSplitTransactionWasGenerated = true;
 						}
 					}
@@ -470,38 +470,38 @@ SelsaRen.Diff.Shared.Engine.Db
 				if (Views.Count > 0)
 				{
 					num = 0;
-					foreach (CatalogObject item9 in Views)
+					foreach (CatalogObject view in Views)
 					{
 						if (num++ % 100 == 0)
 						{
 							CurrentProject.CheckCancel();
 						}
-						if (!item9.IncludeInSyncScript)
+						if (!view.IncludeInSyncScript)
 						{
 							continue;
 						}
 						string command3;
 						bool includeFulltext2 = false;
-						Sql2005View catalogView2 = ((item9.InDestination)
-							? (item9.SqlObjectDestination as Sql2005View) :
+						Sql2005View catalogView2 = ((view.InDestination)
+							? (view.SqlObjectDestination as Sql2005View) :
 							null);
 						if (catalogView2 != null && catalogView2.FulltextIndex
 							!= null)
 						{
-							CatalogObject catalogObject3 = GetCatalogObject(SqlObjClass
+							CatalogObject fulltextCatalog = GetCatalogObject(SqlObjClass
 								.FullTextCatalog, string.Empty, catalogView2.FulltextIndex
 								.FulltextCatalogName);
 							// The class check keeps the flag from being set when a lookup by name
 							// returns an object of another class.
-							if (catalogObject3 != null && (long)catalogObject3
+							if (fulltextCatalog != null && (long)fulltextCatalog
 								.ObjectClass == (long)SqlObjClass.FullTextCatalog
-								&& catalogObject3.IncludeInSyncScript)
+								&& fulltextCatalog.IncludeInSyncScript)
 							{
 								includeFulltext2 = true;
 							}
 						}
 						CatalogObject.DropFulltextIndexes(out command3,
-							includeFulltext2, item9);
+							includeFulltext2, view);
 						if (!string.IsNullOrEmpty(command3))
 						{
 							streamWriter.Write(command3);
@@ -512,30 +512,30 @@ SelsaRen.Diff.Shared.Engine.Db
 						}
 						string command4;
 						CatalogObject.CreateFulltextIndexes(out command4,
-							includeFulltext2, item9);
+							includeFulltext2, view);
 						if (string.IsNullOrEmpty(command4))
 						{
 							continue;
 						}
-						if (item9.InDestination)
+						if (view.InDestination)
 						{
-							if (!item9
+							if (!view
 								.WarningForSplitTransactionWasGenerated)
 							{
 								currentProject.Warnings.Add(SelsaRen.Diff.Shared.Engine.Comments.WarningType
-									.FulltextIndexAdded, item9.QualifiedNameDestination,
-									item9.SqlObjectDestination);
-								item9
+									.FulltextIndexAdded, view.QualifiedNameDestination,
+									view.SqlObjectDestination);
+								view
 									.WarningForSplitTransactionWasGenerated = true;
 							}
 						}
-						else if (item9.InSource && !item9
+						else if (view.InSource && !view
 							.WarningForSplitTransactionWasGenerated)
 						{
 							currentProject.Warnings.Add(SelsaRen.Diff.Shared.Engine.Comments.WarningType
-								.FulltextIndexAdded, item9.QualifiedNameSource,
-								item9.SqlObjectSource);
-							item9
+								.FulltextIndexAdded, view.QualifiedNameSource,
+								view.SqlObjectSource);
+							view
 								.WarningForSplitTransactionWasGenerated = true;
 						}
 					}
@@ -583,21 +583,21 @@ SelsaRen.Diff.Shared.Engine.Db
 				}
 				countBefore = currentProject.Summaries.Summaries
 					.Count;
-				foreach (CatalogObject item10 in this[SqlObjClass
+				foreach (CatalogObject stoplist in this[SqlObjClass
 					.Fulltext])
 				{
 					CurrentProject.CheckCancel();
-					if (!item10.IncludeInSyncScript)
+					if (!stoplist.IncludeInSyncScript)
 					{
 						continue;
 					}
 					// Stoplists without an owner change are altered in place. The drop and
 					// recreate case is handled elsewhere.
-					if (item10.Different && !item10.Diff
+					if (stoplist.Different && !stoplist.Diff
 						.Get(SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 						.DiffCode.Owner))
 					{
-						item10.ScriptAlter(streamWriter,
+						stoplist.ScriptAlter(streamWriter,
 							streamWriter);
 					}
 					if (currentProject.Summaries.Summaries.Count >
@@ -608,11 +608,11 @@ SelsaRen.Diff.Shared.Engine.Db
 						for (int i3 = 0; i3 < countAfter; i3++)
 						{
 							SelsaRen.Diff.Shared.Engine.Comments.Summary
-					item11 = currentProject.Summaries
+					summary = currentProject.Summaries
 								.Summaries.GetByIndex(currentProject
 									.Summaries.Summaries.Count -
 									countAfter + i3) as SelsaRen.Diff.Shared.Engine.Comments.Summary;
-							item11.TopOrder = orderIndex++;
+							summary.TopOrder = orderIndex++;
 						}
 						countBefore = currentProject.Summaries
 							.Summaries.Count;
@@ -624,32 +624,32 @@ SelsaRen.Diff.Shared.Engine.Db
 					.SearchPropertyList];
 				if (searchPropertyListCollection != null)
 				{
-					foreach (CatalogObject item12
+					foreach (CatalogObject searchPropertyList
 						in searchPropertyListCollection)
 					{
 						CurrentProject.CheckCancel();
-						if (item12.IncludeInSyncScript)
+						if (searchPropertyList.IncludeInSyncScript)
 						{
-							if (item12.Different && !item12.Diff
+							if (searchPropertyList.Different && !searchPropertyList.Diff
 								.Get(SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 								.DiffCode.Owner))
 							{
-								item12.ScriptAlter(streamWriter,
+								searchPropertyList.ScriptAlter(streamWriter,
 									streamWriter);
 							}
 							if (currentProject.Summaries
 								.Summaries.Count > countBefore)
 							{
-								int i4 = currentProject.Summaries
+								int addedCount = currentProject.Summaries
 									.Summaries.Count - countBefore;
-								for (int sub = 0; sub < i4; sub++)
+								for (int sub = 0; sub < addedCount; sub++)
 								{
 									SelsaRen.Diff.Shared.Engine.Comments.Summary
-						item13 = currentProject.Summaries
+						summary = currentProject.Summaries
 										.Summaries.GetByIndex(currentProject
 										.Summaries.Summaries.Count -
-										i4 + sub) as SelsaRen.Diff.Shared.Engine.Comments.Summary;
-									item13.TopOrder = orderIndex++;
+										addedCount + sub) as SelsaRen.Diff.Shared.Engine.Comments.Summary;
+									summary.TopOrder = orderIndex++;
 								}
 								countBefore = currentProject.Summaries
 									.Summaries.Count;
@@ -735,20 +735,20 @@ SelsaRen.Diff.Shared.Engine.Db
 				if (Tables.Count > 0)
 				{
 					num = 0;
-					foreach (CatalogTable item14 in Tables)
+					foreach (CatalogTable catalogTable in Tables)
 					{
 						// fileStreamOrder ends up as the largest CreateOrder among all tables,
 						// excluded ones included. Deferred constraints are ordered after it.
-						if (fileStreamOrder < item14.CreateOrder)
+						if (fileStreamOrder < catalogTable.CreateOrder)
 						{
-							fileStreamOrder = item14.CreateOrder;
+							fileStreamOrder = catalogTable.CreateOrder;
 						}
 						if (num++ % 100 == 0)
 						{
 							CurrentProject.CheckCancel();
 						}
-						if (!item14.IncludeInSyncScript ||
-							!AllowSync(item14))
+						if (!catalogTable.IncludeInSyncScript ||
+							!AllowSync(catalogTable))
 						{
 							continue;
 						}
@@ -758,14 +758,14 @@ SelsaRen.Diff.Shared.Engine.Db
 							currentProject.UpdateProgress(string
 								.Format(CultureInfo.CurrentCulture,
 								Properties.strings.Synchronizing,
-								(item14.QualifiedNameSource !=
-								null) ? item14.QualifiedNameSource : item14
+								(catalogTable.QualifiedNameSource !=
+								null) ? catalogTable.QualifiedNameSource : catalogTable
 								.QualifiedNameDestination));
 						}
 						string dropCommand2;
 						string createCommand2;
 						string createFulltextCommand;
-						item14.Synchronize(out dropCommand2, out
+						catalogTable.Synchronize(out dropCommand2, out
 							createCommand2, out createFulltextCommand,
 							additionalConstraintsToAdd,
 							additionalConstraints);
@@ -775,33 +775,33 @@ SelsaRen.Diff.Shared.Engine.Db
 						bool includeErrorSave = currentProject.Options.IncludeError;
 						currentProject.Options.IncludeError
 							= false;
-						item14.CreateFulltextIndexes(out createFulltextCommand,
+						catalogTable.CreateFulltextIndexes(out createFulltextCommand,
 							includeFulltext3);
 						currentProject.Options.IncludeError
 							= includeErrorSave;
 						if (!string.IsNullOrEmpty(createFulltextCommand))
 						{
-							if (item14.InDestination)
+							if (catalogTable.InDestination)
 							{
-								if (!item14
+								if (!catalogTable
 									.WarningForSplitTransactionWasGenerated)
 								{
 									currentProject.Warnings.Add(SelsaRen.Diff.Shared.Engine.Comments.WarningType
-										.FulltextIndexAdded, item14
+										.FulltextIndexAdded, catalogTable
 										.QualifiedNameDestination,
-										item14.SqlObjectDestination);
-									item14
+										catalogTable.SqlObjectDestination);
+									catalogTable
 										.WarningForSplitTransactionWasGenerated = true;
 								}
 							}
-							else if (item14.InSource && !item14
+							else if (catalogTable.InSource && !catalogTable
 								.WarningForSplitTransactionWasGenerated)
 							{
 								currentProject.Warnings.Add(SelsaRen.Diff.Shared.Engine.Comments.WarningType
-									.FulltextIndexAdded, item14
-									.QualifiedNameSource, item14
+									.FulltextIndexAdded, catalogTable
+									.QualifiedNameSource, catalogTable
 									.SqlObjectSource);
-								item14
+								catalogTable
 									.WarningForSplitTransactionWasGenerated = true;
 							}
 							// A full-text index cannot be created inside a user transaction. The
@@ -820,15 +820,15 @@ SelsaRen.Diff.Shared.Engine.Db
 						// Only the first script for a given order key is kept. A later table with
 						// the same DropOrder or CreateOrder is silently left out.
 						if (!string.IsNullOrEmpty(dropCommand2) &&
-							!sortedList.Contains(item14.DropOrder))
+							!sortedList.Contains(catalogTable.DropOrder))
 						{
-							sortedList.Add(item14.DropOrder,
+							sortedList.Add(catalogTable.DropOrder,
 								dropCommand2);
 						}
 						if (!string.IsNullOrEmpty(createCommand2) &&
-							!sortedList2.Contains(item14.CreateOrder))
+							!sortedList2.Contains(catalogTable.CreateOrder))
 						{
-							sortedList2.Add(item14.CreateOrder,
+							sortedList2.Add(catalogTable.CreateOrder,
 								createCommand2);
 						}
 					}
@@ -844,43 +844,43 @@ SelsaRen.Diff.Shared.Engine.Db
 					fileStreamOrder++;
 				}
 				foreach (SelsaRen.Diff.Shared.Engine.Db.CatalogObjects.ScriptAction
-					item15 in additionalConstraintsToAdd)
+					action in additionalConstraintsToAdd)
 				{
-					if (item15.SubObject is
+					if (action.SubObject is
 						SqlExProperty)
 					{
 						// Extended properties are given the negated order, so they sort before the
 						// foreign keys scripted with the positive order.
-						item15.Script(streamWriter, fileStreamOrder
+						action.Script(streamWriter, fileStreamOrder
 							* -1L);
 					}
 				}
 				foreach (SelsaRen.Diff.Shared.Engine.Db.CatalogObjects.ScriptAction
-					item16 in additionalConstraintsToAdd)
+					action in additionalConstraintsToAdd)
 				{
-					if (!(item16.SubObject is
+					if (!(action.SubObject is
 						SqlForeignKey))
 					{
-						if (!(item16.SubObject is SqlReference))
+						if (!(action.SubObject is SqlReference))
 						{
 							continue;
 						}
 					}
-					item16.Script(streamWriter, fileStreamOrder);
+					action.Script(streamWriter, fileStreamOrder);
 					if (CurrentProject.Summaries.Summaries
 						.Count > 0)
 					{
 						SelsaRen.Diff.Shared.Engine.Comments.Summary
-					summary5 = CurrentProject.Summaries
+					summary = CurrentProject.Summaries
 							.Summaries.GetByIndex(CurrentProject
 							.Summaries.Summaries.Count - 1) as
 							SelsaRen.Diff.Shared.Engine.Comments.Summary;
 						// A negative SubOrder on the summary just added is made positive, so the
 						// foreign-key entry sorts after its table.
-						if (summary5 != null && summary5.SubOrder < 0)
+						if (summary != null && summary.SubOrder < 0)
 						{
-							summary5.SubOrder = -1 *
-								summary5.SubOrder;
+							summary.SubOrder = -1 *
+								summary.SubOrder;
 						}
 					}
 				}
@@ -917,25 +917,25 @@ SelsaRen.Diff.Shared.Engine.Db
 				currentProject.Options.IgnoreExtendedProperties
 					= true;
 				foreach (SelsaRen.Diff.Shared.Engine.Db.CatalogObjects.ScriptAction
-					item17 in additionalConstraints)
+					action in additionalConstraints)
 				{
-					if (item17.SubObject is
-						SqlForeignKey|| item17.SubObject is
-						SqlReference || item17.SubObject is
+					if (action.SubObject is
+						SqlForeignKey|| action.SubObject is
+						SqlReference || action.SubObject is
 						SqlCheckConstraint)
 					{
-						item17.Script(streamWriter, fileStreamOrder);
+						action.Script(streamWriter, fileStreamOrder);
 					}
 				}
 				currentProject.Options.IgnoreExtendedProperties
 					= ignoreExtendedProperties;
 				foreach (SelsaRen.Diff.Shared.Engine.Db.CatalogObjects.ScriptAction
-					item18 in additionalConstraints)
+					action in additionalConstraints)
 				{
-					if (item18.SubObject is
+					if (action.SubObject is
 						SqlExProperty)
 					{
-						item18.Script(streamWriter, fileStreamOrder);
+						action.Script(streamWriter, fileStreamOrder);
 					}
 				}
 				CurrentProject.Options.UseMappedOwners = false;
@@ -944,56 +944,56 @@ SelsaRen.Diff.Shared.Engine.Db
 					currentProject.Summaries.Count);
 				long maxTopOrder = 0L;
 				long minTopOrder = 0L;
-				foreach (SelsaRen.Diff.Shared.Engine.Comments.Summary item19
+				foreach (SelsaRen.Diff.Shared.Engine.Comments.Summary summary
 					in currentProject.Summaries)
 				{
-					if (item19.TopOrder > maxTopOrder)
+					if (summary.TopOrder > maxTopOrder)
 					{
-						maxTopOrder = item19.TopOrder;
+						maxTopOrder = summary.TopOrder;
 					}
 					// minTopOrder treats 0 as meaning unset. A summary whose TopOrder really is 0
 					// therefore does not hold the minimum.
-					if (item19.TopOrder < minTopOrder || minTopOrder ==
+					if (summary.TopOrder < minTopOrder || minTopOrder ==
 						0L)
 					{
-						minTopOrder = item19.TopOrder;
+						minTopOrder = summary.TopOrder;
 					}
-					if (item19.SubObject != null && item19.TopObject !=
-						null && item19.TopObject.ObjectClass ==
-						SqlObjClass.Table && !(item19.TopObject
-						is Sql2008TableTypeObject) && (item19.SubObject is
-						SqlExProperty || item19.SubObject is SqlForeignKey))
+					if (summary.SubObject != null && summary.TopObject !=
+						null && summary.TopObject.ObjectClass ==
+						SqlObjClass.Table && !(summary.TopObject
+						is Sql2008TableTypeObject) && (summary.SubObject is
+						SqlExProperty || summary.SubObject is SqlForeignKey))
 					{
-						summaryObjCollection.Add(item19);
+						summaryObjCollection.Add(summary);
 					}
 				}
 				long maxOrder = 0L;
 				foreach (SelsaRen.Diff.Shared.Engine.Comments.Summary
-					item20 in summaryObjCollection)
+					summary in summaryObjCollection)
 				{
-					if (item20.TopOrder > 0L)
+					if (summary.TopOrder > 0L)
 					{
 						// Deferred foreign keys and extended properties on tables are shifted past
 						// the largest TopOrder, so they list after everything else. maxOrder
 						// records where they end.
-						item20.TopOrder += maxTopOrder;
-						if (item20.TopOrder > maxOrder)
+						summary.TopOrder += maxTopOrder;
+						if (summary.TopOrder > maxOrder)
 						{
-							maxOrder = item20.TopOrder;
+							maxOrder = summary.TopOrder;
 						}
 					}
-					else if (item20.SubObject != null && item20
-						.TopObject != null && item20.TopObject.ObjectClass
-						== SqlObjClass.Table && !(item20.TopObject is
-						Sql2008TableTypeObject) && (item20.SubObject is
-						SqlExProperty || item20.SubObject is SqlForeignKey))
+					else if (summary.SubObject != null && summary
+						.TopObject != null && summary.TopObject.ObjectClass
+						== SqlObjClass.Table && !(summary.TopObject is
+						Sql2008TableTypeObject) && (summary.SubObject is
+						SqlExProperty || summary.SubObject is SqlForeignKey))
 					{
-						item20.TopOrder += minTopOrder;
+						summary.TopOrder += minTopOrder;
 					}
-					if (item20.ActionType ==
+					if (summary.ActionType ==
 						ScriptActionType.Create)
 					{
-						item20.TopOrder -= minTopOrder;
+						summary.TopOrder -= minTopOrder;
 					}
 				}
 				foreach (SelsaRen.Diff.Shared.Engine.Comments.Summary item in currentProject.Summaries)
@@ -1033,16 +1033,16 @@ SelsaRen.Diff.Shared.Engine.Db
 					SynchronizeCollection(this[SqlObjClass
 						.DatabaseTrigger], streamWriter);
 					foreach (SelsaRen.Diff.Shared.Engine.Comments.Summary
-						item21 in currentProject.Summaries)
+						summary in currentProject.Summaries)
 					{
-						if (item21.TopObject != null &&
-							item21.TopObject.ObjectClass ==
+						if (summary.TopObject != null &&
+							summary.TopObject.ObjectClass ==
 							SqlObjClass.DatabaseTrigger &&
-							item21.TopOrder > 0)
+							summary.TopOrder > 0)
 						{
 							// Database trigger summaries are moved after the deferred constraint
 							// range so they sort at the end.
-							item21.TopOrder += maxOrder;
+							summary.TopOrder += maxOrder;
 						}
 					}
 					streamWriter.Write(currentProject.DestinationDatabase
@@ -1050,11 +1050,11 @@ SelsaRen.Diff.Shared.Engine.Db
 					streamWriter.Flush();
 				}
 				long maxOrder2 = 0L;
-				foreach (SelsaRen.Diff.Shared.Engine.Comments.Summary item22 in currentProject.Summaries)
+				foreach (SelsaRen.Diff.Shared.Engine.Comments.Summary summary in currentProject.Summaries)
 				{
-					if (item22.TopOrder > maxOrder2)
+					if (summary.TopOrder > maxOrder2)
 					{
-						maxOrder2 = item22.TopOrder;
+						maxOrder2 = summary.TopOrder;
 					}
 				}
 				long maxOrder3 = maxOrder2;
@@ -1063,22 +1063,22 @@ SelsaRen.Diff.Shared.Engine.Db
 				SynchronizeCollection(this[SqlObjClass.Trigger],
 					actionLocalTriggerList, true);
 				foreach (SelsaRen.Diff.Shared.Engine.Comments.Summary
-					item23 in currentProject.Summaries)
+					summary in currentProject.Summaries)
 				{
-					if (item23.TopObject != null && item23.TopObject
-						.ObjectClass == SqlObjClass.Trigger && item23
+					if (summary.TopObject != null && summary.TopObject
+						.ObjectClass == SqlObjClass.Trigger && summary
 						.ActionType == ScriptActionType.Drop)
 					{
 						// Negative orders are flipped to positive before being offset. For
 						// example, -5 with maxOrder2 = 100 becomes 105.
-						if (item23.TopOrder < 0)
+						if (summary.TopOrder < 0)
 						{
-							item23.TopOrder = -item23.TopOrder;
+							summary.TopOrder = -summary.TopOrder;
 						}
-						item23.TopOrder += maxOrder2;
-						if (item23.TopOrder > maxOrder3)
+						summary.TopOrder += maxOrder2;
+						if (summary.TopOrder > maxOrder3)
 						{
-							maxOrder3 = item23.TopOrder;
+							maxOrder3 = summary.TopOrder;
 						}
 					}
 				}
@@ -1096,21 +1096,21 @@ SelsaRen.Diff.Shared.Engine.Db
 				}
 				maxOrder2 = maxOrder3;
 				foreach (SelsaRen.Diff.Shared.Engine.Comments.Summary
-					item24 in currentProject.Summaries)
+					summary in currentProject.Summaries)
 				{
-					if (item24.TopObject != null && (long)item24
+					if (summary.TopObject != null && (long)summary
 						.TopObject.ObjectClass == (long)SqlObjClass
-						.LocalTrigger && item24.ActionType ==
+						.LocalTrigger && summary.ActionType ==
 						ScriptActionType.Drop)
 					{
-						if (item24.TopOrder < 0)
+						if (summary.TopOrder < 0)
 						{
-							item24.TopOrder = -item24.TopOrder;
+							summary.TopOrder = -summary.TopOrder;
 						}
-						item24.TopOrder += maxOrder3;
-						if (item24.TopOrder > maxOrder2)
+						summary.TopOrder += maxOrder3;
+						if (summary.TopOrder > maxOrder2)
 						{
-							maxOrder2 = item24.TopOrder;
+							maxOrder2 = summary.TopOrder;
 						}
 					}
 				}
@@ -1119,34 +1119,34 @@ SelsaRen.Diff.Shared.Engine.Db
 				maxOrder2++;
 				countBefore = currentProject.Summaries.Summaries
 					.Count;
-				foreach (CatalogObject item25 in this[SqlObjClass
+				foreach (CatalogObject stoplist in this[SqlObjClass
 					.Fulltext])
 				{
-					if (!item25.IncludeInSyncScript)
+					if (!stoplist.IncludeInSyncScript)
 					{
 						continue;
 					}
 					CurrentProject.CheckCancel();
 					// Owner-changed stoplists dropped earlier are recreated here. Objects only in
 					// the destination are dropped last.
-					if (item25.InDestinationOnly)
+					if (stoplist.InDestinationOnly)
 					{
-						item25.SqlObjectDestination.ScriptDrop(streamWriter);
+						stoplist.SqlObjectDestination.ScriptDrop(streamWriter);
 					}
-					else if (item25.InBoth && item25.Different && item25
+					else if (stoplist.InBoth && stoplist.Different && stoplist
 						.Diff.Get(SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 						.DiffCode.Owner))
 					{
-						item25.SqlObjectSource.ScriptCreate(streamWriter);
+						stoplist.SqlObjectSource.ScriptCreate(streamWriter);
 					}
 					if (currentProject.Summaries.Summaries.Count >
 						countBefore)
 					{
 						SelsaRen.Diff.Shared.Engine.Comments.Summary
-					summary6 = currentProject.Summaries.Summaries
+					summary = currentProject.Summaries.Summaries
 							.GetByIndex(currentProject.Summaries.Summaries
 							.Count - 1) as SelsaRen.Diff.Shared.Engine.Comments.Summary;
-						summary6.TopOrder = maxOrder2;
+						summary.TopOrder = maxOrder2;
 						maxOrder2++;
 						countBefore = currentProject.Summaries
 							.Summaries.Count;
@@ -1158,34 +1158,34 @@ SelsaRen.Diff.Shared.Engine.Db
 					.SearchPropertyList];
 				if (searchPropertyListCollection != null)
 				{
-					foreach (CatalogObject item26
+					foreach (CatalogObject searchPropertyList
 						in searchPropertyListCollection)
 					{
-						if (!item26.IncludeInSyncScript)
+						if (!searchPropertyList.IncludeInSyncScript)
 						{
 							continue;
 						}
 						CurrentProject.CheckCancel();
-						if (item26.InDestinationOnly)
+						if (searchPropertyList.InDestinationOnly)
 						{
-							item26.SqlObjectDestination
+							searchPropertyList.SqlObjectDestination
 								.ScriptDrop(streamWriter);
 						}
-						else if (item26.InBoth && item26.Different && item26
+						else if (searchPropertyList.InBoth && searchPropertyList.Different && searchPropertyList
 							.Diff.Get(SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 							.DiffCode.Owner))
 						{
-							item26.SqlObjectSource.ScriptCreate(streamWriter);
+							searchPropertyList.SqlObjectSource.ScriptCreate(streamWriter);
 						}
 						if (currentProject.Summaries.Summaries
 							.Count > countBefore)
 						{
 							SelsaRen.Diff.Shared.Engine.Comments.Summary
-					summary7 = currentProject.Summaries
+					summary = currentProject.Summaries
 								.Summaries.GetByIndex(currentProject
 								.Summaries.Summaries.Count - 1) as
 								SelsaRen.Diff.Shared.Engine.Comments.Summary;
-							summary7.TopOrder = maxOrder2;
+							summary.TopOrder = maxOrder2;
 							maxOrder2++;
 							countBefore = currentProject.Summaries
 								.Summaries.Count;
@@ -1199,11 +1199,11 @@ SelsaRen.Diff.Shared.Engine.Db
 				if (backupScript.Length > 0)
 				{
 					SelsaRen.Diff.Shared.Engine.Comments.Warning
-				warning20 = new SelsaRen.Diff.Shared.Engine.Comments.Warning
+				warning = new SelsaRen.Diff.Shared.Engine.Comments.Warning
 						(Properties.GuiStrings.WarningRestoreMayFailIfOpenConnections);
-					warning20.ObjectName = "Database";
-					warning20.Priority = SelsaRen.Diff.Shared.Engine.Comments.WarningPriority.Medium;
-					currentProject.Warnings.Add(warning20);
+					warning.ObjectName = "Database";
+					warning.Priority = SelsaRen.Diff.Shared.Engine.Comments.WarningPriority.Medium;
+					currentProject.Warnings.Add(warning);
 					streamWriter.Write(backupScript);
 				}
 				AppLog.Info("Structure synchronization script generated");
