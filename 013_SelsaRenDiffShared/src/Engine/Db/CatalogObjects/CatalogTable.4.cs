@@ -485,13 +485,12 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                     if (sqlIndexedConstraint != null && sqlIndexedConstraint.Id == destReference.RefKeyId)
                     {
                         bool isChanged = value.Different || checkIndexedConstraint(sqlIndexedConstraint);
-                        bool flag3 = false;
                         if (value.InDestinationOnly || isChanged)
                         {
                             before.AddScriptAction(this, destReference.Parent as SqlObject, destReference, ScriptActionType.Drop);
                         }
 
-                        if ((value.InSource && isChanged) || (!value.InSource && flag3))
+                        if (value.InSource && isChanged)
                         {
                             after.AddScriptAction(this, destReference.Parent as SqlObject, sqlReference ?? destReference, ScriptActionType.Create);
                         }
