@@ -589,34 +589,34 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
             {
                 MemoryStream memoryStream = new MemoryStream();
                 StreamWriter streamWriter = new StreamWriter(memoryStream);
-                bool flag = false;
+                bool needsDrop = false;
                 // Each side is used only if it exists and is a Sql2005Table; older table types
                 // never take part in full-text scripting.
-                Sql2005Table sql2005Table = (InDestination ? (TableDestination as Sql2005Table) : null);
-                Sql2005Table sql2005Table2 = (InSource ? (TableSource as Sql2005Table) : null);
+                Sql2005Table destinationTable = (InDestination ? (TableDestination as Sql2005Table) : null);
+                Sql2005Table sourceTable = (InSource ? (TableSource as Sql2005Table) : null);
                 if (Different)
                 {
                     // A full recreate removes the table, so its full-text index must be dropped
                     // first.
                     if (NeedFullRecreate)
                     {
-                        flag = true;
+                        needsDrop = true;
                     }
-                    else if (sql2005Table != null && sql2005Table.FulltextIndex != null)
+                    else if (destinationTable != null && destinationTable.FulltextIndex != null)
                     {
-                        flag = DiffFulltextIndexes || checkIndexedConstraint(sql2005Table.FulltextIndex);
+                        needsDrop = DiffFulltextIndexes || checkIndexedConstraint(destinationTable.FulltextIndex);
                     }
                 }
                 else if (InDestinationOnly || Equal)
                 {
-                    flag = true;
+                    needsDrop = true;
                 }
 
                 // Drop when the source has no full-text index, when the rules above demand it, or
                 // when the caller forces it. Nothing is dropped if the destination has none.
-                if (sql2005Table != null && sql2005Table.FulltextIndex != null && ((sql2005Table2 != null && sql2005Table2.FulltextIndex == null) || flag || EnforceDrop))
+                if (destinationTable != null && destinationTable.FulltextIndex != null && ((sourceTable != null && sourceTable.FulltextIndex == null) || needsDrop || EnforceDrop))
                 {
-                    sql2005Table.FulltextIndex.ScriptDrop(streamWriter);
+                    destinationTable.FulltextIndex.ScriptDrop(streamWriter);
                 }
 
                 streamWriter.Flush();
@@ -635,40 +635,40 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
             {
                 MemoryStream memoryStream = new MemoryStream();
                 StreamWriter streamWriter = new StreamWriter(memoryStream);
-                bool flag = false;
-                Sql2005Table sql2005Table = (InDestination ? (TableDestination as Sql2005Table) : null);
-                Sql2005Table sql2005Table2 = (InSource ? (TableSource as Sql2005Table) : null);
+                bool needsCreate = false;
+                Sql2005Table destinationTable = (InDestination ? (TableDestination as Sql2005Table) : null);
+                Sql2005Table sourceTable = (InSource ? (TableSource as Sql2005Table) : null);
                 if (Different)
                 {
                     // A full recreate drops the table with its full-text index, so the index must
                     // always be rebuilt.
                     if (NeedFullRecreate)
                     {
-                        flag = true;
+                        needsCreate = true;
                     }
-                    else if (sql2005Table2 != null && sql2005Table2.FulltextIndex != null)
+                    else if (sourceTable != null && sourceTable.FulltextIndex != null)
                     {
-                        flag = DiffFulltextIndexes || checkIndexedConstraint(sql2005Table2.FulltextIndex);
+                        needsCreate = DiffFulltextIndexes || checkIndexedConstraint(sourceTable.FulltextIndex);
                     }
                 }
                 else if (InSourceOnly || Equal)
                 {
-                    flag = true;
+                    needsCreate = true;
                 }
 
                 // Create when the destination lacks an index the source has, when the rules above
                 // demand it, or when the caller forces it.
-                if (sql2005Table2 != null && sql2005Table2.FulltextIndex != null && ((sql2005Table != null && sql2005Table.FulltextIndex == null) || flag || enforceCreate))
+                if (sourceTable != null && sourceTable.FulltextIndex != null && ((destinationTable != null && destinationTable.FulltextIndex == null) || needsCreate || enforceCreate))
                 {
                     // Azure targets get a warning instead of a script, leaving the returned text
                     // empty.
                     if (CurrentProject.SynchronizeCompatibilityLevel == ScriptCompatibilityLevel.Azure)
                     {
-                        CurrentProject.Warnings.Add(WarningType.CannotSyncFulltextIndexToAzure, sql2005Table2.FulltextIndex.Name, sql2005Table2.QualifiedName, sql2005Table2);
+                        CurrentProject.Warnings.Add(WarningType.CannotSyncFulltextIndexToAzure, sourceTable.FulltextIndex.Name, sourceTable.QualifiedName, sourceTable);
                     }
                     else
                     {
-                        ScriptCompatibilityLevel scriptCompatibility = sql2005Table2.FulltextIndex.Formater.Options.ScriptCompatibility;
+                        ScriptCompatibilityLevel scriptCompatibility = sourceTable.FulltextIndex.Formater.Options.ScriptCompatibility;
                         // The formatter options belong to the source index and may be shared, so
                         // the level is restored in finally even if scripting throws.
                         try
@@ -678,14 +678,14 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                             // to Version9, anything else below 100 to Version8.
                             if (CurrentProject.DestinationDatabase.ServerVersion >= 100 && CurrentProject.DestinationDatabase.DbVersion < 100)
                             {
-                                sql2005Table2.FulltextIndex.Formater.Options.ScriptCompatibility = ((CurrentProject.DestinationDatabase.DbVersion == 90) ? ScriptCompatibilityLevel.Version9 : ScriptCompatibilityLevel.Version8);
+                                sourceTable.FulltextIndex.Formater.Options.ScriptCompatibility = ((CurrentProject.DestinationDatabase.DbVersion == 90) ? ScriptCompatibilityLevel.Version9 : ScriptCompatibilityLevel.Version8);
                             }
 
-                            sql2005Table2.FulltextIndex.ScriptCreate(streamWriter);
+                            sourceTable.FulltextIndex.ScriptCreate(streamWriter);
                         }
                         finally
                         {
-                            sql2005Table2.FulltextIndex.Formater.Options.ScriptCompatibility = scriptCompatibility;
+                            sourceTable.FulltextIndex.Formater.Options.ScriptCompatibility = scriptCompatibility;
                         }
                     }
                 }
