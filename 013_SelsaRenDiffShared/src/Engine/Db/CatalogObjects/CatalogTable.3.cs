@@ -308,10 +308,10 @@ public sealed partial class CatalogTable : CatalogObject
             // rebuilds dependents itself, so dependent actions are skipped in that case.
             if((Different && !NeedFullRecreate) || !Different)
             {
-                // flag stays true only if no dependent action settled the table. When it is
+                // needAdditionalProcessing stays true only if no dependent action settled the table. When it is
                 // cleared, the table's own sync is skipped and only the dependent, rename and
                 // schema-binding scripts become the result.
-                bool flag = true;
+                bool needAdditionalProcessing = true;
 
                 foreach(ScriptAction action in DependentActions.List.Values)
                 {
@@ -337,11 +337,11 @@ public sealed partial class CatalogTable : CatalogObject
                                     }
                                 }
 
-                                flag = false;
+                                needAdditionalProcessing = false;
                             }
                             else
                             {
-                                UnbindSchemaBindingObject(action, ref schemaBindingPart, ref after, ref flag);
+                                UnbindSchemaBindingObject(action, ref schemaBindingPart, ref after, ref needAdditionalProcessing);
                             }
                             break;
 
@@ -551,14 +551,14 @@ public sealed partial class CatalogTable : CatalogObject
                                 // early. A Different table still goes on to its own alter script.
                                 if(Different != true)
                                 {
-                                    flag = false;
+                                    needAdditionalProcessing = false;
                                 }
                             }
                             break;
                     }
                 }
 
-                if(!flag)
+                if(!needAdditionalProcessing)
                 {
                     goto restoreNameOwner;
                 }
