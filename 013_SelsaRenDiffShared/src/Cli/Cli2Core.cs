@@ -1089,7 +1089,7 @@ namespace SelsaRen.Diff.Shared.Cli
                 // were requested.
                 if (cli.ReturnErrorCodeOnEqual.BooleanValue && CP.Catalog.CountCheckedForSynchronize == 0)
                 {
-                    return 102;
+                    return DiffErrorCodes.ObjectsAreEqual;
                 }
 
                 exitCode = GenerateReport(cli.OutType, cli.OutName, enc);
@@ -1199,7 +1199,7 @@ namespace SelsaRen.Diff.Shared.Cli
             // exit code 103.
             if (m_connectionLost)
             {
-                throw new CliException(103, "Internet connection is lost");
+                throw new CliException(DiffErrorCodes.InternetConnectionIsLost, "Internet connection is lost");
             }
         }
 
@@ -2032,7 +2032,7 @@ namespace SelsaRen.Diff.Shared.Cli
         {
             if (cli.ReturnErrorCodeOnEqual.BooleanValue)
             {
-                return 102;
+                return DiffErrorCodes.ObjectsAreEqual;
             }
 
             return (int)ErrorLevel.Success;

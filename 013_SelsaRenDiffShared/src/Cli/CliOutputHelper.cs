@@ -144,7 +144,7 @@ namespace SelsaRen.Diff.Shared.Cli
             var returnCodeValueColumnStartPosition = 33;
             // Must match the first value in DiffErrorCodes, because each entry's code comes from
             // its position here.
-            int currentReturnCode = 101;
+            int currentReturnCode = DiffErrorCodes.OutputFileCreatingFailed;
 
             foreach (KeyValuePair<string, string> pair in returnCodes)
             {

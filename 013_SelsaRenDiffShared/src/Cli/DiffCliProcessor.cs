@@ -1572,7 +1572,7 @@ namespace SelsaRen.Diff.Shared.Cli
 
             /* We are adding one return code that is not added in CLI because it's missing in normal CLI mode
              Since we want to have one object for logging to telemetry we are adding it here. */
-            returnCodes.Add(new CliSwitchCollection.ReturnCode(102, "ObjectsAreEqual", ReturnErrorCodeOnEqual.Description));
+            returnCodes.Add(new CliSwitchCollection.ReturnCode(DiffErrorCodes.ObjectsAreEqual, "ObjectsAreEqual", ReturnErrorCodeOnEqual.Description));
 
             try
             {
