@@ -4,7 +4,7 @@ namespace SelsaRen.Diff.Shared.Engine.Batch.Translators
 {
     public class TargetConnectionCliTranslator : ConnectionCliTranslator
     {
-	    private const int SOURCE_PASS = 2;
+	    private const int TARGET_PASS = 2;
 		
         public string TargetConnectionInfo
         {
@@ -12,7 +12,7 @@ namespace SelsaRen.Diff.Shared.Engine.Batch.Translators
 			{
 				try
 				{
-					return GetConnectionInfo(Cp.Database2.DatabaseInfo, SOURCE_PASS);
+					return GetConnectionInfo(Cp.Database2.DatabaseInfo, TARGET_PASS);
 				}
 				catch(System.Exception exc)
 				{
