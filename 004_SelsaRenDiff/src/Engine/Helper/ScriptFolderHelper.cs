@@ -195,7 +195,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                 // PossiblePerfHit - ScriptFolderHelper - This is a dangerous hard coding
                 //all table objects need to be scripted in full so the File Location is intact between databases
                 //Not Configurable through Project Options
-                //Bug 82541:  [Diff on txt]File name is wrong when script table-bound triggers/constraints/indexes into a file
+                //[Diff on txt] otherwise the file name is wrong when scripting table-bound triggers/constraints/indexes into a file
                 if (action.SourceObject.ObjectClass == SqlObjClass.Table)
                     action.SourceObject.Formater.Options.AddOwnerCommentForParser = true;
 

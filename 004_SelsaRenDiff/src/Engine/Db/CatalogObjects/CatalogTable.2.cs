@@ -253,7 +253,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
                             //Do not remove this if
                             // This seem like false but is not
-                            // THis is intended - when we drop PK and there are references we drop PK that's reason for SVN 1860
+                            // THis is intended - when we drop PK and there are references we drop PK
                             if ((int)TableSource.Formater.Options.ScriptCompatibility != (int)ScriptCompatibility.SQLAzure)
                             { 
                                 TableDestination.ScriptDropPrimaryKey(wb); 
@@ -337,7 +337,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     bool ignorePermissions = SqlObjectSource.Formater.Options.IgnorePermissions;
                     SqlObjectSource.Formater.Options.IgnorePermissions = true;
 
-                    //SVN 3753 - script memory optimized/also other hidden temporal columns have problem during create script for temporal tables
+                    //script memory optimized/also other hidden temporal columns have problem during create script for temporal tables
                     int tempType = 0;
                     Sql2016Table temporalTable = TableSource as Sql2016Table;
                     if (temporalTable != null)
@@ -346,7 +346,6 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                         temporalTable.TemporalType = (byte)TemporalTableType.NonTemporal;
                     }
 
-                    //SVN 6626
                     Dictionary<Sql2016Column, byte> generatedAlwaysTypeColumns = new Dictionary<Sql2016Column, byte>(); 
                     foreach (SqlColumn c in TableSource.Columns)
                     {
@@ -368,7 +367,6 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                         // model.
                         column.GeneratedAlwaysType = generatedAlwaysTypeColumns[column];
                     }
-                    //end of SVN 6626
 
 
                     if (temporalTable != null)
@@ -417,7 +415,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
                     if (lRealFk)
                     {
-                        //Brackets method removed as per SVN 5999 - General recreate improvement
+                        //Brackets method removed - general recreate improvement
                         if (SyncColumnSets(true, out columnsQualifiedRename1, out columnsQualifiedModified1, true, !containsData) > 0)
                         {
                             if (!destIsMemoryOptim && !sourceIsRemoteDataArchive)

@@ -22,7 +22,6 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             if (OptedFilterVal)
                 return;
 
-            // Fixed issue 27371
             var subObjectsForDrop = new SortedList(Collection.Count);
             // Sub-objects are collected into a sorted list first, so the drop order depends on the
             // keys and not on hashtable enumeration order. SortedList.Add throws on a duplicate
@@ -87,7 +86,6 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             if (OptedFilterVal)
                 return;
 
-            // Fixed issue 27371
             var subObjectsForScript = new SortedList(Collection.Count);
             foreach (MatchedTablesSubobjects matched in Collection.Values)
             {   // For each sub-object in database to create...
@@ -157,7 +155,6 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             if (OptedFilterVal)
                 return;
 
-            // Fixed issue 27371
             var subObjectsForScript = new SortedList(Collection.Count);
 
             foreach (MatchedTablesSubobjects matched in Collection.Values)
@@ -358,7 +355,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 // Keyed by source ColumnId so new columns are added in source column order.
                 // Duplicate ColumnIds would throw.
                 if (SqlHelper.CheckBit(toc, TypeOfChange.Create) && !SqlHelper.CheckBit(mcl.TypeOfChanging, TypeOfChange.Computed) && mcl.InSource)
-                    // Sorting by column ID was added because issue 13990
+                    // Sorted by column ID
                     createColsList.Add(mcl.ColumnSource.ColumnId, mcl);
 
                 // A rowguid change is handled by dropping the rowguid in the before script and
@@ -394,7 +391,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             {
                 scriptBefore.Write(ColumnsAlterHelper.SyncScriptAlterColumn(this, TableDestination, cl.ColumnSource, cl.ColumnDestination));
 
-                // Table is altered, fix issue 21550
+                // Table is altered
                 Summary summary = null;
                 // This loop leaves summary pointing at the last summary in the collection, the one
                 // most recently added.
@@ -564,7 +561,6 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                             break;
                         }
 
-            // Issue 16031
             foreach (SqlColumn context1 in Table1.Columns)
                 foreach (SqlColumn context in Table2.Columns)
                     if (!context1.Matched && !context.Matched && CurrentProject.CaseOptedEqualNames(context1.Name, context.Name))
