@@ -45,7 +45,7 @@ namespace SelsaRen.Diff.UI.Forms
             ApplyUILanguage();
             SetDefaultTab();
             FillInComboForOutputTypes();
-            cmbOutputType.EditValueChanging += CmbOutputType_EditValueChanging1;
+            cmbOutputType.EditValueChanging += cmbOutputType_EditValueChanging;
             UpdateTooltips();
             InitVariables();
             SetVariable();
@@ -237,7 +237,7 @@ namespace SelsaRen.Diff.UI.Forms
             return text.Remove(text.LastIndexOf(bare, StringComparison.Ordinal), bare.Length);
         }
 
-        private void CmbOutputType_EditValueChanging1(object sender, DevExpress.XtraEditors.Controls.ChangingEventArgs e)
+        private void cmbOutputType_EditValueChanging(object sender, DevExpress.XtraEditors.Controls.ChangingEventArgs e)
         {
             UpdateTempMapper();
         }

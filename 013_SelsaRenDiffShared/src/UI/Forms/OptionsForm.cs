@@ -74,7 +74,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
 			ApplyUILanguage();
 			SetDefaultTab();
 			FillInComboForOutputTypes();
-			cmbOutputType.EditValueChanging += CmbOutputType_EditValueChanging1;
+			cmbOutputType.EditValueChanging += cmbOutputType_EditValueChanging;
 			UpdateTooltips();
 			InitVariables();
 			// Runs after FillInComboForOutputTypes so that cmbOutputType.Text already names the
@@ -349,7 +349,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
 		/// Fires while the old output type is still selected, so the edited template is stored
 		/// under the previous key before SelectedIndexChanged loads the new one.
 		/// </summary>
-		private void CmbOutputType_EditValueChanging1(object sender, ChangingEventArgs e)
+		private void cmbOutputType_EditValueChanging(object sender, ChangingEventArgs e)
 		{
 			UpdateTempMapper();
 		}
