@@ -136,7 +136,6 @@ namespace SelsaRen.Diff.Shared.UI.Forms
                 // block, so the editor session cannot leave the destination's pooling setting
                 // changed.
                 var savedPooling = destinationConnectionInfo.Pooling;
-                var savedPoolingReveted = savedPooling;
 
                 switch (m_gridDatasource.RootDiffProject.SynchronizationWizardOptions.CurrentOutputAction)
                 {
@@ -250,7 +249,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
                                     MainGridDatasource.SetPrePostprocessingScript(true);
                                 }
 
-                                destinationConnectionInfo.Pooling = savedPoolingReveted;
+                                destinationConnectionInfo.Pooling = savedPooling;
                             }
                         }
 
