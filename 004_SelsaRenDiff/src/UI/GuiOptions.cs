@@ -30,7 +30,6 @@ namespace SelsaRen.Diff.UI
         private const int CURRENT_VERSION = 1;
         private readonly List<string> recentFolders = new List<string>();
         private string m_colorSchemeName = "Blue";
-        private string colorSchemeName = "Blue";
 
         /// <summary>
         /// The file name keeps the unexpanded %date% and %time% tokens, for example
