@@ -45,27 +45,27 @@ namespace SelsaRen.Diff.Engine.Db
 					{
 						continue;
 					}
-					foreach (Dependency item2 in dependencyArray)
+					foreach (Dependency dependency in dependencyArray)
 					{
-						if (GetCatalogObjectFromDependency(item2) == null)
+						if (GetCatalogObjectFromDependency(dependency) == null)
 						{
-							string text = SqlHelper.SquareQuoted(item2.ObjectName);
-							if (!string.IsNullOrEmpty(item2.SchemaName))
+							string dependencyName = SqlHelper.SquareQuoted(dependency.ObjectName);
+							if (!string.IsNullOrEmpty(dependency.SchemaName))
 							{
-								text = $"[{item2.SchemaName}].{text}";
+								dependencyName = $"[{dependency.SchemaName}].{dependencyName}";
 							}
-							string text2 = string.Format(GuiStrings.ProcHasInvalidObject, item.InSource ? item.QualifiedName1 : item.QualifiedName2, text);
+							string message = string.Format(GuiStrings.ProcHasInvalidObject, item.InSource ? item.QualifiedName1 : item.QualifiedName2, dependencyName);
 							// The hint is added only when the missing object is a system or
 							// INFORMATION_SCHEMA object and system objects are being ignored.
 							// Including them may resolve the dependency.
-							bool flag = (item2.IsSystemObject || string.Equals(item2.SchemaName, "INFORMATION_SCHEMA", StringComparison.OrdinalIgnoreCase)) && SelsaRen.Diff.UI.Commons.CurrentProjectOptions.IgnoreSystemObjects;
+							bool isIgnoredSystemObject = (dependency.IsSystemObject || string.Equals(dependency.SchemaName, "INFORMATION_SCHEMA", StringComparison.OrdinalIgnoreCase)) && SelsaRen.Diff.UI.Commons.CurrentProjectOptions.IgnoreSystemObjects;
 							if (CoreProject.IsGuiMode)
 							{
-								if (flag)
+								if (isIgnoredSystemObject)
 								{
-									text2 += "\r\nUncheck the System objects option under the Ignore comparison options in the Options tab to include system objects in the comparison and synchronization";
+									message += "\r\nUncheck the System objects option under the Ignore comparison options in the Options tab to include system objects in the comparison and synchronization";
 								}
-								Warning warning = new Warning(text2);
+								Warning warning = new Warning(message);
 								warning.Priority = WarningPriority.High;
 								warning.SrcObject = sqlObject;
 								warning.ObjectName = sqlObject.QualifiedName;
@@ -73,15 +73,15 @@ namespace SelsaRen.Diff.Engine.Db
 							}
 							else
 							{
-								if (flag)
+								if (isIgnoredSystemObject)
 								{
-									text2 += "\r\nRemove the iso value from the /ignore_general switch to include system objects in the comparison and synchronization";
+									message += "\r\nRemove the iso value from the /ignore_general switch to include system objects in the comparison and synchronization";
 								}
 								else
 								{
-									text2 += "\r\nInvalid object is recognized. Use /ignore_general:iio switch in order to ignore invalid objects";
+									message += "\r\nInvalid object is recognized. Use /ignore_general:iio switch in order to ignore invalid objects";
 								}
-								throw new CliException(17, text2);
+								throw new CliException(17, message);
 							}
 						}
 					}
@@ -170,40 +170,40 @@ namespace SelsaRen.Diff.Engine.Db
 
 		private void SynchronizeCollection(IMatchedObjectsCollection dict, StreamWriter script)
 		{
-			int num = 0;
+			int index = 0;
 			if (dict != null && dict.Count > 0)
 			{
-				int num2 = 0;
+				int syncCount = 0;
 				// This first pass only counts, so that the caption message appears only when
 				// something in the collection will be scripted.
 				foreach (CatalogObject item in dict)
 				{
 					if (item.IncludeInSyncScript && AllowSync(item))
 					{
-						num2++;
+						syncCount++;
 					}
 				}
-				if (num2 > 0 && CoreProject.IsGuiMode)
+				if (syncCount > 0 && CoreProject.IsGuiMode)
 				{
 					CurrentProject.Message(string.Format(Properties.strings.Synchronizing, dict.Caption));
 				}
-				num = 0;
-				foreach (CatalogObject item2 in dict)
+				index = 0;
+				foreach (CatalogObject catalogObject in dict)
 				{
 					// Cancel is checked before items 0, 100, 200 and so on. A cancel takes effect
 					// within at most 100 items.
-					if (num++ % 100 == 0)
+					if (index++ % 100 == 0)
 					{
 						CurrentProject.CheckCancel();
 					}
-					if (item2.IncludeInSyncScript && AllowSync(item2))
+					if (catalogObject.IncludeInSyncScript && AllowSync(catalogObject))
 					{
 						currentProject.UpdateTotalProgress();
 						if (CoreProject.IsGuiMode)
 						{
-							currentProject.UpdateProgress(string.Format(CultureInfo.CurrentCulture, Properties.strings.Synchronizing, item2.QualifiedNameSource ?? item2.QualifiedNameDestination));
+							currentProject.UpdateProgress(string.Format(CultureInfo.CurrentCulture, Properties.strings.Synchronizing, catalogObject.QualifiedNameSource ?? catalogObject.QualifiedNameDestination));
 						}
-						item2.BuildSyncScript(script);
+						catalogObject.BuildSyncScript(script);
 					}
 				}
 			}
@@ -211,34 +211,34 @@ namespace SelsaRen.Diff.Engine.Db
 
 		private void SynchronizeCollection(IMatchedObjectsCollection dict, SortedList<long, string> scripts, bool generateDrop)
 		{
-			int num = 0;
+			int index = 0;
 			if (dict != null && dict.Count > 0)
 			{
-				int num2 = 0;
+				int syncCount = 0;
 				foreach (CatalogObject item in dict)
 				{
 					if (item.IncludeInSyncScript && AllowSync(item))
 					{
-						num2++;
+						syncCount++;
 					}
 				}
-				if (num2 > 0 && CoreProject.IsGuiMode)
+				if (syncCount > 0 && CoreProject.IsGuiMode)
 				{
 					CurrentProject.Message(string.Format(Properties.strings.Synchronizing, dict.Caption));
 				}
-				num = 0;
-				foreach (CatalogObject item2 in dict)
+				index = 0;
+				foreach (CatalogObject catalogObject in dict)
 				{
-					if (num++ % 100 == 0)
+					if (index++ % 100 == 0)
 					{
 						CurrentProject.CheckCancel();
 					}
-					if (item2.IncludeInSyncScript && AllowSync(item2) && ((generateDrop && item2.InDestinationOnly) || (!generateDrop && !item2.InDestinationOnly)))
+					if (catalogObject.IncludeInSyncScript && AllowSync(catalogObject) && ((generateDrop && catalogObject.InDestinationOnly) || (!generateDrop && !catalogObject.InDestinationOnly)))
 					{
 						currentProject.UpdateTotalProgress();
 						if (CoreProject.IsGuiMode)
 						{
-							currentProject.UpdateProgress(string.Format(CultureInfo.CurrentCulture, Properties.strings.Synchronizing, item2.QualifiedNameSource ?? item2.QualifiedNameDestination));
+							currentProject.UpdateProgress(string.Format(CultureInfo.CurrentCulture, Properties.strings.Synchronizing, catalogObject.QualifiedNameSource ?? catalogObject.QualifiedNameDestination));
 						}
 						// Summaries added while this object's script is built are found by
 						// comparing against this count. Each of them then gets the object's order
@@ -246,33 +246,33 @@ namespace SelsaRen.Diff.Engine.Db
 						int count = CurrentProject.Summaries.Count;
 						MemoryStream memoryStream = new MemoryStream();
 						StreamWriter streamWriter = new StreamWriter(memoryStream);
-						item2.BuildSyncScript(streamWriter);
+						catalogObject.BuildSyncScript(streamWriter);
 						streamWriter.Flush();
 						memoryStream.Seek(0L, SeekOrigin.Begin);
 						ScriptFormatProvider.MemoryStreamToString(memoryStream, out var script);
 						streamWriter.Close();
-						long num4;
+						long topOrder;
 						if (generateDrop)
 						{
 							// SortedList<long,string>.Add throws ArgumentException on a duplicate
 							// key, so no two objects in one pass may share a DropOrder. This pass
 							// keeps only destination-only objects.
-							scripts.Add(item2.DropOrder, script);
-							num4 = item2.DropOrder;
+							scripts.Add(catalogObject.DropOrder, script);
+							topOrder = catalogObject.DropOrder;
 						}
 						else
 						{
 							// Likewise CreateOrder must be unique among objects in this pass. This
 							// pass takes every object that is not destination-only.
-							scripts.Add(item2.CreateOrder, script);
-							num4 = item2.CreateOrder;
+							scripts.Add(catalogObject.CreateOrder, script);
+							topOrder = catalogObject.CreateOrder;
 						}
 						if (CurrentProject.Summaries.Count > count)
 						{
-							for (int num3 = CurrentProject.Summaries.Count - 1; num3 >= count; num3--)
+							for (int summaryIndex = CurrentProject.Summaries.Count - 1; summaryIndex >= count; summaryIndex--)
 							{
-								Summary summary = currentProject.Summaries.Summaries.GetByIndex(num3) as Summary;
-								summary.TopOrder = num4;
+								Summary summary = currentProject.Summaries.Summaries.GetByIndex(summaryIndex) as Summary;
+								summary.TopOrder = topOrder;
 							}
 						}
 					}
@@ -282,48 +282,48 @@ namespace SelsaRen.Diff.Engine.Db
 
 		private void SynchronizeCollection(IMatchedObjectsCollection dict, SortedList scriptBefore, SortedList scriptAfter)
 		{
-			int num = 0;
+			int index = 0;
 			if (dict != null && dict.Count > 0)
 			{
-				int num2 = 0;
+				int syncCount = 0;
 				foreach (CatalogObject item in dict)
 				{
 					if (item.IncludeInSyncScript && AllowSync(item))
 					{
-						num2++;
+						syncCount++;
 					}
 				}
-				if (num2 > 0)
+				if (syncCount > 0)
 				{
 					// This overload logs the count whatever the mode. The others message only in
 					// GUI mode.
-					Logger.Info("Synchronizing " + num2 + " " + dict.Caption);
+					Logger.Info("Synchronizing " + syncCount + " " + dict.Caption);
 				}
-				num = 0;
-				foreach (CatalogObject item2 in dict)
+				index = 0;
+				foreach (CatalogObject catalogObject in dict)
 				{
-					if (num++ % 100 == 0)
+					if (index++ % 100 == 0)
 					{
 						CurrentProject.CheckCancel();
 					}
-					if (item2.IncludeInSyncScript && AllowSync(item2))
+					if (catalogObject.IncludeInSyncScript && AllowSync(catalogObject))
 					{
 						currentProject.UpdateTotalProgress();
 						if (CoreProject.IsGuiMode)
 						{
-							currentProject.UpdateProgress(string.Format(CultureInfo.CurrentCulture, Properties.strings.Synchronizing, item2.QualifiedNameSource ?? item2.QualifiedNameDestination));
+							currentProject.UpdateProgress(string.Format(CultureInfo.CurrentCulture, Properties.strings.Synchronizing, catalogObject.QualifiedNameSource ?? catalogObject.QualifiedNameDestination));
 						}
-						item2.Synchronize(out var script, out var script2);
+						catalogObject.Synchronize(out var script, out var script2);
 						// An object whose order key is already taken adds nothing to that list;
 						// the first object with the key wins. The two lists are checked
 						// independently.
-						if (script != null && script.Length > 0 && !scriptBefore.ContainsKey(item2.DropOrder))
+						if (script != null && script.Length > 0 && !scriptBefore.ContainsKey(catalogObject.DropOrder))
 						{
-							scriptBefore.Add(item2.DropOrder, script);
+							scriptBefore.Add(catalogObject.DropOrder, script);
 						}
-						if (script2 != null && script2.Length > 0 && !scriptAfter.ContainsKey(item2.CreateOrder))
+						if (script2 != null && script2.Length > 0 && !scriptAfter.ContainsKey(catalogObject.CreateOrder))
 						{
-							scriptAfter.Add(item2.CreateOrder, script2);
+							scriptAfter.Add(catalogObject.CreateOrder, script2);
 						}
 					}
 				}
@@ -356,35 +356,35 @@ namespace SelsaRen.Diff.Engine.Db
 			else
 			{
 				IMatchedObjectsCollection matchedObjectsCollection2 = CollectionByType(SqlObjClass.Type);
-				List<Sql2005Type> list = new List<Sql2005Type>();
-				List<Sql2005Type> list2 = new List<Sql2005Type>();
-				foreach (CatalogObject item2 in matchedObjectsCollection2)
+				List<Sql2005Type> createdClrTypes = new List<Sql2005Type>();
+				List<Sql2005Type> keptClrTypes = new List<Sql2005Type>();
+				foreach (CatalogObject catalogObject in matchedObjectsCollection2)
 				{
 					// The source list holds CLR types about to be created. The destination list
 					// holds CLR types that stay untouched. A pair with the same assembly and class
 					// means two types would be bound to one CLR class.
-					if (item2.IncludeInSyncScript && !item2.IsSystemObject && item2.InSource && item2.SqlObjectSource is Sql2005Type item && item.IsAssemblyType)
+					if (catalogObject.IncludeInSyncScript && !catalogObject.IsSystemObject && catalogObject.InSource && catalogObject.SqlObjectSource is Sql2005Type createdClrType && createdClrType.IsAssemblyType)
 					{
-						list.Add(item);
+						createdClrTypes.Add(createdClrType);
 					}
-					if (!item2.IncludeInSyncScript && !item2.IsSystemObject && item2.InDestination && item2.SqlObjectDestination is Sql2005Type item3 && item3.IsAssemblyType)
+					if (!catalogObject.IncludeInSyncScript && !catalogObject.IsSystemObject && catalogObject.InDestination && catalogObject.SqlObjectDestination is Sql2005Type keptClrType && keptClrType.IsAssemblyType)
 					{
-						list2.Add(item3);
+						keptClrTypes.Add(keptClrType);
 					}
 				}
 				// If either list is empty, no pair can clash.
-				if (list2.Count <= 0 || list.Count <= 0)
+				if (keptClrTypes.Count <= 0 || createdClrTypes.Count <= 0)
 				{
 					return;
 				}
 				{
-					foreach (Sql2005Type item4 in list)
+					foreach (Sql2005Type createdType in createdClrTypes)
 					{
-						foreach (Sql2005Type item5 in list2)
+						foreach (Sql2005Type keptType in keptClrTypes)
 						{
-							if (item4.AssemblyName == item5.AssemblyName && item4.AssemblyClass == item5.AssemblyClass)
+							if (createdType.AssemblyName == keptType.AssemblyName && createdType.AssemblyClass == keptType.AssemblyClass)
 							{
-								currentProject.Warnings.Add(WarningType.CreatingDuplicateClrType, item4.QualifiedName, item4.AssemblyClass, item4);
+								currentProject.Warnings.Add(WarningType.CreatingDuplicateClrType, createdType.QualifiedName, createdType.AssemblyClass, createdType);
 							}
 						}
 					}
@@ -455,49 +455,49 @@ namespace SelsaRen.Diff.Engine.Db
 			{
 				if (dict != null && dict.Count > 0)
 				{
-					int num = 0;
+					int syncCount = 0;
 					foreach (CatalogObject item in dict)
 					{
 						if (item.IncludeInSyncScript && AllowSync(item))
 						{
-							num++;
+							syncCount++;
 						}
 					}
-					if (num > 0 && CoreProject.IsGuiMode)
+					if (syncCount > 0 && CoreProject.IsGuiMode)
 					{
 						CurrentProject.Message(string.Format(Properties.strings.Synchronizing, dict.Caption));
 					}
-					foreach (CatalogObject item2 in dict)
+					foreach (CatalogObject catalogObject in dict)
 					{
 						CurrentProject.CheckCancel();
 						// Unlike the shared overload, this path skips AllowSync and only drops
 						// system objects. It also checks for cancel on every item.
-						if (!item2.IncludeInSyncScript || item2.IsSystemObject)
+						if (!catalogObject.IncludeInSyncScript || catalogObject.IsSystemObject)
 						{
 							continue;
 						}
 						currentProject.UpdateTotalProgress();
-						currentProject.UpdateProgress(string.Format(CultureInfo.CurrentCulture, Properties.strings.Synchronizing, item2.QualifiedNameSource ?? item2.QualifiedNameDestination));
+						currentProject.UpdateProgress(string.Format(CultureInfo.CurrentCulture, Properties.strings.Synchronizing, catalogObject.QualifiedNameSource ?? catalogObject.QualifiedNameDestination));
 						ScriptCompatibilityLevel savedCompatibility = currentProject.Options.ScriptCompatibility;
-						if (item2.InSource && item2.SqlObjectSource is Sql2005Type typeBefore && typeBefore.IsAssemblyType)
+						if (catalogObject.InSource && catalogObject.SqlObjectSource is Sql2005Type typeBefore && typeBefore.IsAssemblyType)
 						{
 							// For an assembly type, the script level is lowered to the destination
 							// version just for this object. Afterwards the value it had before is
 							// put back.
 							currentProject.Options.ScriptCompatibility = (ScriptCompatibilityLevel)currentProject.DestinationDatabase.DbVersion;
 						}
-						item2.Synchronize(out var script, out var script2);
+						catalogObject.Synchronize(out var script, out var script2);
 						if (script != null && script.Length > 0)
 						{
 							// Non-generic SortedList.Add throws on a duplicate key, so order keys
 							// must be unique here.
-							scriptBefore.Add(item2.DropOrder, script);
+							scriptBefore.Add(catalogObject.DropOrder, script);
 						}
 						if (script2 != null && script2.Length > 0)
 						{
-							scriptAfter.Add(item2.CreateOrder, script2);
+							scriptAfter.Add(catalogObject.CreateOrder, script2);
 						}
-						if (item2.InSource && item2.SqlObjectSource is Sql2005Type typeAfter && typeAfter.IsAssemblyType)
+						if (catalogObject.InSource && catalogObject.SqlObjectSource is Sql2005Type typeAfter && typeAfter.IsAssemblyType)
 						{
 							currentProject.Options.ScriptCompatibility = savedCompatibility;
 						}
@@ -862,18 +862,18 @@ namespace SelsaRen.Diff.Engine.Db
 		/// </summary>
 		private long GetScriptFolderSize(DirectoryInfo directoryInfo)
 		{
-			long num = 0L;
+			long size = 0L;
 			FileInfo[] files = directoryInfo.GetFiles();
 			foreach (FileInfo fileInfo in files)
 			{
-				num += fileInfo.Length;
+				size += fileInfo.Length;
 			}
 			DirectoryInfo[] directories = directoryInfo.GetDirectories();
-			foreach (DirectoryInfo directoryInfo2 in directories)
+			foreach (DirectoryInfo subdirectory in directories)
 			{
-				num += GetScriptFolderSize(directoryInfo2);
+				size += GetScriptFolderSize(subdirectory);
 			}
-			return num;
+			return size;
 		}
 	}
 }
