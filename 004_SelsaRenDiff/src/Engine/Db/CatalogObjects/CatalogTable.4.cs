@@ -553,48 +553,48 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             // A caller-supplied mapping takes priority over every name-based pass.
             if (additionalColumnsMapping != null)
-                foreach (SqlColumn context1 in Table1.Columns)
-                    foreach (SqlColumn context in Table2.Columns)
-                        if (!context.Matched && additionalColumnsMapping(context1, context))
+                foreach (SqlColumn column1 in Table1.Columns)
+                    foreach (SqlColumn column2 in Table2.Columns)
+                        if (!column2.Matched && additionalColumnsMapping(column1, column2))
                         {
-                            CreateInstanceOfMatchedColumn(context1, context);
+                            CreateInstanceOfMatchedColumn(column1, column2);
                             break;
                         }
 
-            foreach (SqlColumn context1 in Table1.Columns)
-                foreach (SqlColumn context in Table2.Columns)
-                    if (!context1.Matched && !context.Matched && CurrentProject.CaseOptedEqualNames(context1.Name, context.Name))
+            foreach (SqlColumn column1 in Table1.Columns)
+                foreach (SqlColumn column2 in Table2.Columns)
+                    if (!column1.Matched && !column2.Matched && CurrentProject.CaseOptedEqualNames(column1.Name, column2.Name))
                         {
-                            CreateInstanceOfMatchedColumn(context1, context);
+                            CreateInstanceOfMatchedColumn(column1, column2);
                             break;
                         }
 
-			foreach (SqlColumn context1 in Table1.Columns)
+			foreach (SqlColumn column1 in Table1.Columns)
             {
-				if (!context1.Matched)
+				if (!column1.Matched)
                 {
-                    foreach (SqlColumn context in Table2.Columns)
+                    foreach (SqlColumn column2 in Table2.Columns)
                     {
-						if (!context.Matched && NamesAreSimilar(context1.Name, context.Name) &&
-                            ComparisonHelper.IsTypeDefsEqual(context1, context))
+						if (!column2.Matched && NamesAreSimilar(column1.Name, column2.Name) &&
+                            ComparisonHelper.IsTypeDefsEqual(column1, column2))
                         {
-							CreateInstanceOfMatchedColumn(context1, context);
+							CreateInstanceOfMatchedColumn(column1, column2);
 							break;
 						}
 					}
 				}
 			}
 
-			foreach (SqlColumn context1 in Table1.Columns)
+			foreach (SqlColumn column1 in Table1.Columns)
             {
-				if (!context1.Matched)
+				if (!column1.Matched)
                 {
-                    foreach (SqlColumn context in Table2.Columns)
+                    foreach (SqlColumn column2 in Table2.Columns)
                     {
-						if (!context.Matched && NamesAreSimilar(context1.Name, context.Name) &&
-                            SqlColumn.AreTypesCompatible(context1, context, false))
+						if (!column2.Matched && NamesAreSimilar(column1.Name, column2.Name) &&
+                            SqlColumn.AreTypesCompatible(column1, column2, false))
                         {
-							CreateInstanceOfMatchedColumn(context1, context);
+							CreateInstanceOfMatchedColumn(column1, column2);
 							break;
 						}
 					}
@@ -604,17 +604,17 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 			// x and k count every column, matched ones included. This pass therefore pairs columns
 			// by their original ordinal positions.
 			var x = 0;
-			foreach (SqlColumn context1 in Table1.Columns)
+			foreach (SqlColumn column1 in Table1.Columns)
             {
-				if (!context1.Matched)
+				if (!column1.Matched)
                 {
 					var k = 0;
-					foreach (SqlColumn context in Table2.Columns)
+					foreach (SqlColumn column2 in Table2.Columns)
                     {
-						if (!context.Matched && x == k &&
-							ComparisonHelper.IsTypeDefsEqual(context1, context))
+						if (!column2.Matched && x == k &&
+							ComparisonHelper.IsTypeDefsEqual(column1, column2))
                         {
-							CreateInstanceOfMatchedColumn(context1, context);
+							CreateInstanceOfMatchedColumn(column1, column2);
 							break;
 						}
 						k++;
@@ -629,16 +629,16 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 				// the value it had on entry.
 				CurrentProject.Options.IgnoreCaseInNames = true;
 
-                foreach (SqlColumn context1 in Table1.Columns)
+                foreach (SqlColumn column1 in Table1.Columns)
                 {
-					if (!context1.Matched)
+					if (!column1.Matched)
                     {
-                        foreach (SqlColumn context in Table2.Columns)
+                        foreach (SqlColumn column2 in Table2.Columns)
                         {
-							if (!context.Matched && NamesAreSimilar(context1.Name, context.Name) &&
-								ComparisonHelper.IsTypeDefsEqual(context1, context))
+							if (!column2.Matched && NamesAreSimilar(column1.Name, column2.Name) &&
+								ComparisonHelper.IsTypeDefsEqual(column1, column2))
                             {
-								CreateInstanceOfMatchedColumn(context1, context);
+								CreateInstanceOfMatchedColumn(column1, column2);
 								break;
 							}
 						}
