@@ -1219,17 +1219,17 @@ namespace SelsaRen.Diff.UI.Controls
         {
             get
             {
-                int num = 0;
-                foreach (CatalogObject obj2 in this.ArrayStructs)
+                int count = 0;
+                foreach (CatalogObject catalogObject in this.ArrayStructs)
                 {
                     // The count runs over the whole bound list rather than the grid rows. It
                     // includes only objects that were compared, are checked and match the filter.
-                    if ((obj2.Compared && obj2.CheckedForSynchronize) && obj2.FilterMatched)
+                    if ((catalogObject.Compared && catalogObject.CheckedForSynchronize) && catalogObject.FilterMatched)
                     {
-                        num++;
+                        count++;
                     }
                 }
-                return num;
+                return count;
             }
         }
 
@@ -1240,12 +1240,12 @@ namespace SelsaRen.Diff.UI.Controls
             // OnViewModeChanged, because the header tooltips use them.
             this.gexMain.DataSource = null;
             this.alStructs.Clear();
-            foreach (IStructureCollection obj2 in cp.Catalog.CollectionsByObjectClass.Values)
+            foreach (IStructureCollection collection in cp.Catalog.CollectionsByObjectClass.Values)
             {
-                foreach (CatalogObject obj3 in obj2.AsICollection)
+                foreach (CatalogObject catalogObject in collection.AsICollection)
                 {
-                    if (obj3.Compared && obj2.CheckFilter(obj3))
-                        this.alStructs.Add(obj3);
+                    if (catalogObject.Compared && collection.CheckFilter(catalogObject))
+                        this.alStructs.Add(catalogObject);
                 }
             }
             this.gexMain.DataSource = this.ArrayStructs;
