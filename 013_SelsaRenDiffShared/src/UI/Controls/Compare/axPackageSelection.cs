@@ -73,23 +73,23 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
         return;
       e.Info.InnerElements.Clear();
       e.Painter.DrawObject((ObjectInfoArgs) e.Info);
-      bool? nullable = new bool?(true);
-      int num = 0;
+      bool? headerState = new bool?(true);
+      int checkedCount = 0;
       foreach (axPackageSelection.PackageInfo packageInfo in this.m_list)
       {
         if (packageInfo.Checked)
-          ++num;
+          ++checkedCount;
       }
       // The header box has three states. It is ticked only when the list is non-empty and every
       // entry is ticked, and undetermined (null) when some are ticked, e.g. 2 of 5. It is unticked
       // when none are ticked or the list is empty.
-      if (num == this.m_list.Count && this.m_list.Count > 0)
-        nullable = new bool?(true);
-      else if (num > 0)
-        nullable = new bool?();
+      if (checkedCount == this.m_list.Count && this.m_list.Count > 0)
+        headerState = new bool?(true);
+      else if (checkedCount > 0)
+        headerState = new bool?();
       else
-        nullable = new bool?(false);
-      this.DrawCheckBox(e.Graphics, e.Bounds, nullable);
+        headerState = new bool?(false);
+      this.DrawCheckBox(e.Graphics, e.Bounds, headerState);
       e.Handled = true;
     }
 
@@ -134,15 +134,15 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
         // bounds saved at the last header paint, so it uses the same frame as those bounds.
         if (!this.checkBoxBounds.Contains(new Point(e.Location.X + indicatorWidth, e.Location.Y)))
           return;
-        int num = 0;
+        int checkedCount = 0;
         foreach (axPackageSelection.PackageInfo packageInfo in this.m_list)
         {
           if (packageInfo.Checked)
-            ++num;
+            ++checkedCount;
         }
         // A header click unticks everything when all entries are ticked, otherwise it ticks
         // everything. With an empty list 0 equals 0, so the untick branch runs over no rows.
-        if (num == this.m_list.Count)
+        if (checkedCount == this.m_list.Count)
           this.SetCheckState(false, false);
         else
           this.SetCheckState(true, false);
@@ -158,11 +158,11 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
         int[] selectedRows = this.gridView1.GetSelectedRows();
         if (selectedRows.Length == 0)
           return;
-        foreach (int num in selectedRows)
+        foreach (int rowHandle in selectedRows)
         {
-          object row = this.gridView1.GetRow(num);
-          this.m_list[num].Checked = checkValue;
-          this.gridView1.SetRowCellValue(num, this.gridView1.Columns[0], (object) checkValue);
+          object row = this.gridView1.GetRow(rowHandle);
+          this.m_list[rowHandle].Checked = checkValue;
+          this.gridView1.SetRowCellValue(rowHandle, this.gridView1.Columns[0], (object) checkValue);
         }
       }
       else
