@@ -55,7 +55,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
       // image list or the icon helpers.
       if (this.DesignMode)
         return;
-      this.gridView1.Images = (object) ImageHelper.Instance.ImageList16;
+      this.gridView1.Images = ImageHelper.Instance.ImageList16;
       this.btnCheckAll.Image = SelsaRen.Common.UI.IconsExtensions.Button(SelsaRen.Common.UI.Icons.PackageSelectionProject);
       this.btnRemove.Image = SelsaRen.Common.UI.IconsExtensions.Button(SelsaRen.Common.UI.Icons.CleanShjemaDiffOptionsDialog);
       this.gridView1.CustomDrawColumnHeader += new ColumnHeaderCustomDrawEventHandler(this.GridView1_CustomDrawColumnHeader);
@@ -97,7 +97,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
     {
       CheckEditViewInfo checkEditViewInfo = this.repositoryItemCheckEdit1.CreateViewInfo() as CheckEditViewInfo;
       CheckEditPainter checkEditPainter = this.repositoryItemCheckEdit1.CreatePainter() as CheckEditPainter;
-      checkEditViewInfo.EditValue = (object) Checked;
+      checkEditViewInfo.EditValue = Checked;
       // This is recorded on every header paint, because the mouse handler hit-tests the header box
       // against the last drawn bounds.
       this.checkBoxBounds = r;
@@ -162,7 +162,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
         {
           object row = this.gridView1.GetRow(rowHandle);
           this.m_list[rowHandle].Checked = checkValue;
-          this.gridView1.SetRowCellValue(rowHandle, this.gridView1.Columns[0], (object) checkValue);
+          this.gridView1.SetRowCellValue(rowHandle, this.gridView1.Columns[0], checkValue);
         }
       }
       else
@@ -171,7 +171,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
         {
           object row = this.gridView1.GetRow(rowHandle);
           this.m_list[rowHandle].Checked = checkValue;
-          this.gridView1.SetRowCellValue(rowHandle, this.gridView1.Columns[0], (object) checkValue);
+          this.gridView1.SetRowCellValue(rowHandle, this.gridView1.Columns[0], checkValue);
         }
       }
     }
@@ -184,7 +184,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
       this.m_list = new List<axPackageSelection.PackageInfo>();
       foreach (Package package in this.m_connection.Packages)
         this.m_list.Add(new axPackageSelection.PackageInfo(package));
-      this.gridControl1.DataSource = (object) this.m_list;
+      this.gridControl1.DataSource = this.m_list;
       this.gridControl1.Refresh();
       this.FromCollectionToGrid();
       this.gridView1.BestFitColumns();
@@ -286,7 +286,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
         foreach (axPackageSelection.PackageInfo packageInfo in this.m_list)
           this.m_connection.Packages.Remove(packageInfo.Package);
         this.m_list = new List<axPackageSelection.PackageInfo>();
-        this.gridControl1.DataSource = (object) this.m_list;
+        this.gridControl1.DataSource = this.m_list;
         this.gridControl1.Refresh();
       }
     }
