@@ -340,9 +340,9 @@ namespace SelsaRen.Diff.UI.Forms
 				}
 				// When the options say to ignore pre-processing script failures, a failing
 				// pre-script never prompts and always continues.
-				bool flag = scriptExecutor.CurrentStep == ScriptExecutor.ScriptOrder.PreScript && m_gridDatasource.CP.Options.StructureSynchronization.IgnorePreProcessingScriptFailure;
+				bool ignorePreScriptFailure = scriptExecutor.CurrentStep == ScriptExecutor.ScriptOrder.PreScript && m_gridDatasource.CP.Options.StructureSynchronization.IgnorePreProcessingScriptFailure;
 				// Only an explicit Yes lets execution go on. No and Cancel both stop the run.
-				if (text != null && !flag && MetroMessage.Question(this, text, MessageBoxButtons.YesNoCancel) != DialogResult.Yes)
+				if (text != null && !ignorePreScriptFailure && MetroMessage.Question(this, text, MessageBoxButtons.YesNoCancel) != DialogResult.Yes)
 				{
 					e.Cancel = true;
 					return;

@@ -379,11 +379,11 @@ namespace SelsaRen.Diff.Shared.UI.Forms
 
                 // When pre-processing failures are set to be ignored, a pre-script error never
                 // prompts and never cancels.
-                bool Msg = se.CurrentStep == ScriptExecutor.ScriptOrder.PreScript &&
+                bool ignorePreScriptFailure = se.CurrentStep == ScriptExecutor.ScriptOrder.PreScript &&
                     m_gridDatasource.CP.Options.StructureSynchronization.IgnorePreProcessingScriptFailure;
 
                 // Only "Yes" lets execution go on. "No" and "Cancel" both cancel.
-                if (dialogMsg != null && !Msg &&
+                if (dialogMsg != null && !ignorePreScriptFailure &&
                     MetroMessage.Question(this, dialogMsg, MessageBoxButtons.YesNoCancel) != DialogResult.Yes)
                 {
                     e.Cancel = true;
