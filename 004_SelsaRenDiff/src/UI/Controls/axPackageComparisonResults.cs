@@ -334,8 +334,8 @@ namespace SelsaRen.Diff.UI.Controls
             {
                 if (treeListPackages.FocusedNode != null)
                 {
-                    object currentComparYsis = treeListPackages.GetRow(treeListPackages.FocusedNode.Id);
-                    PackageElementComparisonResult currentElement = currentComparYsis as PackageElementComparisonResult;
+                    object focusedRow = treeListPackages.GetRow(treeListPackages.FocusedNode.Id);
+                    PackageElementComparisonResult currentElement = focusedRow as PackageElementComparisonResult;
                     if (currentElement != null)
                     {
                         // Walks up to the root element. If the root is not a
