@@ -22,7 +22,6 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             if (OptedFilterVal)
                 return;
 
-            // Fixed issue 27371
             var subObjectsForDrop = new SortedList(Collection.Count);
             // Sub-objects are collected into a sorted list first, so the drop order depends on the
             // keys and not on hashtable enumeration order. SortedList.Add throws on a duplicate
@@ -87,7 +86,6 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             if (OptedFilterVal)
                 return;
 
-            // Fixed issue 27371
             var subObjectsForScript = new SortedList(Collection.Count);
             foreach (MatchedTablesSubobjects matched in Collection.Values)
             {   // For each sub-object in database to create...
@@ -157,7 +155,6 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             if (OptedFilterVal)
                 return;
 
-            // Fixed issue 27371
             var subObjectsForScript = new SortedList(Collection.Count);
 
             foreach (MatchedTablesSubobjects matched in Collection.Values)
@@ -358,7 +355,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                 // Keyed by source ColumnId so new columns are added in source column order.
                 // Duplicate ColumnIds would throw.
                 if (SqlHelper.CheckBit(toc, TypeOfChange.Create) && !SqlHelper.CheckBit(mcl.TypeOfChanging, TypeOfChange.Computed) && mcl.InSource)
-                    // Sorting by column ID was added because issue 13990
+                    // Sorted by column ID
                     createColsList.Add(mcl.ColumnSource.ColumnId, mcl);
 
                 // A rowguid change is handled by dropping the rowguid in the before script and
@@ -394,7 +391,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
             {
                 scriptBefore.Write(ColumnsAlterHelper.SyncScriptAlterColumn(this, TableDestination, cl.ColumnSource, cl.ColumnDestination));
 
-                // Table is altered, fix issue 21550
+                // Table is altered
                 Summary summary = null;
                 // This loop leaves summary pointing at the last summary in the collection, the one
                 // most recently added.
@@ -556,49 +553,48 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 
             // A caller-supplied mapping takes priority over every name-based pass.
             if (additionalColumnsMapping != null)
-                foreach (SqlColumn context1 in Table1.Columns)
-                    foreach (SqlColumn context in Table2.Columns)
-                        if (!context.Matched && additionalColumnsMapping(context1, context))
+                foreach (SqlColumn column1 in Table1.Columns)
+                    foreach (SqlColumn column2 in Table2.Columns)
+                        if (!column2.Matched && additionalColumnsMapping(column1, column2))
                         {
-                            CreateInstanceOfMatchedColumn(context1, context);
+                            CreateInstanceOfMatchedColumn(column1, column2);
                             break;
                         }
 
-            // Issue 16031
-            foreach (SqlColumn context1 in Table1.Columns)
-                foreach (SqlColumn context in Table2.Columns)
-                    if (!context1.Matched && !context.Matched && CurrentProject.CaseOptedEqualNames(context1.Name, context.Name))
+            foreach (SqlColumn column1 in Table1.Columns)
+                foreach (SqlColumn column2 in Table2.Columns)
+                    if (!column1.Matched && !column2.Matched && CurrentProject.CaseOptedEqualNames(column1.Name, column2.Name))
                         {
-                            CreateInstanceOfMatchedColumn(context1, context);
+                            CreateInstanceOfMatchedColumn(column1, column2);
                             break;
                         }
 
-			foreach (SqlColumn context1 in Table1.Columns)
+			foreach (SqlColumn column1 in Table1.Columns)
             {
-				if (!context1.Matched)
+				if (!column1.Matched)
                 {
-                    foreach (SqlColumn context in Table2.Columns)
+                    foreach (SqlColumn column2 in Table2.Columns)
                     {
-						if (!context.Matched && NamesAreSimilar(context1.Name, context.Name) &&
-                            ComparisonHelper.IsTypeDefsEqual(context1, context))
+						if (!column2.Matched && NamesAreSimilar(column1.Name, column2.Name) &&
+                            ComparisonHelper.IsTypeDefsEqual(column1, column2))
                         {
-							CreateInstanceOfMatchedColumn(context1, context);
+							CreateInstanceOfMatchedColumn(column1, column2);
 							break;
 						}
 					}
 				}
 			}
 
-			foreach (SqlColumn context1 in Table1.Columns)
+			foreach (SqlColumn column1 in Table1.Columns)
             {
-				if (!context1.Matched)
+				if (!column1.Matched)
                 {
-                    foreach (SqlColumn context in Table2.Columns)
+                    foreach (SqlColumn column2 in Table2.Columns)
                     {
-						if (!context.Matched && NamesAreSimilar(context1.Name, context.Name) &&
-                            SqlColumn.AreTypesCompatible(context1, context, false))
+						if (!column2.Matched && NamesAreSimilar(column1.Name, column2.Name) &&
+                            SqlColumn.AreTypesCompatible(column1, column2, false))
                         {
-							CreateInstanceOfMatchedColumn(context1, context);
+							CreateInstanceOfMatchedColumn(column1, column2);
 							break;
 						}
 					}
@@ -608,17 +604,17 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 			// x and k count every column, matched ones included. This pass therefore pairs columns
 			// by their original ordinal positions.
 			var x = 0;
-			foreach (SqlColumn context1 in Table1.Columns)
+			foreach (SqlColumn column1 in Table1.Columns)
             {
-				if (!context1.Matched)
+				if (!column1.Matched)
                 {
 					var k = 0;
-					foreach (SqlColumn context in Table2.Columns)
+					foreach (SqlColumn column2 in Table2.Columns)
                     {
-						if (!context.Matched && x == k &&
-							ComparisonHelper.IsTypeDefsEqual(context1, context))
+						if (!column2.Matched && x == k &&
+							ComparisonHelper.IsTypeDefsEqual(column1, column2))
                         {
-							CreateInstanceOfMatchedColumn(context1, context);
+							CreateInstanceOfMatchedColumn(column1, column2);
 							break;
 						}
 						k++;
@@ -633,16 +629,16 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
 				// the value it had on entry.
 				CurrentProject.Options.IgnoreCaseInNames = true;
 
-                foreach (SqlColumn context1 in Table1.Columns)
+                foreach (SqlColumn column1 in Table1.Columns)
                 {
-					if (!context1.Matched)
+					if (!column1.Matched)
                     {
-                        foreach (SqlColumn context in Table2.Columns)
+                        foreach (SqlColumn column2 in Table2.Columns)
                         {
-							if (!context.Matched && NamesAreSimilar(context1.Name, context.Name) &&
-								ComparisonHelper.IsTypeDefsEqual(context1, context))
+							if (!column2.Matched && NamesAreSimilar(column1.Name, column2.Name) &&
+								ComparisonHelper.IsTypeDefsEqual(column1, column2))
                             {
-								CreateInstanceOfMatchedColumn(context1, context);
+								CreateInstanceOfMatchedColumn(column1, column2);
 								break;
 							}
 						}

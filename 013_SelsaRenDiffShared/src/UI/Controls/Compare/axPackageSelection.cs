@@ -55,7 +55,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
       // image list or the icon helpers.
       if (this.DesignMode)
         return;
-      this.gridView1.Images = (object) ImageHelper.Instance.ImageList16;
+      this.gridView1.Images = ImageHelper.Instance.ImageList16;
       this.btnCheckAll.Image = SelsaRen.Common.UI.IconsExtensions.Button(SelsaRen.Common.UI.Icons.PackageSelectionProject);
       this.btnRemove.Image = SelsaRen.Common.UI.IconsExtensions.Button(SelsaRen.Common.UI.Icons.CleanShjemaDiffOptionsDialog);
       this.gridView1.CustomDrawColumnHeader += new ColumnHeaderCustomDrawEventHandler(this.GridView1_CustomDrawColumnHeader);
@@ -73,23 +73,23 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
         return;
       e.Info.InnerElements.Clear();
       e.Painter.DrawObject((ObjectInfoArgs) e.Info);
-      bool? nullable = new bool?(true);
-      int num = 0;
+      bool? headerState = new bool?(true);
+      int checkedCount = 0;
       foreach (axPackageSelection.PackageInfo packageInfo in this.m_list)
       {
         if (packageInfo.Checked)
-          ++num;
+          ++checkedCount;
       }
       // The header box has three states. It is ticked only when the list is non-empty and every
       // entry is ticked, and undetermined (null) when some are ticked, e.g. 2 of 5. It is unticked
       // when none are ticked or the list is empty.
-      if (num == this.m_list.Count && this.m_list.Count > 0)
-        nullable = new bool?(true);
-      else if (num > 0)
-        nullable = new bool?();
+      if (checkedCount == this.m_list.Count && this.m_list.Count > 0)
+        headerState = new bool?(true);
+      else if (checkedCount > 0)
+        headerState = new bool?();
       else
-        nullable = new bool?(false);
-      this.DrawCheckBox(e.Graphics, e.Bounds, nullable);
+        headerState = new bool?(false);
+      this.DrawCheckBox(e.Graphics, e.Bounds, headerState);
       e.Handled = true;
     }
 
@@ -97,7 +97,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
     {
       CheckEditViewInfo checkEditViewInfo = this.repositoryItemCheckEdit1.CreateViewInfo() as CheckEditViewInfo;
       CheckEditPainter checkEditPainter = this.repositoryItemCheckEdit1.CreatePainter() as CheckEditPainter;
-      checkEditViewInfo.EditValue = (object) Checked;
+      checkEditViewInfo.EditValue = Checked;
       // This is recorded on every header paint, because the mouse handler hit-tests the header box
       // against the last drawn bounds.
       this.checkBoxBounds = r;
@@ -134,15 +134,15 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
         // bounds saved at the last header paint, so it uses the same frame as those bounds.
         if (!this.checkBoxBounds.Contains(new Point(e.Location.X + indicatorWidth, e.Location.Y)))
           return;
-        int num = 0;
+        int checkedCount = 0;
         foreach (axPackageSelection.PackageInfo packageInfo in this.m_list)
         {
           if (packageInfo.Checked)
-            ++num;
+            ++checkedCount;
         }
         // A header click unticks everything when all entries are ticked, otherwise it ticks
         // everything. With an empty list 0 equals 0, so the untick branch runs over no rows.
-        if (num == this.m_list.Count)
+        if (checkedCount == this.m_list.Count)
           this.SetCheckState(false, false);
         else
           this.SetCheckState(true, false);
@@ -158,11 +158,11 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
         int[] selectedRows = this.gridView1.GetSelectedRows();
         if (selectedRows.Length == 0)
           return;
-        foreach (int num in selectedRows)
+        foreach (int rowHandle in selectedRows)
         {
-          object row = this.gridView1.GetRow(num);
-          this.m_list[num].Checked = checkValue;
-          this.gridView1.SetRowCellValue(num, this.gridView1.Columns[0], (object) checkValue);
+          object row = this.gridView1.GetRow(rowHandle);
+          this.m_list[rowHandle].Checked = checkValue;
+          this.gridView1.SetRowCellValue(rowHandle, this.gridView1.Columns[0], checkValue);
         }
       }
       else
@@ -171,7 +171,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
         {
           object row = this.gridView1.GetRow(rowHandle);
           this.m_list[rowHandle].Checked = checkValue;
-          this.gridView1.SetRowCellValue(rowHandle, this.gridView1.Columns[0], (object) checkValue);
+          this.gridView1.SetRowCellValue(rowHandle, this.gridView1.Columns[0], checkValue);
         }
       }
     }
@@ -184,7 +184,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
       this.m_list = new List<axPackageSelection.PackageInfo>();
       foreach (Package package in this.m_connection.Packages)
         this.m_list.Add(new axPackageSelection.PackageInfo(package));
-      this.gridControl1.DataSource = (object) this.m_list;
+      this.gridControl1.DataSource = this.m_list;
       this.gridControl1.Refresh();
       this.FromCollectionToGrid();
       this.gridView1.BestFitColumns();
@@ -286,7 +286,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
         foreach (axPackageSelection.PackageInfo packageInfo in this.m_list)
           this.m_connection.Packages.Remove(packageInfo.Package);
         this.m_list = new List<axPackageSelection.PackageInfo>();
-        this.gridControl1.DataSource = (object) this.m_list;
+        this.gridControl1.DataSource = this.m_list;
         this.gridControl1.Refresh();
       }
     }
