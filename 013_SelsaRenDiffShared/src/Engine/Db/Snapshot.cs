@@ -228,7 +228,6 @@ namespace SelsaRen.Diff.Shared.Engine.Db
             }
             catch (IndexOutOfRangeException)
             {
-                // SFS - 24221
                 // ignored! 
             }
         }
