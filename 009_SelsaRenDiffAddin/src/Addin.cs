@@ -426,8 +426,8 @@ namespace SelsaRen.Diff.Addin
 				return;
 
 			// The server type is left empty here, while NewQueryWindow parses it from the session.
-			var efSesson = new EFCurrentSession(node.Session.CurrentSession, Guid.Empty);
-			var sNode = ObjectExplorer.GetNode(efSesson, node.Type, node.SchemaName, node.ObjectName, node.ParentName);
+			var efSession = new EFCurrentSession(node.Session.CurrentSession, Guid.Empty);
+			var sNode = ObjectExplorer.GetNode(efSession, node.Type, node.SchemaName, node.ObjectName, node.ParentName);
 			if (sNode != null)
 				ObjectExplorer.SelectedSQLNode = sNode;
 		}
@@ -495,23 +495,23 @@ namespace SelsaRen.Diff.Addin
 				{
 					// The x86 build is tried first. If loading it throws, the x64 build is tried
 					// next, and a second failure is logged and null is returned.
-					string words = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Addins");
-					words = Path.Combine(words, "SVNx86");
-					words = Path.Combine(words, "SharpSvn.dll");
+					string assemblyPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Addins");
+					assemblyPath = Path.Combine(assemblyPath, "SVNx86");
+					assemblyPath = Path.Combine(assemblyPath, "SharpSvn.dll");
 					try
 					{
-						svnAssembly = Assembly.LoadFrom(words);
-						LogHelper.LogInformation("RESOLVED ASSEMBLY  with Assembly.Load -" + words);
+						svnAssembly = Assembly.LoadFrom(assemblyPath);
+						LogHelper.LogInformation("RESOLVED ASSEMBLY  with Assembly.Load -" + assemblyPath);
 
 					}
 					catch (Exception exception)
 					{
-						words = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Addins");
-						words = Path.Combine(words, "SVNx64");
-						words = Path.Combine(words, "SharpSvn.dll");
+						assemblyPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Addins");
+						assemblyPath = Path.Combine(assemblyPath, "SVNx64");
+						assemblyPath = Path.Combine(assemblyPath, "SharpSvn.dll");
 
-						svnAssembly = Assembly.LoadFrom(words);
-						LogHelper.LogInformation("RESOLVED ASSEMBLY  with Assembly.Load -" + words);
+						svnAssembly = Assembly.LoadFrom(assemblyPath);
+						LogHelper.LogInformation("RESOLVED ASSEMBLY  with Assembly.Load -" + assemblyPath);
 					}
 				}
 				catch (Exception e)
@@ -528,19 +528,19 @@ namespace SelsaRen.Diff.Addin
 				Assembly dacFxAssembly = null;
 				try
 				{
-					string words = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "SelsaRen.BackupCorex86.dll");
+					string assemblyPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "SelsaRen.BackupCorex86.dll");
 					try
 					{
-						dacFxAssembly = Assembly.LoadFrom(words);
-						LogHelper.LogInformation("RESOLVED ASSEMBLY  with Assembly.Load -" + words);
+						dacFxAssembly = Assembly.LoadFrom(assemblyPath);
+						LogHelper.LogInformation("RESOLVED ASSEMBLY  with Assembly.Load -" + assemblyPath);
 
 					}
 					catch (Exception exception)
 					{
-						words = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "SelsaRen.BackupCorex64.dll");
+						assemblyPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "SelsaRen.BackupCorex64.dll");
 
-						dacFxAssembly = Assembly.LoadFrom(words);
-						LogHelper.LogInformation("RESOLVED ASSEMBLY  with Assembly.Load -" + words);
+						dacFxAssembly = Assembly.LoadFrom(assemblyPath);
+						LogHelper.LogInformation("RESOLVED ASSEMBLY  with Assembly.Load -" + assemblyPath);
 					}
 				}
 				catch (Exception e)
@@ -555,10 +555,10 @@ namespace SelsaRen.Diff.Addin
 				Assembly selsaRenEngine = null;
 				try
 				{
-					string words = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "SelsaRen.Engine.dll");
+					string assemblyPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "SelsaRen.Engine.dll");
 
-					selsaRenEngine = Assembly.LoadFrom(words);
-					LogHelper.LogInformation("RESOLVED ASSEMBLY  with Assembly.Load -" + words);
+					selsaRenEngine = Assembly.LoadFrom(assemblyPath);
+					LogHelper.LogInformation("RESOLVED ASSEMBLY  with Assembly.Load -" + assemblyPath);
 
 
 				}
@@ -575,23 +575,23 @@ namespace SelsaRen.Diff.Addin
 				Assembly p4ApiNetAssembly = null;
 				try
 				{
-					string words = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Addins");
-					words = Path.Combine(words, "Perforcex86");
-					words = Path.Combine(words, "p4api.net.dll");
+					string assemblyPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Addins");
+					assemblyPath = Path.Combine(assemblyPath, "Perforcex86");
+					assemblyPath = Path.Combine(assemblyPath, "p4api.net.dll");
 					try
 					{
-						p4ApiNetAssembly = Assembly.LoadFrom(words);
-						LogHelper.LogInformation("RESOLVED ASSEMBLY  with Assembly.Load -" + words);
+						p4ApiNetAssembly = Assembly.LoadFrom(assemblyPath);
+						LogHelper.LogInformation("RESOLVED ASSEMBLY  with Assembly.Load -" + assemblyPath);
 
 					}
 					catch (Exception exception)
 					{
-						words = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Addins");
-						words = Path.Combine(words, "Perforcex64");
-						words = Path.Combine(words, "p4api.net.dll");
+						assemblyPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Addins");
+						assemblyPath = Path.Combine(assemblyPath, "Perforcex64");
+						assemblyPath = Path.Combine(assemblyPath, "p4api.net.dll");
 
-						p4ApiNetAssembly = Assembly.LoadFrom(words);
-						LogHelper.LogInformation("RESOLVED ASSEMBLY  with Assembly.Load -" + words);
+						p4ApiNetAssembly = Assembly.LoadFrom(assemblyPath);
+						LogHelper.LogInformation("RESOLVED ASSEMBLY  with Assembly.Load -" + assemblyPath);
 					}
 				}
 				catch (Exception e)
@@ -781,19 +781,19 @@ namespace SelsaRen.Diff.Addin
 			FillDependingAssemblyList(location, diffAssemblyName);
 
 			AppDomain appDomain = AppDomain.CurrentDomain;
-			var indocationList = appDomain.GetType().GetEvent("AssemblyResolve");
+			var resolveEvent = appDomain.GetType().GetEvent("AssemblyResolve");
 			var f = appDomain.GetType().GetFields(
 						  System.Reflection.BindingFlags.Instance |
 						  System.Reflection.BindingFlags.NonPublic);
 			System.Reflection.FieldInfo fieldInfo = appDomain.GetType().GetField(
-				   indocationList.Name,
+				   resolveEvent.Name,
 				   System.Reflection.BindingFlags.NonPublic |
 				   System.Reflection.BindingFlags.Instance);
 
 			if (fieldInfo == null)
 			{
 				fieldInfo = appDomain.GetType().GetField(
-					"_" + indocationList.Name,
+					"_" + resolveEvent.Name,
 					System.Reflection.BindingFlags.NonPublic |
 					System.Reflection.BindingFlags.Instance);
 			}

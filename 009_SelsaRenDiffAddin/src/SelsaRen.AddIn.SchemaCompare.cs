@@ -520,26 +520,26 @@ namespace SelsaRen.Diff.Addin
             // that fails too the error is logged and null is returned.
             if (assmName.ToUpper() == "SELSAREN.BACKUPCORE")
             {
-                Assembly assemb = null;
+                Assembly assembly = null;
 
                 try
                 {
                     //Load x86, if fails, then x64
-                    var corex86path = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location),
+                    var assemblyPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location),
                         "SelsaRen.BackupCorex86.dll");
 
                     try
                     {
-                        assemb = Assembly.LoadFrom(corex86path);
-                        DiffLogger.Instance.Info("RESOLVED ASSEMBLY  with Assembly.Load -" + corex86path);
+                        assembly = Assembly.LoadFrom(assemblyPath);
+                        DiffLogger.Instance.Info("RESOLVED ASSEMBLY  with Assembly.Load -" + assemblyPath);
                     }
                     catch (Exception)
                     {
-                        corex86path = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location),
+                        assemblyPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location),
                             "SelsaRen.BackupCorex64.dll");
 
-                        assemb = Assembly.LoadFrom(corex86path);
-                        DiffLogger.Instance.Info("RESOLVED ASSEMBLY  with Assembly.Load -" + corex86path);
+                        assembly = Assembly.LoadFrom(assemblyPath);
+                        DiffLogger.Instance.Info("RESOLVED ASSEMBLY  with Assembly.Load -" + assemblyPath);
                     }
                 }
                 catch (Exception ex)
@@ -547,47 +547,47 @@ namespace SelsaRen.Diff.Addin
                     DiffLogger.Instance.Exception(ex);
                 }
 
-                return assemb;
+                return assembly;
             }
 
             if (assmName.ToUpper() == "SELSAREN.ENGINE")
             {
-                Assembly assemb = null;
+                Assembly assembly = null;
 
                 try
                 {
-                    var corex86path = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location),
+                    var assemblyPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location),
                         "SelsaRen.Engine.dll");
 
-                    assemb = Assembly.LoadFrom(corex86path);
-                    DiffLogger.Instance.Info("RESOLVED ASSEMBLY  with Assembly.Load -" + corex86path);
+                    assembly = Assembly.LoadFrom(assemblyPath);
+                    DiffLogger.Instance.Info("RESOLVED ASSEMBLY  with Assembly.Load -" + assemblyPath);
                 }
                 catch (Exception ex)
                 {
                     DiffLogger.Instance.Exception(ex);
                 }
 
-                return assemb;
+                return assembly;
             }
 
             if (assmName.ToUpper() == "SELSAREN.ENGINE.CORE")
             {
-                Assembly assemb = null;
+                Assembly assembly = null;
 
                 try
                 {
-                    var corex86path = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location),
+                    var assemblyPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location),
                         "SelsaRen.Engine.Corex86.dll");
 
-                    assemb = Assembly.LoadFrom(corex86path);
-                    DiffLogger.Instance.Info("RESOLVED ASSEMBLY  with Assembly.Load -" + corex86path);
+                    assembly = Assembly.LoadFrom(assemblyPath);
+                    DiffLogger.Instance.Info("RESOLVED ASSEMBLY  with Assembly.Load -" + assemblyPath);
                 }
                 catch (Exception ex)
                 {
                     DiffLogger.Instance.Exception(ex);
                 }
 
-                return assemb;
+                return assembly;
             }
 
             // Full names are compared case-insensitively, so version, culture and public key token
@@ -626,24 +626,24 @@ namespace SelsaRen.Diff.Addin
 
                     try
                     {
-                        Assembly assemb;
+                        Assembly assembly;
 
                         switch (resolvingAssemblyCount)
                         {
                             case 1:
                                 DiffLogger.Instance.Info("Assembly.Load -" + searchParam);
-                                assemb = Assembly.Load(searchParam);
+                                assembly = Assembly.Load(searchParam);
                                 DiffLogger.Instance.Info("RESOLVED ASSEMBLY  with Assembly.Load -" + searchParam);
                                 break;
                             case 2:
-                                var fileName = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+                                var assemblyFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                                 // This return happens inside the switch, before the result is
                                 // cached, so the name keeps its incremented count.
-                                if (!Directory.Exists(fileName)) return null;
+                                if (!Directory.Exists(assemblyFolder)) return null;
 
                                 var tempResolvingDir = "Addins";
                                 var tempResolvingAssmName = searchParam.Split(',')[0];
-                                var tempFileName = Path.Combine(fileName, tempResolvingDir);
+                                var tempFileName = Path.Combine(assemblyFolder, tempResolvingDir);
 
                                 foreach (var name in Directory.GetFiles(tempFileName, "*.dll", SearchOption.AllDirectories))
                                 {
@@ -663,7 +663,7 @@ namespace SelsaRen.Diff.Addin
                                 }
 
                                 DiffLogger.Instance.Info("Assembly.LoadFrom -" + tempFileName);
-                                assemb = Assembly.LoadFrom(tempFileName);
+                                assembly = Assembly.LoadFrom(tempFileName);
                                 DiffLogger.Instance.Info("RESOLVED ASSEMBLY  with Assembly.LoadFrom -" + tempFileName);
                                 break;
                             default:
@@ -673,10 +673,10 @@ namespace SelsaRen.Diff.Addin
 
                         // A nested resolve of the same name may already have cached it, so the key
                         // is checked again before adding to avoid a duplicate-key exception.
-                        if (assemb != null && !m_loadedAssemblies.ContainsKey(searchParam.ToLower()))
-                            m_loadedAssemblies.Add(searchParam.ToLower(), assemb);
+                        if (assembly != null && !m_loadedAssemblies.ContainsKey(searchParam.ToLower()))
+                            m_loadedAssemblies.Add(searchParam.ToLower(), assembly);
 
-                        return assemb;
+                        return assembly;
                     }
                     catch (Exception ex)
                     {
