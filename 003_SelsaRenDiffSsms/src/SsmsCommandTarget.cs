@@ -135,16 +135,16 @@ namespace SelsaRen.Diff.Ssms
                 string ssmsFolder = Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
                 // This throws if SqlWorkbench.Interfaces.dll is absent from the studio folder. The
                 // catch below then logs it, and no library is loaded.
-                System.Diagnostics.FileVersionInfo ssmsiInfo = System.Diagnostics.FileVersionInfo.GetVersionInfo(
+                System.Diagnostics.FileVersionInfo ssmsInfo = System.Diagnostics.FileVersionInfo.GetVersionInfo(
                     Path.Combine(ssmsFolder, "SqlWorkbench.Interfaces.dll"));
 
-                switch (ssmsiInfo.FileMajorPart)
+                switch (ssmsInfo.FileMajorPart)
                 {
                     case 9:
                         // For major version 9 the build number picks the library. A build above
                         // 3000, such as 9.00.3042, loads SelsaRen.Diff.Ssms.dll. A build at or
                         // below it, such as 9.00.1399, loads SelsaRen.Diff.SsmsNoSp.dll.
-                        targetFileName = ssmsiInfo.FileBuildPart > 3000 ? "SelsaRen.Diff.Ssms.dll" : "SelsaRen.Diff.SsmsNoSp.dll";
+                        targetFileName = ssmsInfo.FileBuildPart > 3000 ? "SelsaRen.Diff.Ssms.dll" : "SelsaRen.Diff.SsmsNoSp.dll";
                         break;
 
                     case 10:
@@ -310,14 +310,14 @@ namespace SelsaRen.Diff.Ssms
 
             //try to see who's asking for the assembly before calling any .Load's that may retrigger resolving events
             //otherwise, the requesting assembly is often null
-            Assembly parentIv = null;
+            Assembly requestingAssembly = null;
 
             try
             {
                 // The property is read through reflection, so a runtime without RequestingAssembly
                 // only leaves it null. It is read before any Load call, because a nested resolve
                 // often reports a null requester.
-                parentIv = (Assembly)args.GetType().GetProperty("RequestingAssembly").GetValue(args, null);
+                requestingAssembly = (Assembly)args.GetType().GetProperty("RequestingAssembly").GetValue(args, null);
             }
             catch (Exception)
             {
@@ -326,7 +326,7 @@ namespace SelsaRen.Diff.Ssms
 
             // Requests made by an ignorable assembly are not resolved either, even when the
             // requested name itself is not ignorable.
-            if (parentIv != null && IgnorableAssembly(parentIv.FullName))
+            if (requestingAssembly != null && IgnorableAssembly(requestingAssembly.FullName))
             {
                 //not interested in what this component is asking for
                 return null;
@@ -432,7 +432,7 @@ namespace SelsaRen.Diff.Ssms
         /// <param name="CommandText">Command text</param>
         public void QueryStatus(string CmdName, vsCommandStatusTextWanted NeededText, ref vsCommandStatus StatusOption, ref object CommandText)
         {
-            DTE2 dteIv = null;
+            DTE2 dte = null;
             bool sameInstance = false;
 
             // The command starts as supported but not enabled. It becomes enabled only when the
@@ -443,10 +443,10 @@ namespace SelsaRen.Diff.Ssms
             {
                 // The "as" cast gives null when the property value is not a DTE2, so the command
                 // then stays disabled.
-                dteIv = ssmsCommandTargetObject.GetType().InvokeMember("DTE2Object", BindingFlags.GetProperty, null, ssmsCommandTargetObject, null, CultureInfo.InvariantCulture) as DTE2;
+                dte = ssmsCommandTargetObject.GetType().InvokeMember("DTE2Object", BindingFlags.GetProperty, null, ssmsCommandTargetObject, null, CultureInfo.InvariantCulture) as DTE2;
             }
 
-            if (dteIv == null)
+            if (dte == null)
             {
                 return;
             }

@@ -417,16 +417,16 @@ namespace SelsaRen.Diff.Ssms
 		private bool SetCommandBindings()
 		{
 			// Success means only that assigning the bindings did not throw.
-			bool hasBindingst = true;
+			bool hasBindings = true;
 			try
 			{
 				pluginCmd.Bindings = Bindings;
 			}
 			catch
 			{
-				hasBindingst = false;
+				hasBindings = false;
 			}
-			return hasBindingst;
+			return hasBindings;
 		}
 
 		public void DeleteCommand()

@@ -39,7 +39,7 @@ namespace SelsaRen.Diff.Ssms
 
         // Data        
         string m_username;
-        bool m_storeEncyptedPassword;
+        bool m_storeEncryptedPassword;
         string m_password;
         string m_server;
         string m_database;
@@ -105,7 +105,7 @@ namespace SelsaRen.Diff.Ssms
         /// <summary>
         /// Was the current connection persist password flag set to true
         /// </summary>
-        public bool StoreEncyptedPassword { get { return m_storeEncyptedPassword; } }
+        public bool StoreEncryptedPassword { get { return m_storeEncryptedPassword; } }
 
         /// <summary>
         /// Get the Schema of the current node

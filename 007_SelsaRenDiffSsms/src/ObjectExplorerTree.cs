@@ -319,7 +319,7 @@ namespace SelsaRen.Diff.Ssms
 
 		private static SelsaRen.Common.Db.CurrentSession ConvertFromNodeParser(NodeInformationParser nodeParser)
 		{
-			SelsaRen.Common.Db.CurrentSession result = new SelsaRen.Common.Db.CurrentSession(nodeParser.Server, nodeParser.Database, (nodeParser.Username == null), nodeParser.Username, nodeParser.Password, nodeParser.StoreEncyptedPassword);
+			SelsaRen.Common.Db.CurrentSession result = new SelsaRen.Common.Db.CurrentSession(nodeParser.Server, nodeParser.Database, (nodeParser.Username == null), nodeParser.Username, nodeParser.Password, nodeParser.StoreEncryptedPassword);
 			return result;
 		}
 

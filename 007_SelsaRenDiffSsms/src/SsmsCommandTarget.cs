@@ -662,7 +662,7 @@ namespace SelsaRen.Diff.Ssms
 			var diffSession =
 				DiffSessionEx.Init(nodeParser.Server, nodeParser.Database,
 				                   nodeParser.Username == null, nodeParser.Username,
-				                   nodeParser.Password, nodeParser.StoreEncyptedPassword,
+				                   nodeParser.Password, nodeParser.StoreEncryptedPassword,
 				                   Microsoft.Data.SqlClient.SqlAuthenticationMethod.NotSpecified);
 
 			return diffSession as SelsaRen.Diff.Shared.Engine.Db.DiffDatabaseInfo;

@@ -103,14 +103,14 @@ namespace SelsaRen.Diff.Ssms.SsmsLibrary
                 // The Object Explorer tree view is not exposed publicly, so its private field is
                 // read by reflection. Two field names are tried in turn. If neither exists,
                 // GetValue throws, the exception is logged below and the flag stays false.
-                var treeViewFeld = objectExplorerService.GetType().GetField("tree",
+                var treeViewField = objectExplorerService.GetType().GetField("tree",
                 System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-                if (treeViewFeld == null)
+                if (treeViewField == null)
                 {
-                         treeViewFeld = objectExplorerService.GetType().GetField("objectExplorerTree",
+                         treeViewField = objectExplorerService.GetType().GetField("objectExplorerTree",
                          System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
                 }
-                var domainTreeView = (TreeView)treeViewFeld.GetValue(objectExplorerService);
+                var domainTreeView = (TreeView)treeViewField.GetValue(objectExplorerService);
 
                 domainTreeView.AfterSelect += new TreeViewEventHandler(tree_AfterSelect);
 
