@@ -120,9 +120,9 @@ namespace SelsaRen.Diff.Integration
                 return new string[0] { };
             }
             
-            var res1 = new string[theCollection.Count];
-            theCollection.CopyTo(res1, 0);
-            return res1;
+            var values = new string[theCollection.Count];
+            theCollection.CopyTo(values, 0);
+            return values;
         }
     }
 }
