@@ -122,12 +122,12 @@ namespace SelsaRen.Engine.Communication
 
     public class ErrorHandler : IErrorHandler, IServiceBehavior
     {
-        public event Action<Exception> OnExceptionOccured;
+        public event Action<Exception> OnExceptionOccurred;
 
         public bool HandleError(Exception exception)
         {
-            if (this.OnExceptionOccured != null)
-                this.OnExceptionOccured(exception);
+            if (this.OnExceptionOccurred != null)
+                this.OnExceptionOccurred(exception);
 
             return true;
         }
