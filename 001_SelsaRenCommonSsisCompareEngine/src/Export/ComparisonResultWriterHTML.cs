@@ -58,7 +58,7 @@ namespace SelsaRen.Common.SsisCompareEngine.Export
 			}
 		}
 
-		public void WritreProp(PropertyComparisonResult element)
+		public void WriteProp(PropertyComparisonResult element)
 		{
 			string name = XmlExportHelper.PrepareForXmlCreate(element.PropertyName);
 

@@ -75,7 +75,7 @@ namespace SelsaRen.Common.SsisCompareEngine.Export
 			xmlWriter.WriteEndElement();
 		}
 
-		public void WritreProp(PropertyComparisonResult element)
+		public void WriteProp(PropertyComparisonResult element)
 		{
 			string name = XmlExportHelper.PrepareForXmlCreate(element.PropertyName); 
 

@@ -9,9 +9,9 @@ namespace SelsaRen.Common.SsisCompareEngine.Export
 		public static void Export(ElementComparisonResult result, string fname, SsisComparisonResultExportType exportType, 
 								bool differenceOnly, string[] excludeElements = null)
 		{
-			IComparisonResultWriter ew = genWriter(fname, exportType);
-			writeElement(result,ew, differenceOnly);
-			ew.Close();
+			IComparisonResultWriter writer = genWriter(fname, exportType);
+			writeElement(result,writer, differenceOnly);
+			writer.Close();
 		}
 		private static IComparisonResultWriter genWriter(string fname, SsisComparisonResultExportType exportType)
 		{
@@ -45,7 +45,7 @@ namespace SelsaRen.Common.SsisCompareEngine.Export
 				{
 					continue;
 				}
-				w.WritreProp(prop);
+				w.WriteProp(prop);
 			}
 			w.EndProps();
 		}

@@ -11,7 +11,7 @@ namespace SelsaRen.Common.SsisCompareEngine.Export
         void StartElement(ElementComparisonResult element);
         void EndElement(ElementComparisonResult element);
         void StartProps();
-        void WritreProp(PropertyComparisonResult element);
+        void WriteProp(PropertyComparisonResult element);
         void EndProps();
         void StartSection(string name);
         void EndSection(string name);
