@@ -311,29 +311,29 @@ namespace SelsaRen.Diff.Ssms
 
             // Each token is put back after the split, so the steps hold the original quoted text
             // again.
-            string[] tempStr = contextInfo.Split('/');
+            string[] steps = contextInfo.Split('/');
 
-            for (int i = 0; i < tempStr.Length; i++)
+            for (int i = 0; i < steps.Length; i++)
             {
-                string value = tempStr[i];
+                string value = steps[i];
                 for (int j = 0; j < matches.Count; j++)
                 {
                     value = value.Replace("$" + j.ToString() + "$", matches[j].Value);
                 }
-                tempStr[i] = value;
+                steps[i] = value;
             }
             
             string returnStr = null;
 
             // The type is the text of the last path step before its first '[', e.g.
             // "Server[@Name='s']/Database[@Name='d']" gives "Database".
-            if (!tempStr[tempStr.Length - 1].Contains("["))
+            if (!steps[steps.Length - 1].Contains("["))
             {
-                returnStr = tempStr[tempStr.Length - 1];
+                returnStr = steps[steps.Length - 1];
             }
             else
             {
-                returnStr = tempStr[tempStr.Length - 1].Substring(0, tempStr[tempStr.Length - 1].IndexOf("["));
+                returnStr = steps[steps.Length - 1].Substring(0, steps[steps.Length - 1].IndexOf("["));
             }
 
             // Folder nodes take their parent step's type as a prefix, e.g. "Database_Folder", plus
@@ -341,23 +341,23 @@ namespace SelsaRen.Diff.Ssms
             // range here.
             if (returnStr == "Folder")
             {
-                string tempStr2 = tempStr[tempStr.Length - 1];                
+                string lastStep = steps[steps.Length - 1];                
                 
-                if (!tempStr[tempStr.Length - 2].Contains("["))
+                if (!steps[steps.Length - 2].Contains("["))
                 {
-                    returnStr = tempStr[tempStr.Length - 2] + "_" + returnStr;
+                    returnStr = steps[steps.Length - 2] + "_" + returnStr;
                     
                 }
                 else
                 {
-                    returnStr = tempStr[tempStr.Length - 2].Substring(0, tempStr[tempStr.Length - 2].IndexOf("[")) + "_" + returnStr;
+                    returnStr = steps[steps.Length - 2].Substring(0, steps[steps.Length - 2].IndexOf("[")) + "_" + returnStr;
                 }
                 
-                if (tempStr2.Contains("@Type"))
+                if (lastStep.Contains("@Type"))
                 {
                     // The offset 7 skips the six characters of "@Type='" after its first; the
                     // value runs up to the last quote in the step.
-                    returnStr = returnStr + "_" + tempStr2.Substring(tempStr2.IndexOf("@Type") + 7, tempStr2.LastIndexOf("'") - tempStr2.IndexOf("@Type") - 7);
+                    returnStr = returnStr + "_" + lastStep.Substring(lastStep.IndexOf("@Type") + 7, lastStep.LastIndexOf("'") - lastStep.IndexOf("@Type") - 7);
                 }
             }                            
             
