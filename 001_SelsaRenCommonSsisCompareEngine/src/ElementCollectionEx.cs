@@ -9,17 +9,17 @@ namespace SelsaRen.Common.SsisCompareEngine
     /// </summary>
     public static class ElementCollectionEx
     {
-        internal static ElementComparisonResult[] CompareWith(this SelsaRen.Common.SsisLoader.ElementCollection me, SelsaRen.Common.SsisLoader.ElementCollection collection, bool reverseComparasion, ElementCmp meCmp)
+        internal static ElementComparisonResult[] CompareWith(this SelsaRen.Common.SsisLoader.ElementCollection me, SelsaRen.Common.SsisLoader.ElementCollection collection, bool reverseComparison, ElementCmp meCmp)
         {
             // A collection with no key names is matched by position; otherwise elements are paired
             // by their key values.
             if (me.KeyNames.Length == 0)
-                return CompareByIndexWith(me, collection, reverseComparasion, meCmp);
+                return CompareByIndexWith(me, collection, reverseComparison, meCmp);
 
-            return CompareByKeyWith(me, collection, reverseComparasion, meCmp);
+            return CompareByKeyWith(me, collection, reverseComparison, meCmp);
         }
 
-        internal static ElementComparisonResult[] CompareByIndexWith(this SelsaRen.Common.SsisLoader.ElementCollection me, SelsaRen.Common.SsisLoader.ElementCollection collection, bool reverseComparasion, ElementCmp meCmp)
+        internal static ElementComparisonResult[] CompareByIndexWith(this SelsaRen.Common.SsisLoader.ElementCollection me, SelsaRen.Common.SsisLoader.ElementCollection collection, bool reverseComparison, ElementCmp meCmp)
         {
             List<ElementComparisonResult> results = new List<ElementComparisonResult>();
             KeyHashtable comparisonKeys = new KeyHashtable();
@@ -28,7 +28,7 @@ namespace SelsaRen.Common.SsisCompareEngine
             int maxCount = me.Count;
             for (int i = 0; i < maxCount; i++)
             {
-                results.Add(me[i].CompareWith(me.FindElement(collection, i), comparisonKeys, reverseComparasion, meCmp));
+                results.Add(me[i].CompareWith(me.FindElement(collection, i), comparisonKeys, reverseComparison, meCmp));
             }
             if (collection != null)
             {
@@ -36,7 +36,7 @@ namespace SelsaRen.Common.SsisCompareEngine
                 // flipped, so they show as RightOnly from the caller's view.
                 for (int i = me.Count; i < collection.Count; i++)
                 {
-                    results.Add(collection[i].CompareWith(null, comparisonKeys, !reverseComparasion, meCmp));
+                    results.Add(collection[i].CompareWith(null, comparisonKeys, !reverseComparison, meCmp));
                 }
             }
             return results.ToArray();
@@ -45,7 +45,7 @@ namespace SelsaRen.Common.SsisCompareEngine
         /// <summary>
         /// Ignored elements are skipped on both sides, so they never show as one-sided.
         /// </summary>
-        internal static ElementComparisonResult[] CompareByKeyWith(this SelsaRen.Common.SsisLoader.ElementCollection me, SelsaRen.Common.SsisLoader.ElementCollection collection, bool reverseComparasion, ElementCmp meCmp)
+        internal static ElementComparisonResult[] CompareByKeyWith(this SelsaRen.Common.SsisLoader.ElementCollection me, SelsaRen.Common.SsisLoader.ElementCollection collection, bool reverseComparison, ElementCmp meCmp)
         {
             List<ElementComparisonResult> results = new List<ElementComparisonResult>();
             foreach (SelsaRen.Common.SsisLoader.Element element in me)
@@ -57,7 +57,7 @@ namespace SelsaRen.Common.SsisCompareEngine
                 KeyHashtable comparisonKeys = element.GetKeyValues(me.KeyNames);
                 // The first match wins, so duplicate keys on the right leave later ones reported
                 // as RightOnly only if no left element has that key.
-                results.Add(element.CompareWith(me.FindElement(collection, comparisonKeys), comparisonKeys, reverseComparasion, meCmp));
+                results.Add(element.CompareWith(me.FindElement(collection, comparisonKeys), comparisonKeys, reverseComparison, meCmp));
             }
             if (collection != null)
             {
@@ -71,7 +71,7 @@ namespace SelsaRen.Common.SsisCompareEngine
                     // matched pairs are not reported twice.
                     if (me.FindElement(comparisonKeys) == null)
                     {
-                        results.Add(element.CompareWith(null, comparisonKeys, !reverseComparasion, meCmp));
+                        results.Add(element.CompareWith(null, comparisonKeys, !reverseComparison, meCmp));
                     }
                 }
             }

@@ -23,7 +23,7 @@ namespace SelsaRen.Diff.ScriptDifferencesViewer
         /// <summary>
         /// The m_soource script
         /// </summary>
-        private String m_soureceScript = String.Empty;
+        private String m_sourceScript = String.Empty;
         /// <summary>
         /// The m_destination script
         /// </summary>
@@ -31,7 +31,7 @@ namespace SelsaRen.Diff.ScriptDifferencesViewer
         /// <summary>
         /// m_soource script header
         /// </summary>
-        private String m_soureceScriptHeader = String.Empty;
+        private String m_sourceScriptHeader = String.Empty;
         /// <summary>
         /// m_destination script header
         /// </summary>
@@ -64,14 +64,14 @@ namespace SelsaRen.Diff.ScriptDifferencesViewer
             // A failed read leaves the script empty, and the form still opens.
             try
             {
-                m_soureceScriptHeader = File.Exists(SourceScriptFileName) ? Path.GetFileName(SourceScriptFileName) : String.Empty;
-                if (File.Exists(SourceScriptFileName)) m_soureceScript = File.ReadAllText(SourceScriptFileName);
+                m_sourceScriptHeader = File.Exists(SourceScriptFileName) ? Path.GetFileName(SourceScriptFileName) : String.Empty;
+                if (File.Exists(SourceScriptFileName)) m_sourceScript = File.ReadAllText(SourceScriptFileName);
             }
             catch (Exception) { }
 
             // The header always ends up as the object name passed on the command line, or "Source"
             // when none was given.
-            m_soureceScriptHeader = SourceObjectName != null ? SourceObjectName : "Source";
+            m_sourceScriptHeader = SourceObjectName != null ? SourceObjectName : "Source";
 
             try
             {
@@ -91,7 +91,7 @@ namespace SelsaRen.Diff.ScriptDifferencesViewer
 
         private void UpdateCaption()
         {
-            this.mergeDiffTool.SetCaption(m_soureceScriptHeader, m_destinationScriptHeader);
+            this.mergeDiffTool.SetCaption(m_sourceScriptHeader, m_destinationScriptHeader);
         }
 
         /// <summary>
@@ -108,7 +108,7 @@ namespace SelsaRen.Diff.ScriptDifferencesViewer
 
             // A false result means no differences were found, so it is reported as identical
             // files.
-            if (!mergeDiffTool.CompareScripts(m_soureceScript, m_destinationScript, IgnoreSpaces))
+            if (!mergeDiffTool.CompareScripts(m_sourceScript, m_destinationScript, IgnoreSpaces))
                 MetroMessage.Info(this, "Files are identical");
 
             // With no language argument, highlighting uses the default SyntaxHighlightLanguage
@@ -177,7 +177,7 @@ namespace SelsaRen.Diff.ScriptDifferencesViewer
         /// </value>
         private bool AreBothScriptsEmpty
         {
-            get { return String.IsNullOrEmpty(m_soureceScript) && String.IsNullOrEmpty(m_destinationScript); }
+            get { return String.IsNullOrEmpty(m_sourceScript) && String.IsNullOrEmpty(m_destinationScript); }
         }
         #endregion //Properties
 

@@ -406,7 +406,7 @@ namespace SelsaRen.Diff.Ssms
         /// <summary>
         /// Extract view name
         /// </summary>
-        public string ExtactView()
+        public string ExtractView()
         {
             return ExtractItemNameByRegEx(NodeInformationParser.REGEX_VIEW);
         }
