@@ -116,7 +116,7 @@ namespace SelsaRen.Diff.Cli
 
 		/// <summary>
 		/// Codes are numbered from 101 in the dictionary's order, matching OutputFileCreatingFailed
-		/// = 101 and ObjecstAreEqual = 102 in DiffErrorCodes, so adding an entry out of order
+		/// = 101 and ObjectsAreEqual = 102 in DiffErrorCodes, so adding an entry out of order
 		/// shifts every later number.
 		/// </summary>
 		public void PrintReturnCodes(int consoleWidth)

@@ -6,7 +6,7 @@ namespace SelsaRen.Diff.Cli
 	public class DiffErrorCodes
 	{
 		public const int OutputFileCreatingFailed = 101;
-		public const int ObjecstAreEqual = 102;
+		public const int ObjectsAreEqual = 102;
 		public const int InternetConnectionIsLost = 103;
 	}
 }
