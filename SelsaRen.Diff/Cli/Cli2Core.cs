@@ -1821,7 +1821,7 @@ namespace SelsaRen.Diff.Cli
                 return ExportToScriptFolder(CP.Databases(ConnectionIndex.Master).DatabaseInfo);
             }
 
-            if (cli.DatasourceSwitches2.ScType.IsApplied)
+            if (cli.DatasourceSwitches2.ScType != null && cli.DatasourceSwitches2.ScType.IsApplied)
             {
                 return ExportToSourceControl(CP.Databases(ConnectionIndex.Master).DatabaseInfo);
             }
