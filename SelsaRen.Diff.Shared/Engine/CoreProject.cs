@@ -508,7 +508,8 @@ namespace SelsaRen.Diff.Shared.Engine
 
         /// <summary>
         /// Maps a raw version number to a level. 2008 and 2008 R2 both collapse to 2008 R2. Azure
-        /// markers pass through unchanged, and any unknown value falls back to SQL Server 2000.
+        /// markers pass through unchanged, versions newer than 2019 use 2019, and any other unknown
+        /// value falls back to SQL Server 2000.
         /// </summary>
         public SelsaRen.Common.Scripting.ScriptCompatibilityLevel GetCompatibilityLevel(int version)
         {
@@ -539,6 +540,8 @@ namespace SelsaRen.Diff.Shared.Engine
                     return (SelsaRen.Common.Scripting.ScriptCompatibilityLevel)SQL_AZURE12_COMPATIBILITY;
             }
 
+            if (version > (int)SelsaRen.Common.Scripting.ScriptCompatibilityLevel.SqlServer2019)
+                return SelsaRen.Common.Scripting.ScriptCompatibilityLevel.SqlServer2019;
             return SelsaRen.Common.Scripting.ScriptCompatibilityLevel.SqlServer2000;
         }
 
