@@ -538,9 +538,9 @@ namespace SelsaRen.Diff.Engine
         /// <returns>Returns compatibility level</returns>
         public ScriptCompatibilityLevel GetCompatibilityLevel(int version)
         {
-            // Only exact values match. 105 also maps to SQLServer2008. Any other value, such as
-            // 160 or 85, falls back to SQLServer2000. The Azure codes pass through as their own
-            // negative values.
+            // Only exact values match. 105 also maps to SQLServer2008. A value above 150, such as
+            // 160, maps to SQLServer2019; any other value, such as 85, falls back to SQLServer2000.
+            // The Azure codes pass through as their own negative values.
             switch (version)
             {
                 case 70: return ScriptCompatibilityLevel.SQLServer7;
@@ -555,7 +555,7 @@ namespace SelsaRen.Diff.Engine
                 case 130: return ScriptCompatibilityLevel.SQLServer2016;
                 case 140: return ScriptCompatibilityLevel.SQLServer2017;
                 case 150: return ScriptCompatibilityLevel.SQLServer2019;
-                default: return ScriptCompatibilityLevel.SQLServer2000;
+                default: return version > 150 ? ScriptCompatibilityLevel.SQLServer2019 : ScriptCompatibilityLevel.SQLServer2000;
             }
         }
 
