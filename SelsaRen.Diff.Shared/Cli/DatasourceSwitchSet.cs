@@ -205,7 +205,7 @@ namespace SelsaRen.Diff.Shared.Cli
             foreach (DiffDataSourceType type in mapTypeToKeySwitch.Keys)
             {
                 CliSwitch sw = mapTypeToKeySwitch[type];
-                if (sw.IsApplied)
+                if (sw != null && sw.IsApplied)
                 {
                     CheckIncompatibleSwitches(sw, type);
                     // A second key switch is caught inside the call as incompatible, so there is
@@ -480,7 +480,7 @@ namespace SelsaRen.Diff.Shared.Cli
             foreach (DiffDataSourceType type in mapTypeToKeySwitch.Keys)
             {
                 CliSwitch sw = mapTypeToKeySwitch[type];
-                if (sw.IsApplied)
+                if (sw != null && sw.IsApplied)
                 {
                     return type;
                 }
