@@ -383,7 +383,7 @@ namespace SelsaRen.Diff.Cli
 			foreach (DiffDataSourceType dst in mapTypeToKeySwitch.Keys)
 			{
 				CliSwitch sw = mapTypeToKeySwitch[dst];
-				if (sw.IsApplied)
+				if (sw != null && sw.IsApplied)
 				{
 					return dst;
 				}
@@ -398,7 +398,7 @@ namespace SelsaRen.Diff.Cli
 			foreach (DiffDataSourceType dst in mapTypeToKeySwitch.Keys)
 			{
 				CliSwitch sw = mapTypeToKeySwitch[dst];
-				if (sw.IsApplied)
+				if (sw != null && sw.IsApplied)
 				{
 					CheckIncompatibleSwitches(sw, dst);
 					return;
