@@ -132,7 +132,8 @@ namespace SelsaRen.Diff.UI
             Project.OnStageStart += OnStageStart;
             Project.OnUpdateProgress += OnUpdateProgress;
 
-            worker = new Thread(StartWorkInternal);
+            Exception workerError = null;
+            worker = new Thread(() => { try { StartWorkInternal(); } catch (Exception ex) { workerError = ex; } });
             worker.Name = "ComparingThread";
             worker.Start();
             while (worker.IsAlive)
@@ -144,6 +145,10 @@ namespace SelsaRen.Diff.UI
             // instance.
             Project.OnStageStart -= OnStageStart;
             Project.OnUpdateProgress -= OnUpdateProgress;
+            if (workerError != null)
+            {
+                throw workerError;
+            }
         }
 
         void StartWorkInternal()
