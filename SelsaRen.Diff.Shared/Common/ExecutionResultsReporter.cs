@@ -15,7 +15,7 @@ namespace SelsaRen.Diff.Shared.Common
     /// </summary>
     class ExecutionResultsReporter
     {
-        private static Dictionary<string, string> m_formats = new Dictionary<string, string>()
+        private static Dictionary<string, string> m_formats = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
             {
                 {".txt", "Text file"},
                 {".docx", "Word document"},
@@ -26,7 +26,6 @@ namespace SelsaRen.Diff.Shared.Common
         public static bool IsExtensionValid(string filePath)
         {
             var ext = Path.GetExtension(filePath);
-            // The lookup is case-sensitive, so ".TXT" is rejected.
             return m_formats.ContainsKey(ext);
         }
 
@@ -54,7 +53,7 @@ namespace SelsaRen.Diff.Shared.Common
 
         public static void SaveResults(RichEditControl richEditControl, string filePath)
         {
-            var saveDictionary = new Dictionary<string, Action<string>>()
+            var saveDictionary = new Dictionary<string, Action<string>>(StringComparer.OrdinalIgnoreCase)
                 {
                     {".txt", (s) => richEditControl.SaveDocument(s, DocumentFormat.PlainText) },
                     {".docx", (s) => richEditControl.SaveDocument(s, DocumentFormat.OpenXml) },
