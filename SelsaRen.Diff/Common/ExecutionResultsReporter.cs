@@ -16,7 +16,7 @@ namespace SelsaRen.Diff.Common
       /// Extensions accepted for saving, with the labels shown in the save dialog filter; keys must
       /// match the handlers in SaveResults.
       /// </summary>
-      private static Dictionary<string, string> m_formats = new Dictionary<string, string>() {
+      private static Dictionary<string, string> m_formats = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase) {
       { ".txt", "Text file" },
       { ".docx", "Word document" },
       { ".html", "HTML page" },
@@ -26,8 +26,6 @@ namespace SelsaRen.Diff.Common
       {
          string extension = Path.GetExtension(filePath);
 
-         // Dictionary lookup is case-sensitive, so ".TXT" or ".Html" are rejected even though the
-         // format exists.
          return m_formats.ContainsKey(extension);
       }
 
@@ -57,7 +55,7 @@ namespace SelsaRen.Diff.Common
 
       public static void SaveResults(RichEditControl richEditControl, string filePath)
       {
-         Dictionary<string, Action<string>> formatHandlers = new Dictionary<string, Action<string>>()
+         Dictionary<string, Action<string>> formatHandlers = new Dictionary<string, Action<string>>(StringComparer.OrdinalIgnoreCase)
          {
             { ".txt", s => richEditControl.SaveDocument(s, DevExpress.XtraRichEdit.DocumentFormat.PlainText) },
             { ".docx", s => richEditControl.SaveDocument(s, DevExpress.XtraRichEdit.DocumentFormat.OpenXml) },
