@@ -336,7 +336,7 @@ namespace SelsaRen.Diff.UI.Controls.Synchronize
             // The lambdas capture the variable rather than its value, so list must be assigned
             // before any export action is invoked.
             TreeList list = null;
-            Dictionary<string, Action<string>> exportActions = new Dictionary<string, Action<string>>()
+            Dictionary<string, Action<string>> exportActions = new Dictionary<string, Action<string>>(StringComparer.OrdinalIgnoreCase)
             {
                 {".txt", CreateReport(s => list.ExportToText(s))},
                 {".html", CreateReport(s => list.ExportToHtml(s))},
