@@ -332,7 +332,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 			var ssMemory = new MemoryStream();
 			var ss = new StreamWriter(ssMemory);
 			BuildSyncScript(ss);
-			ssMemory.Flush();
+			ss.Flush();
 			ssMemory.Seek(0, SeekOrigin.Begin);
 			ScriptFormatProvider.MemoryStreamToString(ssMemory, out string ssString);
 			ss.Close();
@@ -1315,6 +1315,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 					bool ret = sschemaScoped.AlterAuthorization(obj2, sw);
 					if (ret)
 					{
+						sw.Flush();
 						ScriptFormatProvider.MemoryStreamToString(std, out alterScript);
 					}
 					sw.Close();
@@ -1329,6 +1330,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 					bool ret = (obj1 as Sql2005ServerScopedObject).AlterAuthorization(sw);
 					if (ret)
 					{
+						sw.Flush();
 						ScriptFormatProvider.MemoryStreamToString(std, out alterScript);
 					}
 					sw.Close();
