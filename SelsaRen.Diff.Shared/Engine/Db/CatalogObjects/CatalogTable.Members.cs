@@ -426,13 +426,13 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
             List<MatchedColumns> Drop = new List<MatchedColumns>();
             List<MatchedColumns> Flush = new List<MatchedColumns>();
             List<MatchedColumns> Rename = new List<MatchedColumns>();
-            List<MatchedColumns> Rrename = new List<MatchedColumns>();
+            List<MatchedColumns> RenameTwice = new List<MatchedColumns>();
             List<MatchedColumns> Alter = new List<MatchedColumns>();
             List<MatchedColumns> AddUserType = new List<MatchedColumns>();
             List<MatchedColumns> Add = new List<MatchedColumns>();
             List<MatchedColumns> Rowguid = new List<MatchedColumns>();
-            List<MatchedColumns> Blags = new List<MatchedColumns>();
-            SortedList<int, MatchedColumns> colRenames = new SortedList<int, MatchedColumns>();
+            List<MatchedColumns> AddComputed = new List<MatchedColumns>();
+            SortedList<int, MatchedColumns> addsByColumnId = new SortedList<int, MatchedColumns>();
             foreach (MatchedColumns mcl in MatchedColumns.Values)
             {
                 // A column can carry several change bits at once, so it may land in more than one
@@ -454,13 +454,13 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                     else Alter.Add(mcl);
                 }
                 if (SqlHelper.CheckBit(toc, TypeOfChange.RenameTwice))
-                    Rrename.Add(mcl);
+                    RenameTwice.Add(mcl);
                 // Non-computed new columns are keyed by source ColumnId, so they are added in
                 // source column order. A duplicate ColumnId makes Add throw.
                 if (SqlHelper.CheckBit(toc, TypeOfChange.Create) &&
                     !SqlHelper.CheckBit(mcl.TypeOfChanging, TypeOfChange.Computed) &&
                     mcl.InSource)
-                    colRenames.Add(mcl.ColumnSource.ColumnId, mcl);
+                    addsByColumnId.Add(mcl.ColumnSource.ColumnId, mcl);
                 // Rowguid columns have their rowguid property dropped in the "before" script and
                 // recreated in the "after" script.
                 if (SqlHelper.CheckBit(toc, TypeOfChange.Rowguid))
@@ -468,12 +468,12 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                     Flush.Add(mcl);
                     Rowguid.Add(mcl);
                 }
-                // Computed columns are only collected in the Blags list. They are added last,
+                // Computed columns are only collected in the AddComputed list. They are added last,
                 // after every plain column they may reference.
                 if (SqlHelper.CheckBit(toc, TypeOfChange.Create) && SqlHelper.CheckBit(mcl.TypeOfChanging, TypeOfChange.Computed))
                 {
                     CurrentProject.Warnings.Add(WarningType.AlteringComputed, ((SqlColumn)mcl.ColumnSource).Name, TableDestination.QualifiedName, TableDestination);
-                    Blags.Add(mcl);
+                    AddComputed.Add(mcl);
                 }
             }
 
@@ -520,7 +520,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                 scriptAfter.Write(ColumnsAlterHelper.SyncScriptRenameColumn(TableDestination, mcl.ColumnSource, mcl.ColumnDestination));
             scriptAfter.Flush();
 
-            foreach (MatchedColumns mcl in Rrename)
+            foreach (MatchedColumns mcl in RenameTwice)
                 scriptAfter.Write(ColumnsAlterHelper.SyncScriptRenameColumnTwice(TableDestination, mcl.ColumnSource, mcl.ColumnDestination));
             scriptAfter.Flush();
 
@@ -529,8 +529,8 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 
             scriptAfter.Flush();
 
-            foreach (int key in colRenames.Keys)
-                scriptAfter.Write(ColumnsAlterHelper.SyncScriptAdd(TableDestination, colRenames[key].ColumnSource, this));
+            foreach (int key in addsByColumnId.Keys)
+                scriptAfter.Write(ColumnsAlterHelper.SyncScriptAdd(TableDestination, addsByColumnId[key].ColumnSource, this));
             scriptAfter.Flush();
 
             // With SQL Server 2000 compatibility the rowguid property is not recreated, even
@@ -540,7 +540,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                     scriptAfter.Write(ColumnsAlterHelper.SyncScriptCreateRowguid(TableDestination, mcl.ColumnSource));
             scriptAfter.Flush();
 
-            foreach (MatchedColumns mcl in Blags)
+            foreach (MatchedColumns mcl in AddComputed)
                 scriptAfter.Write(ColumnsAlterHelper.SyncScriptAdd(TableDestination, mcl.ColumnSource, this));
             scriptAfter.Flush();
         }
