@@ -30,7 +30,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                         // The existence check is turned off only while these ALTER scripts are
                         // written, then set back, so the formatter options are the same before and
                         // after the call.
-                        bool chec = obj.Body.Formater.Options.CheckForExistence;
+                        bool savedCheckForExistence = obj.Body.Formater.Options.CheckForExistence;
                         obj.Body.Formater.Options.CheckForExistence = false;
 
                         MemoryStream m = new MemoryStream();
@@ -46,7 +46,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                         action.ScriptObject.isUnbinded = true;
 
                         sw.Close();
-                        obj.Body.Formater.Options.CheckForExistence = chec;
+                        obj.Body.Formater.Options.CheckForExistence = savedCheckForExistence;
 
                         before += script;
 
@@ -63,7 +63,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                             // to get their final form from their own change script.
                             if (action.ScriptObject.Equal || (action.ScriptObject.Different && !action.ScriptObject.Diff.Get(DiffCode.ANSI) && !action.ScriptObject.Diff.Get(DiffCode.Body)))
                             {
-                                chec = obj.Body.Formater.Options.CheckForExistence;
+                                savedCheckForExistence = obj.Body.Formater.Options.CheckForExistence;
                                 obj.Body.Formater.Options.CheckForExistence = false;
 
                                 string execSqlscript = string.Empty;
@@ -95,7 +95,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                                 script = string.Empty;
                                 SelsaRen.Common.Scripting.ScriptFormatProvider.MemoryStreamToString(m, out script);
                                 sw.Close();
-                                obj.Body.Formater.Options.CheckForExistence = chec;
+                                obj.Body.Formater.Options.CheckForExistence = savedCheckForExistence;
 
                                 after += execSqlscript + script;
 

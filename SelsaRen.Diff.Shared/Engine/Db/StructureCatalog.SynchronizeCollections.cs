@@ -444,11 +444,11 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                 {
                     if (obj.IncludeInSyncScript && obj.InSource)
                     {
-                        Sql2008Credential credentialgObj = obj.SqlObjectSource as Sql2008Credential;
-                        if (credentialgObj != null)
+                        Sql2008Credential credentialObj = obj.SqlObjectSource as Sql2008Credential;
+                        if (credentialObj != null)
                         {
-                            if (string.IsNullOrEmpty(credentialgObj.ProviderName))
-                                currentProject.Warnings.Add(WarningType.CredentialProviderNameIsNotSupportedIn2005, credentialgObj.QualifiedName, credentialgObj);
+                            if (string.IsNullOrEmpty(credentialObj.ProviderName))
+                                currentProject.Warnings.Add(WarningType.CredentialProviderNameIsNotSupportedIn2005, credentialObj.QualifiedName, credentialObj);
                         }
                     }
                 }

@@ -1006,12 +1006,12 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
             }
             if (!IsObjectsEqual(prop1.FormatedLevel0Name, prop2.FormatedLevel0Name))
             {
-                string prop1Leve10Type = prop1.Level0Type as string;
-                if (prop1Leve10Type != null)
+                string prop1Level0Type = prop1.Level0Type as string;
+                if (prop1Level0Type != null)
                 {
                     // For USER or SCHEMA levels, each side's level 0 name must equal its own
                     // parent's owner. Otherwise differing names are treated as different objects.
-                    switch (prop1Leve10Type)
+                    switch (prop1Level0Type)
                     {
                         case "USER":
                         case "SCHEMA":
@@ -2601,7 +2601,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
             IScriptFormatProvider format = obj1.Formater;
 
             // Add/Ignore extra blanks, ignore blank lines
-            bool addWithEncryprion = false;
+            bool addWithEncryption = false;
             // When only the encryption flag differs and that option is ignored, the reformatted
             // bodies are built with the encryption clause added, so the flag alone is not a
             // difference.
@@ -2609,7 +2609,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
             {
                 if (opts.IgnoreWithEncryption)
                 {
-                    addWithEncryprion = true;
+                    addWithEncryption = true;
                 }
             }
 
@@ -2651,10 +2651,10 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                     // this method apply formater.FormatSqlBodyForCompare()
                     // parsed object name and passed that parameter cannot be null (tsql)
                     // to support renames we have to use reformated body here
-                    v1 = BodiesHelper.TrimLastCr(BodiesHelper.FormatBodyForComparison(parentObj1.Formater, FormatObjectName(parentObj1, false, addWithEncryprion), parentObj1.Db.ServerVersion));
+                    v1 = BodiesHelper.TrimLastCr(BodiesHelper.FormatBodyForComparison(parentObj1.Formater, FormatObjectName(parentObj1, false, addWithEncryption), parentObj1.Db.ServerVersion));
                     // Side 2 uses the mapped owner, so bodies that differ only by a mapped schema
                     // name compare equal.
-                    v2 = BodiesHelper.TrimLastCr(BodiesHelper.FormatBodyForComparison(parentObj2.Formater, FormatObjectName(parentObj2, true, addWithEncryprion), parentObj2.Db.ServerVersion));
+                    v2 = BodiesHelper.TrimLastCr(BodiesHelper.FormatBodyForComparison(parentObj2.Formater, FormatObjectName(parentObj2, true, addWithEncryption), parentObj2.Db.ServerVersion));
                 }
             }
             catch (Exception)

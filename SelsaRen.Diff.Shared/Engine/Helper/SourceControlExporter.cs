@@ -269,12 +269,12 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
             // An empty response is never treated as an error.
             if (!response.IsEmpty && response.IsError)
             {
-                string errMesssage;
+                string errMessage;
                 if (string.IsNullOrEmpty(operation))
-                    errMesssage = response.ErrorMessage;
+                    errMessage = response.ErrorMessage;
                 else
-                    errMesssage = operation + Environment.NewLine + response.ErrorMessage;
-                throw new SourceControlErrorException(errMesssage);
+                    errMessage = operation + Environment.NewLine + response.ErrorMessage;
+                throw new SourceControlErrorException(errMessage);
             }
         }
 

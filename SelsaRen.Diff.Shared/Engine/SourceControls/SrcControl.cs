@@ -232,9 +232,9 @@ namespace SelsaRen.Diff.Shared.Engine.SourceControls
 			}
 		}
 
-		public void SetWorkingFolder(string wrkFodler)
+		public void SetWorkingFolder(string wrkFolder)
 		{
-			m_workingFolder = wrkFodler;
+			m_workingFolder = wrkFolder;
 		}
 
 		public void SetConnectionString(ISCConnectionInfo ci)

@@ -612,8 +612,8 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                 List<SqlColumn> listToRemove = new List<SqlColumn>();
                 foreach (SqlColumn column in table.Columns)
                 {
-                    MatchedColumns foundt = GetMatchedColumnBySqlSubObject(column, false);
-                    if (column.IsComputed || (foundt != null && !foundt.InBoth))
+                    MatchedColumns matched = GetMatchedColumnBySqlSubObject(column, false);
+                    if (column.IsComputed || (matched != null && !matched.InBoth))
                     {
                         listToRemove.Add(column);
                     }
