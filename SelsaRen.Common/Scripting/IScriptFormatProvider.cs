@@ -118,7 +118,7 @@ namespace SelsaRen.Common.Scripting
         /// <summary>Records a summary of a sub-object.</summary>
         void AddSummary(string summary, ScriptActionType action, SqlSubObject subObject);
         /// <summary>Removes characters that cannot stand in names.</summary>
-        string RemoveWrongCharchters(string inputString);
+        string RemoveWrongCharacters(string inputString);
         /// <summary>Wraps a script into EXEC.</summary>
         string EncloseInExecuteSql(string script);
         /// <summary>The options.</summary>

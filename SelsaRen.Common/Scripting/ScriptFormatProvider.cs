@@ -366,7 +366,7 @@ namespace SelsaRen.Common.Scripting
         }
 
         /// <summary>Removes control characters.</summary>
-        public string RemoveWrongCharchters(string inputString)
+        public string RemoveWrongCharacters(string inputString)
         {
             if (inputString == null)
             {

@@ -79,7 +79,7 @@ namespace SelsaRen.Diff.Shared.Common
 			return PromptSaveChanges(true);
 		}
 
-		public System.Windows.Forms.DialogResult PromtCancelEditing()
+		public System.Windows.Forms.DialogResult PromptCancelEditing()
 		{
 			System.Windows.Forms.DialogResult result = System.Windows.Forms.DialogResult.Cancel;
 

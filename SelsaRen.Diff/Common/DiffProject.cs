@@ -1008,7 +1008,7 @@ namespace SelsaRen.Diff.Common
         /// <summary>
         /// Ask for project cancel editing
         /// </summary>
-        public DialogResult PromtCancelEditing()
+        public DialogResult PromptCancelEditing()
         {
             var result = DialogResult.Cancel;
             if (IsDirty)

@@ -83,7 +83,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
         /// </summary>
         /// <param name="obj">Catalog object for which we determine whether it will be recreated or altered</param>
         /// <returns>True if object will be recreated, otherwise false</returns>
-        internal static bool IsNotTexturalAndWillBeRecreated(CatalogObject obj)
+        internal static bool IsNotTextualAndWillBeRecreated(CatalogObject obj)
         {
             if (obj.InBoth)
             {

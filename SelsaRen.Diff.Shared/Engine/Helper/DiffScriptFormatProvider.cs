@@ -397,9 +397,9 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
 			prov.AddSummary(summary, action, subObject);
 		}
 
-		public string RemoveWrongCharchters(string inputString)
+		public string RemoveWrongCharacters(string inputString)
 		{
-			return prov.RemoveWrongCharchters(inputString);
+			return prov.RemoveWrongCharacters(inputString);
 		}
 
 		public string EncloseInExecuteSql(string script)

@@ -32,7 +32,7 @@ namespace SelsaRen.Diff.Shared.Engine.SSIS
             {
                 m_comparisonResult = value;
 
-                UpdateELementsCollections(m_comparisonResult, 1);
+                UpdateElementsCollections(m_comparisonResult, 1);
             }
         }
     }

@@ -33,7 +33,7 @@ namespace SelsaRen.Diff.Shared.Engine.SSIS
             this.m_parent = parent;
             this.m_key = Guid.NewGuid().ToString();
 
-            UpdateELementsCollections(result, level);
+            UpdateElementsCollections(result, level);
 
             this.FilterMatched = true;
         }
@@ -137,7 +137,7 @@ namespace SelsaRen.Diff.Shared.Engine.SSIS
         /// result. For example, root at level 1 with a child that has a grandchild gives MaxLevel
         /// 3.
         /// </summary>
-        protected void UpdateELementsCollections(ElementComparisonResult result, int level)
+        protected void UpdateElementsCollections(ElementComparisonResult result, int level)
         {
             this.m_sourceName = GetName(this.m_comparisonResult, true);
             this.m_destinationName = GetName(this.m_comparisonResult, false);

@@ -54,7 +54,7 @@ namespace SelsaRen.Diff.Shared.Engine.SourceControls
             }
         }
 
-        private ISourceControlFolder CreatFolder(ISourceControlFolder folder, string name, string tempPath)
+        private ISourceControlFolder CreateFolder(ISourceControlFolder folder, string name, string tempPath)
         {
             string path = Path.Combine(tempPath, name);
             if (!Directory.Exists(path)) Directory.CreateDirectory(path);
@@ -153,7 +153,7 @@ namespace SelsaRen.Diff.Shared.Engine.SourceControls
                     foundFolder = scItem as ISourceControlFolder;
                     if (foundFolder == null)
                     {
-                        foundFolder = CreatFolder(parentFolder, folderName, temporaryLocalPath);
+                        foundFolder = CreateFolder(parentFolder, folderName, temporaryLocalPath);
                     }
                     parentFolder = foundFolder;
                     folders.Add(accumulaterdPath, parentFolder);

@@ -2456,7 +2456,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
             if (RootDiffProject.IsDirty)
             {   //project file is opened and changed 
                 //ask if to save changes?
-                DialogResult diaRes = RootDiffProject.PromtCancelEditing();
+                DialogResult diaRes = RootDiffProject.PromptCancelEditing();
                 if (diaRes == DialogResult.Yes)
                     Close();
                 else

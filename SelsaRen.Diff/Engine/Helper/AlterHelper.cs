@@ -77,7 +77,7 @@ namespace SelsaRen.Diff.Engine.Helper
         }
 
         // Checks if NOT textural and will be recreated in MSSQL server 2005
-        internal static bool IsNotTexturalAndWillBeRecreated(CatalogObject obj)
+        internal static bool IsNotTextualAndWillBeRecreated(CatalogObject obj)
         {
             // Only CLR (assembly) procedures, functions and triggers present in both databases are
             // checked; every other object returns false.

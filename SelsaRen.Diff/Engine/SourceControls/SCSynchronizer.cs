@@ -67,7 +67,7 @@ namespace SelsaRen.Diff.Engine.SourceControls
         /// AddFolder takes a local path, so an empty local directory is created under tempPath
         /// first. The added folder is then looked up again in the repository.
         /// </summary>
-        private ISourceControlFolder CreatFolder(ISourceControlFolder folder, string name, string tempPath)
+        private ISourceControlFolder CreateFolder(ISourceControlFolder folder, string name, string tempPath)
         {
             string folderPath = Path.Combine(tempPath, name);
             if (!Directory.Exists(folderPath))
@@ -183,7 +183,7 @@ namespace SelsaRen.Diff.Engine.SourceControls
                     key2 = itemFoldr as ISourceControlFolder;
                     if (key2 == null)
                     {
-                        key2 = CreatFolder(currentFolder, folderName, temporaryLocalPath);
+                        key2 = CreateFolder(currentFolder, folderName, temporaryLocalPath);
                     }
                     currentFolder = key2;
                     folders.Add(key, currentFolder);

@@ -2143,7 +2143,7 @@ namespace SelsaRen.Diff.UI.Forms
         {
             if (RootDiffProject.IsDirty)
             {
-                DialogResult result = RootDiffProject.PromtCancelEditing();
+                DialogResult result = RootDiffProject.PromptCancelEditing();
                 if (result == DialogResult.Yes)
                 {                    
                     Close();

@@ -1827,7 +1827,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 			// was renamed still gets a rename script.
 			if (Different || (InBoth && string.Compare(SqlObjectSource.Name, SqlObjectDestination.Name, StringComparison.Ordinal) != 0))
 			{
-				if (!(EnforceDrop || EnforceCreate || AlterHelper.IsNotTexturalAndWillBeRecreated(this)))
+				if (!(EnforceDrop || EnforceCreate || AlterHelper.IsNotTextualAndWillBeRecreated(this)))
 				{
 					if (CurrentProject.Options.CheckDifferencesInNameOwner && InBoth)
 					{

@@ -360,9 +360,9 @@ namespace SelsaRen.Common.Scripting
 			prov.AddSummary(summary, action, subObject);
 		}
 
-		public string RemoveWrongCharchters(string inputString)
+		public string RemoveWrongCharacters(string inputString)
 		{
-			return prov.RemoveWrongCharchters(inputString);
+			return prov.RemoveWrongCharacters(inputString);
 		}
 
 		public string EncloseInExecuteSql(string script)
