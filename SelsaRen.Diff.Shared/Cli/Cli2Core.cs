@@ -2759,7 +2759,7 @@ namespace SelsaRen.Diff.Shared.Cli
                     rootSCFolder.Get(true, true);
                 }
 
-                sync.Syncronize(m_SCComment, m_SCLabel, SynchronizeFolder, actions);
+                sync.Synchronize(m_SCComment, m_SCLabel, SynchronizeFolder, actions);
             }
             finally
             {

@@ -71,7 +71,7 @@ namespace SelsaRen.Diff.Shared.Cli
         internal CliMultiStringSwitch Include = new CliMultiStringSwitch("inc", "include", SelsaRen.Diff.Shared.Properties.CliStrings.IncludeDescription);
         internal CliEnumSwitch ITA = new CliEnumSwitch("ita", "ignore_table_attributes", Properties.strings.SetOfTableAttributesIgnoreOptions, typeof (ITAS), ITAS.Default);
         internal CliStringSwitch Legal = new CliStringSwitch("leg", "legal", Properties.CliStrings.LegalDesc);
-        internal CliEnumSwitch m_strucrure_report_options = new CliEnumSwitch("hsro", "html_schema_report_options", SelsaRen.Diff.Shared.Properties.CliStrings.SetOfSchemaHtmlReportOptions, typeof (SHROS), SHROS.Default);
+        internal CliEnumSwitch m_structure_report_options = new CliEnumSwitch("hsro", "html_schema_report_options", SelsaRen.Diff.Shared.Properties.CliStrings.SetOfSchemaHtmlReportOptions, typeof (SHROS), SHROS.Default);
         internal CliEnumSwitch m_structure_report_options2 = new CliEnumSwitch("hsro2", "html_schema_report_options2", SelsaRen.Diff.Shared.Properties.CliStrings.SetOfSchemaHtmlReportOptions, typeof (SHROS), SHROS.Default);
         internal CliEnumSwitch m_xml_report_options = new CliEnumSwitch("xeo", "xml_export_options", SelsaRen.Diff.Shared.Properties.CliStrings.SetOfXmlExportOptions, typeof (SHROS), SHROS.Default);
         internal CliEnumSwitch m_xml_report_options2 = new CliEnumSwitch("xeo2", "xml_export_options2", SelsaRen.Diff.Shared.Properties.CliStrings.SetOfXmlExportOptions, typeof (SHROS), SHROS.Default);
@@ -601,15 +601,15 @@ namespace SelsaRen.Diff.Shared.Cli
                     UI.Commons.RootDiffProject.ReportSettings.StructureDetailedHtml = sho;
                 }
             }
-            if (m_strucrure_report_options.IsApplied)
+            if (m_structure_report_options.IsApplied)
             {
                 StructureHtmlOptions dho = UI.Commons.RootDiffProject.ReportSettings.StructureHtml;
-                dho.Different = m_strucrure_report_options.HasValueOf(SHROS.Different);
-                dho.Equal = m_strucrure_report_options.HasValueOf(SHROS.Equal);
-                dho.SourceOnly = m_strucrure_report_options.HasValueOf(SHROS.Source);
-                dho.DestinationOnly = m_strucrure_report_options.HasValueOf(SHROS.Destination);
-                dho.CheckedOnly = m_strucrure_report_options.HasValueOf(SHROS.CheckedOnly);
-                dho.IncludeScripts = m_strucrure_report_options.HasValueOf(SHROS.IncludeScripts);
+                dho.Different = m_structure_report_options.HasValueOf(SHROS.Different);
+                dho.Equal = m_structure_report_options.HasValueOf(SHROS.Equal);
+                dho.SourceOnly = m_structure_report_options.HasValueOf(SHROS.Source);
+                dho.DestinationOnly = m_structure_report_options.HasValueOf(SHROS.Destination);
+                dho.CheckedOnly = m_structure_report_options.HasValueOf(SHROS.CheckedOnly);
+                dho.IncludeScripts = m_structure_report_options.HasValueOf(SHROS.IncludeScripts);
                 dho.ComparisonResultsByObject = true;
                 dho.ObjectsCompared = true;
                 dho.ComparisonOptions = true;
@@ -1206,12 +1206,12 @@ namespace SelsaRen.Diff.Shared.Cli
 
             // Each schema report option switch depends on its own /ot or /ot2 value being one of
             // the two schema HTML formats.
-            if (m_strucrure_report_options.IsApplied && !OutType.HasValueOf(Formats.html_schema_source) && !OutType.HasValueOf(Formats.html_schema_destination))
+            if (m_structure_report_options.IsApplied && !OutType.HasValueOf(Formats.html_schema_source) && !OutType.HasValueOf(Formats.html_schema_destination))
             {
                 string outTypeOptions = string.Format("/{0}:{1} or /{2}:{3}", OutType.FullName, Formats.html_schema_source.ToString(), OutType.FullName, Formats.html_schema_destination.ToString());
                 throw new CliException(CliCodes.ILLEGAL_ARGUMENT,
                                        string.Format(missingSwitchMessage,
-                                                     m_strucrure_report_options.AppliedName, outTypeOptions));
+                                                     m_structure_report_options.AppliedName, outTypeOptions));
             }
             if (m_structure_report_options2.IsApplied && !OutType2.HasValueOf(Formats.html_schema_source) && !OutType2.HasValueOf(Formats.html_schema_destination))
             {
@@ -1401,7 +1401,7 @@ namespace SelsaRen.Diff.Shared.Cli
                 new CliSwitch[] {MO, SSO});
             csc.AddCategory(Properties.strings.StructureReportOptions, Properties.strings.StructureReportOptions).AddRange(
                 new CliSwitch[] {SHRO,
-                SHRO2, m_strucrure_report_options, m_structure_report_options2,
+                SHRO2, m_structure_report_options, m_structure_report_options2,
                 m_xml_report_options, m_xml_report_options2,
                     m_excel_report_options, m_excel_report_options2,ExportToDbServerName,ExportToDbDatabaseName,
                     ExportToDbUsername,ExportToDbPassword

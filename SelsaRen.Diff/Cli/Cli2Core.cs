@@ -2441,7 +2441,7 @@ namespace SelsaRen.Diff.Cli
 
                 // Commit comment and label: the switches override the values taken from the
                 // project.
-                sync.Syncronize(m_SCComment, m_SCLabel, SynchronizeFolder, actions);
+                sync.Synchronize(m_SCComment, m_SCLabel, SynchronizeFolder, actions);
             }
             finally
             {

@@ -56,7 +56,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
             }
         }
 
-        internal void SaveDependendentObjectsChecks()
+        internal void SaveDependentObjectsChecks()
         {
             dependentObjectsChecks.Clear();
             foreach (CatalogObj obj in this.Objects)
@@ -65,7 +65,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
             }
         }
 
-        internal void RestoreDependendentObjectsChecks()
+        internal void RestoreDependentObjectsChecks()
         {
             foreach (CatalogObj obj in this.Objects)
             {
@@ -167,7 +167,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                 // are restored after the dependent list is built.
                 if (CoreProject.IsGuiMode)
                 {
-                    SaveDependendentObjectsChecks();
+                    SaveDependentObjectsChecks();
                 }
 
                 // Parsing both databases is skipped when at most one object that needs ordering is
@@ -280,7 +280,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
                 {
                     // The restore happens only after allList is built. Until then,
                     // IncludeInSyncScript must still report the dependent objects as included.
-                    RestoreDependendentObjectsChecks();
+                    RestoreDependentObjectsChecks();
                 }
 
                 // All three lists are sorted with CompareByOrder, so each exposed array is in
@@ -952,7 +952,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
         /// table or a natively compiled view, procedure, function or trigger. The scan stops at the
         /// first match. The transaction warning is added only when IncludeError is set.
         /// </summary>
-        void GenerateWarningsForMemoryOptimiziedObjects()
+        void GenerateWarningsForMemoryOptimizedObjects()
         {
             bool memoryOperators = false;
             foreach (CatalogObject catalogObject in this.currentProject.Catalog.Objects)

@@ -95,7 +95,7 @@ SelsaRen.Diff.Shared.Engine.Db
 				currentProject.Summaries.Clear();
 				GenerateWarningsForNotLoadedObjects();
 				GenerateWarningsForInvalidObjectsInProcs();
-				GenerateWarningsForMemoryOptimiziedObjects();
+				GenerateWarningsForMemoryOptimizedObjects();
 				if (CoreProject.IsGuiMode)
 				{
 					// The total is the number of checked objects plus one. For example, 40 checked

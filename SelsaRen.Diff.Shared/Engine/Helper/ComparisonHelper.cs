@@ -1129,7 +1129,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                 {
                     return true; // ignore
                 }
-                isOptimisedTable = ct.IsMemoryOptimizied;
+                isOptimisedTable = ct.IsMemoryOptimized;
             }
 
             if (!formater.Options.IgnoreIndexesName
@@ -1322,7 +1322,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
             bool isMemoryOptimized = false;
             if (ct != null)
             {
-                isMemoryOptimized = ct.IsMemoryOptimizied;
+                isMemoryOptimized = ct.IsMemoryOptimized;
             }
 
             // Hash indexes skip the padding, duplicate-key and recompute flags. Memory-optimized

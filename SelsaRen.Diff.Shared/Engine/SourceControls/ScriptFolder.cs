@@ -279,7 +279,7 @@ namespace SelsaRen.Diff.Shared.Engine.SourceControls
     {
         internal delegate void OnGenerateScriptFolder(List<ScriptFolderAction> actions, IProgressInfo pi);
 
-        internal delegate void SyncronizeDelegate(string comment, string labelName,
+        internal delegate void SynchronizeDelegate(string comment, string labelName,
             OnGenerateScriptFolder generateScriptFolder,
             List<ScriptFolderAction> actions);
 
@@ -324,7 +324,7 @@ namespace SelsaRen.Diff.Shared.Engine.SourceControls
             }
         }
 
-        public void Syncronize(string comment, string labelName,
+        public void Synchronize(string comment, string labelName,
             OnGenerateScriptFolder generateScriptFolder,
             List<ScriptFolderAction> actions)
         {

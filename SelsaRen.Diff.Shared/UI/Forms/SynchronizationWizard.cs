@@ -753,11 +753,11 @@ namespace SelsaRen.Diff.Shared.UI.Forms
                 // run on the calling thread.
                 if (this.InvokeRequired && !Commons.CurrentProject.DestinationDatabase.DatabaseInfo.IsNative)
                 {
-                    this.Invoke(new ScSynchronizerBase.SyncronizeDelegate(m_scSynchronizer.Syncronize), RootDiffProject.SynchronizationWizardOptions.SourceControlComments, RootDiffProject.SynchronizationWizardOptions.SourceControlLabelName, new ScSynchronizerBase.OnGenerateScriptFolder(this.SyncFolder), this.FileActions);
+                    this.Invoke(new ScSynchronizerBase.SynchronizeDelegate(m_scSynchronizer.Synchronize), RootDiffProject.SynchronizationWizardOptions.SourceControlComments, RootDiffProject.SynchronizationWizardOptions.SourceControlLabelName, new ScSynchronizerBase.OnGenerateScriptFolder(this.SyncFolder), this.FileActions);
                 }
                 else
                 {
-                    m_scSynchronizer.Syncronize(RootDiffProject.SynchronizationWizardOptions.SourceControlComments, RootDiffProject.SynchronizationWizardOptions.SourceControlLabelName, new ScSynchronizerBase.OnGenerateScriptFolder(this.SyncFolder), this.FileActions);
+                    m_scSynchronizer.Synchronize(RootDiffProject.SynchronizationWizardOptions.SourceControlComments, RootDiffProject.SynchronizationWizardOptions.SourceControlLabelName, new ScSynchronizerBase.OnGenerateScriptFolder(this.SyncFolder), this.FileActions);
                 }
             }
             finally

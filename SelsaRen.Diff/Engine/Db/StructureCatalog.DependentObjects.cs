@@ -611,7 +611,7 @@ namespace SelsaRen.Diff.Engine.Db
         /// Snapshots every object's checked state by collection key so it can be restored after the
         /// dependency pass changes it.
         /// </summary>
-        internal void SaveDependendentObjectsChecks()
+        internal void SaveDependentObjectsChecks()
         {
             dependentObjectsChecks.Clear();
             foreach (CatalogObject obj in Objects)
@@ -623,7 +623,7 @@ namespace SelsaRen.Diff.Engine.Db
         /// <summary>
         /// Objects that were not in the snapshot keep their current state.
         /// </summary>
-        internal void RestoreDependendentObjectsChecks()
+        internal void RestoreDependentObjectsChecks()
         {
             foreach (CatalogObject obj in Objects)
             {

@@ -122,7 +122,7 @@ namespace SelsaRen.Diff.Engine.Db
                 // Checks are saved before InvestigateDependencies marks more objects, and they are
                 // restored after the dependent set has been read.
                 if (CoreProject.IsGuiMode)
-                    SaveDependendentObjectsChecks();
+                    SaveDependentObjectsChecks();
 
                 // With a single stand-alone object and neither option set, no parsing is needed.
                 // The objects are still sorted below by their existing orders.
@@ -222,7 +222,7 @@ namespace SelsaRen.Diff.Engine.Db
                 // The user's own checks come back only after the included objects have been
                 // collected.
                 if (CoreProject.IsGuiMode)
-                    RestoreDependendentObjectsChecks();
+                    RestoreDependentObjectsChecks();
 
                 // List.Sort is not stable, so objects with equal orders may come out in any order.
                 SortCatalogObjectsArray(ref orderedObjectsCheckedForSynchronize);
@@ -377,7 +377,7 @@ namespace SelsaRen.Diff.Engine.Db
             return result;
         }
 
-        private void GenerateWarningsForMemoryOptimiziedObjects()
+        private void GenerateWarningsForMemoryOptimizedObjects()
         {
             // One memory-optimized or natively compiled object is enough, so the scan stops at the
             // first one found.

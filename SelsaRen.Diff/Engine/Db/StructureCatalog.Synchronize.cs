@@ -90,7 +90,7 @@ namespace SelsaRen.Diff.Engine.Db
 
                 GenerateWarningsForNotLoadedObjects();
                 GenerateWarningsForInvalidObjectsInProcs();
-                GenerateWarningsForMemoryOptimiziedObjects();
+                GenerateWarningsForMemoryOptimizedObjects();
                 
                 // The progress total is the number of checked objects plus one. In console mode a
                 // rollback run gets no progress line of its own.

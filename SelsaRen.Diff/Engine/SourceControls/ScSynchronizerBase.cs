@@ -55,7 +55,7 @@ namespace SelsaRen.Diff.Engine.SourceControls
         }
 
         /// <summary>
-        /// Read-only. Only Syncronize assigns it.
+        /// Read-only. Only Synchronize assigns it.
         /// </summary>
         public string LabelName
         {
@@ -66,7 +66,7 @@ namespace SelsaRen.Diff.Engine.SourceControls
 
         #region Public methods
 
-        internal delegate void SyncronizeDelegate(string comment, string labelName, OnGenerateScriptFolder generateScriptFolder, List<ScriptFolderAction> actions);
+        internal delegate void SynchronizeDelegate(string comment, string labelName, OnGenerateScriptFolder generateScriptFolder, List<ScriptFolderAction> actions);
 
         /// <summary>
         /// Pefrorms a CheckIn/CheckOut based on the actions.
@@ -75,7 +75,7 @@ namespace SelsaRen.Diff.Engine.SourceControls
         /// <param name="labelName">Name of the label</param>
         /// <param name="generateScriptFolder">Reference to the OnGenerateScriptFolder method</param>
         /// <param name="actions">List of folder actions</param>
-        public void Syncronize(string comment, string labelName, OnGenerateScriptFolder generateScriptFolder, List<ScriptFolderAction> actions)
+        public void Synchronize(string comment, string labelName, OnGenerateScriptFolder generateScriptFolder, List<ScriptFolderAction> actions)
         {
             try
             {
@@ -196,7 +196,7 @@ namespace SelsaRen.Diff.Engine.SourceControls
         protected abstract bool IsLockedByCurrentUser(ScriptFolderAction file);
 
         /// <summary>
-        /// Performs actually files updates. It's invoked from Syncronize.
+        /// Performs actually files updates. It's invoked from Synchronize.
         /// </summary>
         protected abstract void UpdateFiles();
 

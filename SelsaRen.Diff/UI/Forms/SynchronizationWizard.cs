@@ -778,21 +778,21 @@ namespace SelsaRen.Diff.UI.Forms
                 {
                     if (!CP.DestinationDatabase.DatabaseInfo.IsNative)
                     {
-                        Invoke(new ScSynchronizerBase.SyncronizeDelegate(m_scSynchronizer.Syncronize),
+                        Invoke(new ScSynchronizerBase.SynchronizeDelegate(m_scSynchronizer.Synchronize),
                             RootDiffProject.SynchronizationWizardOptions.SourceControlComments,
                             RootDiffProject.SynchronizationWizardOptions.SourceControlLabelName,
                             new ScSynchronizerBase.OnGenerateScriptFolder(SyncFolder), FileActions);
                     }
                     else
                     {
-                        m_scSynchronizer.Syncronize(RootDiffProject.SynchronizationWizardOptions.SourceControlComments,
+                        m_scSynchronizer.Synchronize(RootDiffProject.SynchronizationWizardOptions.SourceControlComments,
                             RootDiffProject.SynchronizationWizardOptions.SourceControlLabelName,
                             new ScSynchronizerBase.OnGenerateScriptFolder(SyncFolder), FileActions);
                     }
                 }
                 else
                 {
-                    m_scSynchronizer.Syncronize(RootDiffProject.SynchronizationWizardOptions.SourceControlComments,
+                    m_scSynchronizer.Synchronize(RootDiffProject.SynchronizationWizardOptions.SourceControlComments,
                         RootDiffProject.SynchronizationWizardOptions.SourceControlLabelName,
                         new ScSynchronizerBase.OnGenerateScriptFolder(SyncFolder), FileActions);
                 }

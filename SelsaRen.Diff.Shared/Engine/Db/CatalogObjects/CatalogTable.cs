@@ -115,7 +115,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
         /// <summary>
         /// Is one of the objects memory optimized
         /// </summary>
-        internal bool IsMemoryOptimizied
+        internal bool IsMemoryOptimized
         {
             get
             {

@@ -552,7 +552,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                     // DataSpace can only come from the partition check further down. A null
                     // CatalogTable is treated as not memory-optimized.
                     CatalogTable catalogTable = obj as CatalogTable;
-                    if (catalogTable == null || catalogTable.IsMemoryOptimizied == false)
+                    if (catalogTable == null || catalogTable.IsMemoryOptimized == false)
                         result.Set(DiffCode.DataSpace, !ComparisonHelper.IsFileGroupsEqual(src2005Table, dst2005Table));  //After Sql Server 2008, only if MemoryOptimized is false, only DataSpace in Sql2005Table
                     result.Set(DiffCode.ForeignKeys, !ComparisonHelper.IsForeignKeysEqual(src2005Table, dst2005Table, obj));
                     result.Set(DiffCode.Identities, !ComparisonHelper.IsIdentitiesEqual(src2005Table, dst2005Table));

@@ -740,7 +740,7 @@ namespace SelsaRen.Diff.Engine.Db.CatalogObjects
                     var catalogSrc = obj as CatalogTable;
                     // Filegroups are compared unless the catalog entry is memory-optimized. A null
                     // cast result falls through to the comparison.
-                    if (catalogSrc == null || !catalogSrc.IsMemoryOptimizied)
+                    if (catalogSrc == null || !catalogSrc.IsMemoryOptimized)
                     {
                         diff.Set(DiffCode.DataSpace,
                            !ComparisonHelper.IsFileGroupsEqual(src2005Table, dst2005Table));
