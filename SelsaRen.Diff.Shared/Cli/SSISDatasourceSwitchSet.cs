@@ -274,12 +274,12 @@ namespace SelsaRen.Diff.Shared.Cli
                 // closing bracket, separated by dots.
                 if (serverAndLogin.StartsWith("[", StringComparison.Ordinal))
                 {
-                    var correspondingBracevPosition = serverAndLogin.IndexOf("]", StringComparison.Ordinal);
-                    if (correspondingBracevPosition != -1)
+                    var correspondingBracePosition = serverAndLogin.IndexOf("]", StringComparison.Ordinal);
+                    if (correspondingBracePosition != -1)
                     {
                         /// get server name
-                        server = serverAndLogin.Substring(1, correspondingBracevPosition - 1);
-                        serverAndLogin = serverAndLogin.Substring(correspondingBracevPosition + 1);
+                        server = serverAndLogin.Substring(1, correspondingBracePosition - 1);
+                        serverAndLogin = serverAndLogin.Substring(correspondingBracePosition + 1);
 
                         var firstLoginSeparator = serverAndLogin.IndexOf(".", StringComparison.Ordinal);
                         var lastLoginSeparator = serverAndLogin.LastIndexOf(".", StringComparison.Ordinal);
@@ -447,12 +447,12 @@ namespace SelsaRen.Diff.Shared.Cli
                 string server;
                 if (serverAndLogin.StartsWith("[", StringComparison.Ordinal))
                 {
-                    var correspondingBracevPosition = serverAndLogin.IndexOf("]", StringComparison.Ordinal);
-                    if (correspondingBracevPosition != -1)
+                    var correspondingBracePosition = serverAndLogin.IndexOf("]", StringComparison.Ordinal);
+                    if (correspondingBracePosition != -1)
                     {
                         /// get server name
-                        server = serverAndLogin.Substring(1, correspondingBracevPosition - 1);
-                        serverAndLogin = serverAndLogin.Substring(correspondingBracevPosition + 1);
+                        server = serverAndLogin.Substring(1, correspondingBracePosition - 1);
+                        serverAndLogin = serverAndLogin.Substring(correspondingBracePosition + 1);
 
                         var firstLoginSeparator = serverAndLogin.IndexOf(".", StringComparison.Ordinal);
                         var lastLoginSeparator = serverAndLogin.LastIndexOf(".", StringComparison.Ordinal);

@@ -4096,23 +4096,23 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
         /// </summary>
         internal static bool IsSecurityPolicyPredicateEqual(SqlSubObject obj1, SqlSubObject obj2, CatalogObject co)
         {
-            Sql2016SecurityPolicyPredicate rulePredikate1 = obj1 as Sql2016SecurityPolicyPredicate;
-            Sql2016SecurityPolicyPredicate rulePredikate2 = obj2 as Sql2016SecurityPolicyPredicate;
+            Sql2016SecurityPolicyPredicate rulePredicate1 = obj1 as Sql2016SecurityPolicyPredicate;
+            Sql2016SecurityPolicyPredicate rulePredicate2 = obj2 as Sql2016SecurityPolicyPredicate;
 
-            if (rulePredikate1 != null && rulePredikate2 != null)
+            if (rulePredicate1 != null && rulePredicate2 != null)
             {
-                if (rulePredikate1.PredicateTypeDesc != rulePredikate2.PredicateTypeDesc)
+                if (rulePredicate1.PredicateTypeDesc != rulePredicate2.PredicateTypeDesc)
                 {
                     return false;
                 }
                 //In database, sql server will expand the function definition.
                 //For that reason, we need to compare the function tree
-                if (rulePredikate1.PredicateDefinition != rulePredikate2.PredicateDefinition)
+                if (rulePredicate1.PredicateDefinition != rulePredicate2.PredicateDefinition)
                 {
                     SelsaRen.Common.Dependency.ExpressionNode rootNode1;
                     SelsaRen.Common.Dependency.ExpressionNode rootNode2 = null;
-                    rootNode1 = SelsaRen.Common.Dependency.ServerParser.ScriptTools.GetExpressionTree(rulePredikate1.PredicateDefinition);
-                    rootNode2 = SelsaRen.Common.Dependency.ServerParser.ScriptTools.GetExpressionTree(rulePredikate2.PredicateDefinition);
+                    rootNode1 = SelsaRen.Common.Dependency.ServerParser.ScriptTools.GetExpressionTree(rulePredicate1.PredicateDefinition);
+                    rootNode2 = SelsaRen.Common.Dependency.ServerParser.ScriptTools.GetExpressionTree(rulePredicate2.PredicateDefinition);
 
 
                     if (!rootNode1.Equals(rootNode2))
@@ -4120,11 +4120,11 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                         return false;
                     }
                 }
-                if (rulePredikate1.OperationDesc != rulePredikate2.OperationDesc)
+                if (rulePredicate1.OperationDesc != rulePredicate2.OperationDesc)
                 {
                     return false;
                 }
-                if (rulePredikate1.TargetObject.QualifiedName != rulePredikate2.TargetObject.QualifiedName)
+                if (rulePredicate1.TargetObject.QualifiedName != rulePredicate2.TargetObject.QualifiedName)
                 {
                     return false;
                 }

@@ -770,13 +770,13 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
         }
 
         /// <summary>
-        /// Builds the date as yyyy, MM and dd joined by DateSeparater. The time part is then
+        /// Builds the date as yyyy, MM and dd joined by DateSeparator. The time part is then
         /// written as HH:mm:ss from the DateTime fields. With WithMilliseconds, ".fff" is added,
         /// padded by TwoZeroFirst.
         /// </summary>
-        internal static string ISOFormatedDateTime(DateTime dt, string DateSeparater, bool WithTime, bool WithMilliseconds)
+        internal static string ISOFormatedDateTime(DateTime dt, string DateSeparator, bool WithTime, bool WithMilliseconds)
         {
-            string IsoFormat = dt.ToString("yyyy" + DateSeparater + "MM" + DateSeparater + "dd");
+            string IsoFormat = dt.ToString("yyyy" + DateSeparator + "MM" + DateSeparator + "dd");
             if (WithTime)
             {
                 IsoFormat = IsoFormat + " " + ZeroFirst(dt.Hour) + ":" + ZeroFirst(dt.Minute) + ":" + ZeroFirst(dt.Second);

@@ -136,14 +136,14 @@ namespace SelsaRen.Diff.Shared.Engine.SourceControls
                 string folderPath = Path.GetDirectoryName(action.RelativePath);
                 string[] folderNames = folderPath.Split('\\');
                 ISourceControlFolder parentFolder = root;
-                string accumulaterdPath = null;
+                string accumulatedPath = null;
                 foreach(string folderName in folderNames)
                 {
-                    if (string.IsNullOrEmpty(accumulaterdPath)) 
-                        accumulaterdPath = folderName;
+                    if (string.IsNullOrEmpty(accumulatedPath)) 
+                        accumulatedPath = folderName;
                     else
-                        accumulaterdPath = accumulaterdPath + "\\" + folderName;
-                    if (folders.TryGetValue(accumulaterdPath, out ISourceControlFolder foundFolder))
+                        accumulatedPath = accumulatedPath + "\\" + folderName;
+                    if (folders.TryGetValue(accumulatedPath, out ISourceControlFolder foundFolder))
                     {
                         parentFolder = foundFolder;
                         continue;
@@ -156,7 +156,7 @@ namespace SelsaRen.Diff.Shared.Engine.SourceControls
                         foundFolder = CreateFolder(parentFolder, folderName, temporaryLocalPath);
                     }
                     parentFolder = foundFolder;
-                    folders.Add(accumulaterdPath, parentFolder);
+                    folders.Add(accumulatedPath, parentFolder);
                 }
             }
         }

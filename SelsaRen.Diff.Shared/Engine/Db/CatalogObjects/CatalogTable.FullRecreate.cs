@@ -146,19 +146,19 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                         //drop all matched check that are created from table source
                         foreach (MatchedTablesSubobjects matchedSubObject in MatchedChecks.Values)
                         {
-                            bool dropedHere = false;
+                            bool droppedHere = false;
 
                             foreach (SqlSubObject _sqlSubObject in droppedSqlConstraints)
                             {
                                 if ((matchedSubObject.InDestination) &&
                                     (matchedSubObject.SubObjDestination == _sqlSubObject))
                                 {
-                                    dropedHere = true;
+                                    droppedHere = true;
                                     break;
                                 }
                             }
 
-                            if (!dropedHere && matchedSubObject.InDestination)
+                            if (!droppedHere && matchedSubObject.InDestination)
                             {
                                 matchedSubObject.SubObjDestination.ScriptCreate(sw);
                             }
