@@ -223,10 +223,10 @@ namespace SelsaRen.Diff.Shared.Cli
         /// </summary>
         private static void SplitTextToLines(StringCollection lines, String text, Int32 lineWidth)
         {
-            var array = text.Split(' ');
+            var words = text.Split(' ');
             var line = new StringBuilder();
 
-            foreach (string s in array)
+            foreach (string s in words)
             {
                 // The extra 1 allows for the space that joins the word to the current line.
                 if (line.Length > lineWidth || line.Length + s.Length + 1 > lineWidth)

@@ -210,9 +210,9 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                 // added directly, with no diffing.
                 string[] folders = Directory.GetDirectories(RootFolder);
                 string[] files = Directory.GetFiles(RootFolder);
-                int num = files.Length + folders.Length;
-                InitProgress(strings.StartingUpdateDotted, 0, num);
-                if (num > 0)
+                int itemCount = files.Length + folders.Length;
+                InitProgress(strings.StartingUpdateDotted, 0, itemCount);
+                if (itemCount > 0)
                 {
                     foreach (string folder in Directory.GetDirectories(RootFolder))
                     {

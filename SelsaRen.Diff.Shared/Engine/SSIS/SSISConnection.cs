@@ -164,10 +164,10 @@ namespace SelsaRen.Diff.Shared.Engine.SSIS
             {
                 if (props.HasAttribute("Password"))
                 {
-                    string text = props.GetAttribute("Password");
-                    if (!string.IsNullOrEmpty(text))
+                    string encryptedPassword = props.GetAttribute("Password");
+                    if (!string.IsNullOrEmpty(encryptedPassword))
                     {
-                        m_sqlServer.Password = Crypto2.Decrypt(text);
+                        m_sqlServer.Password = Crypto2.Decrypt(encryptedPassword);
                     }
                 }
                 if (props.HasAttribute("Login"))
@@ -340,10 +340,10 @@ namespace SelsaRen.Diff.Shared.Engine.SSIS
             {
                 if (props.HasAttribute("Password"))
                 {
-                    string text = props.GetAttribute("Password");
-                    if (!string.IsNullOrEmpty(text))
+                    string encryptedPassword = props.GetAttribute("Password");
+                    if (!string.IsNullOrEmpty(encryptedPassword))
                     {
-                        m_sqlServer.Password = Crypto2.Decrypt(text);
+                        m_sqlServer.Password = Crypto2.Decrypt(encryptedPassword);
                     }
                 }
                 if (props.HasAttribute("Login"))

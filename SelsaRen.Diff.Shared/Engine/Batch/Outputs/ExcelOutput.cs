@@ -19,8 +19,8 @@ namespace SelsaRen.Diff.Shared.Engine.Batch.Outputs
             {
                 // The false argument is passed the same way in both methods so default and
                 // dialog-driven content match.
-                string text = excelOutput.GetBatchContent(Commons.GetOutputLevel(level), false);
-                OutputTypeManager.Instance.SetBatchContent(level, text);
+                string batchContent = excelOutput.GetBatchContent(Commons.GetOutputLevel(level), false);
+                OutputTypeManager.Instance.SetBatchContent(level, batchContent);
             }
         }
 
@@ -36,8 +36,8 @@ namespace SelsaRen.Diff.Shared.Engine.Batch.Outputs
                 // setting for this level stays.
                 if (excelOutput.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
-                    string text = excelOutput.GetBatchContent(Commons.GetOutputLevel(level), false);
-                    OutputTypeManager.Instance.SetBatchContent(level, text);
+                    string batchContent = excelOutput.GetBatchContent(Commons.GetOutputLevel(level), false);
+                    OutputTypeManager.Instance.SetBatchContent(level, batchContent);
                     return true;
                 }
 
