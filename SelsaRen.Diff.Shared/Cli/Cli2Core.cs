@@ -112,7 +112,7 @@ namespace SelsaRen.Diff.Shared.Cli
 
                         if (!Commons.RootDiffProject.LoadFromFile(projectFileName))
                         {
-                            throw new CliException(1, string.Format(CultureInfo.CurrentCulture,
+                            throw new CliException(CliCodes.GENERAL_ERROR, string.Format(CultureInfo.CurrentCulture,
                                 strings.CantLoadProject, projectFileName));
                         }
                     }
@@ -190,7 +190,7 @@ namespace SelsaRen.Diff.Shared.Cli
 
                                 if (!Commons.RootDiffProject.LoadFromFile(projectFileName))
                                 {
-                                    throw new CliException(1, string.Format(CultureInfo.CurrentCulture,
+                                    throw new CliException(CliCodes.GENERAL_ERROR, string.Format(CultureInfo.CurrentCulture,
                                         strings.CantLoadProject, projectFileName));
                                 }
                             }
@@ -327,11 +327,11 @@ namespace SelsaRen.Diff.Shared.Cli
             }
             catch (Microsoft.Data.SqlClient.SqlException e)
             {
-                throw new CliException(1, e.Message, e);
+                throw new CliException(CliCodes.GENERAL_ERROR, e.Message, e);
             }
             catch (InvalidOperationException e)
             {
-                throw new CliException(1, e.Message);
+                throw new CliException(CliCodes.GENERAL_ERROR, e.Message);
             }
             catch (OutOfMemoryException)
             {
@@ -678,7 +678,7 @@ namespace SelsaRen.Diff.Shared.Cli
                 }
                 catch (Exception e)
                 {
-                    throw new CliException(1, CliStrings.FailedToLoadFolderMapping, e);
+                    throw new CliException(CliCodes.GENERAL_ERROR, CliStrings.FailedToLoadFolderMapping, e);
                 }
             }
 
@@ -757,7 +757,7 @@ namespace SelsaRen.Diff.Shared.Cli
             // parse failure becomes a general error.
             if (!File.Exists(filePath))
             {
-                throw new CliException(9, string.Format(CliStrings.SwitchHasIncorrectValue + " - " + CliStrings.OwnerMappingFileNotFound,
+                throw new CliException(CliCodes.NO_FILE, string.Format(CliStrings.SwitchHasIncorrectValue + " - " + CliStrings.OwnerMappingFileNotFound,
                         cli.OM.AppliedName));
             }
 
@@ -810,7 +810,7 @@ namespace SelsaRen.Diff.Shared.Cli
                         }
                         else
                         {
-                            throw new CliException(1, errors);
+                            throw new CliException(CliCodes.GENERAL_ERROR, errors);
                         }
                     }
                 }
@@ -859,7 +859,7 @@ namespace SelsaRen.Diff.Shared.Cli
                 }
                 catch (Microsoft.Data.SqlClient.SqlException ex)
                 {
-                    throw new CliException(1, ex.Message);
+                    throw new CliException(CliCodes.GENERAL_ERROR, ex.Message);
                 }
                 catch (NotEnoughRightsException ex)
                 {
@@ -867,11 +867,11 @@ namespace SelsaRen.Diff.Shared.Cli
                 }
                 catch (InvalidOperationException ex)
                 {
-                    throw new CliException(1, ex.Message);
+                    throw new CliException(CliCodes.GENERAL_ERROR, ex.Message);
                 }
                 catch (ReloadingErrorException ex)
                 {
-                    throw new CliException(1, ex.Message);
+                    throw new CliException(CliCodes.GENERAL_ERROR, ex.Message);
                 }
 
 
@@ -1133,7 +1133,7 @@ namespace SelsaRen.Diff.Shared.Cli
                 }
                 catch (SelsaRen.Common.SsisLoader.SsisPackageComparisonEngineException ex)
                 {
-                    throw new CliException(1, ex.Message);
+                    throw new CliException(CliCodes.GENERAL_ERROR, ex.Message);
                 }
 
                 Message("Generating report:");
@@ -2896,7 +2896,7 @@ namespace SelsaRen.Diff.Shared.Cli
                                                CliStrings.SwitchMustBeSpecifiedSFSC,
                                                cli.OutType.DisplayName, cli.Sync.DisplayName,
                                                cli.ExportDatasource.DisplayName);
-                    throw new CliException(6, msg);
+                    throw new CliException(CliCodes.MISSING_SWITCH, msg);
                 }
             }
         }

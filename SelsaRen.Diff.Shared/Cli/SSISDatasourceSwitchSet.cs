@@ -106,7 +106,7 @@ namespace SelsaRen.Diff.Shared.Cli
                         var message = string.Format(CultureInfo.CurrentCulture,
                             Shared.Properties.CliStrings.SwitchHasIncorrectValue, SwitchIncludeFilePackages.DisplayName);
 
-                        throw new CliException(7, message);
+                        throw new CliException(CliCodes.INVALID_SWITCH_VALUE, message);
                     }
                 }
                 else if (Directory.Exists(packageFile))
@@ -119,7 +119,7 @@ namespace SelsaRen.Diff.Shared.Cli
                         "The file or directory '{2}' specified in the switch /{0} (/{1}) is invalid or does not exist",
                         SwitchIncludeFilePackages.ShortName, SwitchIncludeFilePackages.FullName, packageFile);
 
-                    throw new CliException(9, message);
+                    throw new CliException(CliCodes.NO_FILE, message);
                 }
 
                 // Every file found gets the same suffix after the colon.
@@ -146,7 +146,7 @@ namespace SelsaRen.Diff.Shared.Cli
                 string message = string.Format(CultureInfo.CurrentCulture, IcorrectSwitchFormatFmt,
                     string.Join(".", switchValue), SwitchIncludeFilePackages.AppliedName);
 
-                throw new CliException(7, message);
+                throw new CliException(CliCodes.INVALID_SWITCH_VALUE, message);
             }
         }
 
@@ -235,7 +235,7 @@ namespace SelsaRen.Diff.Shared.Cli
                 string message = string.Format(CultureInfo.CurrentCulture, IcorrectSwitchFormatFmt,
                     switchValue, SwitchIncludeSsisPackages.AppliedName);
 
-                throw new CliException(7, message);
+                throw new CliException(CliCodes.INVALID_SWITCH_VALUE, message);
             }
         }
 
@@ -408,7 +408,7 @@ namespace SelsaRen.Diff.Shared.Cli
                 string message = string.Format(CultureInfo.InvariantCulture,
                     IcorrectSwitchFormatFmt, switchValue, SwitchIncludeSqlServerPackages.AppliedName);
 
-                throw new CliException(7, message);
+                throw new CliException(CliCodes.INVALID_SWITCH_VALUE, message);
             }
         }
 
@@ -576,7 +576,7 @@ namespace SelsaRen.Diff.Shared.Cli
                 string message = string.Format(CultureInfo.InvariantCulture, 
                     IcorrectSwitchFormatFmt, switchValue, SwitchIncludeSSISDBCatalogPackages.AppliedName);
 
-                throw new CliException(7, message);
+                throw new CliException(CliCodes.INVALID_SWITCH_VALUE, message);
             }
 
         }

@@ -378,7 +378,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db
 			{
 				Logger.Exception(exc);
 				// A missing directory is reported to the command line with code 9.
-				throw new CliException(9, exc.Message);
+				throw new CliException(CliCodes.NO_FILE, exc.Message);
 			}
 			catch (EOpenFileStreamException ex)
 			{
