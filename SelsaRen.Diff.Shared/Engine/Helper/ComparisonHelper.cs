@@ -1006,12 +1006,12 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
             }
             if (!IsObjectsEqual(prop1.FormatedLevel0Name, prop2.FormatedLevel0Name))
             {
-                string prop1Leve10Type = prop1.Level0Type as string;
-                if (prop1Leve10Type != null)
+                string prop1Level0Type = prop1.Level0Type as string;
+                if (prop1Level0Type != null)
                 {
                     // For USER or SCHEMA levels, each side's level 0 name must equal its own
                     // parent's owner. Otherwise differing names are treated as different objects.
-                    switch (prop1Leve10Type)
+                    switch (prop1Level0Type)
                     {
                         case "USER":
                         case "SCHEMA":
@@ -1129,7 +1129,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                 {
                     return true; // ignore
                 }
-                isOptimisedTable = ct.IsMemoryOptimizied;
+                isOptimisedTable = ct.IsMemoryOptimized;
             }
 
             if (!formater.Options.IgnoreIndexesName
@@ -1322,7 +1322,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
             bool isMemoryOptimized = false;
             if (ct != null)
             {
-                isMemoryOptimized = ct.IsMemoryOptimizied;
+                isMemoryOptimized = ct.IsMemoryOptimized;
             }
 
             // Hash indexes skip the padding, duplicate-key and recompute flags. Memory-optimized
@@ -2601,7 +2601,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
             IScriptFormatProvider format = obj1.Formater;
 
             // Add/Ignore extra blanks, ignore blank lines
-            bool addWithEncryprion = false;
+            bool addWithEncryption = false;
             // When only the encryption flag differs and that option is ignored, the reformatted
             // bodies are built with the encryption clause added, so the flag alone is not a
             // difference.
@@ -2609,7 +2609,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
             {
                 if (opts.IgnoreWithEncryption)
                 {
-                    addWithEncryprion = true;
+                    addWithEncryption = true;
                 }
             }
 
@@ -2651,10 +2651,10 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                     // this method apply formater.FormatSqlBodyForCompare()
                     // parsed object name and passed that parameter cannot be null (tsql)
                     // to support renames we have to use reformated body here
-                    v1 = BodiesHelper.TrimLastCr(BodiesHelper.FormatBodyForComparison(parentObj1.Formater, FormatObjectName(parentObj1, false, addWithEncryprion), parentObj1.Db.ServerVersion));
+                    v1 = BodiesHelper.TrimLastCr(BodiesHelper.FormatBodyForComparison(parentObj1.Formater, FormatObjectName(parentObj1, false, addWithEncryption), parentObj1.Db.ServerVersion));
                     // Side 2 uses the mapped owner, so bodies that differ only by a mapped schema
                     // name compare equal.
-                    v2 = BodiesHelper.TrimLastCr(BodiesHelper.FormatBodyForComparison(parentObj2.Formater, FormatObjectName(parentObj2, true, addWithEncryprion), parentObj2.Db.ServerVersion));
+                    v2 = BodiesHelper.TrimLastCr(BodiesHelper.FormatBodyForComparison(parentObj2.Formater, FormatObjectName(parentObj2, true, addWithEncryption), parentObj2.Db.ServerVersion));
                 }
             }
             catch (Exception)
@@ -4096,23 +4096,23 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
         /// </summary>
         internal static bool IsSecurityPolicyPredicateEqual(SqlSubObject obj1, SqlSubObject obj2, CatalogObject co)
         {
-            Sql2016SecurityPolicyPredicate rulePredikate1 = obj1 as Sql2016SecurityPolicyPredicate;
-            Sql2016SecurityPolicyPredicate rulePredikate2 = obj2 as Sql2016SecurityPolicyPredicate;
+            Sql2016SecurityPolicyPredicate rulePredicate1 = obj1 as Sql2016SecurityPolicyPredicate;
+            Sql2016SecurityPolicyPredicate rulePredicate2 = obj2 as Sql2016SecurityPolicyPredicate;
 
-            if (rulePredikate1 != null && rulePredikate2 != null)
+            if (rulePredicate1 != null && rulePredicate2 != null)
             {
-                if (rulePredikate1.PredicateTypeDesc != rulePredikate2.PredicateTypeDesc)
+                if (rulePredicate1.PredicateTypeDesc != rulePredicate2.PredicateTypeDesc)
                 {
                     return false;
                 }
                 //In database, sql server will expand the function definition.
                 //For that reason, we need to compare the function tree
-                if (rulePredikate1.PredicateDefinition != rulePredikate2.PredicateDefinition)
+                if (rulePredicate1.PredicateDefinition != rulePredicate2.PredicateDefinition)
                 {
                     SelsaRen.Common.Dependency.ExpressionNode rootNode1;
                     SelsaRen.Common.Dependency.ExpressionNode rootNode2 = null;
-                    rootNode1 = SelsaRen.Common.Dependency.ServerParser.ScriptTools.GetExpressionTree(rulePredikate1.PredicateDefinition);
-                    rootNode2 = SelsaRen.Common.Dependency.ServerParser.ScriptTools.GetExpressionTree(rulePredikate2.PredicateDefinition);
+                    rootNode1 = SelsaRen.Common.Dependency.ServerParser.ScriptTools.GetExpressionTree(rulePredicate1.PredicateDefinition);
+                    rootNode2 = SelsaRen.Common.Dependency.ServerParser.ScriptTools.GetExpressionTree(rulePredicate2.PredicateDefinition);
 
 
                     if (!rootNode1.Equals(rootNode2))
@@ -4120,11 +4120,11 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                         return false;
                     }
                 }
-                if (rulePredikate1.OperationDesc != rulePredikate2.OperationDesc)
+                if (rulePredicate1.OperationDesc != rulePredicate2.OperationDesc)
                 {
                     return false;
                 }
-                if (rulePredikate1.TargetObject.QualifiedName != rulePredikate2.TargetObject.QualifiedName)
+                if (rulePredicate1.TargetObject.QualifiedName != rulePredicate2.TargetObject.QualifiedName)
                 {
                     return false;
                 }

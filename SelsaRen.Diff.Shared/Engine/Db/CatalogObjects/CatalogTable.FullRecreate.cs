@@ -146,19 +146,19 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                         //drop all matched check that are created from table source
                         foreach (MatchedTablesSubobjects matchedSubObject in MatchedChecks.Values)
                         {
-                            bool dropedHere = false;
+                            bool droppedHere = false;
 
                             foreach (SqlSubObject _sqlSubObject in droppedSqlConstraints)
                             {
                                 if ((matchedSubObject.InDestination) &&
                                     (matchedSubObject.SubObjDestination == _sqlSubObject))
                                 {
-                                    dropedHere = true;
+                                    droppedHere = true;
                                     break;
                                 }
                             }
 
-                            if (!dropedHere && matchedSubObject.InDestination)
+                            if (!droppedHere && matchedSubObject.InDestination)
                             {
                                 matchedSubObject.SubObjDestination.ScriptCreate(sw);
                             }
@@ -612,8 +612,8 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
                 List<SqlColumn> listToRemove = new List<SqlColumn>();
                 foreach (SqlColumn column in table.Columns)
                 {
-                    MatchedColumns foundt = GetMatchedColumnBySqlSubObject(column, false);
-                    if (column.IsComputed || (foundt != null && !foundt.InBoth))
+                    MatchedColumns matched = GetMatchedColumnBySqlSubObject(column, false);
+                    if (column.IsComputed || (matched != null && !matched.InBoth))
                     {
                         listToRemove.Add(column);
                     }
