@@ -72,7 +72,7 @@ namespace SelsaRen.Diff.Shared.UI.Options
         private SelsaRen.Common.UI.RecentFileList recentProjects;
         private string m_theme;
         private string m_colorSchemeName = "Blue";
-        private bool m_autoRecompere;
+        private bool m_autoRecompare;
         /// <summary>
         /// This records the telemetry setting as read from the file at load time.
         /// </summary>
@@ -186,8 +186,8 @@ namespace SelsaRen.Diff.Shared.UI.Options
         }
 
         public bool IsAutoRecompare {
-            get { return m_autoRecompere; }
-            set { m_autoRecompere = value; }
+            get { return m_autoRecompare; }
+            set { m_autoRecompare = value; }
         }
 
         protected static Func<GuiOptions> OnGetInstance;

@@ -369,13 +369,13 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
             {
                 lblSourceType.Text = ControlStrings.SourceDataSourceColon;
 
-                layoutControlItem2.Spacing = new DevExpress.XtraLayout.Utils.Padding(ScaleDPIContol(8), ScaleDPIContol(40), 0, 0);
+                layoutControlItem2.Spacing = new DevExpress.XtraLayout.Utils.Padding(ScaleDPIControl(8), ScaleDPIControl(40), 0, 0);
             }
             else
             {
                 lblSourceType.Text = ControlStrings.DestinationDataSourceColon;
 
-                layoutControlItem2.Spacing = new DevExpress.XtraLayout.Utils.Padding(ScaleDPIContol(8), ScaleDPIContol(40), 0, 0);
+                layoutControlItem2.Spacing = new DevExpress.XtraLayout.Utils.Padding(ScaleDPIControl(8), ScaleDPIControl(40), 0, 0);
             }
             // This padding is in raw pixels and is not DPI scaled, unlike the spacing above.
             navPageSnapshot.Padding = new Padding(38, 4, 12, 122);
@@ -417,7 +417,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
 
             RaiseOptionsChanged();
         }
-        private int ScaleDPIContol(int size)
+        private int ScaleDPIControl(int size)
         {
             return HighDpi.GetSizeDpiScaled(size);
         }

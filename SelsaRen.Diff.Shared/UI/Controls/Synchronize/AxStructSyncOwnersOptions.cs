@@ -185,12 +185,12 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
             // Moves focus to this control before the tip window opens.
             Focus();
 
-            SelsaRen.Diff.Shared.UI.Forms.InfoTip infotp =
+            SelsaRen.Diff.Shared.UI.Forms.InfoTip infoTip =
                 new SelsaRen.Diff.Shared.UI.Forms.InfoTip(chkManageOwners,
                 ControlStrings.ManageOwnersDesc,
                 SqlExamples.ManageOwners);
 
-            infotp.Show();
+            infoTip.Show();
         }
 
         #endregion

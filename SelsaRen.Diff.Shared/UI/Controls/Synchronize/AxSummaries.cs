@@ -277,11 +277,11 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
                 summaries[0].CategoryId = 0;
                 var lastCategory = summaries[0].Category;
 
-                var categores = new List<DiffGridHelper.ValueItem>();
+                var categories = new List<DiffGridHelper.ValueItem>();
 
                 var summary = summaries[0];
                 var image = GetImageForCategory(summary.Caption);
-                categores.Add(new DiffGridHelper.ValueItem(index, lastCategory, image));
+                categories.Add(new DiffGridHelper.ValueItem(index, lastCategory, image));
 
                 for (var i = 1; i < summaries.Length; i++)
                 {
@@ -296,7 +296,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
 
                         summary = summaries[i];
                         image = GetImageForCategory(summary.Caption);
-                        categores.Add(new DiffGridHelper.ValueItem(index, lastCategory, image));
+                        categories.Add(new DiffGridHelper.ValueItem(index, lastCategory, image));
                     }
 
                     summaries[i].CategoryId = index;
@@ -308,8 +308,8 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
                 index = 0;
                 summaries[0].ObjectId = index;
                 var lastTopObject = summaries[0].TopObject;
-                categores.Clear();
-                categores.Add(new DiffGridHelper.ValueItem(index, lastTopObject.QualifiedName, GridSource.GetTypeIcon(summaries[0].TopObject.ObjectClass)));
+                categories.Clear();
+                categories.Add(new DiffGridHelper.ValueItem(index, lastTopObject.QualifiedName, GridSource.GetTypeIcon(summaries[0].TopObject.ObjectClass)));
 
                 for (var i = 1; i < summaries.Length; i++)
                 {
@@ -326,7 +326,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
                         image = (!string.IsNullOrEmpty(summary.SubName))
                             ? GridSource.GetTypeIcon(summary.SubObject.ObjectClassName)
                             : GridSource.GetTypeIcon(summary.TopObject.ObjectClass);
-                        categores.Add(new DiffGridHelper.ValueItem(index, lastTopObject.QualifiedName, image));
+                        categories.Add(new DiffGridHelper.ValueItem(index, lastTopObject.QualifiedName, image));
                     }
 
                     summaries[i].ObjectId = index;

@@ -791,8 +791,8 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
             {
                 // True only for a synchronize action against a plain database that is neither
                 // source control, a script folder nor the Azure versions.
-                bool isDestinationScriptFolderOrSourceControt = (IsDestinationSourceControl || IsDestinationScriptFolder || IsDestinationAzure);
-                return !isDestinationScriptFolderOrSourceControt && IsSynchronizeNow;
+                bool isDestinationScriptFolderOrSourceControl = (IsDestinationSourceControl || IsDestinationScriptFolder || IsDestinationAzure);
+                return !isDestinationScriptFolderOrSourceControl && IsSynchronizeNow;
             }
         }
 
@@ -957,20 +957,20 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
 
             DiffDatabaseInfo dbInfo = Commons.CurrentProject.DestinationDatabase.DatabaseInfo;
 
-            bool isDestinationScriptFolderOrSourceControt = (IsDestinationSourceControl || IsDestinationScriptFolder);
+            bool isDestinationScriptFolderOrSourceControl = (IsDestinationSourceControl || IsDestinationScriptFolder);
             bool isDestinationAzure = IsDestinationAzure;
             // Amazon RDS databases, like Azure, hide the transaction and backup section.
             bool isDestinationRdsAmazoned = dbInfo.DiffSourceType == DiffDataSourceType.Database && Commons.CurrentProject.DestinationDatabase.IsAmazonRds;
             axTransactionAndBackup.Visible =
                 axTransactionAndBackup.Enabled =
-                !isDestinationScriptFolderOrSourceControt &&
+                !isDestinationScriptFolderOrSourceControl &&
                 IsSynchronizeNow &&
                 !isDestinationAzure &&
                 !isDestinationRdsAmazoned &&
                 AllowTransactionAndBackupSection;
             axPreSyncOptions.Visible =
                 axPreSyncOptions.Enabled =
-                !isDestinationScriptFolderOrSourceControt &&
+                !isDestinationScriptFolderOrSourceControl &&
                 IsSynchronizeNow &&
                 AllowPreSyncOptionsSection;
 

@@ -73,7 +73,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
 
                 // Tips are created each time this action is selected rather than once at
                 // construction.
-                UpdateTooltispNet();
+                UpdateTooltipsNet();
             }
             else if(action == SynchronizationWizardOptions.OutputAction.CSharp)
             {
@@ -90,7 +90,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
                 UpdateTooltipsCSharp();
             }
         }
-        private void UpdateTooltispNet()
+        private void UpdateTooltipsNet()
         {
             axInfoTipRunNow.CreateSuperTip("Run executable now", "This option runs the package immediately upon generating");
             axInfoTipCreateComFile.CreateSuperTip("Create CLI executable file", "This option creates a CLI (Command Line Interface) executable which can be run using the command line for further automation");

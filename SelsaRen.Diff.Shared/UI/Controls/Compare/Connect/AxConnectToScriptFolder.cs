@@ -161,18 +161,18 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare.Connect
 		/// </summary>
 		private void LoadDatabaseSettingsInfo()
 		{
-			DatabaseSettingsInfo dbSetiings = new DatabaseSettingsInfo();
+			DatabaseSettingsInfo dbSettings = new DatabaseSettingsInfo();
 
 			// A folder counts as usable only when its saved database settings load;
 			// ValidateSession relies on the m_hasDBSettings flag set here rather than checking the
 			// folder again.
-			if (dbSetiings.Load(DiffSession.LocalScriptPath))
+			if (dbSettings.Load(DiffSession.LocalScriptPath))
 			{
 				m_hasDBSettings = true;
 				edtFolder.Text = DiffSession.LocalScriptPath;
-				axCollationControl1.LoadDatabaseSettings(dbSetiings);
-				DiffSession.ServerName = dbSetiings.ServerName;
-                DiffSession.DatabaseName = dbSetiings.DatabaseName;
+				axCollationControl1.LoadDatabaseSettings(dbSettings);
+				DiffSession.ServerName = dbSettings.ServerName;
+                DiffSession.DatabaseName = dbSettings.DatabaseName;
                 
 				return;
 			}
