@@ -69,8 +69,8 @@ namespace SelsaRen.Diff.Shared.UI
         /// The date part comes from Commons.FormattedDate, so names made at the same formatted date
         /// clash.
         /// </summary>
-        internal static string SnapshotFileNameTemplateWithExtenstion => $"Snapshot_{Commons.FormattedDate}.axsnp";
-        internal static string RollbackScriptFileNameTemplateWithExtenstion => $"Rollback_{Commons.FormattedDate}.sql";
+        internal static string SnapshotFileNameTemplateWithExtension => $"Snapshot_{Commons.FormattedDate}.axsnp";
+        internal static string RollbackScriptFileNameTemplateWithExtension => $"Rollback_{Commons.FormattedDate}.sql";
 
         /// <summary>
         /// Reads the destination database from the current project, which must be set before this

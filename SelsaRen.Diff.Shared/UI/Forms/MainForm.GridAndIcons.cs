@@ -333,7 +333,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
         /// block removes the handler even when Execute throws, so repeated runs do not stack
         /// handlers.
         /// </summary>
-        private void OnExecuteSctipt(ScriptExecutor scriptExecutor)
+        private void OnExecuteScript(ScriptExecutor scriptExecutor)
         {
             try
             {

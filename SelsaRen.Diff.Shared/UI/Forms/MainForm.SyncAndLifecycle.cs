@@ -277,7 +277,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
                         m_scriptExecutionProgressInfo.Project = Commons.TemporaryProject;
                         // The script actually runs through this handler, which fires when the
                         // progress dialog starts its work.
-                        m_scriptExecutionProgressInfo.OnStartWork += OnExecuteSctipt;
+                        m_scriptExecutionProgressInfo.OnStartWork += OnExecuteScript;
 
                         var syncToDatabaseHandlerResult =
                             m_progressBarFormForExecution.ShowDialog(this);

@@ -332,7 +332,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
 
                 // Grid-internal events are detached last so none of the handlers above can be
                 // fired while the grid is being torn down.
-                grid.DeattachGridEvents();
+                grid.DetachGridEvents();
             }
             else
             {
@@ -425,7 +425,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
                 using (var manageProjects = new ProjectManagementForm(f))
                 {
                     manageProjects.RecentFolders = GuiOptions.Instance.RecentFolders;
-                    manageProjects.SelectedeFolder = GuiOptions.Instance.SelectedFolder;
+                    manageProjects.SelectedFolder = GuiOptions.Instance.SelectedFolder;
                     if (DialogResult.OK == manageProjects.ShowDialog(this))
                     {
                         projectRun = manageProjects.RunImmediately;
@@ -433,7 +433,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
                     }
                     // Recent and selected folders are saved even when the dialog is cancelled.
                     GuiOptions.Instance.SetRecentFolders(manageProjects.RecentFolders);
-                    GuiOptions.Instance.SelectedFolder = manageProjects.SelectedeFolder;
+                    GuiOptions.Instance.SelectedFolder = manageProjects.SelectedFolder;
                 }
 
                 if (diffProject != null)

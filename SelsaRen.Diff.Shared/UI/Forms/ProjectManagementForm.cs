@@ -150,7 +150,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
 
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-		public string SelectedeFolder {
+		public string SelectedFolder {
 			get {
 				return m_selectedFolder;
 			}

@@ -148,7 +148,7 @@ namespace SelsaRen.Diff.UI.Forms
 			}
 		}
 
-		private void OnExecuteSctipt(ScriptExecutor scriptExecutor)
+		private void OnExecuteScript(ScriptExecutor scriptExecutor)
 		{
 			try
 			{

@@ -252,12 +252,12 @@ namespace SelsaRen.Diff.UI.Forms
 
                             var executor = new ScriptExecutor(m_gridDatasource.RootDiffProject, m_gridDatasource.CP, filePathForScript);
                             // The progress info and progress form point at each other.
-                            // OnExecuteSctipt starts the work once the dialog is shown.
+                            // OnExecuteScript starts the work once the dialog is shown.
                             m_scriptExecutionProgressInfo = new ScriptExecutionProgressInfo(executor);
                             m_progressBarFormForExecution = new DiffProgressForm(m_scriptExecutionProgressInfo, true);
                             m_scriptExecutionProgressInfo.ProgressForm = m_progressBarFormForExecution;
                             m_scriptExecutionProgressInfo.Project = Commons.TemporaryProject;
-                            m_scriptExecutionProgressInfo.OnStartWork += OnExecuteSctipt;
+                            m_scriptExecutionProgressInfo.OnStartWork += OnExecuteScript;
 
                             // Anything other than OK, such as a cancel or a failure, returns
                             // without the auto-recompare below.

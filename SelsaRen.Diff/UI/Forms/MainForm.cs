@@ -312,7 +312,7 @@ namespace SelsaRen.Diff.UI.Forms
                 this.grid.OnEditFilter -= OnEditFilter;
                 this.ribbonControl.ShowCustomizationMenu -= RibbonControl_ShowCustomizationMenu;
 
-                this.grid.DeattachGridEvents();
+                this.grid.DetachGridEvents();
             }
             else
             {
@@ -368,14 +368,14 @@ namespace SelsaRen.Diff.UI.Forms
                 using (var frm = new ProjectManagementForm(pf))
                 {
                     frm.RecentFolders = GuiOptions.Instance.RecentFolders;
-                    frm.SelectedeFolder = GuiOptions.Instance.SelectedFolder;
+                    frm.SelectedFolder = GuiOptions.Instance.SelectedFolder;
                     if (System.Windows.Forms.DialogResult.OK == frm.ShowDialog(this))
                     {
                         runImmediately = frm.RunImmediately;
                         project = frm.CurrentProject as DiffProject;
                     }
                     GuiOptions.Instance.SetRecentFolders(frm.RecentFolders);
-                    GuiOptions.Instance.SelectedFolder = frm.SelectedeFolder;
+                    GuiOptions.Instance.SelectedFolder = frm.SelectedFolder;
                 }
 
                 if (project != null)

@@ -134,7 +134,7 @@ public class AxDiffGrid : UserControl
         gvLeftAligned.GroupRowCollapsed += GvCentered_GroupRowCollapsed;
     }
 
-    internal void DeattachGridEvents()
+    internal void DetachGridEvents()
     {
         gvCentered.CustomDrawCell -= new RowCellCustomDrawEventHandler(gridViewCustomDrawCell);
         gvLeftAligned.CustomDrawCell -= new RowCellCustomDrawEventHandler(gridViewCustomDrawCell);

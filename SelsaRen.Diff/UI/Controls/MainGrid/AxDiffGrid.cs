@@ -151,7 +151,7 @@ namespace SelsaRen.Diff.UI.Controls.MainGrid
             gvLeftAligned.GroupRowCollapsed += GvCentered_GroupRowCollapsed;
         }
 
-        internal void DeattachGridEvents()
+        internal void DetachGridEvents()
         {
             gvCentered.CustomDrawCell -= new RowCellCustomDrawEventHandler(gridViewCustomDrawCell);
             gvLeftAligned.CustomDrawCell -= new RowCellCustomDrawEventHandler(gridViewCustomDrawCell);

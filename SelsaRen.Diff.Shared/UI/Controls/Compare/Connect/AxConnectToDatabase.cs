@@ -224,7 +224,7 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare.Connect
             // by hand.
             DiffSession.AzureInteractive = axConnectToDBCommon.Session.AzureInteractive;
         }
-        public void CloneAzureInteractiveSetings(AzureInteractiveClient client)
+        public void CloneAzureInteractiveSettings(AzureInteractiveClient client)
         {
             // Both sessions end up holding the same client object.
             axConnectToDBCommon.Session.AzureInteractive = client;

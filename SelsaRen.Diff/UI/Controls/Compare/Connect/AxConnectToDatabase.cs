@@ -199,7 +199,7 @@ namespace SelsaRen.Diff.UI.Controls.Compare.Connect
 		/// Reloads and initializes azure configuration in order to be available in diff session.
 		/// </summary>
 		/// <param name="client">The client.</param>
-		public void CloneAzureInteractiveSetings(AzureInteractiveClient client)
+		public void CloneAzureInteractiveSettings(AzureInteractiveClient client)
 		{
 			axConnectToDBCommon.AzureInteractive = client;
 			// The editor and the session share the same client instance.
