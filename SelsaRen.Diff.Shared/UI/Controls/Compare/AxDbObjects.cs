@@ -276,26 +276,26 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
 
         private static void SetCheckAllStates(CheckEdit chkCheckAll, CheckEdit chkCheckAllFilter, IEnumerable<IObjectType> objectTypeControls)
         {
-            bool a = true;
-            bool b = false;
-            bool c = true;
-            bool d = false;
+            bool allChecked = true;
+            bool anyChecked = false;
+            bool allUseFilter = true;
+            bool anyUseFilter = false;
             foreach (IObjectType chk in objectTypeControls)
             {
                 // A filter toggle can only be edited while its type is checked.
                 chk.UseFilterEnabled = chk.Checked;
-                a &= chk.Checked;
-                b |= chk.Checked;
-                c &= chk.UseFilter;
-                d |= chk.UseFilter;
+                allChecked &= chk.Checked;
+                anyChecked |= chk.Checked;
+                allUseFilter &= chk.UseFilter;
+                anyUseFilter |= chk.UseFilter;
             }
 
             // Select-all shows checked only when every type in the group is checked. Filter-all is
             // enabled when at least one is checked. For an empty group, both summary boxes come
             // out checked and filter-all is disabled.
-            chkCheckAll.Checked = a;
-            chkCheckAllFilter.Checked = c;
-            chkCheckAllFilter.Enabled = b;
+            chkCheckAll.Checked = allChecked;
+            chkCheckAllFilter.Checked = allUseFilter;
+            chkCheckAllFilter.Enabled = anyChecked;
         }
 
         private void CheckInterface()
@@ -315,25 +315,25 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
         }
 
 
-        private void SetCheckStateForAll(bool b, IEnumerable<IObjectType> objectTypeControls)
+        private void SetCheckStateForAll(bool isChecked, IEnumerable<IObjectType> objectTypeControls)
         {
             foreach (IObjectType chk in objectTypeControls)
             {
-                chk.Checked = b;
+                chk.Checked = isChecked;
             }
             // This refreshes the summary boxes and the code once after the whole group is updated,
             // not once per type.
             ObjectSetChanged();
         }
 
-        private void SetCheckUseFilterAll(bool b, IEnumerable<IObjectType> objectTypeControls)
+        private void SetCheckUseFilterAll(bool useFilter, IEnumerable<IObjectType> objectTypeControls)
         {
             foreach (IObjectType chk in objectTypeControls)
             {
                 // Unchecked types keep their filter flag, so re-checking a type restores its
                 // previous filter choice.
                 if (chk.Checked)
-                    chk.UseFilter = b;
+                    chk.UseFilter = useFilter;
             }
             ObjectSetChanged();
         }

@@ -673,24 +673,24 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
 				// painted tick box takes the place of the caption.
 				e.Info.InnerElements.Clear();
 				e.Painter.DrawObject(e.Info);
-				System.Nullable<bool> b;
+				System.Nullable<bool> headerChecked;
 				// The header box shows ticked when the dictionary's checked count equals the
 				// visible data row count, mixed (null) when it is between zero and that count, and
 				// unticked at zero. For example, 3 of 10 gives null.
 				if (Dict.CountCheckedForComparison == gridView1.DataRowCount)
 				{
-					b = true;
+					headerChecked = true;
 				}
 				else
 				{
 					if (Dict.CountCheckedForComparison > 0)
 					{
-						b = null;
+						headerChecked = null;
 					}
 					else
-						b = false;
+						headerChecked = false;
 				}
-				DrawCheckBox(e.Graphics, e.Bounds, b);
+				DrawCheckBox(e.Graphics, e.Bounds, headerChecked);
 
 				e.Handled = true;
 			}
