@@ -854,9 +854,9 @@ namespace SelsaRen.Diff.Shared.UI.Forms
         {
             // The tag of the focused node is remembered so the same object class can be refocused
             // after the tree is rebuilt.
-            object s = null;
+            object focusedTag = null;
             if (tvObjects1.TreeView.FocusedNode != null)
-                s = tvObjects1.TreeView.FocusedNode.Tag;
+                focusedTag = tvObjects1.TreeView.FocusedNode.Tag;
             try
             {
                 // Selection handlers are detached while nodes are rebuilt. Otherwise each appended
@@ -944,9 +944,9 @@ namespace SelsaRen.Diff.Shared.UI.Forms
 
             // Refocusing the previous class goes through SelectNode, which raises AfterSelect. The
             // explicit AfterSelect call below is only needed when no previous class node is found.
-            if (s is SqlObjClass)
+            if (focusedTag is SqlObjClass)
             {
-                TreeListNode selectedNode = FindNode(tvObjects1.TreeView.Nodes, (SqlObjClass)s);
+                TreeListNode selectedNode = FindNode(tvObjects1.TreeView.Nodes, (SqlObjClass)focusedTag);
                 if (selectedNode != null)
                 {
                     tvObjects1.TreeView.SelectNode(selectedNode);
