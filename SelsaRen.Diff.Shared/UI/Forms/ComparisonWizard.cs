@@ -1227,10 +1227,9 @@ namespace SelsaRen.Diff.Shared.UI.Forms
             }
 
             ICatalog c = TP.Catalog;
-            IDbObjects uno = axDbObjects1;
             foreach (SqlObjClass k in c.CollectionsByObjectClass.Keys)
             {
-                if (!uno.GetChecked(k))
+                if (!axDbObjects1.GetChecked(k))
                 {
                     // When an opened project is pointed at other connections, stored selections
                     // for unchecked classes are cleared. Objects picked on the old database would
