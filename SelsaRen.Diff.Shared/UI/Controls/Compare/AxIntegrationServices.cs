@@ -1126,14 +1126,14 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
                 {
                     // The 64-bit registry view is opened explicitly so SSIS service entries are
                     // found even when this process runs as 32-bit.
-                    RegistryKey RKALM = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine,
+                    RegistryKey localMachineKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine,
                         RegistryView.Registry64);
-                    RegistryKey SubRKALM = RKALM.OpenSubKey("SOFTWARE\\Microsoft\\Microsoft SQL Server\\90\\SSIS\\ServiceConfigFile");
-                    if (SubRKALM != null)
+                    RegistryKey serviceConfigKey = localMachineKey.OpenSubKey("SOFTWARE\\Microsoft\\Microsoft SQL Server\\90\\SSIS\\ServiceConfigFile");
+                    if (serviceConfigKey != null)
                     {
-                        string[] strAlmInstNames = SubRKALM.GetValueNames();
+                        string[] instanceNames = serviceConfigKey.GetValueNames();
 
-                        foreach (string t in strAlmInstNames)
+                        foreach (string t in instanceNames)
                         {
                             if (!t.Equals("mssqlserver",
                                 StringComparison.InvariantCultureIgnoreCase))
@@ -1142,8 +1142,8 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
                                     serverName, t);
                             }
                         }
-                        SubRKALM.Close(); 
-                        RKALM.Close();
+                        serviceConfigKey.Close(); 
+                        localMachineKey.Close();
                     }
                     else
                     {
@@ -1155,14 +1155,14 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
 
                 if (cmbPackageLocation.SelectedIndex == 2)
                 {
-                    RegistryKey RKALM = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine,
+                    RegistryKey localMachineKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine,
                         RegistryView.Registry64);
-                    RegistryKey SubRKALM = RKALM.OpenSubKey("SOFTWARE\\Microsoft\\Microsoft SQL Server\\100\\SSIS\\ServiceConfigFile");
-                    if (SubRKALM != null)
+                    RegistryKey serviceConfigKey = localMachineKey.OpenSubKey("SOFTWARE\\Microsoft\\Microsoft SQL Server\\100\\SSIS\\ServiceConfigFile");
+                    if (serviceConfigKey != null)
                     {
-                        string[] strAlmInstNames = SubRKALM.GetValueNames();
+                        string[] instanceNames = serviceConfigKey.GetValueNames();
 
-                        foreach (string t in strAlmInstNames)
+                        foreach (string t in instanceNames)
                         {
                             if (!t.Equals("mssqlserver",
                                 StringComparison.InvariantCultureIgnoreCase))
@@ -1170,8 +1170,8 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
                                 txtSsisServerPackage.Text = string.Format("{0}{1}", serverName, t);
                             }
                         }
-                        SubRKALM.Close(); 
-                        RKALM.Close();
+                        serviceConfigKey.Close(); 
+                        localMachineKey.Close();
                     }
                     else
                     {
@@ -1181,14 +1181,14 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
 
                 if (cmbPackageLocation.SelectedIndex == 3)
                 {
-                    RegistryKey RKALM = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine,
+                    RegistryKey localMachineKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine,
                         RegistryView.Registry64);
-                    RegistryKey SubRKALM = RKALM.OpenSubKey("SOFTWARE\\Microsoft\\Microsoft SQL Server\\110\\SSIS\\ServiceConfigFile");
-                    if (SubRKALM != null)
+                    RegistryKey serviceConfigKey = localMachineKey.OpenSubKey("SOFTWARE\\Microsoft\\Microsoft SQL Server\\110\\SSIS\\ServiceConfigFile");
+                    if (serviceConfigKey != null)
                     {
-                        string[] strAlmInstNames = SubRKALM.GetValueNames();
+                        string[] instanceNames = serviceConfigKey.GetValueNames();
 
-                        foreach (string t in strAlmInstNames)
+                        foreach (string t in instanceNames)
                         {
                             if (!t.Equals("mssqlserver",
                                 StringComparison.InvariantCultureIgnoreCase))
@@ -1196,8 +1196,8 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
                                 txtSsisServerPackage.Text = string.Format("{0}{1}", serverName, t);
                             }
                         }
-                        SubRKALM.Close(); 
-                        RKALM.Close();
+                        serviceConfigKey.Close(); 
+                        localMachineKey.Close();
                     }
                     else
                     {
@@ -1207,14 +1207,14 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
 
                 if (cmbPackageLocation.SelectedIndex == 4)
                 {
-                    RegistryKey RKALM = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine,
+                    RegistryKey localMachineKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine,
                         RegistryView.Registry64);
-                    RegistryKey SubRKALM = RKALM.OpenSubKey("SOFTWARE\\Microsoft\\Microsoft SQL Server\\120\\SSIS\\ServiceConfigFile");
-                    if (SubRKALM != null)
+                    RegistryKey serviceConfigKey = localMachineKey.OpenSubKey("SOFTWARE\\Microsoft\\Microsoft SQL Server\\120\\SSIS\\ServiceConfigFile");
+                    if (serviceConfigKey != null)
                     {
-                        string[] strAlmInstNames = SubRKALM.GetValueNames();
+                        string[] instanceNames = serviceConfigKey.GetValueNames();
 
-                        foreach (string t in strAlmInstNames)
+                        foreach (string t in instanceNames)
                         {
                             if (!t.Equals("mssqlserver",
                                 StringComparison.InvariantCultureIgnoreCase))
@@ -1222,8 +1222,8 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
                                 txtSsisServerPackage.Text = string.Format("{0}{1}", serverName, t);
                             }
                         }
-                        SubRKALM.Close(); 
-                        RKALM.Close();
+                        serviceConfigKey.Close(); 
+                        localMachineKey.Close();
                     }
                     else
                     {
@@ -1233,14 +1233,14 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
 
                 if (cmbPackageLocation.SelectedIndex == 5)
                 {
-                    RegistryKey RKALM = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine,
+                    RegistryKey localMachineKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine,
                         RegistryView.Registry64);
-                    RegistryKey SubRKALM = RKALM.OpenSubKey("SOFTWARE\\Microsoft\\Microsoft SQL Server\\130\\SSIS\\ServiceConfigFile");
-                    if (SubRKALM != null)
+                    RegistryKey serviceConfigKey = localMachineKey.OpenSubKey("SOFTWARE\\Microsoft\\Microsoft SQL Server\\130\\SSIS\\ServiceConfigFile");
+                    if (serviceConfigKey != null)
                     {
-                        string[] strAlmInstNames = SubRKALM.GetValueNames();
+                        string[] instanceNames = serviceConfigKey.GetValueNames();
 
-                        foreach (string t in strAlmInstNames)
+                        foreach (string t in instanceNames)
                         {
                             if (!t.Equals("mssqlserver",
                                 StringComparison.InvariantCultureIgnoreCase))
@@ -1249,8 +1249,8 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
                                     t);
                             }
                         }
-                        SubRKALM.Close(); 
-                        RKALM.Close();
+                        serviceConfigKey.Close(); 
+                        localMachineKey.Close();
                     }
                     else
                     {
@@ -1260,14 +1260,14 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
 
                 if (cmbPackageLocation.SelectedIndex == 6)
                 {
-                    RegistryKey RKALM = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine,
+                    RegistryKey localMachineKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine,
                         RegistryView.Registry64);
-                    RegistryKey SubRKALM = RKALM.OpenSubKey("SOFTWARE\\Microsoft\\Microsoft SQL Server\\140\\SSIS\\ServiceConfigFile");
-                    if (SubRKALM != null)
+                    RegistryKey serviceConfigKey = localMachineKey.OpenSubKey("SOFTWARE\\Microsoft\\Microsoft SQL Server\\140\\SSIS\\ServiceConfigFile");
+                    if (serviceConfigKey != null)
                     {
-                        string[] strAlmInstNames = SubRKALM.GetValueNames();
+                        string[] instanceNames = serviceConfigKey.GetValueNames();
 
-                        foreach (string t in strAlmInstNames)
+                        foreach (string t in instanceNames)
                         {
                             if (!t.Equals("mssqlserver",
                                 StringComparison.InvariantCultureIgnoreCase))
@@ -1276,8 +1276,8 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
                                     t);
                             }
                         }
-                        SubRKALM.Close(); 
-                        RKALM.Close();
+                        serviceConfigKey.Close(); 
+                        localMachineKey.Close();
                     }
                     else
                     {
