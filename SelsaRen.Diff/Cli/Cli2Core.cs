@@ -944,7 +944,7 @@ namespace SelsaRen.Diff.Cli
                 // reported as an error. It returns before any report is written.
                 if (cli.ReturnErrorCodeOnEqual.BooleanValue && CP.Catalog.CountCheckedForSynchronize == 0)
                 {
-                    return 102;
+                    return DiffErrorCodes.ObjectsAreEqual;
                 }
 
                 reportResult = GenerateReport(cli.OutType, cli.OutName, encoding);
@@ -1042,7 +1042,7 @@ namespace SelsaRen.Diff.Cli
             CheckDatabaseConnectionAvailable(this.CP.Database2);
             if (m_connectionLost)
             {
-                throw new CliException(103, "Internet connection is lost");
+                throw new CliException(DiffErrorCodes.InternetConnectionIsLost, "Internet connection is lost");
             }
         }
 
@@ -1344,7 +1344,7 @@ namespace SelsaRen.Diff.Cli
             catch (Exception err)
             {
                 var str = string.Format(CultureInfo.CurrentCulture, CliStrings.ExportToScriptFolderFailed, folderPath);
-                throw new CliException(101, str, err);
+                throw new CliException(DiffErrorCodes.OutputFileCreatingFailed, str, err);
             }
             return 0;
         }
@@ -1775,7 +1775,7 @@ namespace SelsaRen.Diff.Cli
         {
             if (cli.ReturnErrorCodeOnEqual.BooleanValue)
             {
-                return 102;
+                return DiffErrorCodes.ObjectsAreEqual;
             }
             return 0;
         }
@@ -2187,7 +2187,7 @@ namespace SelsaRen.Diff.Cli
             }
             catch (Exception exc)
             {
-                throw new CliException(101,
+                throw new CliException(DiffErrorCodes.OutputFileCreatingFailed,
                     string.Format(CultureInfo.CurrentCulture, CliStrings.CantCreateSnapshotFile, filename), exc);
             }
         }

@@ -125,7 +125,7 @@ namespace SelsaRen.Diff.Cli
 
 			int leftMargin = 3;
 			int descriptionStartsFrom = 33;
-			int returnCode = 101;
+			int returnCode = DiffErrorCodes.OutputFileCreatingFailed;
 			foreach (KeyValuePair<string, string> keyValuePair in dictionary)
 			{
 				StringBuilder sb = new StringBuilder();
