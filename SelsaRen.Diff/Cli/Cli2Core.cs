@@ -1374,9 +1374,9 @@ namespace SelsaRen.Diff.Cli
                     Directory.CreateDirectory(folderPath);
                 }
 
-                SourceControlDriver ssss = GetScDriver(cli.SCT2.Value.ToString());
+                SourceControlDriver scDriver = GetScDriver(cli.SCT2.Value.ToString());
 
-                if (!SrcControl.Instance.SetActiveSourceControlImplementor(ssss.Descriptor.UniqueName))
+                if (!SrcControl.Instance.SetActiveSourceControlImplementor(scDriver.Descriptor.UniqueName))
                 {
                     Message(strings.ExportToSCFailed + Environment.NewLine + SrcControl.Instance.ErrorMessage);
                     return 1;
@@ -1388,7 +1388,7 @@ namespace SelsaRen.Diff.Cli
                     ISCConnectionInfo scInfo = dbInfo;
 
                     scInfo.WorkingFolder = folderPath;
-                    scInfo.SourceControlType = ssss.Descriptor.UniqueName;
+                    scInfo.SourceControlType = scDriver.Descriptor.UniqueName;
 
                     scInfo.UserName = cli.SCU2.StringValue;
                     if (cli.SCP2.IsApplied)
@@ -2470,13 +2470,13 @@ namespace SelsaRen.Diff.Cli
             scc.TestFilesWritable();
 
             Commons.CurrentProjectOptions.CommonGeneral.IncludeError = false;
-            var dontScribeFTIndexesInsideTable = Commons.CurrentProjectOptions.DontScriptFulltextIndexesInsideTable;
+            var dontScriptFTIndexesInsideTable = Commons.CurrentProjectOptions.DontScriptFulltextIndexesInsideTable;
             // Full-text index scripting inside tables is turned off only for the folder write and
             // restored afterwards. It is not restored if the write throws.
             Commons.CurrentProjectOptions.DontScriptFulltextIndexesInsideTable = false;
             Message(" ");
             scc.SynchronizeFolder(CP.SynchronizeCompatibilityLevel, pi);
-            Commons.CurrentProjectOptions.DontScriptFulltextIndexesInsideTable = dontScribeFTIndexesInsideTable;
+            Commons.CurrentProjectOptions.DontScriptFulltextIndexesInsideTable = dontScriptFTIndexesInsideTable;
         }
 
         private int SynchronizeToScriptFolder()
