@@ -138,7 +138,7 @@ namespace SelsaRen.Diff.Cli
 		internal CliStringSwitch Legal = new CliStringSwitch("leg", "legal", SelsaRen.Diff.Properties.CliStrings.LegalDesc);
 		internal CliEnumSwitch m_excel_report_options = new CliEnumSwitch("exco", "excel_report_options", SelsaRen.Diff.Properties.CliStrings.SetOfExelReportOptions, typeof(Exros), Exros.Default);
 		internal CliEnumSwitch m_excel_report_options2 = new CliEnumSwitch("exco2", "excel_report_options2", SelsaRen.Diff.Properties.CliStrings.SetOfExelReportOptions, typeof(Exros), Exros.Default);
-		internal CliEnumSwitch m_strucrure_report_options = new CliEnumSwitch("hsro", "html_schema_report_options", SelsaRen.Diff.Properties.CliStrings.SetOfSchemaHtmlReportOptions, typeof(SHROS), SHROS.Default);
+		internal CliEnumSwitch m_structure_report_options = new CliEnumSwitch("hsro", "html_schema_report_options", SelsaRen.Diff.Properties.CliStrings.SetOfSchemaHtmlReportOptions, typeof(SHROS), SHROS.Default);
 		internal CliEnumSwitch m_structure_report_options2 = new CliEnumSwitch("hsro2", "html_schema_report_options2", SelsaRen.Diff.Properties.CliStrings.SetOfSchemaHtmlReportOptions, typeof(SHROS), SHROS.Default);
 		internal CliEnumSwitch m_xml_report_options = new CliEnumSwitch("xeo", "xml_export_options", SelsaRen.Diff.Properties.CliStrings.SetOfXmlExportOptions, typeof(SHROS), SHROS.Default);
 		internal CliEnumSwitch m_xml_report_options2 = new CliEnumSwitch("xeo2", "xml_export_options2", SelsaRen.Diff.Properties.CliStrings.SetOfXmlExportOptions, typeof(SHROS), SHROS.Default);
@@ -717,15 +717,15 @@ namespace SelsaRen.Diff.Cli
 				else
 					UI.Commons.RootDiffProject.ReportSettings.StructureDetailedHtml = op;
 			}
-			if (m_strucrure_report_options.IsApplied)
+			if (m_structure_report_options.IsApplied)
 			{
 				var op = UI.Commons.RootDiffProject.ReportSettings.StructureHtml;
-				op.Different = m_strucrure_report_options.HasValueOf(SHROS.Different);
-				op.Equal = m_strucrure_report_options.HasValueOf(SHROS.Equal);
-				op.SourceOnly = m_strucrure_report_options.HasValueOf(SHROS.Source);
-				op.DestinationOnly = m_strucrure_report_options.HasValueOf(SHROS.Destination);
-				op.CheckedOnly = m_strucrure_report_options.HasValueOf(SHROS.CheckedOnly);
-				op.IncludeScripts = m_strucrure_report_options.HasValueOf(SHROS.IncludeScripts);
+				op.Different = m_structure_report_options.HasValueOf(SHROS.Different);
+				op.Equal = m_structure_report_options.HasValueOf(SHROS.Equal);
+				op.SourceOnly = m_structure_report_options.HasValueOf(SHROS.Source);
+				op.DestinationOnly = m_structure_report_options.HasValueOf(SHROS.Destination);
+				op.CheckedOnly = m_structure_report_options.HasValueOf(SHROS.CheckedOnly);
+				op.IncludeScripts = m_structure_report_options.HasValueOf(SHROS.IncludeScripts);
 				op.ComparisonResultsByObject = true;
 				op.ObjectsCompared = true;
 				op.ComparisonOptions = true;
@@ -1216,10 +1216,10 @@ namespace SelsaRen.Diff.Cli
 				// Placeholders: {0} is the switch that was given and {1} is the switch it needs.
 				const string dependsFormat = "Switch /{0} is missing its dependent switch /{1}. Type AlneTor.com /? for help";
 
-				if(m_strucrure_report_options.IsApplied && !OutType.HasValueOf(Formats.html_schema_source) && !OutType.HasValueOf(Formats.html_schema_destination))
+				if(m_structure_report_options.IsApplied && !OutType.HasValueOf(Formats.html_schema_source) && !OutType.HasValueOf(Formats.html_schema_destination))
 				{
 					string all = string.Format("/{0}:{1} or /{2}:{3}", OutType.FullName, Formats.html_schema_source, OutType.FullName, Formats.html_schema_destination);
-					throw new CliException(CliException.DEPENDENCY_ERROR, string.Format(dependsFormat, m_strucrure_report_options.AppliedName, all));
+					throw new CliException(CliException.DEPENDENCY_ERROR, string.Format(dependsFormat, m_structure_report_options.AppliedName, all));
 				}
 				if (m_structure_report_options2.IsApplied && !OutType2.HasValueOf(Formats.html_schema_source) && !OutType2.HasValueOf(Formats.html_schema_destination))
 				{
@@ -1358,7 +1358,7 @@ namespace SelsaRen.Diff.Cli
 			csc.AddCategory(SelsaRen.Diff.Properties.strings.StructureReportOptions, SelsaRen.Diff.Properties.strings.StructureReportOptions).AddRange(
 				new CliSwitch[] 
 				{
-					SHRO, SHRO2, m_strucrure_report_options, m_structure_report_options2, m_xml_report_options, m_xml_report_options2, m_excel_report_options, m_excel_report_options2, ExportToDbServerName, ExportToDbDatabaseName, ExportToDbUsername, ExportToDbPassword
+					SHRO, SHRO2, m_structure_report_options, m_structure_report_options2, m_xml_report_options, m_xml_report_options2, m_excel_report_options, m_excel_report_options2, ExportToDbServerName, ExportToDbDatabaseName, ExportToDbUsername, ExportToDbPassword
 				});
 			csc.AddCategory(SelsaRen.Diff.Properties.CliStrings.PackageOptions, SelsaRen.Diff.Properties.CliStrings.PackageOptions).AddRange
 			(
