@@ -1025,11 +1025,11 @@ namespace SelsaRen.Diff.Cli
 					// Matches a class only when all of its bits are inside the mask. For example,
 					// mask 6 selects classes 2, 4 and 6, but not 8. A class whose value is 0 would
 					// match any mask.
-					foreach (SqlObjClass snet in UI.Commons.CurrentProject.Catalog.CollectionsByObjectClass.Keys)
+					foreach (SqlObjClass objClass in UI.Commons.CurrentProject.Catalog.CollectionsByObjectClass.Keys)
 					{
-						long ll = (long)snet;
+						long ll = (long)objClass;
 						if ((ll & l) == ll)
-							collections.Add(UI.Commons.CurrentProject.Catalog.CollectionByType(snet));
+							collections.Add(UI.Commons.CurrentProject.Catalog.CollectionByType(objClass));
 					}
 				}
 				string[] tab = new string[parts.Length - 1];
@@ -1058,11 +1058,11 @@ namespace SelsaRen.Diff.Cli
 				// comparison to the listed classes.
 				if (check)
 				{
-					foreach (SqlObjClass snet in UI.Commons.CurrentProject.Catalog.CollectionsByObjectClass.Keys)
+					foreach (SqlObjClass objClass in UI.Commons.CurrentProject.Catalog.CollectionsByObjectClass.Keys)
 					{
-						if (!processedTypes.Contains(snet))
+						if (!processedTypes.Contains(objClass))
 						{
-							IMatchedObjectsCollection collection = UI.Commons.CurrentProject.Catalog.CollectionByType(snet);
+							IMatchedObjectsCollection collection = UI.Commons.CurrentProject.Catalog.CollectionByType(objClass);
 							if (collection != null)
 							{
 								collection.CompareAll = false;
@@ -1582,9 +1582,9 @@ namespace SelsaRen.Diff.Cli
 			CliSwitch csHtml = Csc["hth"];
 			if (csHtml == null)
 				csHtml = Csc["help_to_html"];
-			bool datasourceSpecified = !D1.IsApplied && !SN1.IsApplied && !SF1.IsApplied && (SCT1 == null || !SCT1.IsApplied) && !B1.IsApplied &&
+			bool noDatasourceSpecified = !D1.IsApplied && !SN1.IsApplied && !SF1.IsApplied && (SCT1 == null || !SCT1.IsApplied) && !B1.IsApplied &&
 										!D2.IsApplied && !SN2.IsApplied && !SF2.IsApplied && (SCT2 == null || !SCT2.IsApplied) && !B2.IsApplied;  
-			return (csHtml != null && csHtml.IsApplied) && datasourceSpecified;
+			return (csHtml != null && csHtml.IsApplied) && noDatasourceSpecified;
 		}
 		private void ValidateDatabaseBackup()
 		{
