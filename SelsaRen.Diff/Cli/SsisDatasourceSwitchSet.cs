@@ -280,25 +280,25 @@ namespace SelsaRen.Diff.Cli
 				}
 
 				// Verify the server value
-				var serverVesion = argument.Substring(0, indexFirstColon);
+				var serverAndLogin = argument.Substring(0, indexFirstColon);
 				string serverName;
-				if (serverVesion.StartsWith("[", StringComparison.Ordinal))
+				if (serverAndLogin.StartsWith("[", StringComparison.Ordinal))
 				{
-					int indexBracket = serverVesion.IndexOf("]", StringComparison.Ordinal);
+					int indexBracket = serverAndLogin.IndexOf("]", StringComparison.Ordinal);
 					if (indexBracket != -1)
 					{
-						serverName = serverVesion.Substring(1, indexBracket - 1);
-						serverVesion = serverVesion.Substring(indexBracket + 1);
+						serverName = serverAndLogin.Substring(1, indexBracket - 1);
+						serverAndLogin = serverAndLogin.Substring(indexBracket + 1);
 
 						// Verify if security is used
-						int indexFirstDot = serverVesion.IndexOf(".", StringComparison.Ordinal);
-						int indexLastDot = serverVesion.LastIndexOf(".", StringComparison.Ordinal);
+						int indexFirstDot = serverAndLogin.IndexOf(".", StringComparison.Ordinal);
+						int indexLastDot = serverAndLogin.LastIndexOf(".", StringComparison.Ordinal);
 
 						// Credentials need at least two dots after the server; a single dot is
 						// ignored in the bracketed form.
 						if (indexFirstDot != -1 && indexFirstDot < indexLastDot)
 						{
-							string securityInfo = serverVesion.Substring(indexFirstDot + 1);
+							string securityInfo = serverAndLogin.Substring(indexFirstDot + 1);
 							int indexMiddleDot = securityInfo.IndexOf(".", StringComparison.Ordinal);
 							if (indexMiddleDot != -1)
 							{
@@ -334,22 +334,22 @@ namespace SelsaRen.Diff.Cli
 				}
 				else
 				{
-					int indexFirstDot = serverVesion.IndexOf(".", StringComparison.Ordinal);
-					int indexLastDot = serverVesion.LastIndexOf(".", StringComparison.Ordinal);
+					int indexFirstDot = serverAndLogin.IndexOf(".", StringComparison.Ordinal);
+					int indexLastDot = serverAndLogin.LastIndexOf(".", StringComparison.Ordinal);
 					if (indexFirstDot == -1)
 					{
-						serverName = serverVesion;
+						serverName = serverAndLogin;
 					}
 					else
 					{
 						// In the plain form everything after the first dot is not part of the
 						// server name, even when no credentials follow.
-						serverName = serverVesion.Substring(0, indexFirstDot);
+						serverName = serverAndLogin.Substring(0, indexFirstDot);
 
 						// Verify if security is used
 						if (indexFirstDot < indexLastDot)
 						{
-							string securityInfo = serverVesion.Substring(indexFirstDot + 1);
+							string securityInfo = serverAndLogin.Substring(indexFirstDot + 1);
 							int indexMiddleDot = securityInfo.IndexOf(".", StringComparison.Ordinal);
 							if (indexMiddleDot != -1)
 							{
@@ -453,23 +453,23 @@ namespace SelsaRen.Diff.Cli
 				}
 
 				// Verify the server value
-				var serverVesion = argument.Substring(0, indexFirstColon);
+				var serverAndLogin = argument.Substring(0, indexFirstColon);
 				string serverName;
-				if (serverVesion.StartsWith("[", StringComparison.Ordinal))
+				if (serverAndLogin.StartsWith("[", StringComparison.Ordinal))
 				{
-					int indexBracket = serverVesion.IndexOf("]", StringComparison.Ordinal);
+					int indexBracket = serverAndLogin.IndexOf("]", StringComparison.Ordinal);
 					if (indexBracket != -1)
 					{
-						serverName = serverVesion.Substring(1, indexBracket - 1);
-						serverVesion = serverVesion.Substring(indexBracket + 1);
+						serverName = serverAndLogin.Substring(1, indexBracket - 1);
+						serverAndLogin = serverAndLogin.Substring(indexBracket + 1);
 
 						// Verify if security is used
-						int indexFirstDot = serverVesion.IndexOf(".", StringComparison.Ordinal);
-						int indexLastDot = serverVesion.LastIndexOf(".", StringComparison.Ordinal);
+						int indexFirstDot = serverAndLogin.IndexOf(".", StringComparison.Ordinal);
+						int indexLastDot = serverAndLogin.LastIndexOf(".", StringComparison.Ordinal);
 
 						if (indexFirstDot != -1 && indexFirstDot < indexLastDot)
 						{
-							string securityInfo = serverVesion.Substring(indexFirstDot + 1);
+							string securityInfo = serverAndLogin.Substring(indexFirstDot + 1);
 							int indexMiddleDot = securityInfo.IndexOf(".", StringComparison.Ordinal);
 							if (indexMiddleDot != -1)
 							{
@@ -500,20 +500,20 @@ namespace SelsaRen.Diff.Cli
 				}
 				else
 				{
-					int indexFirstDot = serverVesion.IndexOf(".", StringComparison.Ordinal);
-					int indexLastDot = serverVesion.LastIndexOf(".", StringComparison.Ordinal);
+					int indexFirstDot = serverAndLogin.IndexOf(".", StringComparison.Ordinal);
+					int indexLastDot = serverAndLogin.LastIndexOf(".", StringComparison.Ordinal);
 					if (indexFirstDot == -1)
 					{
-						serverName = serverVesion;
+						serverName = serverAndLogin;
 					}
 					else
 					{
-						serverName = serverVesion.Substring(0, indexFirstDot);
+						serverName = serverAndLogin.Substring(0, indexFirstDot);
 
 						// Verify if security is used
 						if (indexFirstDot < indexLastDot)
 						{
-							string securityInfo = serverVesion.Substring(indexFirstDot + 1);
+							string securityInfo = serverAndLogin.Substring(indexFirstDot + 1);
 							int indexMiddleDot = securityInfo.IndexOf(".", StringComparison.Ordinal);
 							if (indexMiddleDot != -1)
 							{
