@@ -15,7 +15,7 @@ namespace SelsaRen.Diff.Cli
 	/// </summary>
 	internal class SSISDatasourceSwitchSet
 	{
-		const string IcorrectSwitchFormatFmt = "The value {0} for switch {1} is invalid";
+		const string IncorrectSwitchFormatFmt = "The value {0} for switch {1} is invalid";
 
 		public SSISDatasourceSwitchSet(CliStringSwitch includeSsisPackages,
 			CliMultiStringSwitch includeFilePackages,
@@ -242,7 +242,7 @@ namespace SelsaRen.Diff.Cli
 
 			if (!switchEvaluatingResult)
 			{
-				string message = string.Format(CultureInfo.CurrentCulture, IcorrectSwitchFormatFmt,
+				string message = string.Format(CultureInfo.CurrentCulture, IncorrectSwitchFormatFmt,
 					argument,
 					SwitchIncludeSsisPackages.AppliedName);
 				throw new CliException((int) CliErrorCodes.InvalidParameterFormat, message);
@@ -417,7 +417,7 @@ namespace SelsaRen.Diff.Cli
 			{
 				// Unlike the other handlers, the message is formatted with the invariant culture.
 				string message = string.Format(CultureInfo.InvariantCulture,
-				                               IcorrectSwitchFormatFmt,
+				                               IncorrectSwitchFormatFmt,
 				                               argument,
 				                               SwitchIncludeSqlServerPackages.AppliedName);
 				throw new CliException((int) CliErrorCodes.InvalidParameterFormat, message);
@@ -577,7 +577,7 @@ namespace SelsaRen.Diff.Cli
 			if (!switchEvaluatingResult)
 			{
 				string message = string.Format(CultureInfo.InvariantCulture,
-				                               IcorrectSwitchFormatFmt,
+				                               IncorrectSwitchFormatFmt,
 				                               argument,
 				                               SwitchIncludeSSISDBCatalogPackages.AppliedName);
 				throw new CliException((int) CliErrorCodes.InvalidParameterFormat, message);
