@@ -250,11 +250,11 @@ namespace SelsaRen.Diff.Engine.SSIS
         {
             Packages = new List<Package>();
 
-            XmlNodeList list1 = el.GetElementsByTagName("SSISConnection");
+            XmlNodeList connectionNodes = el.GetElementsByTagName("SSISConnection");
 
-            if (list1 != null && list1.Count > 0)
+            if (connectionNodes != null && connectionNodes.Count > 0)
             {
-                XmlElement connectionNode = list1[0] as XmlElement;
+                XmlElement connectionNode = connectionNodes[0] as XmlElement;
                 if (connectionNode != null)
                 {
                     XmlElement propertiesElement = connectionNode["Properties"];
