@@ -77,13 +77,13 @@ namespace SelsaRen.Diff.Engine.SSIS
             {
                 InitPackageCompare();
 
-                ServerConnection connection;
+                SsisSqlServerConnection connection;
                 if (SqlServer.TrustedConnection)
                     connection = new SsisSqlServerConnection(SqlServer.ServerName, null, null);
                 else
                     connection = new SsisSqlServerConnection(SqlServer.ServerName, SqlServer.Login, SqlServer.Password);
 
-                m_packageCompare.ConnectToSsisSqlServer((SsisSqlServerConnection)connection);
+                m_packageCompare.ConnectToSsisSqlServer(connection);
 
                 return true;
             }

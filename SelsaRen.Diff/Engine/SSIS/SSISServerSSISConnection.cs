@@ -103,12 +103,12 @@ namespace SelsaRen.Diff.Engine.SSIS
             {
                 InitPackageCompare();
 
-                ServerConnection connection;
+                SsisServerConnection connection;
                 string serverErrorMessage;
                 if (SsisServerConnection.IsServerInstalled(Server, ServerVersion, out serverErrorMessage))
                 {
                     connection = new SsisServerConnection(Server, ServerVersion);
-                    m_packageCompare.ConnectToSsisServer((SsisServerConnection)connection);
+                    m_packageCompare.ConnectToSsisServer(connection);
                 }
                 else
                     return false;
