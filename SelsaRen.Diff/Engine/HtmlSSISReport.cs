@@ -259,31 +259,31 @@ namespace SelsaRen.Diff.Engine
 
             // Children are filtered by the same status options and filter match as properties
             // before being written.
-            foreach (PackageElementComparisonResult el1 in el.Elements)
+            foreach (PackageElementComparisonResult child in el.Elements)
             {
-                if (el1.Status == SelsaRen.Common.SsisCompareEngine.ComparisonStatus.Equal && !m_options.Equal)
+                if (child.Status == SelsaRen.Common.SsisCompareEngine.ComparisonStatus.Equal && !m_options.Equal)
                 {
                     continue;
                 }
 
-                if (el1.Status == SelsaRen.Common.SsisCompareEngine.ComparisonStatus.Different && !m_options.Different)
+                if (child.Status == SelsaRen.Common.SsisCompareEngine.ComparisonStatus.Different && !m_options.Different)
                 {
                     continue;
                 }
 
-                if (el1.Status == SelsaRen.Common.SsisCompareEngine.ComparisonStatus.SourceOnly && !m_options.SourceOnly)
+                if (child.Status == SelsaRen.Common.SsisCompareEngine.ComparisonStatus.SourceOnly && !m_options.SourceOnly)
                 {
                     continue;
                 }
 
-                if (el1.Status == SelsaRen.Common.SsisCompareEngine.ComparisonStatus.DestinationOnly && !m_options.DestinationOnly)
+                if (child.Status == SelsaRen.Common.SsisCompareEngine.ComparisonStatus.DestinationOnly && !m_options.DestinationOnly)
                 {
                     continue;
                 }
 
-                if (el1.FilterMatched)
+                if (child.FilterMatched)
                 {
-                    WriteElementInfo(el1, level + 1);
+                    WriteElementInfo(child, level + 1);
                 }
             }
 
