@@ -105,7 +105,7 @@ namespace SelsaRen.Diff.Engine.Helper
             header.Append("Private Sub StartScript\r\n\r\n");
             // Every pair of double quotes in the connection string becomes four, because the value
             // is written inside a quoted VBScript constant.
-            header.Append("   Const CONNECTION_STRING=\"" + ConnectionString.Replace("\"".ToString() + "\"".ToString(), "\"".ToString() + "\"".ToString() + "\"".ToString() + "\"".ToString()) + "\"" + "\r\n\r\n");
+            header.Append("   Const CONNECTION_STRING=\"" + ConnectionString.Replace("\"" + "\"", "\"" + "\"" + "\"" + "\"") + "\"" + "\r\n\r\n");
             header.Append("   On Error Resume Next\r\n\r\n");
             header.Append("   Dim objCn\r\n");
             header.Append("   Dim objBatchesCollection\r\n");
