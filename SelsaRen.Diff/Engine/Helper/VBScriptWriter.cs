@@ -185,10 +185,9 @@ namespace SelsaRen.Diff.Engine.Helper
                 {
                     if (strLine.Length > 0)
                     {
-                        string updatedLine = strLine;
                         // Double quotes are doubled because each line is emitted inside a VBScript
                         // string literal.
-                        updatedLine = strLine.Replace("\"", "\"\"");
+                        string updatedLine = strLine.Replace("\"", "\"\"");
 
                         // The first non-empty line assigns sql and later lines append to it, so
                         // each batch starts from a fresh value.
