@@ -259,10 +259,10 @@ namespace SelsaRen.Diff.Engine.Helper
                                 x2.AppendChild(doc2.ImportNode(child, true));
                                 break;
                             }
-                            XmlNode node = doc2.CreateElement(name);
-                            CopyAttributesAndValue(child as XmlElement, node as XmlElement);
+                            XmlElement node = doc2.CreateElement(name);
+                            CopyAttributesAndValue(child as XmlElement, node);
                             x2.AppendChild(node);
-                            CopyMapped(child as XmlElement, doc2, node as XmlElement, map);
+                            CopyMapped(child as XmlElement, doc2, node, map);
                             break;
                     }
                 }
