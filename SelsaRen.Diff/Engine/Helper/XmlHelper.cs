@@ -318,12 +318,12 @@ namespace SelsaRen.Diff.Engine.Helper
                     rootElement.AppendChild(newDoc.ImportNode(node, true));
                     continue;
                 }
-                string name1;
+                string childName;
 
-                if (!nameMapping.TryGetValue(child.Name, out name1))
-                    name1 = child.Name;
+                if (!nameMapping.TryGetValue(child.Name, out childName))
+                    childName = child.Name;
 
-                XmlElement element = newDoc.CreateElement(name1);
+                XmlElement element = newDoc.CreateElement(childName);
                 CopyAttributesAndValue(child, element);
                 rootElement.AppendChild(element);
                 CopyMapped(child, newDoc, element, nameMapping);
