@@ -165,9 +165,9 @@ namespace SelsaRen.Diff.Engine.Helper
                     actions.Add(action);
                 }
             }
-            foreach (string fileName2Bremove in toRemove)
+            foreach (string fileToRemove in toRemove)
             {
-                list.Remove(fileName2Bremove);
+                list.Remove(fileToRemove);
             }
             // Built only after every file is classified; OnAfterWritingToFiles uses whether this
             // is null to choose between a synchronized update and a plain add of everything.
@@ -206,8 +206,8 @@ namespace SelsaRen.Diff.Engine.Helper
                     foreach (string filePath in Directory.GetFiles(RootFolder))
                     {
                         IncrementProgress(String.Format(strings.ExportingFileDotted, filePath));
-                        ISourceControlResponse response2 = scFolder.AddFile(filePath, this.Comment);
-                        ProcessResult(response2, strings.ThereWasErrorWhileAddingFileToSourceControl);
+                        ISourceControlResponse response = scFolder.AddFile(filePath, this.Comment);
+                        ProcessResult(response, strings.ThereWasErrorWhileAddingFileToSourceControl);
                     }
                 }
                 return;
