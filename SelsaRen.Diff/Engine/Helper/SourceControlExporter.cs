@@ -50,9 +50,9 @@ namespace SelsaRen.Diff.Engine.Helper
         protected override bool OnFileListGenerated(SortedList<string, SqlObject> list)
         {
             this.Project.StageStart(ProgressStage.CheckingOut, -1);
-            string existingSCPath = string.Format(strings.AnalyzingFolder, scFolder.RepositoryPath);
-            UpdateProgressText(existingSCPath);
-            this.Project.UpdateProgress(existingSCPath);
+            string message = string.Format(strings.AnalyzingFolder, scFolder.RepositoryPath);
+            UpdateProgressText(message);
+            this.Project.UpdateProgress(message);
             bool bFileExists = true;
             bool bRememberConfirmationOption = false;
 
@@ -106,8 +106,8 @@ namespace SelsaRen.Diff.Engine.Helper
                     // already in the repository goes on as an Update.
                     if (bRememberConfirmationOption)
                     {
-                        existingSCPath = string.Format(strings.FileUnderSourceControlFmt, fileName);
-                        AskUserEventArgs ea = new AskUserEventArgs(existingSCPath,
+                        message = string.Format(strings.FileUnderSourceControlFmt, fileName);
+                        AskUserEventArgs ea = new AskUserEventArgs(message,
                              MessageBoxIcon.Exclamation,
                              MessageBoxButtons.YesNoCancel);
                         OnAskUser(ea);
