@@ -316,18 +316,18 @@ namespace SelsaRen.Diff.Common
         {
             // Each enabled stage adds 100 units: the main script is 0 to 100, the pre script 100
             // more, the post script 100 more. With both enabled the total is 300.
-            int x = 100;
+            int result = 100;
 
             if (m_project.Options.PreProcessingScript.ProcessingScriptType != ProcessingType.None)
             {
-                x += 100;
+                result += 100;
             }
             if (m_project.Options.PostProcessingScript.ProcessingScriptType != ProcessingType.None)
             {
-                x += 100;
+                result += 100;
             }
 
-            return x;
+            return result;
         }
 
         ///<summary>
