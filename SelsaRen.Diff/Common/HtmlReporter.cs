@@ -65,7 +65,7 @@ namespace SelsaRen.Diff.Common
 			if (names.Count == 0) // no created
 				return;
 			StringBuilder sb = new StringBuilder();
-			string mcs = string.Empty;
+			string tdDifference = string.Empty;
 			bool firsttime = true;
 			foreach (string name in names)
 			{
@@ -87,7 +87,7 @@ namespace SelsaRen.Diff.Common
 								WriteLine(HtmlBase.th(DiffItem.GetDescription(diff)));
 								sb.Append(HtmlBase.td(string.Empty));
 							}
-							mcs = sb.ToString();
+							tdDifference = sb.ToString();
 						}
 						
 						WriteLine(tre);
@@ -104,7 +104,7 @@ namespace SelsaRen.Diff.Common
                         WriteLine(HtmlBase.td(string.Format(CultureInfo.InvariantCulture, "<a href=\"#ref{0}\" name=\"diff{0}\">{1}</a>", o, WebUtility.HtmlEncode(co.Name))));
                     }
 					if (md.Length == 0)
-						WriteLine(mcs);
+						WriteLine(tdDifference);
 					else
 					{
 						foreach (DiffCode diff in md)
