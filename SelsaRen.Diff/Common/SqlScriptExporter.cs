@@ -433,9 +433,9 @@ namespace SelsaRen.Diff.Common
             // file is removed afterwards whether or not execution succeeded.
             Export(this.fileName);
             ScriptExecutor executor = new ScriptExecutor(this.diffProject, this.coreProject, this.fileName);
-            bool exportSuccessfull = executor.ExecuteFullScriptFromFile(this.dbInfo);
+            bool exportSuccessful = executor.ExecuteFullScriptFromFile(this.dbInfo);
             // Success is reported only in GUI mode; nothing is shown on failure from here.
-            if (exportSuccessfull && CoreProject.IsGuiMode)
+            if (exportSuccessful && CoreProject.IsGuiMode)
             {
                 MetroMessage.Info(null, GuiStrings.ExportToDbSuccess);
             }
