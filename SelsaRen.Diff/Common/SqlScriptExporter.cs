@@ -209,13 +209,13 @@ namespace SelsaRen.Diff.Common
                             ? SqlScriptExportHelper.GetNullStringIfNull(cO.FullDDL2)
                             : SqlScriptExportHelper.GetNullStringIfNull(string.Empty));
                     //a bit of mess with newlines
-                    var builder = cO.SqlObjectCore1 != null ? cO.SqlObjectCore1.Formater : cO.SqlObjectCore2.Formater;
+                    var formatter = cO.SqlObjectCore1 != null ? cO.SqlObjectCore1.Formater : cO.SqlObjectCore2.Formater;
                     // Line breaks are normalised in three steps: the formatter's own break becomes
                     // "\n", lone "\r" becomes "\n", then every "\n" becomes the formatter's break,
                     // so mixed endings all come out the same.
                     sb.Append(SqlScriptExportHelper.GetNullStringIfNull(
-                        cO.SyncScript.Replace(builder.Cr, "\n")
-                            .Replace("\r", "\n").Replace("\n", builder.Cr)));
+                        cO.SyncScript.Replace(formatter.Cr, "\n")
+                            .Replace("\r", "\n").Replace("\n", formatter.Cr)));
                     sb.Append("GETDATE());");
                     sb.AppendLine(Environment.NewLine);
 
