@@ -34,7 +34,7 @@ namespace SelsaRen.Diff.Ssms.MenuItems
         {
             get
             {
-                return "Compare";
+                return CommandName;
             }
         }
 
