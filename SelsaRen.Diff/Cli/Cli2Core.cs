@@ -944,7 +944,7 @@ namespace SelsaRen.Diff.Cli
                 // reported as an error. It returns before any report is written.
                 if (cli.ReturnErrorCodeOnEqual.BooleanValue && CP.Catalog.CountCheckedForSynchronize == 0)
                 {
-                    return 102;
+                    return DiffErrorCodes.ObjectsAreEqual;
                 }
 
                 reportResult = GenerateReport(cli.OutType, cli.OutName, encoding);
@@ -1042,7 +1042,7 @@ namespace SelsaRen.Diff.Cli
             CheckDatabaseConnectionAvailable(this.CP.Database2);
             if (m_connectionLost)
             {
-                throw new CliException(103, "Internet connection is lost");
+                throw new CliException(DiffErrorCodes.InternetConnectionIsLost, "Internet connection is lost");
             }
         }
 
@@ -1344,7 +1344,7 @@ namespace SelsaRen.Diff.Cli
             catch (Exception err)
             {
                 var str = string.Format(CultureInfo.CurrentCulture, CliStrings.ExportToScriptFolderFailed, folderPath);
-                throw new CliException(101, str, err);
+                throw new CliException(DiffErrorCodes.OutputFileCreatingFailed, str, err);
             }
             return 0;
         }
@@ -1374,9 +1374,9 @@ namespace SelsaRen.Diff.Cli
                     Directory.CreateDirectory(folderPath);
                 }
 
-                SourceControlDriver ssss = GetScDriver(cli.SCT2.Value.ToString());
+                SourceControlDriver scDriver = GetScDriver(cli.SCT2.Value.ToString());
 
-                if (!SrcControl.Instance.SetActiveSourceControlImplementor(ssss.Descriptor.UniqueName))
+                if (!SrcControl.Instance.SetActiveSourceControlImplementor(scDriver.Descriptor.UniqueName))
                 {
                     Message(strings.ExportToSCFailed + Environment.NewLine + SrcControl.Instance.ErrorMessage);
                     return 1;
@@ -1388,7 +1388,7 @@ namespace SelsaRen.Diff.Cli
                     ISCConnectionInfo scInfo = dbInfo;
 
                     scInfo.WorkingFolder = folderPath;
-                    scInfo.SourceControlType = ssss.Descriptor.UniqueName;
+                    scInfo.SourceControlType = scDriver.Descriptor.UniqueName;
 
                     scInfo.UserName = cli.SCU2.StringValue;
                     if (cli.SCP2.IsApplied)
@@ -1775,7 +1775,7 @@ namespace SelsaRen.Diff.Cli
         {
             if (cli.ReturnErrorCodeOnEqual.BooleanValue)
             {
-                return 102;
+                return DiffErrorCodes.ObjectsAreEqual;
             }
             return 0;
         }
@@ -2187,7 +2187,7 @@ namespace SelsaRen.Diff.Cli
             }
             catch (Exception exc)
             {
-                throw new CliException(101,
+                throw new CliException(DiffErrorCodes.OutputFileCreatingFailed,
                     string.Format(CultureInfo.CurrentCulture, CliStrings.CantCreateSnapshotFile, filename), exc);
             }
         }
@@ -2470,13 +2470,13 @@ namespace SelsaRen.Diff.Cli
             scc.TestFilesWritable();
 
             Commons.CurrentProjectOptions.CommonGeneral.IncludeError = false;
-            var dontScribeFTIndexesInsideTable = Commons.CurrentProjectOptions.DontScriptFulltextIndexesInsideTable;
+            var dontScriptFTIndexesInsideTable = Commons.CurrentProjectOptions.DontScriptFulltextIndexesInsideTable;
             // Full-text index scripting inside tables is turned off only for the folder write and
             // restored afterwards. It is not restored if the write throws.
             Commons.CurrentProjectOptions.DontScriptFulltextIndexesInsideTable = false;
             Message(" ");
             scc.SynchronizeFolder(CP.SynchronizeCompatibilityLevel, pi);
-            Commons.CurrentProjectOptions.DontScriptFulltextIndexesInsideTable = dontScribeFTIndexesInsideTable;
+            Commons.CurrentProjectOptions.DontScriptFulltextIndexesInsideTable = dontScriptFTIndexesInsideTable;
         }
 
         private int SynchronizeToScriptFolder()

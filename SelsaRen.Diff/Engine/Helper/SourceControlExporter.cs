@@ -50,9 +50,9 @@ namespace SelsaRen.Diff.Engine.Helper
         protected override bool OnFileListGenerated(SortedList<string, SqlObject> list)
         {
             this.Project.StageStart(ProgressStage.CheckingOut, -1);
-            string existingSCPath = string.Format(strings.AnalyzingFolder, scFolder.RepositoryPath);
-            UpdateProgressText(existingSCPath);
-            this.Project.UpdateProgress(existingSCPath);
+            string message = string.Format(strings.AnalyzingFolder, scFolder.RepositoryPath);
+            UpdateProgressText(message);
+            this.Project.UpdateProgress(message);
             bool bFileExists = true;
             bool bRememberConfirmationOption = false;
 
@@ -106,8 +106,8 @@ namespace SelsaRen.Diff.Engine.Helper
                     // already in the repository goes on as an Update.
                     if (bRememberConfirmationOption)
                     {
-                        existingSCPath = string.Format(strings.FileUnderSourceControlFmt, fileName);
-                        AskUserEventArgs ea = new AskUserEventArgs(existingSCPath,
+                        message = string.Format(strings.FileUnderSourceControlFmt, fileName);
+                        AskUserEventArgs ea = new AskUserEventArgs(message,
                              MessageBoxIcon.Exclamation,
                              MessageBoxButtons.YesNoCancel);
                         OnAskUser(ea);
@@ -165,9 +165,9 @@ namespace SelsaRen.Diff.Engine.Helper
                     actions.Add(action);
                 }
             }
-            foreach (string fileName2Bremove in toRemove)
+            foreach (string fileToRemove in toRemove)
             {
-                list.Remove(fileName2Bremove);
+                list.Remove(fileToRemove);
             }
             // Built only after every file is classified; OnAfterWritingToFiles uses whether this
             // is null to choose between a synchronized update and a plain add of everything.
@@ -206,8 +206,8 @@ namespace SelsaRen.Diff.Engine.Helper
                     foreach (string filePath in Directory.GetFiles(RootFolder))
                     {
                         IncrementProgress(String.Format(strings.ExportingFileDotted, filePath));
-                        ISourceControlResponse response2 = scFolder.AddFile(filePath, this.Comment);
-                        ProcessResult(response2, strings.ThereWasErrorWhileAddingFileToSourceControl);
+                        ISourceControlResponse response = scFolder.AddFile(filePath, this.Comment);
+                        ProcessResult(response, strings.ThereWasErrorWhileAddingFileToSourceControl);
                     }
                 }
                 return;

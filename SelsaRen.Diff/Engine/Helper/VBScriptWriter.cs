@@ -105,7 +105,7 @@ namespace SelsaRen.Diff.Engine.Helper
             header.Append("Private Sub StartScript\r\n\r\n");
             // Every pair of double quotes in the connection string becomes four, because the value
             // is written inside a quoted VBScript constant.
-            header.Append("   Const CONNECTION_STRING=\"" + ConnectionString.Replace("\"".ToString() + "\"".ToString(), "\"".ToString() + "\"".ToString() + "\"".ToString() + "\"".ToString()) + "\"" + "\r\n\r\n");
+            header.Append("   Const CONNECTION_STRING=\"" + ConnectionString.Replace("\"" + "\"", "\"" + "\"" + "\"" + "\"") + "\"" + "\r\n\r\n");
             header.Append("   On Error Resume Next\r\n\r\n");
             header.Append("   Dim objCn\r\n");
             header.Append("   Dim objBatchesCollection\r\n");
@@ -185,10 +185,9 @@ namespace SelsaRen.Diff.Engine.Helper
                 {
                     if (strLine.Length > 0)
                     {
-                        string updatedLine = strLine;
                         // Double quotes are doubled because each line is emitted inside a VBScript
                         // string literal.
-                        updatedLine = strLine.Replace("\"", "\"\"");
+                        string updatedLine = strLine.Replace("\"", "\"\"");
 
                         // The first non-empty line assigns sql and later lines append to it, so
                         // each batch starts from a fresh value.

@@ -259,10 +259,10 @@ namespace SelsaRen.Diff.Engine.Helper
                                 x2.AppendChild(doc2.ImportNode(child, true));
                                 break;
                             }
-                            XmlNode node = doc2.CreateElement(name);
-                            CopyAttributesAndValue(child as XmlElement, node as XmlElement);
+                            XmlElement node = doc2.CreateElement(name);
+                            CopyAttributesAndValue(child as XmlElement, node);
                             x2.AppendChild(node);
-                            CopyMapped(child as XmlElement, doc2, node as XmlElement, map);
+                            CopyMapped(child as XmlElement, doc2, node, map);
                             break;
                     }
                 }
@@ -318,12 +318,12 @@ namespace SelsaRen.Diff.Engine.Helper
                     rootElement.AppendChild(newDoc.ImportNode(node, true));
                     continue;
                 }
-                string name1;
+                string childName;
 
-                if (!nameMapping.TryGetValue(child.Name, out name1))
-                    name1 = child.Name;
+                if (!nameMapping.TryGetValue(child.Name, out childName))
+                    childName = child.Name;
 
-                XmlElement element = newDoc.CreateElement(name1);
+                XmlElement element = newDoc.CreateElement(childName);
                 CopyAttributesAndValue(child, element);
                 rootElement.AppendChild(element);
                 CopyMapped(child, newDoc, element, nameMapping);
