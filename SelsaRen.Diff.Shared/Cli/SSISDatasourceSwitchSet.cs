@@ -19,7 +19,7 @@ namespace SelsaRen.Diff.Shared.Cli
     {
         #region Local constants
 
-        private const string IcorrectSwitchFormatFmt = "The value {0} for switch {1} is invalid";
+        private const string IncorrectSwitchFormatFmt = "The value {0} for switch {1} is invalid";
 
         #endregion
 
@@ -143,7 +143,7 @@ namespace SelsaRen.Diff.Shared.Cli
             // Nothing sets success to false in this method, so this message is never raised here.
             if (!success)
             {
-                string message = string.Format(CultureInfo.CurrentCulture, IcorrectSwitchFormatFmt,
+                string message = string.Format(CultureInfo.CurrentCulture, IncorrectSwitchFormatFmt,
                     string.Join(".", switchValue), SwitchIncludeFilePackages.AppliedName);
 
                 throw new CliException(CliCodes.INVALID_SWITCH_VALUE, message);
@@ -232,7 +232,7 @@ namespace SelsaRen.Diff.Shared.Cli
 
             if (!success)
             {
-                string message = string.Format(CultureInfo.CurrentCulture, IcorrectSwitchFormatFmt,
+                string message = string.Format(CultureInfo.CurrentCulture, IncorrectSwitchFormatFmt,
                     switchValue, SwitchIncludeSsisPackages.AppliedName);
 
                 throw new CliException(CliCodes.INVALID_SWITCH_VALUE, message);
@@ -406,7 +406,7 @@ namespace SelsaRen.Diff.Shared.Cli
             if (!success)
             {
                 string message = string.Format(CultureInfo.InvariantCulture,
-                    IcorrectSwitchFormatFmt, switchValue, SwitchIncludeSqlServerPackages.AppliedName);
+                    IncorrectSwitchFormatFmt, switchValue, SwitchIncludeSqlServerPackages.AppliedName);
 
                 throw new CliException(CliCodes.INVALID_SWITCH_VALUE, message);
             }
@@ -574,7 +574,7 @@ namespace SelsaRen.Diff.Shared.Cli
             if (!success)
             {
                 string message = string.Format(CultureInfo.InvariantCulture, 
-                    IcorrectSwitchFormatFmt, switchValue, SwitchIncludeSSISDBCatalogPackages.AppliedName);
+                    IncorrectSwitchFormatFmt, switchValue, SwitchIncludeSSISDBCatalogPackages.AppliedName);
 
                 throw new CliException(CliCodes.INVALID_SWITCH_VALUE, message);
             }
