@@ -38,7 +38,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
 		public const string UNICODE = "Unicode";
 		private const string UTF7 = "UTF7";
 		private const string UTF8 = "UTF8";
-		private readonly SizeF r_defaultDimesion = new SizeF(6F, 13F);
+		private readonly SizeF r_defaultDimension = new SizeF(6F, 13F);
 		/// <summary>
 		///     Options container
 		/// </summary>

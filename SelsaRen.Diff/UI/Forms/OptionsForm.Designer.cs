@@ -26,7 +26,7 @@ namespace SelsaRen.Diff.UI.Forms
         private const string UNICODE = "Unicode";
         private const string UTF7 = "UTF7";
         private const string UTF8 = "UTF8";
-        private readonly SizeF r_defaultDimesion = new SizeF(6f, 13f);
+        private readonly SizeF r_defaultDimension = new SizeF(6f, 13f);
         private readonly List<string> r_encodings = new List<string>() { UNICODE, ANSI, UTF7, UTF8 };
         private string m_previousTheme;
         private GuiOptions m_optionsCopy = new GuiOptions();
