@@ -163,11 +163,10 @@ namespace SelsaRen.Diff.Shared.Cli
             // The value is dotted: the server comes first, followed by one package name per part;
             // a dotted name can be kept whole in square brackets.
             var dotArray = ParseDottedSwitch(switchValue);
-            // A value with no package part or an empty server adds no packages and raises no
-            // error.
+            // A value with no package part or an empty server is rejected.
             if (dotArray.Length < 2 || dotArray[0].Length == 0)
             {
-                return;
+                success = false;
             }
 
             var server = dotArray[0];

@@ -155,12 +155,10 @@ namespace SelsaRen.Diff.Cli
 			bool switchEvaluatingResult = true;
 			
 			string[] connectionAndPackageParams = ParseDottedSwitch(argument);
-			// Without a package part or with an empty server this returns with an empty list and
-			// raises no error.
+			// Without a package part or with an empty server the value is reported as invalid.
 			if (connectionAndPackageParams.Length < 2 || connectionAndPackageParams[0].Length == 0)
 			{
 				switchEvaluatingResult = false;
-				return;
 			}	
 
 			if (switchEvaluatingResult)

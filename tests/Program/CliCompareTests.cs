@@ -225,6 +225,7 @@ namespace SelsaRen.Tests.Program
         [Theory]
         [InlineData("/sf1:{folder}/source /sf2:{folder}/destination /ot:html /on:{folder}/report.html /inc:Bogus:x", 8, "The object type should be a bitwise constant: Bogus")]
         [InlineData("/pfs1:{folder}/package.dtsx /pfs2:{folder}/other.dtsx", 1, "is not an SSIS package")]
+        [InlineData("/isps1:MyServer /pfs2:{folder}/package.dtsx", 7, "The value MyServer for switch isps1 is invalid")]
         public void AWrongObjectTypeOrPackageEndsInItsExitCodeAndMessage(string arguments, int exitCode, string message)
         {
             Write("source", "CREATE TABLE [dbo].[Orders] ([Id] int NOT NULL)");
