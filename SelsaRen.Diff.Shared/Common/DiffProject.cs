@@ -219,19 +219,18 @@ namespace SelsaRen.Diff.Shared.Common
 			{
 				DateTime x = System.DateTime.MinValue;
 
-				// The current culture is tried first for values written by older builds; the
-				// setter writes the invariant culture, which is parsed as a fallback. If both
+				// The invariant format the setter writes is read first and exactly; the current
+				// culture is tried as a fallback for values written by older builds. If both
 				// fail, the result is DateTime.MinValue.
 				try
 				{
-					x = DateTime.Parse(ProcessedAsString);
+					x = DateTime.ParseExact(ProcessedAsString, "G", CultureInfo.InvariantCulture);
 				}
 				catch
 				{
 					try
 					{
-						x = DateTime.Parse(
-						ProcessedAsString, CultureInfo.InvariantCulture);
+						x = DateTime.Parse(ProcessedAsString);
 					}
 					catch (ArgumentException)
 					{

@@ -79,15 +79,15 @@ namespace SelsaRen.Diff.Shared.Common
 
                 try
                 {
-                    // Tries the current culture first, then falls back to the invariant format the
-                    // setter writes.
-                    processedTime = DateTime.Parse(ProcessedAsString);
+                    // Reads the invariant format the setter writes first, then falls back to the
+                    // current culture for values older builds wrote in the local format.
+                    processedTime = DateTime.ParseExact(ProcessedAsString, "G", CultureInfo.InvariantCulture);
                 }
                 catch
                 {
                     try
                     {
-                        processedTime = DateTime.Parse(ProcessedAsString, CultureInfo.InvariantCulture);
+                        processedTime = DateTime.Parse(ProcessedAsString);
                     }
                     catch (ArgumentException)
                     {

@@ -135,14 +135,14 @@ namespace SelsaRen.Diff.Common
                 DateTime res = DateTime.MinValue;
                 try
                 {
-                    res = DateTime.Parse(ProcessedAsString);
+                    res = DateTime.ParseExact(ProcessedAsString, "G",
+                        CultureInfo.InvariantCulture);
                 }
                 catch
                 {
                     try
                     {
-                        res = DateTime.Parse(ProcessedAsString,
-                            CultureInfo.InvariantCulture);
+                        res = DateTime.Parse(ProcessedAsString);
                     }
                     catch (ArgumentException) { }
                     catch (FormatException) { }

@@ -97,19 +97,19 @@ namespace SelsaRen.Diff.Common
                 System.DateTime dt = System.DateTime.MinValue;
                 try
                 {
-                    // Tries the current culture first so that values written by code using the
-                    // local format still read correctly. The setter always writes the invariant
-                    // format, which the second attempt covers.
-                    dt = System.DateTime.Parse(ProcessedAsString);
+                    // Reads the invariant format the setter always writes first and exactly, so a
+                    // day-first culture cannot swap day and month.
+                    dt = System.DateTime.ParseExact(ProcessedAsString, "G",
+                        System.Globalization.CultureInfo.InvariantCulture);
                 }
                 catch
                 {
                     try
                     {
+                        // Values written by code using the local format still read correctly.
                         // Only ArgumentException and FormatException are caught here. Any other
                         // failure of this fallback parse escapes the getter.
-                        dt = System.DateTime.Parse(ProcessedAsString,
-                            System.Globalization.CultureInfo.InvariantCulture);
+                        dt = System.DateTime.Parse(ProcessedAsString);
                     }
                     catch (ArgumentException)
                     {

@@ -89,6 +89,30 @@ namespace SelsaRen.Tests.Program
         }
 
         [Fact]
+        public void TheComparedDateOfASavedProjectIsReadBackOnADayFirstMachine()
+        {
+            string file = Path.Combine(m_folder, "one.axds");
+            DateTime compared = new DateTime(2023, 6, 5, 14, 30, 0);
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-GB");
+            try
+            {
+                Run("/sf1:" + SourceWithTable(), "/sf2:" + DestinationWithView());
+                Commons.RootDiffProject.Processed = compared;
+                Commons.RootDiffProject.FillProjectDocument(Commons.CurrentProject);
+                Commons.RootDiffProject.Save(file);
+
+                SampleProject sample = new SampleProject();
+                Assert.True(sample.LoadFromFile(file));
+                Assert.Equal(new[] { compared, compared }, new[] { Commons.RootDiffProject.Processed, sample.Processed });
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void TheSyncWizardSettingsOfASavedProjectAreReadBack()
         {
             string file = Path.Combine(m_folder, "one.axds");
