@@ -86,7 +86,7 @@ namespace SelsaRen.Diff.Shared.Common
                 case DiffDataSourceType.Backup:
                 {
                     strDBType = "Backup";
-                    strDBInfo = SquareQuoted(dbi.ServerName) + "." + SquareQuoted(dbi.DatabaseName);
+                    strDBInfo = dbi.DatasourceDisplayName;
                     return true;
                 }
 

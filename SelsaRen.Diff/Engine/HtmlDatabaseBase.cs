@@ -84,9 +84,8 @@ namespace SelsaRen.Diff.Engine
                break;
             case DiffDataSourceType.Backup:
                strDBType = "Backup";
-               // A backup is described by the server and database it is restored to, the same way
-               // as a live database.
-               strDBInfo = SquareQuoted(dbi.ServerName) + "." + SquareQuoted(dbi.DatabaseName);
+               // A backup is described by its backup file, as elsewhere in the program.
+               strDBInfo = dbi.DatasourceDisplayName;
                break;
             case DiffDataSourceType.SourceControl:
                strDBType = "Source control";
