@@ -105,7 +105,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                 {
                     if (property.CanRead)
                     {
-                        XmlElement propXmlElement = AddElement(doc, xeRoot, property.Name, property.GetValue(obj, null).ToString());
+                        XmlElement propXmlElement = AddElement(doc, xeRoot, property.Name, property.GetValue(obj, null)?.ToString());
                         AddAttribute(doc, propXmlElement, "Type", property.PropertyType.Name);
                     }
                 }

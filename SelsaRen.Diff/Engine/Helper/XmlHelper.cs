@@ -121,10 +121,8 @@ namespace SelsaRen.Diff.Engine.Helper
                 {
                     if (pinfo.CanRead)
                     {
-                        // Values are pre-escaped by XmlEncode and then assigned through InnerText,
-                        // which escapes again, so "&" is stored as "&amp;amp;". A property whose
-                        // value is null throws here.
-                        XmlElement member = AddElement(doc, root, pinfo.Name, pinfo.GetValue(obj, null).ToString());
+                        // A property whose value is null is written as an empty element.
+                        XmlElement member = AddElement(doc, root, pinfo.Name, pinfo.GetValue(obj, null)?.ToString());
                         AddAttribute(doc, member, "Type", pinfo.PropertyType.Name);
                     }
                 }
