@@ -104,7 +104,8 @@ namespace SelsaRen.Tests.Program
 
                 SampleProject sample = new SampleProject();
                 Assert.True(sample.LoadFromFile(file));
-                Assert.Equal(new[] { compared, compared }, new[] { Commons.RootDiffProject.Processed, sample.Processed });
+                DateTime listed = new DefaultProjectAccessorFactory().GetProjectAccessor(file).DateProcessed;
+                Assert.Equal(new[] { compared, compared, compared }, new[] { Commons.RootDiffProject.Processed, sample.Processed, listed });
             }
             finally
             {

@@ -357,8 +357,8 @@ namespace SelsaRen.Diff.Shared.UI.Forms
 
         #region public override DateTime DateProcessed
         /// <summary>
-        /// Tries the current culture first and then the invariant culture. If both fail, returns
-        /// DateTime.MinValue.
+        /// Reads the invariant format the project writes first and exactly, then the current
+        /// culture for values older builds wrote. If both fail, returns DateTime.MinValue.
         /// </summary>
         public override DateTime DateProcessed
         {
@@ -368,13 +368,13 @@ namespace SelsaRen.Diff.Shared.UI.Forms
                 
                 try
                 {
-                    dt = DateTime.Parse(this.ProcessedAsString);
+                    dt = DateTime.ParseExact(this.ProcessedAsString, "G", CultureInfo.InvariantCulture);
                 }
                 catch
                 {
                     try
                     {
-                        dt = DateTime.Parse(this.ProcessedAsString, CultureInfo.InvariantCulture);
+                        dt = DateTime.Parse(this.ProcessedAsString);
                     }
                     catch (ArgumentException)
                     { }

@@ -457,19 +457,16 @@ namespace SelsaRen.Diff.UI.Forms
 
                 try
                 {
-                    // The stored date is tried first with the current culture and then with the
-                    // invariant culture. A value that both reject returns DateTime.MinValue, and
-                    // the dialog has to treat that as "never compared".
-                    dt = DateTime.Parse(ProcessedAsString);
+                    // The stored date is read first exactly in the invariant format the project
+                    // writes and then with the current culture. A value that both reject returns
+                    // DateTime.MinValue, and the dialog has to treat that as "never compared".
+                    dt = DateTime.ParseExact(ProcessedAsString, "G", CultureInfo.InvariantCulture);
                 }
                 catch
                 {
                     try
                     {
-                        dt = DateTime.Parse(
-                            ProcessedAsString,
-                            CultureInfo.InvariantCulture
-                            );
+                        dt = DateTime.Parse(ProcessedAsString);
                     }
                     catch (ArgumentException)
                     {
