@@ -512,23 +512,27 @@ namespace SelsaRen.Diff.Shared.UI.Forms
 
 		/// <summary>
 		/// Asks before deleting. The entry is removed from the recent list again after the try, so
-		/// it also leaves the list when the file delete fails.
+		/// it also leaves the list when the file delete fails. True only when the file was deleted.
 		/// </summary>
-		private void DeleteProjectFile()
+		private bool DeleteProjectFile()
 		{
 			var messageText = "File '{0}' will be deleted and removed from recent list.\r\n\r\nContinue?";
 			var text = string.Format(messageText, SelectedProjectInfo.FileName);
+			var deleted = false;
 
 			if (DialogResult.Yes == MetroMessage.Question(this, text, MessageBoxButtons.YesNo)) {
 				try {
 					r_projectFactory.RecentProjects.Remove(SelectedProjectInfo.FileName);
 					File.Delete(SelectedProjectInfo.FileName);
+					deleted = true;
 				} catch(SystemException ex) {
 					MetroMessage.Exception(this, ex);
 				}
 				
 				r_projectFactory.RecentProjects.Remove(SelectedProjectInfo.FileName);
 			}
+
+			return deleted;
 		}
 
 		private void ExecuteCommand(object sender, ItemClickEventArgs e)
@@ -546,9 +550,9 @@ namespace SelsaRen.Diff.Shared.UI.Forms
 					break;
 				case CMD_DELETE:
 					Telemetry.Instance.FeatureClick("Project_management_form", "Delete_project");
-					DeleteProjectFile();
-					// The grid row is removed even if the user answered No in the prompt.
-					gridViewFiles.DeleteRow(gridViewFiles.GetSelectedRows()[0]);
+					if (DeleteProjectFile()) {
+						gridViewFiles.DeleteRow(gridViewFiles.GetSelectedRows()[0]);
+					}
 					break;
 				case CMD_REMOVE_FROM_LIST:
 					Telemetry.Instance.FeatureClick("Project_management_form", "Remove_project_from_list");
