@@ -556,8 +556,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
 					break;
 				case CMD_REMOVE_FROM_LIST:
 					Telemetry.Instance.FeatureClick("Project_management_form", "Remove_project_from_list");
-					if (IsRecentFilesSelected && SelectedProjectInfo != null) {
-						RemoveProjectFromList();
+					if (IsRecentFilesSelected && SelectedProjectInfo != null && RemoveProjectFromList()) {
 						gridViewFiles.DeleteRow(gridViewFiles.GetSelectedRows()[0]);
 					}
 
@@ -875,14 +874,17 @@ namespace SelsaRen.Diff.Shared.UI.Forms
 			SetSourceNameLabelTextPosition();
 		}
 
-		private void RemoveProjectFromList()
+		private bool RemoveProjectFromList()
 		{
 			var messageText = "Would you like to remove '{0}' from recent list?";
 			var text = string.Format(messageText, SelectedProjectInfo.FileName);
 
 			if (DialogResult.Yes == MetroMessage.Question(this, text, MessageBoxButtons.YesNo)) {
 				r_projectFactory.RecentProjects.Remove(SelectedProjectInfo.FileName);
+				return true;
 			}
+
+			return false;
 		}
 
 		private void SetBackColor()
