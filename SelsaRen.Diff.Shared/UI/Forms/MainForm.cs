@@ -446,7 +446,6 @@ namespace SelsaRen.Diff.Shared.UI.Forms
                         {
                             // this project has already been run, so it contains complete data on whether its sources
                             // are files or databases. Open project and do comparison.
-                            m_gridDatasource.TempProjectToCoreProject();
 	                        DiffDataSourceType dataSourceType1 = Commons.TemporaryProject.Database1.DatabaseInfo.DiffSourceType;
 	                        // Snapshot and backup sources need a datasource built from the project
 	                        // before connecting; other source types connect through their existing
@@ -476,6 +475,7 @@ namespace SelsaRen.Diff.Shared.UI.Forms
 								return;
 							}
 
+                            m_gridDatasource.TempProjectToCoreProject();
 
 							// Non-native source-control sources need the database info to
 							// initialise; all other sources initialise without it.

@@ -400,8 +400,6 @@ namespace SelsaRen.Diff.UI.Forms
                         }
                         else
                         {
-                            m_gridDatasource.TempProjectToCoreProject();
-
                             var tp = Commons.TemporaryProject.Database1.DatabaseInfo.DiffSourceType;
                             // Snapshot and backup sources get a data source built from the project
                             // before connecting. Other source types are connected as they are.
@@ -411,9 +409,8 @@ namespace SelsaRen.Diff.UI.Forms
                                     DatasourceFactory.CreateDataSource(Commons.TemporaryProject.Database1);
                             }
 
-                            // A failed connection ends the wizard here. The mode and the grid's
-                            // root project are left as they were, but the temporary project has
-                            // already been copied to the core project.
+                            // A failed connection ends the wizard here. The mode, the grid's root
+                            // project and the core project are left as they were.
                             if (!Commons.TryConnectToDatabase(Commons.TemporaryProject.Database1, 
                                 Commons.TemporaryProject.Database1.DatabaseInfo))
                             {
@@ -440,6 +437,8 @@ namespace SelsaRen.Diff.UI.Forms
                                 // block still restores the form.
                                 return;
                             }
+
+                            m_gridDatasource.TempProjectToCoreProject();
 
                             // For source control sides, DatabaseInfo is cast to ISCConnectionInfo.
                             // Only non-native source control passes that connection info to
