@@ -343,7 +343,7 @@ namespace SelsaRen.Diff.Shared.UI
                             string.Format(
                             "(NAME = [{0}], FILENAME = '{1}') ",
                             QuoteIdentifier(member.LogicalName),
-                            QuoteLiteral(Path.Combine(member.FilePath, member.LogicalName))));
+                            QuoteLiteral(Path.Combine(member.FilePath, member.FileName))));
                         }
                     }
                 }

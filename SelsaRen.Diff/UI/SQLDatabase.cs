@@ -173,13 +173,11 @@ namespace SelsaRen.Diff.UI
                 {
                     sb.Append(", ");
                     sb.Append(string.Format("FILEGROUP {0} CONTAINS FILESTREAM ", QuoteIdentifier(dbf.Filegroup)));
-                    // Unlike data files, the filestream path is built from LogicalName, not
-                    // FileName.
                     for (int j = i; j < DatabaseFiles.Count; j++)
                     {
                         DatabaseFile member = DatabaseFiles[j];
                         if (member.FileType == DbFileType.FilestreamData && string.Equals(member.Filegroup ?? string.Empty, dbf.Filegroup ?? string.Empty, StringComparison.OrdinalIgnoreCase))
-                            sb.Append(string.Format("{0}(NAME = {1}, FILENAME = '{2}') ", j > i ? ", " : string.Empty, QuoteIdentifier(member.LogicalName), EscapeLiteral(Path.Combine(member.FilePath, member.LogicalName))));
+                            sb.Append(string.Format("{0}(NAME = {1}, FILENAME = '{2}') ", j > i ? ", " : string.Empty, QuoteIdentifier(member.LogicalName), EscapeLiteral(Path.Combine(member.FilePath, member.FileName))));
                     }
                 }
             }
