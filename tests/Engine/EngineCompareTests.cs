@@ -129,6 +129,25 @@ namespace SelsaRen.Tests.Engine
         }
 
         [Fact]
+        public void ManyNewObjectsOfOneClassAllGoIntoTheSyncScript()
+        {
+            // Roles take their script order from their class: more than a few of them to sort.
+            for (int i = 0; i < 20; i++)
+            {
+                Write(m_source, @"Roles\Role" + i + ".sql", "CREATE ROLE [Role" + i + "]\r\nGO\r\n");
+            }
+            string script = Path.Combine(m_root, "sync.sql");
+
+            Assert.Equal(0, Run("/sf1:" + m_source, "/sf2:" + m_destination, "/ot:sql", "/on:" + script));
+
+            string sync = File.ReadAllText(script);
+            for (int i = 0; i < 20; i++)
+            {
+                Assert.Contains("CREATE ROLE [Role" + i + "]", sync);
+            }
+        }
+
+        [Fact]
         public void SnapshotOfAScriptFolderLoadsBackEqualToIt()
         {
             string snapshot = Path.Combine(m_root, "source.snp");

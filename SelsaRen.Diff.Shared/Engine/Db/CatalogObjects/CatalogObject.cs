@@ -890,18 +890,21 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 				}
 
 				// The counter is a uint, so after 4294967295 it wraps to zero instead of throwing.
-				// After a wrap, keys within one class can repeat or fall out of order.
-				unchecked
+				// After a wrap, keys within one class can repeat or fall out of order. Each object
+				// takes its number at the first read and keeps it.
+				if (sequenceOrder == 0)
 				{
-					anUniqueIncrementingValue = anUniqueIncrementingValue + 1;
+					unchecked
+					{
+						anUniqueIncrementingValue = anUniqueIncrementingValue + 1;
+					}
+					sequenceOrder = anUniqueIncrementingValue;
 				}
 
 				// The class rank fills the high 32 bits and the counter the low 32 bits, so
 				// objects of the same class still get distinct keys. Example: a View (190000010)
-				// read when the counter is 5 gives 190000010 * 4294967296 + 5. The counter
-				// advances on every read, so two reads of this property on the same object return
-				// different values.
-				return ((ulong)order * 4294967296ul + anUniqueIncrementingValue);
+				// that took the number 5 gives 190000010 * 4294967296 + 5, at every read.
+				return ((ulong)order * 4294967296ul + sequenceOrder);
 			}
 		}
 
