@@ -1470,7 +1470,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 			}
 
 			int MultiLineCommenStartInd = body.LastIndexOf("/*", index, StringComparison.Ordinal);
-			if (MultiLineCommenStartInd != -1 && body.IndexOf("*/", MultiLineCommenStartInd, index - MultiLineCommenStartInd, StringComparison.Ordinal) != -1)
+			if (MultiLineCommenStartInd != -1 && body.IndexOf("*/", MultiLineCommenStartInd, index - MultiLineCommenStartInd, StringComparison.Ordinal) == -1)
 			{
 				return true;
 			}
