@@ -799,11 +799,11 @@ namespace SelsaRen.Diff.Shared.Engine
         }
 
         /// <summary>
-        /// This returns true whenever a progress object is attached.
+        /// True when a progress object is attached and has been asked to stop.
         /// </summary>
         internal bool IsProgressCanceled()
         {
-            return totalProgress != null;
+            return totalProgress != null && ((EngineProgress)totalProgress).StopNeeded;
         }
 
         internal void UpdateProgress(string text)

@@ -847,7 +847,7 @@ namespace SelsaRen.Diff.Engine
 
         internal bool IsProgressCanceled()
         {
-            return totalProgress != null;
+            return totalProgress != null && ((EngineProgress)totalProgress).StopNeeded;
         }
 
         internal event DelegateOnStageStart OnStageStart;
