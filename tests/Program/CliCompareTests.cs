@@ -9,7 +9,9 @@ using SelsaRen.Diff.Shared.Common;
 using SelsaRen.Diff.Shared.DiffCommon.ProjectActions;
 using SelsaRen.Diff.Shared.Engine;
 using SelsaRen.Diff.Shared.Engine.Db;
+using SelsaRen.Diff.Shared.Engine.SSIS;
 using SelsaRen.Diff.Shared.UI;
+using SelsaRen.Diff.Shared.UI.Controls.Compare;
 using SelsaRen.Diff.Shared.UI.Controls.MainGrid;
 using SelsaRen.Diff.Shared.UI.Forms;
 using SelsaRen.Diff.Shared.UI.Options;
@@ -22,7 +24,7 @@ namespace SelsaRen.Tests.Program
     /// synchronization of a script folder and its errors, run through DiffCliProcessor as Startup
     /// runs it once the licence check has passed; the project of such a compare saved and read
     /// back, the options read back as at start, its synchronization summary and the grid's shown
-    /// count. Windows Forms on
+    /// count, the compare wizard's check of a package side. Windows Forms on
     /// mono needs an X display (run under xvfb-run).
     /// </summary>
     public class CliCompareTests : IDisposable
@@ -311,6 +313,19 @@ namespace SelsaRen.Tests.Program
             Assert.Equal(0, Run("/sf1:" + SourceWithTable(), "/sf2:" + DestinationWithView(), "/ot:sql",
                 "/on:" + Path.Combine(m_folder, "sync.sql"), "/ot2:html_schema_source", "/on2:" + report, "/hsro2:d"));
             Assert.True(File.Exists(report));
+        }
+
+        /// <summary>
+        /// A package side with no package checked fails the check also in silent mode.
+        /// </summary>
+        [Fact]
+        public void APackageSideWithNothingCheckedFailsTheSilentCheck()
+        {
+            using (axConnectTo2Pkg control = new axConnectTo2Pkg())
+            {
+                control.Fill(new PackageProject());
+                Assert.False(control.CheckConnection(true, true));
+            }
         }
 
         private static int Run(params string[] args)

@@ -46,23 +46,22 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Compare
 
         public bool CheckConnection(bool silentMode, bool isSource)
         {
-            // With nothing checked and silentMode false, this shows a prompt and returns false
-            // early. With silentMode true, it still runs the existence check below, whose message
-            // is always shown.
+            // With nothing checked this returns false early. In silent mode no message is shown,
+            // neither here nor for the existence check below.
             bool result = isSource ? axPackageSelection1.Connection.GetCountCheckedPackages() > 0 : axPackageSelection2.Connection.GetCountCheckedPackages() > 0;
-            if (!silentMode && !result)
+            if (!result)
             {
                 string text = isSource ? GuiStrings.SourceInformationMissing : GuiStrings.DestinationInformationMissing;
                 // Adds a period so the missing-information text ends as a sentence before the
                 // blank line and the follow-up prompt.
                 if (!text.EndsWith(".")) { text += "."; }
 
-                MetroMessage.Info(this, text + Environment.NewLine + Environment.NewLine + GuiStrings.SelectAtLeastOnePackage);
+                if (!silentMode) { MetroMessage.Info(this, text + Environment.NewLine + Environment.NewLine + GuiStrings.SelectAtLeastOnePackage); }
                 return false;
             }
 
             result = isSource ? axPackageSelection1.Connection.CheckIfPackagesExist() : axPackageSelection2.Connection.CheckIfPackagesExist();
-            if (!result)
+            if (!result && !silentMode)
             {
                 string message = isSource ? GuiStrings.SourceInformationMissing : GuiStrings.DestinationInformationMissing;
                 message += Environment.NewLine + Environment.NewLine;
