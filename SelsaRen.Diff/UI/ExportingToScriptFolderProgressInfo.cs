@@ -40,7 +40,8 @@ namespace SelsaRen.Diff.UI
         }
 
         /// <summary>
-        /// A repeated stage is ignored; each new known stage starts the next step with count 0.
+        /// A repeated stage is ignored; reloading runs under the first step, which the base class
+        /// has already started, and the export starts the next step with count 0.
         /// </summary>
         protected override void OnStageStart(Engine.ProgressStage stage, long countItems)
         {
@@ -50,7 +51,6 @@ namespace SelsaRen.Diff.UI
             switch (stage)
             {
                 case Engine.ProgressStage.Reloading:
-                    ProgressUpdate.StartStep(0);
                     m_stage = Engine.ProgressStage.Reloading;
                     break;
                 

@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml;
+using SelsaRen.Common.UI;
+using SelsaRen.Common.UI.Controls;
 using SelsaRen.Diff.Shared.Cli;
 using SelsaRen.Diff.Shared.Common;
 using SelsaRen.Diff.Shared.DiffCommon.ProjectActions;
@@ -15,6 +17,7 @@ using SelsaRen.Diff.Shared.UI.Controls.Compare;
 using SelsaRen.Diff.Shared.UI.Controls.MainGrid;
 using SelsaRen.Diff.Shared.UI.Forms;
 using SelsaRen.Diff.Shared.UI.Options;
+using SelsaRen.Diff.Shared.UI.ProgressInfos;
 using Xunit;
 
 namespace SelsaRen.Tests.Program
@@ -24,7 +27,8 @@ namespace SelsaRen.Tests.Program
     /// synchronization of a script folder and its errors, run through DiffCliProcessor as Startup
     /// runs it once the licence check has passed; the project of such a compare saved and read
     /// back, the options read back as at start, its synchronization summary and the grid's shown
-    /// count, the compare wizard's check of a package side. Windows Forms on
+    /// count, the compare wizard's check of a package side and the steps of the export to a script
+    /// folder. Windows Forms on
     /// mono needs an X display (run under xvfb-run).
     /// </summary>
     public class CliCompareTests : IDisposable
@@ -325,6 +329,36 @@ namespace SelsaRen.Tests.Program
             {
                 control.Fill(new PackageProject());
                 Assert.False(control.CheckConnection(true, true));
+            }
+        }
+
+        /// <summary>
+        /// The export to a script folder starts one step per listed step: reloading runs under the
+        /// first, which the progress base opens, and the export starts the second.
+        /// </summary>
+        [Fact]
+        public void TheExportToAScriptFolderStartsOneStepPerListedStep()
+        {
+            CoreProject project = new CoreProject();
+            StepCounter counter = new StepCounter();
+            ExportingToScriptFolderProgressInfo info = new ExportingToScriptFolderProgressInfo { ProgressUpdate = counter, Project = project };
+            info.OnStartWork += () =>
+            {
+                project.StageStart(ProgressStage.Reloading, -1);
+                project.StageStart(ProgressStage.ExportingToSF, 1);
+            };
+
+            Assert.True(((IProgressInfo)info).StartWork());
+            Assert.Equal(info.InitializeSteps().Count, counter.Steps);
+        }
+
+        private class StepCounter : IProgressUpdate
+        {
+            public int Steps;
+
+            public void StartStep(int step)
+            {
+                Steps++;
             }
         }
 

@@ -35,10 +35,9 @@ namespace SelsaRen.Diff.Shared.UI.ProgressInfos
             {
                 switch (stage)
                 {
-                    // The base class has already started one step, so this moves the window on
-                    // from it.
+                    // Reloading runs under the first step, which the base class has already
+                    // started.
                     case ProgressStage.Reloading:
-                        ProgressUpdate.StartStep(0);
                         m_stage = ProgressStage.Reloading;
                         break;
                     case ProgressStage.ExportingToSF:
