@@ -48,9 +48,9 @@ namespace SelsaRen.Diff.Shared.UI.Controls.Synchronize
         {
             get
             {
-                // Requires a scripted object; rows built from a name alone have none to read the
-                // class from.
-                return GridSource.GetTypeIcon(m_sqlObject.ObjectClass);
+                // Rows built from a name alone have no scripted object to read the class from, so
+                // they get -1, the index grids use for no image.
+                return m_sqlObject != null ? GridSource.GetTypeIcon(m_sqlObject.ObjectClass) : -1;
             }
         }
         public virtual string Name
