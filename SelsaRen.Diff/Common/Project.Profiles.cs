@@ -144,7 +144,6 @@ namespace SelsaRen.Diff.Common
 			OwnerMapping = CP.Structure.OwnersMap.AsXml;
 			OwnerFilter = CP.Structure.OwnersFilter.AsXml;
 			WizardInfoSynchronization = SyncWizard.GetAsXml();
-            CP.Options.CommonGeneral.TreatListAsExclude = false;
 			ObjectTypesToLoad = CP.Options.StructureLoadingObjects.AsXml;
 		}
 
