@@ -42,8 +42,8 @@ namespace SelsaRen.Diff.UI
         #region Protected methods
 
         /// <summary>
-        /// Any new stage, even one not handled below, starts the next indeterminate step before the
-        /// stage is recorded.
+        /// Reloading runs under the first step, which the base class has already started; snapshot
+        /// generation starts the next indeterminate step.
         /// </summary>
         protected override void OnStageStart(Engine.ProgressStage stage, long countItems)
         {
@@ -51,8 +51,6 @@ namespace SelsaRen.Diff.UI
             if (stage == m_stage)
                 return;
 
-            // Reloading and snapshot generation each take one of the two listed steps.
-            ProgressUpdate.StartStep(0);
             switch (stage)
             {
                 case Engine.ProgressStage.Reloading:
@@ -60,6 +58,7 @@ namespace SelsaRen.Diff.UI
                     break;
 
                 case Engine.ProgressStage.GenerationSnapshot:
+                    ProgressUpdate.StartStep(0);
                     m_stage = Engine.ProgressStage.GenerationSnapshot;
                     break;
             }

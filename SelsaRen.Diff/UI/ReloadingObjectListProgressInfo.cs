@@ -54,9 +54,8 @@ namespace SelsaRen.Diff.UI
             switch (stage)
             {
                 case ProgressStage.Reloading:
-                    // Zero steps for reloading; OnUpdateProgress then shows an indeterminate bar
-                    // (-1).
-                    ProgressUpdate.StartStep(0);
+                    // Reloading runs under the first step, which the base class has already
+                    // started as an indeterminate bar; OnUpdateProgress shows -1.
                     m_stage = ProgressStage.Reloading;
                     break;
                 case ProgressStage.Matching:

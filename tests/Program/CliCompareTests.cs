@@ -27,9 +27,8 @@ namespace SelsaRen.Tests.Program
     /// synchronization of a script folder and its errors, run through DiffCliProcessor as Startup
     /// runs it once the licence check has passed; the project of such a compare saved and read
     /// back, the options read back as at start, its synchronization summary and the grid's shown
-    /// count, the compare wizard's check of a package side and the steps of the export to a script
-    /// folder. Windows Forms on
-    /// mono needs an X display (run under xvfb-run).
+    /// count, the compare wizard's check of a package side and the steps of the progress windows.
+    /// Windows Forms on mono needs an X display (run under xvfb-run).
     /// </summary>
     public class CliCompareTests : IDisposable
     {
@@ -359,23 +358,33 @@ namespace SelsaRen.Tests.Program
         }
 
         /// <summary>
-        /// The export to a script folder starts one step per listed step: reloading runs under the
-        /// first, which the progress base opens, and the export starts the second.
+        /// The export to a script folder or a snapshot and the reload of the object lists start one
+        /// step per listed step: reloading runs under the first, which the progress base opens.
         /// </summary>
         [Fact]
-        public void TheExportToAScriptFolderStartsOneStepPerListedStep()
+        public void EachProgressStartsOneStepPerListedStep()
         {
-            CoreProject project = new CoreProject();
-            StepCounter counter = new StepCounter();
-            ExportingToScriptFolderProgressInfo info = new ExportingToScriptFolderProgressInfo { ProgressUpdate = counter, Project = project };
-            info.OnStartWork += () =>
-            {
-                project.StageStart(ProgressStage.Reloading, -1);
-                project.StageStart(ProgressStage.ExportingToSF, 1);
-            };
+            CoreProject folderProject = new CoreProject(), snapshotProject = new CoreProject(), listProject = new CoreProject();
+            ExportingToScriptFolderProgressInfo folder = new ExportingToScriptFolderProgressInfo { Project = folderProject };
+            folder.OnStartWork += () => StartStages(folderProject, ProgressStage.ExportingToSF);
+            ExportingToSnapshotProgressInfo snapshot = new ExportingToSnapshotProgressInfo { Project = snapshotProject };
+            snapshot.OnStartWork += () => StartStages(snapshotProject, ProgressStage.GenerationSnapshot);
+            ReloadingObjectListProgressInfo list = new ReloadingObjectListProgressInfo { Project = listProject };
+            list.OnStartWork += () => StartStages(listProject, ProgressStage.Matching);
 
-            Assert.True(((IProgressInfo)info).StartWork());
-            Assert.Equal(info.InitializeSteps().Count, counter.Steps);
+            foreach (DiffProgressInfo info in new DiffProgressInfo[] { folder, snapshot, list })
+            {
+                StepCounter counter = new StepCounter();
+                info.ProgressUpdate = counter;
+                Assert.True(((IProgressInfo)info).StartWork());
+                Assert.Equal(info.InitializeSteps().Count, counter.Steps);
+            }
+        }
+
+        private static void StartStages(CoreProject project, ProgressStage second)
+        {
+            project.StageStart(ProgressStage.Reloading, -1);
+            project.StageStart(second, 1);
         }
 
         private class StepCounter : IProgressUpdate

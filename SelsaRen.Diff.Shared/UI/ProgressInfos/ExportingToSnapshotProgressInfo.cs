@@ -33,15 +33,15 @@ namespace SelsaRen.Diff.Shared.UI.ProgressInfos
         {
             if (stage != m_stage)
             {
-                // Every stage change opens the next step, so one stage that is not listed still
-                // moves the window forward.
-                ProgressUpdate.StartStep(0);
                 switch (stage)
                 {
+                    // Reloading runs under the first step, which the base class has already
+                    // started.
                     case ProgressStage.Reloading:
                         m_stage = ProgressStage.Reloading;
                         break;
                     case ProgressStage.GenerationSnapshot:
+                        ProgressUpdate.StartStep(0);
                         m_stage = ProgressStage.GenerationSnapshot;
                         break;
                 }

@@ -35,8 +35,8 @@ namespace SelsaRen.Diff.Shared.UI.ProgressInfos
 
             switch (stage)
             {
+                // Reloading runs under the first step, which the base class has already started.
                 case ProgressStage.Reloading:
-                    ProgressUpdate.StartStep(0);
                     m_stage = ProgressStage.Reloading;
                     break;
                 case ProgressStage.Matching:
