@@ -212,6 +212,19 @@ namespace SelsaRen.Tests.Program
         }
 
         [Fact]
+        public void ASyncIntoARepositoryWhoseFileIsLockedEndsInFailure()
+        {
+            string source = Write("source", "CREATE TABLE [dbo].[Orders] ([Id] int NOT NULL, [Note] nvarchar(50) NULL)");
+            string repository = Write("repository", "CREATE TABLE [dbo].[Orders] ([Id] int NOT NULL)");
+
+            using (File.Open(Path.Combine(repository, "Tables", "dbo.Orders.sql"), FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                Assert.Equal(19, Run("/sf1:" + source, "/sct2:folder", "/scr2:" + repository, "/scu2:tester", "/scf2:" + Path.Combine(m_folder, "work"), "/sync"));
+            }
+            Assert.DoesNotContain("[Note]", File.ReadAllText(Path.Combine(repository, "Tables", "dbo.Orders.sql")));
+        }
+
+        [Fact]
         public void ATableOnlyInTheDestinationIsDroppedByTheSyncScript()
         {
             string source = Write("source", "CREATE TABLE [dbo].[Orders] ([Id] int NOT NULL)");

@@ -391,8 +391,9 @@ namespace SelsaRen.Diff.Shared.Engine.SourceControls
             }
             catch (Exception ex)
             {
-                // Exceptions raised here are logged as warnings and not rethrown to the caller.
+                // Exceptions raised here are logged as warnings and rethrown to the caller.
                 Logger.Warning(ex.Message);
+                throw;
             }
         }
 

@@ -147,9 +147,9 @@ namespace SelsaRen.Diff.Engine.SourceControls
             }
             catch (Exception ex)
             {
-                // Every failure is reduced to a logged warning and the method returns normally, so
-                // callers get no exception.
+                // Every failure is logged as a warning and rethrown to the caller.
                 Logger.Warning(ex.Message);
+                throw;
             }
         }
 
