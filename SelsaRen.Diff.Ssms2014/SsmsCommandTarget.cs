@@ -745,7 +745,7 @@ namespace SelsaRen.Diff.Ssms
 
 					var diffSession = ConvertFromNodeParser(nodeParser);
 					
-					SsmsManager.CreateCompareWindow(activeSsmsCommandTarget.DTE2Object, activeSsmsCommandTarget.AddInInst);
+					SsmsManager.CreateCompareWindow(activeSsmsCommandTarget.DTE2Object, activeSsmsCommandTarget.AddInInst).SetSourceDatabase(diffSession);
 					
 					return true;
 				}
