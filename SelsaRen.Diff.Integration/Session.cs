@@ -281,8 +281,9 @@ namespace SelsaRen.Diff.Integration
         [XmlIgnore]
         public SqlConnection SqlConnection
         {
-            // Opens a new connection on each read; the caller owns it and must dispose it.
-            get { return GetConnection(ServerName, DatabaseName, Login, Password); }
+            // Opens a new connection on each read; the caller owns it and must dispose it. An
+            // Active Directory method replaces Windows authentication.
+            get { return GetConnection(ServerName, DatabaseName, Login, Password, AuthenticationMethod == SqlAuthenticationMethod.NotSpecified ? null : "Integrated Security=False;Authentication=" + AuthenticationMethod); }
         }
 
         /// <summary>
@@ -339,8 +340,11 @@ namespace SelsaRen.Diff.Integration
             else
             {
                 // Quotes in the password are doubled; for example pa"ss becomes User
-                // ID=u;password="pa""ss".
-                sb.AppendFormat("User ID={0};password=\"{1}\"", userName, (password == null) ? "" : password.Replace("\"", "\"\""));
+                // ID=u;password="pa""ss". A null password is left out, as Active Directory
+                // methods without one reject the keyword.
+                sb.AppendFormat("User ID={0}", userName);
+                if (password != null)
+                    sb.AppendFormat(";password=\"{0}\"", password.Replace("\"", "\"\""));
             }
 
             if (extraOptions != null)
