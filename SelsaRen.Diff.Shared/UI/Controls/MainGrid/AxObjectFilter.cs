@@ -668,6 +668,20 @@ namespace SelsaRen.Diff.Shared.UI.Controls.MainGrid
                 // ImportObjectTypes raises ChangeData and sets dirty; the flag is reset at the end
                 // because freshly loaded choices count as saved.
                 ImportObjectTypes(fileName);
+                // The preview texts are rebuilt from the imported conditions, as EditFilter builds
+                // them, so no text from before the import is left.
+                foreach (NodeFilterItem nodeFilterItem in nodeFilterItemList)
+                {
+                    ObjectFilterItem item = GetItem(nodeFilterItem.TypeName);
+                    nodeFilterItem.FilterText = string.Empty;
+                    if (item != null && !string.IsNullOrEmpty(item.FilterCondition))
+                    {
+                        using (var form = new FilterEditorForm(MainForm.Instance.Grid.GridView.DataSource, item.FilterCondition, item.FullTypeName, item.ObjType))
+                        {
+                            nodeFilterItem.FilterText = CorrectFilterText(form.Extract(form.FilterCriteria), item.FilterCondition);
+                        }
+                    }
+                }
                 SetupTree();
                 gvStatus.RefreshData();
                 tvObjects.TreeView.Refresh();
