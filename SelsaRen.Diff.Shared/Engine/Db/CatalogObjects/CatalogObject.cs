@@ -1871,7 +1871,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 						}
 
 						// From here until the chang_owner block at the end, the destination object
-						// carries the source name. Any early return in between leaves it renamed.
+						// carries the source name. The early exits in between go to that block.
 						SqlObjectDestination.Name = SqlObjectSource.Name;
 						chang_owner = true;
 					}
@@ -1897,6 +1897,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 			#endregion
 			string sTempBeforeScript = string.Empty;
 			string sTempAfterScript = string.Empty;
+			var verTemp = CurrentProject.Options.ScriptCompatibility;
 			if (DependentActions.List.Count > 0)
 			{
 				bool containsActionsThatRequireEnforceCreate = false;
@@ -2091,11 +2092,10 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 				// the object itself is produced.
 				if (!containsActionsThatRequireEnforceCreate)
 				{
-					return true;
+					goto restoreNameOwner;
 				}
 			}
 
-			var verTemp = CurrentProject.Options.ScriptCompatibility;
 			drop = string.Empty;
 			create = string.Empty;
 			if (InDestinationOnly || (InDestination && (EnforceDrop || NeedRecreate)))
@@ -2166,7 +2166,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 					|| CurrentProject.DestinationDatabase.DbVersion == DbDatabase.VersionSqlAzureV12)
 				{
 					if (SqlObjectSource is ISql2005AssemblyModule)
-						return true;
+						goto restoreNameOwner;
 				}
 
 				// warning about creating users
@@ -2247,7 +2247,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 				{
 					if (SqlObjectSource is ISql2005AssemblyModule)
 					{
-						return true;
+						goto restoreNameOwner;
 					}
 				}
 
@@ -2328,7 +2328,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 						AlterAuthorization(SqlObjectSource, SqlObjectDestination, out create);
 						after = after + create;
 						CurrentProject.Options.UseMappedOwners = false;
-						return true;
+						goto restoreNameOwner;
 					}
 					else
 					{
@@ -2337,7 +2337,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 							AlterAuthorization(SqlObjectSource, SqlObjectDestination, out create);
 							after = after + create;
 							CurrentProject.Options.UseMappedOwners = false;
-							return true;
+							goto restoreNameOwner;
 						}
 					}
 				}
@@ -2372,6 +2372,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 
 
 
+			restoreNameOwner:
 			if (chang_owner)
 			{
 				if (InBoth)
@@ -2908,7 +2909,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 				Delimiter = QuoteType.Square,
 				Rule = DelimitingRule.Default,
 				ObjectOwnerSchema = parent.Owner,
-				ObjectName = obj.Name
+				ObjectName = parent.Name
 			};
 			try
 			{
@@ -2916,11 +2917,7 @@ namespace SelsaRen.Diff.Shared.Engine.Db.CatalogObjects
 			}
 			catch (Exception)
 			{
-			}
-			finally
-			{
-				// The finally block always sets the result to the raw body, so the output of the
-				// name handling call above is discarded.
+				// Name handling failures are ignored, and the raw body is written instead.
 				Sscript = obj.Body;
 			}
 			script.Write(Sscript);
