@@ -69,11 +69,15 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                 encoded = encoded.Replace("'", "&apos;");
                 encoded = encoded.Replace("\"", "&quot;");
                 string xmlString = string.Empty;
-                foreach (char c in encoded)
+                for (int i = 0; i < encoded.Length; i++)
                 {
+                    char c = encoded[i];
                     // Tab, LF and CR are the only control characters allowed in XML 1.0 and are
-                    // kept as is.
+                    // kept as is; so are both halves of a surrogate pair (a character outside the
+                    // basic plane), while a lone half is written as a reference.
                     if (c == '\t' || c == '\n' || c == '\r')
+                        xmlString += c;
+                    else if (char.IsSurrogatePair(encoded, i) || i > 0 && char.IsSurrogatePair(encoded, i - 1))
                         xmlString += c;
                     else if (c < 0x20 || c > 0xD7FF && c < 0xE000 || c > 0xFFFD)
                         xmlString += string.Format("&#{0};", (int)c);
@@ -291,6 +295,7 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
             if (!map.TryGetValue(doc.DocumentElement.Name, out name))
                 name = doc.DocumentElement.Name;
             XmlElement root = result.CreateElement(name);
+            CopyAttributes(doc.DocumentElement, root);
             result.AppendChild(root);
             // Non-element children directly under the root are imported as they are.
             foreach (XmlNode node in doc.DocumentElement.ChildNodes)

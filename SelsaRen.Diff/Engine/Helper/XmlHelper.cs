@@ -67,11 +67,15 @@ namespace SelsaRen.Diff.Engine.Helper
 
                 string attrib = string.Empty;
 
-                foreach (char c in ret)
+                for (int i = 0; i < ret.Length; i++)
                 {
+                    char c = ret[i];
                     // Tab, LF and CR are the only control characters XML 1.0 allows, so they pass
-                    // through unchanged.
+                    // through unchanged; so do both halves of a surrogate pair (a character outside
+                    // the basic plane), while a lone half is written as a reference.
                     if (c == 9 || c == 10 || c == 13)
+                        attrib += c.ToString();
+                    else if (char.IsSurrogatePair(ret, i) || i > 0 && char.IsSurrogatePair(ret, i - 1))
                         attrib += c.ToString();
                     else if (32 <= c && c <= 0xD7FF)
                         attrib += c.ToString();
@@ -305,6 +309,7 @@ namespace SelsaRen.Diff.Engine.Helper
                 name = doc.DocumentElement.Name;
 
             XmlElement rootElement = newDoc.CreateElement(name);
+            CopyAttributes(doc.DocumentElement, rootElement);
             newDoc.AppendChild(rootElement);
 
             // Non-element children directly under the root are imported as they are.
