@@ -89,6 +89,7 @@ namespace SelsaRen.Tests.Program
             Assert.Equal(new[] { source, destination, "Script folder" }, new[] { accessor.Database, accessor.Database2, accessor.DatasourceType1 });
             Assert.Equal(file, GuiOptions.Instance.RecentProjects[0].FilePath);
             project.ReportSettings.Xml.Different = true;
+            File.WriteAllText(file, File.ReadAllText(file).Replace("<StructureHtml>", "<StructureHtml><RecSourceOnly>true</RecSourceOnly>")); // as an older version wrote it
             Assert.True(project.LoadFromFile(file));
             Assert.False(project.ReportSettings.Xml.Different);
         }

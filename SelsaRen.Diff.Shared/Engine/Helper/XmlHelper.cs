@@ -249,6 +249,9 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                                 x2.AppendChild(doc2.ImportNode(child, true));
                                 break;
                             }
+                            // An element mapped to an empty name no longer exists and is left out.
+                            if (name.Length == 0)
+                                break;
                             XmlNode copy = doc2.CreateElement(name);
                             CopyAttributesAndValue(child as XmlElement, copy as XmlElement);
                             x2.AppendChild(copy);
@@ -308,6 +311,8 @@ namespace SelsaRen.Diff.Shared.Engine.Helper
                 }
                 if (!map.TryGetValue(element.Name, out name))
                     name = element.Name;
+                if (name.Length == 0)
+                    continue;
                 XmlElement copy = result.CreateElement(name);
                 CopyAttributesAndValue(element, copy);
                 root.AppendChild(copy);

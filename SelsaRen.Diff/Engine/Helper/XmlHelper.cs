@@ -261,6 +261,9 @@ namespace SelsaRen.Diff.Engine.Helper
                                 x2.AppendChild(doc2.ImportNode(child, true));
                                 break;
                             }
+                            // An element mapped to an empty name no longer exists and is left out.
+                            if (name.Length == 0)
+                                break;
                             XmlElement node = doc2.CreateElement(name);
                             CopyAttributesAndValue(child as XmlElement, node);
                             x2.AppendChild(node);
@@ -325,6 +328,8 @@ namespace SelsaRen.Diff.Engine.Helper
 
                 if (!nameMapping.TryGetValue(child.Name, out childName))
                     childName = child.Name;
+                if (childName.Length == 0)
+                    continue;
 
                 XmlElement element = newDoc.CreateElement(childName);
                 CopyAttributesAndValue(child, element);
