@@ -549,8 +549,6 @@ namespace SelsaRen.Diff.Shared.UI.Controls.MainGrid
 
         private void EditFilter(ObjectFilterItem item)
         {
-            // Captured before the dialog opens, because focus can move while it is shown.
-            TreeListNode filterNode = tvObjects.TreeView.FocusedNode;
             using (var form = new FilterEditorForm(MainForm.Instance.Grid.GridView.DataSource, item.FilterCondition, item.FullTypeName, item.ObjType))
             {
                 if (form.ShowDialog(this) == DialogResult.OK)
@@ -562,7 +560,9 @@ namespace SelsaRen.Diff.Shared.UI.Controls.MainGrid
                     OnChangeData();
                     foreach (NodeFilterItem nodeFilterItem in nodeFilterItemList)
                     {
-                        if (nodeFilterItem.TypeName == filterNode.GetDisplayText(0))
+                        // The preview goes to the node of the edited type, which is not the
+                        // focused node when the filter is edited from the grid.
+                        if (GetItem(nodeFilterItem.TypeName) == item)
                         {
                             // An empty condition clears the preview, and CorrectFilterText is
                             // never called with an empty filter.
